@@ -1,0 +1,17 @@
+namespace SolnoVo.Contract.Models.Pay
+{
+    /// <summary>
+    /// 价格类型
+    /// </summary>
+    public enum MerchandisePriceType
+    {
+        /// <summary>
+        /// 积分价
+        /// </summary>
+        POINT, 
+        /// <summary>
+        /// 会员卡价
+        /// </summary>
+        CARD
+    }
+}

@@ -1,0 +1,25 @@
+using SolnoVo.Contract.Interface.CardReaderService;
+using SolnoVo.Infrastructure.Helper;
+
+namespace SolnoVo.Modules.CardReaderService
+{
+    /// <summary>
+    /// 表示星乔读卡器。
+    /// </summary>
+    public class SenorCardReader : ICCardReader
+    {
+        public SenorCardReader(
+            int rwMode,
+            int port,
+            int baudRate)
+            : base(
+            ReaderType.ICCard,
+            ResourceHelper.ToResourceString("星乔读卡器"),
+            5,
+            rwMode,
+            port,
+            baudRate)
+        {
+        }
+    }
+}

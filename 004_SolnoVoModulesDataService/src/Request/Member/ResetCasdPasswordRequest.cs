@@ -1,0 +1,62 @@
+using SolnoVo.Modules.DataService.Parameter;
+using Newtonsoft.Json;
+using System;
+
+namespace SolnoVo.Modules.DataService.Request.Member
+{
+    /// <summary>
+    /// Resets a card password after verification. Captcha must hold the code sent by the
+    /// verification-code request for the same mobile.
+    /// </summary>
+    public class ResetCasdPasswordRequest : RequestBase
+    {
+        public ResetCasdPasswordRequest()
+        {
+            // The class name is spelled "Casd", but the endpoint it binds is the card-password
+            // reset.
+            Api = ApiName.PELDAFEN_SOLNOVO_CARD_RESETCARDPASSWORD;
+        }
+
+        /// <summary>
+        /// 租户编号
+        /// </summary>
+        [JsonProperty(PropertyName = "leaseCode")]
+        public String LeaseCode { get; set; }
+
+        /// <summary>
+        /// 影院编号
+        /// </summary>
+        [JsonProperty(PropertyName = "cinemaLinkId")]
+        public String CinemaLinkId { get; set; }
+
+        /// <summary>
+        /// 操作员账户
+        /// </summary>
+        [JsonProperty(PropertyName = "operator")]
+        public String Operator { get; set; }
+
+        /// <summary>
+        /// 手机号
+        /// </summary>
+        [JsonProperty(PropertyName = "mobile")]
+        public String Mobile { get; set; }
+
+        /// <summary>
+        /// 会员卡号
+        /// </summary>
+        [JsonProperty(PropertyName = "cardNo")]
+        public String CardNo { get; set; }
+
+        /// <summary>
+        /// 验证码
+        /// </summary>
+        [JsonProperty(PropertyName = "captcha")]
+        public String Captcha { get; set; }
+
+        /// <summary>
+        /// 密码
+        /// </summary>
+        [JsonProperty(PropertyName = "password")]
+        public String Password { get; set; }
+    }
+}

@@ -1,0 +1,50 @@
+using SolnoVo.Contract.Global;
+using SolnoVo.Contract.Interface.PosService;
+using SolnoVo.Infrastructure.Helper;
+using SolnoVo.Modules.Pay.View;
+using System;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace SolnoVo.Modules.Pay.ViewModel
+{
+    /// <summary>
+    /// Starts a UMS payment: mode 0 QR code, otherwise bank card.
+    /// </summary>
+    public class UmsPosPayViewModel : MisPosPayBaseViewModel
+    {
+
+        #region 构造函数
+        #endregion
+
+        public UmsPosPayViewModel(int mode, decimal payAmount, string title)
+            : base(mode, payAmount, title)
+        {
+        }
+
+        #region 方法
+
+        protected override void RunPosPayTask()
+        {
+            Task.Factory.StartNew(() =>
+                {
+                    // Fresh trace per payment; this is the value a later revoke would need.
+                    string trace = System.Guid.NewGuid().ToString("N");
+                    if (Mode == 0)
+                    {
+                        Result = Container.GetExportedValue<IPosService>().GetQuanMingPayPos().QrCodePay(trace, PayAmount);
+                    }
+                    else
+                    {
+                        Result = Container.GetExportedValue<IPosService>().GetQuanMingPayPos().BankCardPay(trace, PayAmount);
+                    }
+                  
+                    // Closes regardless of outcome; callers must inspect Result for success.
+                    CloseWindow();
+                });
+        }
+
+        #endregion
+    }
+}

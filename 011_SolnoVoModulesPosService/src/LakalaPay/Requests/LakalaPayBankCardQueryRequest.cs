@@ -1,0 +1,26 @@
+using SolnoVo.Modules.PosService.LakalaPay.Responses;
+
+namespace SolnoVo.Modules.PosService.LakalaPay.Requests
+{
+    /// <summary>
+    /// Bank card result query keyed only by OutId; amount and original fields go out blank or zero.
+    /// </summary>
+    class LakalaPayBankCardQueryRequest : LakalaPayRequestBase<LakalaPayResponse>
+    {
+        protected override string InternelAppType
+        {
+            get
+            {
+                return "";
+            }
+        }
+
+        protected override string InternelTrans
+        {
+            get
+            {
+                return TRANS_BANKCARD_QUERY;
+            }
+        }
+    }
+}
