@@ -7,7 +7,7 @@ using SolnoVo.Infrastructure.Helper;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 
 namespace SolnoVo.Modules.CardReaderService
 {

@@ -3,7 +3,7 @@ using SolnoVo.Contract.Interface.LogService;
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using System.Diagnostics;
 using System.Threading;
 namespace SolnoVo.Modules.CardReaderService

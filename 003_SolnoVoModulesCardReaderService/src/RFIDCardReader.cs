@@ -1,4 +1,4 @@
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.CardReaderService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Infrastructure.Helper;

@@ -14,7 +14,7 @@ using System.Linq;
 using System.Text;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Infrastructure.Extensions;

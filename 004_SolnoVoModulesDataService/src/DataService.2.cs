@@ -6,7 +6,7 @@ using System.Web;
 using System.Runtime.Caching;
 using SolnoVo.Contract;
 using SolnoVo.Contract.Common;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Models.Card;
 using SolnoVo.Contract.Models.Basic;

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Frame;
 using SolnoVo.Modules.DataService.Parameter;

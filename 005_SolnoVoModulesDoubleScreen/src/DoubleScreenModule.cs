@@ -10,7 +10,7 @@ using SolnoVo.Contract.Models.Member;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Modules.DoubleScreen.Model;
 using SolnoVo.Modules.DoubleScreen.View;
 using SolnoVo.Modules.DoubleScreen.ViewModel;

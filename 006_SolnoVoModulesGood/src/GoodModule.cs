@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.Frame;
 using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Infrastructure.Logs;

@@ -2,13 +2,13 @@ using System;
 
 using System.ComponentModel.Composition;
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Frame;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Infrastructure.Controls;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Modules.Login.More.View;
 using SolnoVo.Modules.Login.More.ViewModel;
 

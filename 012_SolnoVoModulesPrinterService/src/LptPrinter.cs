@@ -14,7 +14,7 @@ using SolnoVo.Contract.Interface.PrinterService;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.Extensions;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using System.Drawing;
 using System.IO.Ports;
 using SolnoVo.Contract.Models.Priter;

@@ -1,4 +1,4 @@
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.PrinterService;
 using SolnoVo.Contract.Models.Frame;

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Windows;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.CardReaderService;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Frame;
@@ -11,7 +11,7 @@ using SolnoVo.Contract.Models.More;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Modules.Main.View;
 using SolnoVo.Modules.Main.ViewModel;
 namespace SolnoVo.Modules.Main

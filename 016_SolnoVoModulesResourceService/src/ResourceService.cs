@@ -6,7 +6,7 @@ namespace SolnoVo.Modules.ResourceService {
     using System.ComponentModel.Composition;
     using System.Linq;
     using System.Windows;
-    using SolnoVo.Contract.Global;
+    using static SolnoVo.Contract.Global;
     using SolnoVo.Contract.Interface.DataService;
     using SolnoVo.Contract.Interface.LogService;
     using SolnoVo.Contract.Interface.Frame;

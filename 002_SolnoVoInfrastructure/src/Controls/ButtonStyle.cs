@@ -14,6 +14,8 @@ namespace SolnoVo.Infrastructure.Controls
         System,//透明系统样式
         Back,//返回按钮
         Close,//关闭按钮
+        Default,//对话框确认按钮
+        Cancel,//对话框取消按钮
     }
 
 }

@@ -291,7 +291,7 @@ namespace SolnoVo.Infrastructure.Controls
             // Invoke is synchronous, so the modal loop finishes and the result is captured before
             // this method returns. It can be called from any thread once the UI dispatcher is
             // initialised.
-            MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
+            GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
             {
                 if (buttonContents == null)
                 {
@@ -335,7 +335,7 @@ namespace SolnoVo.Infrastructure.Controls
 
         public static void ShowExceptionMessage(Exception ex)
         {
-            MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
+            GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
             {
                 string[] buttonContents = new string[] { Helper.ResourceHelper.ToResourceString("确定") };
                 LantatoDialog dialog = new LantatoDialog
@@ -356,7 +356,7 @@ namespace SolnoVo.Infrastructure.Controls
 
         public static void ShowApiMessage(Exception ex)
         {
-            MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
+            GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
             {
                 string[] buttonContents = new string[] { Helper.ResourceHelper.ToResourceString("确定") };
                 LantatoDialog dialog = new LantatoDialog
@@ -376,9 +376,9 @@ namespace SolnoVo.Infrastructure.Controls
         }
 
 
-        public static void ShowToastMessage(string text, LantatoDialogIcon lantatoDialogIcon)
+        public static void ShowToastMessage(string text, LantatoDialogIcon lantatoDialogIcon = LantatoDialogIcon.None)
         {
-            MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
+            GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
             {
                 // Only one toast is tracked at a time, so the previous one is closed before a new
                 // one is shown.
@@ -405,7 +405,7 @@ namespace SolnoVo.Infrastructure.Controls
             Task.Factory.StartNew(() =>
             {
                 System.Threading.Thread.Sleep(3000);
-                MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
+                GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                 {
                     // The toast is hidden, not closed. It is only closed when the next toast
                     // replaces it.
@@ -418,7 +418,7 @@ namespace SolnoVo.Infrastructure.Controls
 
         public static void ShowMutiToastMessage(string text, string subMessage1 = "", string subMessage2 = "", LantatoDialogIcon lantatoDialogIcon = LantatoDialogIcon.None)
         {
-            MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
+            GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
             {
                 if (ToastMessageDialog != null)
                     ToastMessageDialog.Close();
@@ -441,7 +441,7 @@ namespace SolnoVo.Infrastructure.Controls
             Task.Factory.StartNew(() =>
             {
                 System.Threading.Thread.Sleep(3000);
-                MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
+                GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                 {
                     ToastMessageDialog.Visibility = Visibility.Collapsed;
 
@@ -458,7 +458,7 @@ namespace SolnoVo.Infrastructure.Controls
         public static MessageBoxResult ShowMutiMessage(string text, string subMessage1 = "", string subMessage2 = "", string title = "", MessageBoxButton button = MessageBoxButton.OK, string[] buttonContents = null, Window owner = null, bool showCloseButton = true)
         {
             var messageBoxResult = MessageBoxResult.None;
-            MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
+            GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
             {
                 if (buttonContents == null)
                 {

@@ -15,6 +15,7 @@ namespace SolnoVo.Infrastructure.Controls
         Success,//成功
         Fail,//失败
         Warning,//警告
+        Information,//提示
     }
 
     /// <summary>

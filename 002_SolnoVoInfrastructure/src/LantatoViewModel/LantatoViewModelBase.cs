@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Infrastructure.LantatoViewModel
 {

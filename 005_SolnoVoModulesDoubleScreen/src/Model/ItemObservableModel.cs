@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Contract.Models.Ticket;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Modules.DoubleScreen.Model
 {

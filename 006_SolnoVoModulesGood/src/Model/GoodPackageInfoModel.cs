@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SolnoVo.Contract.Models.Good;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Modules.Good.Model
 {

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Infrastructure.Controls;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using System.ComponentModel.Composition;
 using SolnoVo.Modules.Good.ViewModel;
 using SolnoVo.Infrastructure.Extensions;

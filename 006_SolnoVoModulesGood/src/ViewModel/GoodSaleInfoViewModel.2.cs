@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;
@@ -11,7 +11,7 @@ using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using SolnoVo.Infrastructure.Logs;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Threading.Tasks;
 using SolnoVo.Contract.CustomException;
 

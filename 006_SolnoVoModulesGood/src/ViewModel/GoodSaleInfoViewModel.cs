@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;
@@ -9,7 +9,7 @@ using SolnoVo.Contract.Interface.PrinterService;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using SolnoVo.Contract.Models.Good;

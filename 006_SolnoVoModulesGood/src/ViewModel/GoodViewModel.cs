@@ -1,5 +1,5 @@
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;
@@ -9,8 +9,8 @@ using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Modules.Good.Converter;
 using SolnoVo.Modules.Good.View;
@@ -186,7 +186,7 @@ namespace SolnoVo.Modules.Good.ViewModel
         {
             get
             {
-                return new Infrastructure.MvvmLight.Command.RelayCommand(OnQueryGoodInfoCommand);
+                return new GalaSoft.MvvmLight.CommandWpf.RelayCommand(OnQueryGoodInfoCommand);
             }
         }
 
@@ -194,7 +194,7 @@ namespace SolnoVo.Modules.Good.ViewModel
         {
             get
             {
-                return new Infrastructure.MvvmLight.Command.RelayCommand<GoodsInfoModel>(OnSelectedGoodInfoCommand);
+                return new GalaSoft.MvvmLight.CommandWpf.RelayCommand<GoodsInfoModel>(OnSelectedGoodInfoCommand);
             }
         }
 
@@ -202,7 +202,7 @@ namespace SolnoVo.Modules.Good.ViewModel
         {
             get
             {
-                return new Infrastructure.MvvmLight.Command.RelayCommand(OnQueryGoodCommand, OnCanQueryGoodCommand);
+                return new GalaSoft.MvvmLight.CommandWpf.RelayCommand(OnQueryGoodCommand, OnCanQueryGoodCommand);
             }
         }
 

@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SolnoVo.Modules.Good.Model;
-using SolnoVo.Infrastructure.MvvmLight.Command;
-using SolnoVo.Contract.Global;
+using GalaSoft.MvvmLight.CommandWpf;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Contract.CustomException;
@@ -206,7 +206,7 @@ namespace SolnoVo.Modules.Good.ViewModel
 
                     // CanExecute is re-checked on the UI thread because this setter is reached
                     // from the worker thread that loads the package.
-                    Infrastructure.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(CommandManager.InvalidateRequerySuggested));
+                    GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher.Invoke(new Action(CommandManager.InvalidateRequerySuggested));
                 }
             }
             get { return _goodPackageInfoModel; }

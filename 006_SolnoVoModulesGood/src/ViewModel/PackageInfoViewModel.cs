@@ -1,10 +1,10 @@
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Modules.Good.Model;
 using System;
 using System.Collections.Generic;

@@ -13,10 +13,10 @@ using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Modules.Good.Converter;
 using SolnoVo.Contract.CustomException;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Threading.Tasks;
 using SolnoVo.Infrastructure.Helper;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.Threading;
 namespace SolnoVo.Modules.Good.ViewModel
 {
     /// <summary>

@@ -1,6 +1,6 @@
 using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Collections.Generic;
 using System.Windows.Input;
 

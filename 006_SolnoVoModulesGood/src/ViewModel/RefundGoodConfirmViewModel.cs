@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using SolnoVo.Contract;
 using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Infrastructure.Helper;
 namespace SolnoVo.Modules.Good.ViewModel
 {

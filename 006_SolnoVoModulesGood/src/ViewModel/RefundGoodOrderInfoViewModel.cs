@@ -15,11 +15,11 @@ using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Contract;
 using SolnoVo.Contract.CustomException;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Threading.Tasks;
 using SolnoVo.Modules.Good.View;
 using SolnoVo.Infrastructure.Helper;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.Threading;
 namespace SolnoVo.Modules.Good.ViewModel
 {
     /// <summary>

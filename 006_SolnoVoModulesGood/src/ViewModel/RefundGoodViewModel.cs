@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using SolnoVo.Contract;
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;
@@ -17,8 +17,8 @@ using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Modules.Good.View;
 
 namespace SolnoVo.Modules.Good.ViewModel

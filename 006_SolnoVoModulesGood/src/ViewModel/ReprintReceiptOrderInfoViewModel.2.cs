@@ -8,7 +8,7 @@ using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Contract.CustomException;
 using System.Threading.Tasks;
 

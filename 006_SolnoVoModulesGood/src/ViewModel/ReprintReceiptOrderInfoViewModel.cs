@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using SolnoVo.Contract;
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.PrinterService;
@@ -11,7 +11,7 @@ using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace SolnoVo.Modules.Good.ViewModel
 {

@@ -6,7 +6,7 @@ using System.Windows.Input;
 using System.Collections.Generic;
 using SolnoVo.Contract;
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Helper;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
@@ -17,7 +17,7 @@ using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Modules.Good.View;
 using SolnoVo.Modules.Good.ViewModel;
 

@@ -6,7 +6,7 @@ using SolnoVo.Contract.Models.Frame;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace SolnoVo.Modules.Good.ViewModel
 {

@@ -12,8 +12,8 @@ using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Modules.Login.More.View;
 
 namespace SolnoVo.Modules.Login.More.ViewModel

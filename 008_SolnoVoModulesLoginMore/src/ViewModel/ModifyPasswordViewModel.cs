@@ -7,7 +7,7 @@ using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using System.Windows;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace SolnoVo.Modules.Login.More.ViewModel
 {

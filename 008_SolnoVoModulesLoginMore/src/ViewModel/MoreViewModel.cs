@@ -1,6 +1,6 @@
 using SolnoVo.Contract;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Modules.Login.More.View;

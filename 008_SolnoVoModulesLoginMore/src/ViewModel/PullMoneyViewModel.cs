@@ -7,12 +7,12 @@ using SolnoVo.Infrastructure.LantatoViewModel;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Modules.Login.More.View;
 using SolnoVo.Contract.Interface.DataService;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using System.Threading.Tasks;
 using SolnoVo.Contract.Interface.Modules;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Contract.Interface.LogService;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.Threading;
 
 namespace SolnoVo.Modules.Login.More.ViewModel
 {

@@ -13,7 +13,7 @@ using SolnoVo.Contract.Models.Member;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace SolnoVo.Modules.Member.ViewModel
 {

@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Threading.Tasks;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using SolnoVo.Contract.Interface.DataService;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows.Input;
 using System.Text.RegularExpressions;
 using SolnoVo.Infrastructure.Helper;

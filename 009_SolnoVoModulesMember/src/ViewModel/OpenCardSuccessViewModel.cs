@@ -1,10 +1,10 @@
 namespace SolnoVo.Modules.Member.ViewModel
 {
-    using SolnoVo.Contract.Global;
+    using static SolnoVo.Contract.Global;
     using SolnoVo.Contract.Interface.Modules;
     using SolnoVo.Infrastructure.Helper;
     using SolnoVo.Infrastructure.LantatoViewModel;
-    using SolnoVo.Infrastructure.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using System.Windows.Input;
 
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure.Helper;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Modules.Pay.Model
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Linq.Expressions;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Modules.Pay.Model
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using SolnoVo.Infrastructure.Helper;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Modules.Pay.Model
 {

@@ -2,7 +2,7 @@ using System.Linq.Expressions;
 using SolnoVo.Contract.Models.Member;
 using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Infrastructure.Helper;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Modules.Pay.Model
 {

@@ -1,6 +1,6 @@
 using System.Linq.Expressions;
 using SolnoVo.Contract.Models.Pay;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Modules.Pay.Model
 {

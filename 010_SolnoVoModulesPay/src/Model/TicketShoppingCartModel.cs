@@ -5,7 +5,7 @@ using System.Linq;
 using SolnoVo.Contract.Models.Cinema;
 using SolnoVo.Contract.Models.Hall;
 using SolnoVo.Contract.Models.Ticket;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Modules.Pay.Model
 {

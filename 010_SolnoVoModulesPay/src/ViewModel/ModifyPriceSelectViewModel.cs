@@ -1,5 +1,5 @@
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace SolnoVo.Modules.Pay.ViewModel
 {

@@ -9,7 +9,7 @@ using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Modules.Pay.Model;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Infrastructure.Controls;

@@ -10,7 +10,7 @@ using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Modules.Pay.Model;
 
 namespace SolnoVo.Modules.Pay.ViewModel

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.EnumerationMapping;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.MessageCenter;
@@ -23,7 +23,7 @@ using SolnoVo.Infrastructure.Event;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoEvents;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Modules.Pay.Model;
 
 using MessageBoxResult = System.Windows.MessageBoxResult;

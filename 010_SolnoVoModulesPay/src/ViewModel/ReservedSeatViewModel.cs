@@ -1,7 +1,7 @@
 using SolnoVo.Contract;
 using SolnoVo.Contract.CustomException;
 using SolnoVo.Contract.Enum;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Models.Ticket;
@@ -9,7 +9,7 @@ using SolnoVo.Contract.Service;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Modules.Pay.Model;
 using System;
 using System.Linq;

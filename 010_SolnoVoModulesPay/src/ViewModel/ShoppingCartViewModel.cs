@@ -13,8 +13,8 @@ using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Contract.Common;
-using SolnoVo.Contract.Global;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using static SolnoVo.Contract.Global;
+using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Models.Member;
@@ -23,7 +23,7 @@ using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Threading;
+using GalaSoft.MvvmLight.Threading;
 
 namespace SolnoVo.Modules.Pay.ViewModel
 {

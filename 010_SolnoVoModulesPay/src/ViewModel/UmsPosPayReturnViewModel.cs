@@ -1,5 +1,5 @@
 using System.Windows;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.PosService;
 using SolnoVo.Contract.Models.Pos;
@@ -9,7 +9,7 @@ using System;
 using System.Windows.Input;
 using System.Threading.Tasks;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace SolnoVo.Modules.Pay.ViewModel
 {

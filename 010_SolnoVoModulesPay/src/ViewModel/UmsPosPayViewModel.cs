@@ -1,4 +1,4 @@
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.PosService;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Modules.Pay.View;

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.PosService;
 using SolnoVo.Contract.Models.Pos;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.CustomException;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Modules.PosService.LakalaPay.Requests;

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.PosService;
 using SolnoVo.Contract.Models.Pos;

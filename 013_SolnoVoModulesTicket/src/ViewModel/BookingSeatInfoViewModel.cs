@@ -15,7 +15,7 @@ using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Modules.Ticket.Model;
 using SolnoVo.Modules.Ticket.View;
 

@@ -1,11 +1,11 @@
 using SolnoVo.Contract;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.CustomException;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;

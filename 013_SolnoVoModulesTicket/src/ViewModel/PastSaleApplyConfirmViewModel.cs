@@ -3,7 +3,7 @@ using System.Windows.Input;
 using SolnoVo.Contract.Models.Frame;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Infrastructure.LantatoViewModel;
-using SolnoVo.Infrastructure.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace SolnoVo.Modules.Ticket.ViewModel
 {

@@ -41,27 +41,27 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         {
             // Each getter returns a new RelayCommand, so a binding that reads it twice gets two
             // distinct instances; the can-execute check queries user rights on every evaluation.
-            get { return new Infrastructure.MvvmLight.Command.RelayCommand(OnPickTicketCommand, OnCanPickTicketCommand); }
+            get { return new GalaSoft.MvvmLight.CommandWpf.RelayCommand(OnPickTicketCommand, OnCanPickTicketCommand); }
         }
 
         public ICommand ReleaseSeatCommand
         {
-            get { return new Infrastructure.MvvmLight.Command.RelayCommand(OnReleaseSeatCommand, OnCanReleaseSeatCommand); }
+            get { return new GalaSoft.MvvmLight.CommandWpf.RelayCommand(OnReleaseSeatCommand, OnCanReleaseSeatCommand); }
         }
 
         public ICommand ReleaseOrderCommand
         {
-            get { return new Infrastructure.MvvmLight.Command.RelayCommand(OnReleaseOrderCommand, OnCanReleaseOrderCommand); }
+            get { return new GalaSoft.MvvmLight.CommandWpf.RelayCommand(OnReleaseOrderCommand, OnCanReleaseOrderCommand); }
         }
 
         public ICommand ReleaseScheduleSeatCommand
         {
-            get { return new Infrastructure.MvvmLight.Command.RelayCommand(OnReleaseScheduleSeatCommand, OnCanReleaseScheduleSeatCommand); }
+            get { return new GalaSoft.MvvmLight.CommandWpf.RelayCommand(OnReleaseScheduleSeatCommand, OnCanReleaseScheduleSeatCommand); }
         }
 
         public ICommand LockOrderSeatCommand
         {
-            get { return new Infrastructure.MvvmLight.Command.RelayCommand(OnLockOrderSeatCommand, OnCanLockOrderSeatCommand); }
+            get { return new GalaSoft.MvvmLight.CommandWpf.RelayCommand(OnLockOrderSeatCommand, OnCanLockOrderSeatCommand); }
         }
 
         public SeatViewModel SeatViewModel { get; set; }

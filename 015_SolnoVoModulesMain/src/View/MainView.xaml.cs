@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using SolnoVo.Contract;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Helper;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;

@@ -3,7 +3,7 @@ namespace SolnoVo.Contract.Models.Good
     using SolnoVo.Contract.Models.Pay;
     using SolnoVo.Infrastructure.Assist;
     using SolnoVo.Infrastructure.Helper;
-    using SolnoVo.Infrastructure.MvvmLight;
+    using GalaSoft.MvvmLight;
     using System;
     using System.Collections.Generic;
     using System.Linq;

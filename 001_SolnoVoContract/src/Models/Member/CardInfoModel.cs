@@ -1,5 +1,5 @@
 using SolnoVo.Contract.Models.Good;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 using SolnoVo.Infrastructure.Helper;
 
 using System;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SolnoVo.Infrastructure.MvvmLight;
+using GalaSoft.MvvmLight;
 
 namespace SolnoVo.Contract.Models.More
 {

@@ -4,7 +4,7 @@ using System.Drawing.Printing;
 using System.Linq;
 using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.PrinterService;
 using SolnoVo.Contract.Models.Ticket;

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows;
 using System.IO.Ports;
 using System.Collections.Generic;
-using SolnoVo.Contract.Global;
+using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Good;
