@@ -1,0 +1,9 @@
+using Xunit;
+namespace SolnoVo.Tests
+{
+    public class SmokeTest
+    {
+        [Fact]
+        public void Runs() { Assert.True(true); }
+    }
+}
