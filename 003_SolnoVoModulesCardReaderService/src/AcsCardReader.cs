@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.CardReaderService
             int port,
             int baudRate)
             : base(
-            ReaderType.ICCard,
+            ReaderType.IC,
             ResourceHelper.ToResourceString("龙杰读卡器"),
             6,
             rwMode,

@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.CardReaderService
             int port,
             int baudRate)
             : base(
-            ReaderType.ICCard,
+            ReaderType.IC,
             ResourceHelper.ToResourceString("创自读卡器CRT603"),
             8,
             rwMode,

@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.CardReaderService
             int port,
             int baudRate)
             : base(
-            ReaderType.ICCard,
+            ReaderType.IC,
             ResourceHelper.ToResourceString("D8读卡器"),
             4,
             rwMode,

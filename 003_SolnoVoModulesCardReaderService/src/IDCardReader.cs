@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.CardReaderService
         {
             get
             {
-                return ReaderType.IDCard;
+                return ReaderType.ID;
             }
         }
 
@@ -38,7 +38,7 @@ namespace SolnoVo.Modules.CardReaderService
         {
             get
             {
-                return IDCardReaderType.身份证阅读器;
+                return IDCardReaderType.ID;
             }
         }
 

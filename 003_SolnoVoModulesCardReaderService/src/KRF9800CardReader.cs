@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.CardReaderService
             int port,
             int baudRate)
             : base(
-            ReaderType.ICCard,
+            ReaderType.IC,
             ResourceHelper.ToResourceString("KRF9800读卡器"),
             1,
             rwMode,

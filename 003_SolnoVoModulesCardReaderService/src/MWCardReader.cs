@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.CardReaderService
             int port,
             int baudRate)
             : base(
-            ReaderType.ICCard,
+            ReaderType.IC,
             ResourceHelper.ToResourceString("明华读卡器"),
             3,
             rwMode,

@@ -76,7 +76,7 @@ namespace SolnoVo.Modules.CardReaderService
         {
             get 
             {
-                return ReaderType.IDCard;
+                return ReaderType.ID;
             }
         }
 
@@ -98,7 +98,7 @@ namespace SolnoVo.Modules.CardReaderService
         {
             get 
             {
-                return IDCardReaderType.IC;
+                return IDCardReaderType.RFID;
             }
         }
         #endregion

@@ -399,9 +399,9 @@ namespace SolnoVo.Modules.PosService.QuanMingPay
             IniHelper.WriteValue("TERMINF", "CONNTYPE", "1", configFile);
             IniHelper.WriteValue("TERMINF", "CONNSWITCH", "0", configFile);
             IniHelper.WriteValue("TERMINF", "TIMEOUT", "120", configFile);
-            IniHelper.WriteValue("TERMINF", "PIN_COM", "16“、", configFile);
-            IniHelper.WriteValue("TERMINF", "PIN_BAND", "1“、", configFile);
-            IniHelper.WriteValue("TERMINF", "PIN_XOR", "0“、", configFile);
+            IniHelper.WriteValue("TERMINF", "PIN_COM", "16", configFile);
+            IniHelper.WriteValue("TERMINF", "PIN_BAND", "1", configFile);
+            IniHelper.WriteValue("TERMINF", "PIN_XOR", "0", configFile);
         }
 
 

@@ -29,7 +29,12 @@ namespace SolnoVo.Contract.Interface.CardReaderService
         /// <summary>
         /// RFID身份证阅读器
         /// </summary>
-        RFID
+        RFID,
+
+        /// <summary>
+        /// IC卡阅读器
+        /// </summary>
+        ICCard
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ namespace SolnoVo.Modules.PosService.LakalaPay.Requests
         /// <summary>
         /// 描述应用类型，安卓应用或者PC应用
         /// </summary>
-        protected abstract string InternelAppType { get; }
+        protected virtual string InternelAppType { get { return ""; } }
 
         /// <summary>
         /// 交易类型
