@@ -1,0 +1,44 @@
+using System.IO;
+using System.Reflection;
+using SolnoVo.Contract.Interface.DataService;
+using SolnoVo.Contract.Interface.PosService;
+using SolnoVo.Contract.Models.More;
+using SolnoVo.Modules.PosService.LakalaPay;
+using SolnoVo.Modules.PosService.QuanMingPay;
+using SolnoVo.Tests.CardReaderService;
+using Xunit;
+using static SolnoVo.Contract.Global;
+
+namespace SolnoVo.Tests.PosService
+{
+    [Collection("Global")]
+    public class PosServiceTest
+    {
+        [Fact]
+        public void PosService_IsExportedAndHandsOutOneOfEachPos()
+        {
+            CardReaderServiceSettings.UseContainer(typeof(Modules.PosService.PosService));
+            var driver = Path.Combine(Path.GetTempPath(), "SolnoVoNoPosDriver");
+            Container.GetExportedValue<IDataService>().SetUserSettingModel(new UserSettingModel { QuanMingPayPosDriver = driver });
+            try
+            {
+                var posService = Container.GetExportedValue<IPosService>();
+                Assert.Same(posService, Container.GetExportedValue<IPosService>());
+
+                var quanMing = posService.GetQuanMingPayPos();
+                Assert.IsType<QuanMingPayPos>(quanMing);
+                Assert.Same(quanMing, posService.GetQuanMingPayPos());
+                Assert.Equal(driver, typeof(QuanMingPayPos).GetField("_driverPath", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(quanMing));
+
+                var lakala = posService.GetLakalaPayPos();
+                Assert.IsType<LakalaPayPos>(lakala);
+                Assert.Same(lakala, posService.GetLakalaPayPos());
+            }
+            finally
+            {
+                Container.GetExportedValue<IDataService>().SetUserSettingModel(new UserSettingModel());
+                File.Delete(CardReaderServiceSettings.File);
+            }
+        }
+    }
+}
