@@ -131,11 +131,11 @@ namespace SolnoVo.Modules.Main
         {
             switch (type)
             {
-                case ReaderType.ICCard:
-                    _mainViewModel.MediaType = ReaderType.ICCard.ToString();
+                case ReaderType.IC:
+                    _mainViewModel.MediaType = "ICCard";
                     break;
-                case ReaderType.IDCard:
-                    _mainViewModel.MediaType = ReaderType.IDCard.ToString();
+                case ReaderType.ID:
+                    _mainViewModel.MediaType = "IDCard";
                     break;
                 // Any reader type other than IC or ID card is shown with fixed text.
                 default:

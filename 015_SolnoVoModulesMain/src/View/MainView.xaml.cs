@@ -8,7 +8,6 @@ using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using SolnoVo.Contract;
 using static SolnoVo.Contract.Global;
-using SolnoVo.Contract.Helper;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;
@@ -137,6 +136,17 @@ namespace SolnoVo.Modules.Main.View
         private void UserLantatoComboBox_OnMouseMove(object sender, System.Windows.Input.MouseEventArgs e)
         {
 
+        }
+
+        private void LockPasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((ViewModel.MainViewModel)DataContext).Password = LockPasswordBox.Password;
+        }
+
+        private void LockPanel_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            // 每次锁定都从空密码开始
+            LockPasswordBox.Clear();
         }
 
         private void LantatoWindow_Loaded(object sender, RoutedEventArgs e)

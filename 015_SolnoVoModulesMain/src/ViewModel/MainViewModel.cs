@@ -362,7 +362,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             {
                 // Opens the view for this key only when authorised. An unauthorised press does
                 // nothing.
-                bool flag = Global.Container.GetExportedValue<Contract.Interface.Modules.ILoginModule>().CheckAuthorization("POS_OTHERS_TICKET_PICK", false, null);
+                bool flag = Global.Container.GetExportedValue<Contract.Interface.Modules.ILoginModule>().CheckAuthorization("POS_OTHERS_TICKET_REFUND", false, null);
                 if (flag)
                 {
                     object refundTicketView = Global.Container.GetExportedValue<ITicketModule>().GetRefundTicketView(null);
@@ -373,7 +373,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             }
             case Key.F6:
             {
-                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_TICKET_REFUND");
+                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_TICKET_PICK");
                 if (flag)
                 {
                     return;
@@ -1322,9 +1322,9 @@ namespace SolnoVo.Modules.Main.ViewModel
             {
                 ReaderType readerType = cardReader.ReaderType;
                 ReaderType readerType2 = readerType;
-                if (readerType2 != ReaderType.ICCardReader)
+                if (readerType2 != ReaderType.IC)
                 {
-                    if (readerType2 == ReaderType.IDCardReader)
+                    if (readerType2 == ReaderType.ID)
                     {
                         result = "IDCard";
                         return result;

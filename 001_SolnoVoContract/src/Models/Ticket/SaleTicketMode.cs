@@ -17,6 +17,11 @@ namespace SolnoVo.Contract.Models.Ticket
         /// <summary>
         /// 预约票
         /// </summary>
-        Booking =2
+        Booking =2,
+
+        /// <summary>
+        /// 未处于售票模式（离开影票页）
+        /// </summary>
+        None = -1
     }
 }
