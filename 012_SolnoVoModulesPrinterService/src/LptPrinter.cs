@@ -9,7 +9,6 @@ using SolnoVo.Contract.Models.More;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Contract.Models.Basic;
-using SolnoVo.Contract.Models.Printer;
 using SolnoVo.Contract.Interface.PrinterService;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Infrastructure.Helper;
@@ -680,7 +679,7 @@ namespace SolnoVo.Modules.PrinterService
                 var type = "";
                 // "订货" for reserve orders, "销售" otherwise. This is then replaced by "退货" when
                 // isRefund is set, and by "取货" when isPickGood is set.
-                type = goodOrderInfoModel.OrderType == SaleGoodMode.Reserve ? "订货" : "销售";
+                type = goodOrderInfoModel.OrderType == SaleGoodMode.Order ? "订货" : "销售";
                 if (isRefund)
                 {
                     type = "退货";
@@ -701,7 +700,7 @@ namespace SolnoVo.Modules.PrinterService
                 TicketLayoutElementValue = TicketLayoutElementValue + LF;
 
                 // The pickup code is printed only for reserve orders.
-                if (goodOrderInfoModel.OrderType == SaleGoodMode.Reserve)
+                if (goodOrderInfoModel.OrderType == SaleGoodMode.Order)
                 {
                     TicketLayoutElementValue = TicketLayoutElementValue + _leftText + "取货号：" + goodOrderInfoModel.PickupCode;
                     TicketLayoutElementValue = TicketLayoutElementValue + LF;
@@ -875,7 +874,7 @@ namespace SolnoVo.Modules.PrinterService
 
                
                 var type = "";
-                type = goodOrderInfoModel.OrderType == SaleGoodMode.Reserve ? "订货" : "销售";
+                type = goodOrderInfoModel.OrderType == SaleGoodMode.Order ? "订货" : "销售";
                 if (isRefund)
                 {
                     type = "退货";
@@ -895,7 +894,7 @@ namespace SolnoVo.Modules.PrinterService
                 TicketLayoutElementValue = TicketLayoutElementValue + "单号：" + goodOrderInfoModel.OrderId;
                 TicketLayoutElementValue = TicketLayoutElementValue + LF;
 
-                if (goodOrderInfoModel.OrderType == SaleGoodMode.Reserve)
+                if (goodOrderInfoModel.OrderType == SaleGoodMode.Order)
                 {
                     TicketLayoutElementValue = TicketLayoutElementValue + "取货号：" + goodOrderInfoModel.PickupCode;
                     TicketLayoutElementValue = TicketLayoutElementValue + LF;
@@ -1236,7 +1235,7 @@ namespace SolnoVo.Modules.PrinterService
                 // Only the balance line uses the tab-position form; the lines around it are plain
                 // text.
                 TicketLayoutElementValue = TicketLayoutElementValue +  LptHelper.Set_Distance(0);
-                if (memberPrintModel.CardType == CardTypeEnum.Times.ToString())
+                if (memberPrintModel.CardType == CardTypeEnum.METER.ToString())
                 {
                     TicketLayoutElementValue = TicketLayoutElementValue  + "\t" + _leftText + "剩余次数:" + memberPrintModel.UsefulBenTickets + "次";
                 }
@@ -1326,7 +1325,7 @@ namespace SolnoVo.Modules.PrinterService
                 TicketLayoutElementValue = TicketLayoutElementValue + LF;
                 // The balance is left off when the new card is a count card or a benefit card. The
                 // amount printed comes from the old card.
-                if (newCardInfoModel.CardType != CardTypeEnum.Times && newCardInfoModel.CardType != CardTypeEnum.Interests)
+                if (newCardInfoModel.CardType != CardTypeEnum.METER && newCardInfoModel.CardType != CardTypeEnum.BENEFIT)
                 {
                     TicketLayoutElementValue = TicketLayoutElementValue + _leftText + "卡余额:" + oldCardInfoModel.Balance + "元";
                     TicketLayoutElementValue = TicketLayoutElementValue + LF;
@@ -1720,13 +1719,8 @@ namespace SolnoVo.Modules.PrinterService
         /// </summary>
         private byte[] get_CashBoxCommand()
         {
-            string ESC = Convert.ToChar(0x1B).ToString();
-            string GS = Convert.ToChar(0x1D).ToString();
-            string LF = Convert.ToChar(0x0A).ToString();
-            string FS = Convert.ToChar(0x1C).ToString();
-            var TicketLayoutElementValue = "";
-            TicketLayoutElementValue = ESC + "p" + Convert.ToChar(0) + Convert.ToChar(60) + Convert.ToChar(255);
-            return System.Text.Encoding.GetEncoding("GB2312").GetBytes(TicketLayoutElementValue);
+            // Built as bytes directly: GB2312 has no character for 255.
+            return new byte[] { 0x1B, (byte)'p', 0, 60, 255 };
         }
         #endregion
     }

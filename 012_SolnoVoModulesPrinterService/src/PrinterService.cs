@@ -47,7 +47,7 @@ namespace SolnoVo.Modules.PrinterService
             // comes first: EPSON, then the other-parallel entry, then STAR-786, then the installed
             // queues.
             list.Insert(0, new PrinterNameModel { Name = "STAR-786", PrinterType = PrinterType.Order, PortType = PortType.LPT });
-            list.Insert(0, new PrinterNameModel { Name = "其他并口打印机", PrinterType = PrinterType.Order, PortType = PortType.USB });
+            list.Insert(0, new PrinterNameModel { Name = "其他并口打印机", PrinterType = PrinterType.Order, PortType = PortType.LPT });
             list.Insert(0, new PrinterNameModel { Name = "EPSON TM-T88 RECEIPT", PrinterType = PrinterType.Order, PortType = PortType.USB });
             return list;
         }
@@ -223,9 +223,9 @@ namespace SolnoVo.Modules.PrinterService
         {
             return new List<KeyValueModel>() 
             {
-                 new KeyValueModel() {Key = CashBoxType.NULL.ToString(),Value=ResourceHelper.ToResourceString("不使用钱箱")},
-                 new KeyValueModel() {Key = CashBoxType.GoodPrinter.ToString(), Value = ResourceHelper.ToResourceString("连接卖品打印机")},
-                 new KeyValueModel() {Key = CashBoxType.TicketPrinter.ToString(), Value =  ResourceHelper.ToResourceString("连接影票打印机")}
+                 new KeyValueModel() {Key = CashBoxType.NoUseCashBox.ToString(),Value=ResourceHelper.ToResourceString("不使用钱箱")},
+                 new KeyValueModel() {Key = CashBoxType.GoodCashBox.ToString(), Value = ResourceHelper.ToResourceString("连接卖品打印机")},
+                 new KeyValueModel() {Key = CashBoxType.TicketCashBox.ToString(), Value =  ResourceHelper.ToResourceString("连接影票打印机")}
             };
         }
 
@@ -245,11 +245,11 @@ namespace SolnoVo.Modules.PrinterService
                 {
                     switch (userSetting.CashBox.Key)
                     {
-                        case CashBoxType.GoodPrinter:
+                        case CashBoxType.GoodCashBox:
                             // A new printer is built from the current settings on each open, so
                             // any settings changed since the last call take effect.
                             return CreateGoodPrinter().OpenCashBox();
-                        case CashBoxType.TicketPrinter:
+                        case CashBoxType.TicketCashBox:
                             return CreateTicketPrinter().OpenCashBox();
                     }
                 }
@@ -281,9 +281,9 @@ namespace SolnoVo.Modules.PrinterService
             {
                 switch (cashBoxType)
                 {
-                    case CashBoxType.GoodPrinter:
+                    case CashBoxType.GoodCashBox:
                         return CreateGoodPrinter().OpenCashBox();
-                    case CashBoxType.TicketPrinter:
+                    case CashBoxType.TicketCashBox:
                         return CreateTicketPrinter().OpenCashBox();
                 }
             }

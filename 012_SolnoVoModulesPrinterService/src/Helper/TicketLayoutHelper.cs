@@ -23,7 +23,7 @@ namespace SolnoVo.Modules.PrinterService.Helper
         /// <param name="ticketInfo"></param>
         /// <param name="ticketLayoutModels"></param>
         /// <returns></returns>
-        public static List<TicketLayoutModel> GetTicketLayout(string printerType, bool isPrintTestMode, TicketOrderInfo ticketOrderInfo, TicketInfo ticketInfo, List<TicketLayoutModel> ticketLayoutModels)
+        public static List<TicketLayoutModel> GetTicketLayout(string printerType, bool isPrintTestMode, TicketOrderInfo ticketOrderInfo, TicketInfo ticketInfo, List<TicketLayoutModel> ticketLayoutModels = null)
         {
             // The relative file name resolves against the process's current working directory, not
             // the assembly folder.
@@ -169,7 +169,7 @@ namespace SolnoVo.Modules.PrinterService.Helper
                     case TicketLayoutElement.CinemaShortName:
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketOrderInfo.ShortName);
                         break;
-                    case TicketLayoutElement.Seat:
+                    case TicketLayoutElement.SeatCode:
                         // For unallocated seating the element text is overwritten completely, so
                         // any label in the layout text is lost.
                         if (ticketOrderInfo.IsAllocated)
@@ -193,19 +193,19 @@ namespace SolnoVo.Modules.PrinterService.Helper
                         }
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketOrderInfo.FilmName + start);
                         break;
-                    case TicketLayoutElement.Hall:
+                    case TicketLayoutElement.HallName:
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketOrderInfo.HallName);
                         break;
                     case TicketLayoutElement.TicketNo:
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketInfo.TicketNo);
                         break;
-                    case TicketLayoutElement.AgencyFee:
+                    case TicketLayoutElement.OnlineFee:
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketInfo.AgentFee.ToString());
                         break;
-                    case TicketLayoutElement.SectionName:
+                    case TicketLayoutElement.HallSection:
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketInfo.SectionName);
                         break;
-                    case TicketLayoutElement.Seller:
+                    case TicketLayoutElement.TicketSeller:
                         // When Seller is null the "{0}" placeholder is left in the printed text.
                         if (ticketOrderInfo.Seller != null)
                         {
@@ -215,30 +215,30 @@ namespace SolnoVo.Modules.PrinterService.Helper
                     case TicketLayoutElement.TicketPrice:
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketInfo.Price.ToString());
                         break;
-                    case TicketLayoutElement.ExtraCharge:
-                        // ExtraCharge is service fee plus channel fee only. For example, 3 + 1
+                    case TicketLayoutElement.ServiceFee:
+                        // ServiceFee is service fee plus channel fee only. For example, 3 + 1
                         // prints "4".
                         x.ElementValue = x.ElementValue.Replace("{0}", (ticketInfo.ServiceFee + ticketInfo.ChannelFee).ToString());
                         break;
-                    case TicketLayoutElement.TicketQrCode:
+                    case TicketLayoutElement.QRCode:
                         // The QR element always takes InfoCode as its whole value, whatever text
                         // the layout held.
                         x.ElementValue = ticketInfo.InfoCode;
                         break;
                     case TicketLayoutElement.PlayTime:
-                        // Full date and minute, e.g. "2024-01-05 19:30" style; PlayTimeHMS below
+                        // Full date and minute, e.g. "2024-01-05 19:30" style; ShowTime below
                         // prints only the "HH:mm" part.
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"));
                         break;
-                    case TicketLayoutElement.PlayTimeHMS:
+                    case TicketLayoutElement.ShowTime:
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketOrderInfo.StartDateTime.ToString("HH:mm"));
                         break;
-                    case TicketLayoutElement.DateTimeNow:
-                        // DateTimeNow shows the order's creation time, not the clock at print
+                    case TicketLayoutElement.SellingTime:
+                        // SellingTime shows the order's creation time, not the clock at print
                         // time.
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"));
                         break;
-                    case TicketLayoutElement.TicketTypeName:
+                    case TicketLayoutElement.TicketType:
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketInfo.TicketTypeName);
                         break;
                     case TicketLayoutElement.FilmDimensional:
@@ -275,11 +275,11 @@ namespace SolnoVo.Modules.PrinterService.Helper
                         x.ElementValue = x.ElementValue.Replace("{0}", SeatType);
                         break;
                     case TicketLayoutElement.PayServiceFee:
-                        // PayServiceFee adds the agent fee to ExtraCharge. For example, 3 + 1 + 2
+                        // PayServiceFee adds the agent fee to ServiceFee. For example, 3 + 1 + 2
                         // prints "6".
                         x.ElementValue = x.ElementValue.Replace("{0}", (ticketInfo.ServiceFee + ticketInfo.ChannelFee + ticketInfo.AgentFee).ToString());
                         break;
-                    case TicketLayoutElement.ChannelType:
+                    case TicketLayoutElement.SaleChannel:
                         x.ElementValue = x.ElementValue.Replace("{0}", ticketOrderInfo.ChannelType);
                         break;
                     case TicketLayoutElement.SerialNo:
@@ -313,21 +313,21 @@ namespace SolnoVo.Modules.PrinterService.Helper
             {
                 ticketLayoutModels = new List<TicketLayoutModel>
                 {
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=20,Y=18,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=20,Y=18,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.PlayTime,Font="",FontSize=1,X=130,Y=14,Width=70,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.FilmName, Element=TicketLayoutElement.FilmName,Font="",FontSize=1,X=25,Y=55,Width=120,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=222,Y=50,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=222,Y=50,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.Price+"元".ToResourceString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=1,X=150,Y=88,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.PlayTimeHMS,Font="",FontSize=1,X=220,Y=94,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.ShowTime,Font="",FontSize=1,X=220,Y=94,Width=100,Height=32 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketTypeName,Font="",FontSize=1,X=22,Y=110,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketType,Font="",FontSize=1,X=22,Y=110,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=(ticketInfo.ServiceFee + ticketInfo.ChannelFee+ticketInfo.AgentFee)+"元".ToResourceString(), Element=TicketLayoutElement.PayServiceFee,Font="",FontSize=1,X=150,Y=110,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.DateTimeNow,Font="",FontSize=1,X=40,Y=130,Width=70,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.Seller, Element=TicketLayoutElement.Seller,Font="",FontSize=1,X=130,Y=130,Width=100,Height=16 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.TicketQrCode,Font="",FontSize=0,X=20,Y=159,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.SellingTime,Font="",FontSize=1,X=40,Y=130,Width=70,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.Seller, Element=TicketLayoutElement.TicketSeller,Font="",FontSize=1,X=130,Y=130,Width=100,Height=16 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.QRCode,Font="",FontSize=0,X=20,Y=159,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=220,Y=190,Width=100,Height=100 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=20,Y=270,Width=150,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.Price+"元".ToResourceString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=1,X=226,Y=250,Width=100,Height=32 },
@@ -336,13 +336,13 @@ namespace SolnoVo.Modules.PrinterService.Helper
                 // stay in step.
                 if (ticketOrderInfo.IsAllocated)
                 {
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 20, Y = 86, Width = 100, Height = 32 });
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 220, Y = 144, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 20, Y = 86, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 220, Y = 144, Width = 100, Height = 32 });
                 }
                 else
                 {
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 20, Y = 86, Width = 100, Height = 32 });
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 220, Y = 144, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 20, Y = 86, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 220, Y = 144, Width = 100, Height = 32 });
                 }
                 return ticketLayoutModels;
             }
@@ -350,22 +350,22 @@ namespace SolnoVo.Modules.PrinterService.Helper
             {
                 ticketLayoutModels = new List<TicketLayoutModel>
                 {
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=20,Y=0,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=20,Y=0,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.PlayTime,Font="",FontSize=1,X=130,Y=0,Width=70,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.FilmName, Element=TicketLayoutElement.FilmName,Font="",FontSize=1,X=25,Y=20,Width=200,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=222,Y=10,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=222,Y=10,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.Price+"元".ToResourceString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=1,X=150,Y=44,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.PlayTimeHMS,Font="",FontSize=1,X=220,Y=60,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.ShowTime,Font="",FontSize=1,X=220,Y=60,Width=100,Height=32 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketTypeName,Font="",FontSize=1,X=22,Y=68,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketType,Font="",FontSize=1,X=22,Y=68,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=(ticketInfo.ServiceFee + ticketInfo.ChannelFee+ticketInfo.AgentFee)+"元".ToResourceString(), Element=TicketLayoutElement.PayServiceFee,Font="",FontSize=1,X=150,Y=68,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.DateTimeNow,Font="",FontSize=1,X=30,Y=94,Width=70,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.Seller, Element=TicketLayoutElement.Seller,Font="",FontSize=1,X=130,Y=94,Width=100,Height=16 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.SellingTime,Font="",FontSize=1,X=30,Y=94,Width=70,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.Seller, Element=TicketLayoutElement.TicketSeller,Font="",FontSize=1,X=130,Y=94,Width=100,Height=16 },
                     new TicketLayoutModel{ FontBold=true, ElementValue="影院:"+userModel.CinemaName, Element=TicketLayoutElement.CinemaName,Font="",FontSize=1,X=76,Y=114,Width=140,Height=100 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.TicketQrCode,Font="",FontSize=0,X=20,Y=134,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.QRCode,Font="",FontSize=0,X=20,Y=134,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=220,Y=175,Width=100,Height=100 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=20,Y=244,Width=150,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.Price+"元".ToResourceString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=1,X=226,Y=240,Width=100,Height=32 },
@@ -374,13 +374,13 @@ namespace SolnoVo.Modules.PrinterService.Helper
                 // elements in this layout.
                 if (ticketOrderInfo.IsAllocated)
                 {
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 20, Y = 44, Width = 100, Height = 32 });
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 20, Y = 44, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
                 }
                 else
                 {
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 20, Y = 44, Width = 100, Height = 32 });
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 20, Y = 44, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
                 }
                 return ticketLayoutModels;
             }
@@ -388,21 +388,21 @@ namespace SolnoVo.Modules.PrinterService.Helper
             {
                 ticketLayoutModels = new List<TicketLayoutModel>
                 {
-                    new TicketLayoutModel{ FontBold=true, ElementValue="影厅:"+ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=0,Y=0,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="影厅:"+ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=0,Y=0,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue="时间:"+ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.PlayTime,Font="",FontSize=1,X=100,Y=1,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue="片名:"+ticketOrderInfo.FilmName, Element=TicketLayoutElement.FilmName,Font="",FontSize=1,X=1,Y=20,Width=200,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=220,Y=0,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=220,Y=0,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue="票价:"+ticketInfo.Price+"元".ToResourceString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=1,X=100,Y=40,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.PlayTime,Font="",FontSize=1,X=220,Y=40,Width=100,Height=32 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue="票类:"+ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketTypeName,Font="",FontSize=1,X=0,Y=60,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="服务费:"+(ticketInfo.ServiceFee + ticketInfo.ChannelFee+ticketInfo.AgentFee)+"元".ToResourceString(), Element=TicketLayoutElement.ExtraCharge,Font="",FontSize=1,X=100,Y=60,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="售票时间:"+ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.DateTimeNow,Font="",FontSize=1,X=0,Y=80,Width=125,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="售票员:"+ticketOrderInfo.Seller, Element=TicketLayoutElement.Seller,Font="",FontSize=1,X=130,Y=80,Width=100,Height=16 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="票类:"+ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketType,Font="",FontSize=1,X=0,Y=60,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="服务费:"+(ticketInfo.ServiceFee + ticketInfo.ChannelFee+ticketInfo.AgentFee)+"元".ToResourceString(), Element=TicketLayoutElement.ServiceFee,Font="",FontSize=1,X=100,Y=60,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="售票时间:"+ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.SellingTime,Font="",FontSize=1,X=0,Y=80,Width=125,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="售票员:"+ticketOrderInfo.Seller, Element=TicketLayoutElement.TicketSeller,Font="",FontSize=1,X=130,Y=80,Width=100,Height=16 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.TicketQrCode,Font="",FontSize=0,X=0,Y=114,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.QRCode,Font="",FontSize=0,X=0,Y=114,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=220,Y=160,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue="票号:"+ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=0,Y=220,Width=150,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.Price+"元".ToResourceString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=1,X=220,Y=220,Width=100,Height=32 },
@@ -410,13 +410,13 @@ namespace SolnoVo.Modules.PrinterService.Helper
                 // Only the first seat entry carries the label; the second shows the bare seat.
                 if (ticketOrderInfo.IsAllocated)
                 {
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue ="座号:"+ ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 0, Y = 40, Width = 100, Height = 32 });
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue ="座号:"+ ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 0, Y = 40, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
                 }
                 else
                 {
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 0, Y = 40, Width = 100, Height = 32 });
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 0, Y = 40, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
                 }
                 return ticketLayoutModels;
             }
@@ -486,34 +486,34 @@ namespace SolnoVo.Modules.PrinterService.Helper
                 // least 8 characters long or Substring throws.
                 return new List<TicketLayoutModel>
                 {
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName.Length>7?ticketOrderInfo.HallName.Substring(0,7):ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=40,Y=60,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName.Length>7?ticketOrderInfo.HallName.Substring(0,7):ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=40,Y=60,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.PlayTime,Font="",FontSize=1,X=120,Y=60,Width=150,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=list[0], Element=TicketLayoutElement.FilmName,Font="",FontSize=1,X=40,Y=140,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName.Length>5?ticketOrderInfo.HallName.Substring(0,5):ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=225,Y=140,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName.Length>5?ticketOrderInfo.HallName.Substring(0,5):ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=225,Y=140,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=list.Count>1?list[1]:"", Element=TicketLayoutElement.FilmName,Font="",FontSize=1,X=40,Y=160,Width=100,Height=32 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.RowName+"排".ToResourceString()+ticketInfo.ColName+"座".ToResourceString(), Element=TicketLayoutElement.Seat,Font="",FontSize=1,X=40,Y=220,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="手续费:"+ticketInfo.AgentFee, Element=TicketLayoutElement.Seat,Font="",FontSize=1,X=90,Y=220,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=(ticketInfo.ServiceFee+ticketInfo.ChannelFee).ToString(), Element=TicketLayoutElement.ExtraCharge,Font="",FontSize=1,X=170,Y=220,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.RowName+"排".ToResourceString()+ticketInfo.ColName+"座".ToResourceString(), Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=40,Y=220,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="手续费:"+ticketInfo.AgentFee, Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=90,Y=220,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=(ticketInfo.ServiceFee+ticketInfo.ChannelFee).ToString(), Element=TicketLayoutElement.ServiceFee,Font="",FontSize=1,X=170,Y=220,Width=100,Height=32 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyyMMdd"), Element=TicketLayoutElement.PlayTimeHMS,Font="",FontSize=1,X=225,Y=250,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyyMMdd"), Element=TicketLayoutElement.ShowTime,Font="",FontSize=1,X=225,Y=250,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=SeatType, Element=TicketLayoutElement.SeatType,Font="",FontSize=1,X=40,Y=270,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketTypeName.Length>7?ticketInfo.TicketTypeName.Substring(0,7):ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketTypeName,Font="",FontSize=1,X=90,Y=270,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketTypeName.Length>7?ticketInfo.TicketTypeName.Substring(0,7):ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketType,Font="",FontSize=1,X=90,Y=270,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.Price.ToString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=1,X=170,Y=270,Width=100,Height=32 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("HH:mm"), Element=TicketLayoutElement.PlayTimeHMS,Font="",FontSize=1,X=225,Y=270,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("HH:mm"), Element=TicketLayoutElement.ShowTime,Font="",FontSize=1,X=225,Y=270,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=userModel.CinemaName+"   "+ ticketInfo.SerialNo, Element=TicketLayoutElement.CinemaName,Font="",FontSize=1,X=20,Y=320,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=20,Y=340,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.RowName+"排".ToResourceString()+ticketInfo.ColName+"座".ToResourceString(), Element=TicketLayoutElement.Seat,Font="",FontSize=1,X=225,Y=340,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.TicketQrCode,Font="",FontSize=0,X=0,Y=350,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode1, Element=TicketLayoutElement.Seat,Font="",FontSize=1,X=0,Y=350,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode2, Element=TicketLayoutElement.Seat,Font="",FontSize=1,X=0,Y=370,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode3, Element=TicketLayoutElement.Seat,Font="",FontSize=1,X=0,Y=380,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo.Substring(0,8), Element=TicketLayoutElement.Seat,Font="",FontSize=1,X=200,Y=400,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.RowName+"排".ToResourceString()+ticketInfo.ColName+"座".ToResourceString(), Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=225,Y=340,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.QRCode,Font="",FontSize=0,X=0,Y=350,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode1, Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=0,Y=350,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode2, Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=0,Y=370,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode3, Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=0,Y=380,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo.Substring(0,8), Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=200,Y=400,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo.Substring(8), Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=200,Y=410,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.Seller+"  "+ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=20,Y=480,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.Price.ToString(), Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=230,Y=480,Width=100,Height=32 },
@@ -525,22 +525,22 @@ namespace SolnoVo.Modules.PrinterService.Helper
                 // fee is shown on its own line, apart from the service fee.
                 ticketLayoutModels = new List<TicketLayoutModel>
                 {
-                    new TicketLayoutModel{ FontBold=true, ElementValue="影厅:"+ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=0,Y=0,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="影厅:"+ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=0,Y=0,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue="时间:"+ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.PlayTime,Font="",FontSize=1,X=100,Y=1,Width=150,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue="片名:"+(ticketOrderInfo.FilmName.Length>7?ticketOrderInfo.FilmName.Substring(0,7)+"...":ticketOrderInfo.FilmName), Element=TicketLayoutElement.FilmName,Font="",FontSize=1,X=1,Y=20,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="网络代售费:"+ticketInfo.AgentFee+"元".ToResourceString(), Element=TicketLayoutElement.AgencyFee,Font="",FontSize=1,X=100,Y=20,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=1,X=220,Y=20,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="网络代售费:"+ticketInfo.AgentFee+"元".ToResourceString(), Element=TicketLayoutElement.OnlineFee,Font="",FontSize=1,X=100,Y=20,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=1,X=220,Y=20,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue="票价:"+ticketInfo.Price+"元".ToResourceString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=1,X=100,Y=40,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd"), Element=TicketLayoutElement.PlayTimeHMS,Font="",FontSize=1,X=220,Y=40,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd"), Element=TicketLayoutElement.ShowTime,Font="",FontSize=1,X=220,Y=40,Width=100,Height=32 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue="票类:"+ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketTypeName,Font="",FontSize=1,X=0,Y=60,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="增值服务费:"+(ticketInfo.ServiceFee + ticketInfo.ChannelFee)+"元".ToResourceString(), Element=TicketLayoutElement.ExtraCharge,Font="",FontSize=1,X=100,Y=60,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="售票时间:"+ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.DateTimeNow,Font="",FontSize=1,X=0,Y=80,Width=125,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="售票员:"+ticketOrderInfo.Seller, Element=TicketLayoutElement.Seller,Font="",FontSize=1,X=150,Y=80,Width=100,Height=16 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="票类:"+ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketType,Font="",FontSize=1,X=0,Y=60,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="增值服务费:"+(ticketInfo.ServiceFee + ticketInfo.ChannelFee)+"元".ToResourceString(), Element=TicketLayoutElement.ServiceFee,Font="",FontSize=1,X=100,Y=60,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="售票时间:"+ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.SellingTime,Font="",FontSize=1,X=0,Y=80,Width=125,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="售票员:"+ticketOrderInfo.Seller, Element=TicketLayoutElement.TicketSeller,Font="",FontSize=1,X=150,Y=80,Width=100,Height=16 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.TicketQrCode,Font="",FontSize=0,X=0,Y=134,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.QRCode,Font="",FontSize=0,X=0,Y=134,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=220,Y=160,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue="票号:"+ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=0,Y=240,Width=150,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.Price+"元".ToResourceString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=1,X=220,Y=240,Width=100,Height=32 },
@@ -549,13 +549,13 @@ namespace SolnoVo.Modules.PrinterService.Helper
                 // other layouts.
                 if (ticketOrderInfo.IsAllocated)
                 {
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "座号:"+ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 0, Y = 40, Width = 100, Height = 32 });
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "座号:"+ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 0, Y = 40, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
                 }
                 else
                 {
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 0, Y = 40, Width = 100, Height = 32 });
-                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 0, Y = 40, Width = 100, Height = 32 });
+                    ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 1, X = 220, Y = 120, Width = 100, Height = 32 });
                 }
                 return ticketLayoutModels;
             }
@@ -575,22 +575,22 @@ namespace SolnoVo.Modules.PrinterService.Helper
             // so the two are on different scales.
             var ticketLayoutModels = new List<TicketLayoutModel>
             {
-                    new TicketLayoutModel{ FontBold=true, ElementValue="影厅:"+ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=10,X=0,Y=0,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="影厅:"+ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=10,X=0,Y=0,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue="时间:"+ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.PlayTime,Font="",FontSize=10,X=100,Y=1,Width=150,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue="片名:"+ticketOrderInfo.FilmName, Element=TicketLayoutElement.FilmName,Font="",FontSize=10,X=1,Y=20,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="网络代售费:"+ticketInfo.AgentFee+"元".ToResourceString(), Element=TicketLayoutElement.AgencyFee,Font="",FontSize=10,X=100,Y=20,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.Hall,Font="",FontSize=10,X=220,Y=20,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="网络代售费:"+ticketInfo.AgentFee+"元".ToResourceString(), Element=TicketLayoutElement.OnlineFee,Font="",FontSize=10,X=100,Y=20,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.HallName, Element=TicketLayoutElement.HallName,Font="",FontSize=10,X=220,Y=20,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue="票价:"+ticketInfo.Price+"元".ToResourceString(), Element=TicketLayoutElement.TicketPrice,Font="",FontSize=10,X=100,Y=40,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd"), Element=TicketLayoutElement.PlayTimeHMS,Font="",FontSize=10,X=220,Y=40,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyy-MM-dd"), Element=TicketLayoutElement.ShowTime,Font="",FontSize=10,X=220,Y=40,Width=100,Height=32 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue="票类:"+ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketTypeName,Font="",FontSize=10,X=0,Y=60,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="增值服务费:"+(ticketInfo.ServiceFee + ticketInfo.ChannelFee)+"元".ToResourceString(), Element=TicketLayoutElement.ExtraCharge,Font="",FontSize=10,X=100,Y=60,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="售票时间:"+ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.DateTimeNow,Font="",FontSize=10,X=0,Y=80,Width=125,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="售票员:"+ticketOrderInfo.Seller, Element=TicketLayoutElement.Seller,Font="",FontSize=10,X=150,Y=80,Width=100,Height=16 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="票类:"+ticketInfo.TicketTypeName, Element=TicketLayoutElement.TicketType,Font="",FontSize=10,X=0,Y=60,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="增值服务费:"+(ticketInfo.ServiceFee + ticketInfo.ChannelFee)+"元".ToResourceString(), Element=TicketLayoutElement.ServiceFee,Font="",FontSize=10,X=100,Y=60,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="售票时间:"+ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.SellingTime,Font="",FontSize=10,X=0,Y=80,Width=125,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="售票员:"+ticketOrderInfo.Seller, Element=TicketLayoutElement.TicketSeller,Font="",FontSize=10,X=150,Y=80,Width=100,Height=16 },
 
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.TicketQrCode,Font="",FontSize=10,X=0,Y=120,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.QRCode,Font="",FontSize=10,X=0,Y=120,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=10,X=220,Y=160,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue="票号:"+ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=10,X=0,Y=240,Width=150,Height=32 },
@@ -607,13 +607,13 @@ namespace SolnoVo.Modules.PrinterService.Helper
             // The seat entries are appended last, so they come after the serial row in list order.
             if (ticketOrderInfo.IsAllocated)
             {
-                ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "座号:"+ ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 10, X = 0, Y = 40, Width = 100, Height = 32 });
-                ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 10, X = 220, Y = 120, Width = 100, Height = 32 });
+                ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "座号:"+ ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 10, X = 0, Y = 40, Width = 100, Height = 32 });
+                ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = ticketInfo.RowName + "排".ToResourceString() + ticketInfo.ColName + "座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 10, X = 220, Y = 120, Width = 100, Height = 32 });
             }
             else
             {
-                ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 10, X = 0, Y = 40, Width = 100, Height = 32 });
-                ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.Seat, Font = "", FontSize = 10, X = 220, Y = 120, Width = 100, Height = 32 });
+                ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 10, X = 0, Y = 40, Width = 100, Height = 32 });
+                ticketLayoutModels.Add(new TicketLayoutModel { FontBold = true, ElementValue = "不对号入座".ToResourceString(), Element = TicketLayoutElement.SeatCode, Font = "", FontSize = 10, X = 220, Y = 120, Width = 100, Height = 32 });
             }
             return ticketLayoutModels;
         }

@@ -12,6 +12,10 @@ namespace SolnoVo.Contract.Models.Priter
         /// <summary>
         /// Serial port, which uses the baudRate argument.
         /// </summary>
-        COM = 1
+        COM = 1,
+        /// <summary>
+        /// USB port.
+        /// </summary>
+        USB = 2
     }
 }

@@ -33,6 +33,11 @@ namespace SolnoVo.Contract.Models.Priter
         Payment = 22,
         RePrint=23,
         TicketOrderNumber = 24,
-        Version =25
+        Version =25,
+        PlayTime = 26,
+        PayServiceFee = 27,
+        SerialNo = 28,
+        QRCode = 29,
+        FilmDimensional = 30
     }
 }

@@ -490,7 +490,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                 // The order type sets the default label. A refund overrides it, and a pickup
                 // overrides both, so a receipt that is both refund and pickup is labelled as a
                 // pickup.
-                tradeType = goodOrderInfoModel.OrderType == SaleGoodMode.OrderSaling ? "订货" : "销售";
+                tradeType = goodOrderInfoModel.OrderType == SaleGoodMode.Order ? "订货" : "销售";
                 if (isRefund)
                     tradeType = "退货";
                 if (isPickGood)
@@ -510,7 +510,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                 dc.DrawGeometry(Brushes.Black, pen, GetTextGeometry(saleNo, 0, 12 * i));
                 // A pickup code row is added only for pre-orders, which pushes every later row
                 // down by one.
-                if (goodOrderInfoModel.OrderType == SaleGoodMode.OrderSaling)
+                if (goodOrderInfoModel.OrderType == SaleGoodMode.Order)
                 {
                     i++;
                     FormattedText takeGoodNo = new FormattedText("取货号：" + goodOrderInfoModel.PickupCode, System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, chineseTypeface, fontSize, Brushes.Black);
@@ -704,7 +704,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
 
                 string tradeType = "";
 
-                tradeType = goodOrderInfoModel.OrderType == SaleGoodMode.OrderSaling ? "订货" : "销售";
+                tradeType = goodOrderInfoModel.OrderType == SaleGoodMode.Order ? "订货" : "销售";
                 if (isRefund)
                     tradeType = "退货";
                 if (isPickGood)
@@ -720,7 +720,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
 
                 FormattedText saleNo = new FormattedText("单号：" + goodOrderInfoModel.OrderId, System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, chineseTypeface, fontSize, Brushes.Black);
                 dc.DrawGeometry(Brushes.Black, pen, GetTextGeometry(saleNo, 15, 12 * i));
-                if (goodOrderInfoModel.OrderType == SaleGoodMode.OrderSaling)
+                if (goodOrderInfoModel.OrderType == SaleGoodMode.Order)
                 {
                     i++;
                     FormattedText takeGoodNo = new FormattedText("取货号：" + goodOrderInfoModel.PickupCode, System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, chineseTypeface, fontSize, Brushes.Black);
@@ -1189,7 +1189,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                 // before the branch and not inside it.
                 i++;
 
-                if (memberPrintModel.CardType == CardTypeEnum.TimesCard.ToString())
+                if (memberPrintModel.CardType == CardTypeEnum.METER.ToString())
                 {
                     FormattedText time = new FormattedText("剩余次数:" + memberPrintModel.UsefulBenTickets + "次", System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, chineseTypeface, fontsize, Brushes.Black);
                     dc.DrawGeometry(Brushes.Black, pen, GetTextGeometry(time, 16, 12 * i));
@@ -1292,7 +1292,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                 // The balance is shown only for card types that carry money, that is neither times
                 // nor equity cards. The type is taken from the new card, and the amount from the
                 // old one.
-                if (newCardInfoModel.CardType != CardTypeEnum.TimesCard && newCardInfoModel.CardType != CardTypeEnum.EquityCard)
+                if (newCardInfoModel.CardType != CardTypeEnum.METER && newCardInfoModel.CardType != CardTypeEnum.BENEFIT)
                 {
                     i++;
                     FormattedText balance = new FormattedText("卡余额:" + oldCardInfoModel.Balance + "元", System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, chineseTypeface, fontsize, Brushes.Black);

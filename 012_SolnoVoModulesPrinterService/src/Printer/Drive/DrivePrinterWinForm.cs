@@ -165,7 +165,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                     i++;
                     // A ticket card is recognized by the enum name as a string. Any other value,
                     // including null, prints the money balance.
-                    if (memberPrintModel.CardType == CardTypeEnum.TICKET_CARD.ToString())
+                    if (memberPrintModel.CardType == CardTypeEnum.METER.ToString())
                     {
                         e.Graphics.DrawString("剩余次数:" + memberPrintModel.UsefulBenTickets + "次", font, myBrush, new RectangleF(0, 16 * i, 300, 32));
                     }
@@ -279,7 +279,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                     e.Graphics.DrawString("换补卡工本费:" + changeFee + "元", font, myBrush, new RectangleF(0, 16 * i, 300, 32));
                     // Balance is shown only for cards that are neither ticket cards nor right
                     // cards. The value comes from the old card.
-                    if (newCardInfoModel.CardType != CardTypeEnum.TICKET_CARD && newCardInfoModel.CardType != CardTypeEnum.RIGHT_CARD)
+                    if (newCardInfoModel.CardType != CardTypeEnum.METER && newCardInfoModel.CardType != CardTypeEnum.BENEFIT)
                     {
                         i++;
                         e.Graphics.DrawString("卡余额:" + oldCardInfoModel.Balance + "元", font, myBrush, new RectangleF(0, 16 * i, 300, 32));
@@ -339,7 +339,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                     // Title precedence: pick-up overrides refund, which overrides order versus
                     // sale. For example, isRefund and isPickGood both true prints the pick-up
                     // title.
-                    var strMsg = goodOrderInfoModel.OrderType == SaleGoodMode.OrderMode ? "订货" : "销售";
+                    var strMsg = goodOrderInfoModel.OrderType == SaleGoodMode.Order ? "订货" : "销售";
                     if (isRefund)
                     {
                         strMsg = "退货";
@@ -357,7 +357,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                     e.Graphics.DrawString("单号：" + goodOrderInfoModel.OrderId, font, myBrush, new RectangleF(0, 16 * i, 300, 32));
                     // Only orders of type OrderMode carry a pickup code, so only they print that
                     // line.
-                    if (goodOrderInfoModel.OrderType == Contract.Models.Good.SaleGoodMode.OrderMode)
+                    if (goodOrderInfoModel.OrderType == Contract.Models.Good.SaleGoodMode.Order)
                     {
                         i += 1;
                         e.Graphics.DrawString("取货号：" + goodOrderInfoModel.PickupCode, font, myBrush, new RectangleF(0, 16 * i, 300, 32));
@@ -398,7 +398,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                         // partly by member card, the item allows card discount, and the amount
                         // paid is below the list price times quantity. For example, a price of 10
                         // × 2 with 18 paid is marked.
-                        if (goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == Contract.Models.Pay.PaymentWayCode.CARD.ToString()) && x.IsMemberCardDiscount && x.PayAmount < x.ItemPrice * x.ItemCount)
+                        if (goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == Contract.Models.Pay.PaymentWayCode.MemberCard.ToString()) && x.IsMemberCardDiscount && x.PayAmount < x.ItemPrice * x.ItemCount)
                         {
                             memberDiscount = "*";
                             isMemberDiscount = true;

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Runtime.InteropServices;
 
-using WinLib;
 using System.Threading;
 
 namespace SolnoVo.Modules.PrinterService.Printer.Order
@@ -202,16 +201,16 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
             {
                 try
                 {
-                    WinAPI.COMMTIMEOUTS cOMMTIMEOUT = new WinAPI.COMMTIMEOUTS();
-                    WinAPI.GetCommTimeouts((IntPtr)iHandle, ref cOMMTIMEOUT);
-                    cOMMTIMEOUT.ReadIntervalTimeout = 1u;
-                    cOMMTIMEOUT.ReadTotalTimeoutMultiplier = 5u;
-                    cOMMTIMEOUT.ReadTotalTimeoutConstant = 50u;
+                    LPTControl.CommTimeouts cOMMTIMEOUT = new LPTControl.CommTimeouts();
+                    LPTControl.GetCommTimeouts(iHandle, ref cOMMTIMEOUT);
+                    cOMMTIMEOUT.ReadIntervalTimeout = 1;
+                    cOMMTIMEOUT.ReadTotalTimeoutMultiplier = 5;
+                    cOMMTIMEOUT.ReadTotalTimeoutConstant = 50;
 
                     // Writes may take 5 ms per byte plus 2000 ms, e.g. 1000 bytes allow 7000 ms.
                     cOMMTIMEOUT.WriteTotalTimeoutMultiplier = 5;
                     cOMMTIMEOUT.WriteTotalTimeoutConstant = 2000;
-                    WinAPI.SetCommTimeouts((IntPtr)iHandle, ref cOMMTIMEOUT);
+                    LPTControl.SetCommTimeouts(iHandle, ref cOMMTIMEOUT);
                 }
                 catch (Exception exception)
                 {

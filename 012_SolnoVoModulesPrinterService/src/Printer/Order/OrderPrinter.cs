@@ -10,7 +10,6 @@ using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Contract.Models.Member;
-using SolnoVo.Contract.Helper;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Contract.Models.Priter;
 using SolnoVo.Contract.Models.More;
@@ -149,16 +148,13 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
             // are 60 and 255.
             get
             {
-                var pinNum = "";
                 var bit1 = 27;
                 var bit3 = 0;
                 var bit4 = 60;
                 var bit5 = 255;
-                // The string holds five characters: 27, 'p', 0, 60 and 255. For ASCII-range
-                // characters the encoder writes one byte each, so the byte order matches the
-                // command.
-                pinNum = (char)bit1 + "p" + (char)bit3 + (char)bit4 + (char)bit5;
-                return Encoding.GetEncoding("GB2312").GetBytes(pinNum);
+                // Five bytes: 27, 'p', 0, 60 and 255, built directly because GB2312 has no
+                // character for 255.
+                return new byte[] { (byte)bit1, (byte)'p', (byte)bit3, (byte)bit4, (byte)bit5 };
             }
         }
 
@@ -404,7 +400,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                 orderPrinterHelper.DrawString(null, "充值:" + memberPrintModel.RechargeMoney + "元", new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 45, 300, 50));
                 // Here the card type is compared with the enum name, not the resource string used
                 // in PrintOpenCardInfo.
-                if (memberPrintModel.CardType == CardTypeEnum.计次卡.ToString())
+                if (memberPrintModel.CardType == CardTypeEnum.METER.ToString())
                 {
                     orderPrinterHelper.DrawString(null, "剩余次数:" + memberPrintModel.UsefulBenTickets+"次", new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 60, 300, 50));
                 }
@@ -477,7 +473,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                 orderPrinterHelper.DrawString(null, "换补卡工本费:" + changeFee + "元", new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 90, 300, 50));
                 // The balance line at y = 105 is skipped for count cards and 权益卡. The following
                 // lines keep their fixed y, which leaves a blank row.
-                if (newCardInfoModel.CardType != CardTypeEnum.计次卡 && newCardInfoModel.CardType != CardTypeEnum.权益卡)
+                if (newCardInfoModel.CardType != CardTypeEnum.METER && newCardInfoModel.CardType != CardTypeEnum.BENEFIT)
                 {
                     orderPrinterHelper.DrawString(null, "卡余额:" + oldCardInfoModel.Balance + "元", new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 105, 300, 50));
                 }
@@ -834,7 +830,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                 i++;
                 // The order type name has a precedence: pick-up beats refund, and refund beats
                 // pre-order or sale, because the later assignments overwrite the earlier ones.
-                orderTypeName = goodOrderInfoModel.OrderType == SaleGoodMode.预定 ? "订货" : "销售";
+                orderTypeName = goodOrderInfoModel.OrderType == SaleGoodMode.Order ? "订货" : "销售";
                 if (isRefund)
                 {
                     orderTypeName = "退货";
@@ -850,7 +846,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                 orderPrinterHelper.DrawString(null, "单号：" + goodOrderInfoModel.OrderId, new Font(new FontFamily("黑体"), 12), null, new Rectangle(0, 15 * i, 300, 50));
                 // Only pre-orders print the pick-up code line. Every later row shifts down by one
                 // when it is present.
-                if (goodOrderInfoModel.OrderType == SaleGoodMode.预定)
+                if (goodOrderInfoModel.OrderType == SaleGoodMode.Order)
                 {
                     i++;
                     orderPrinterHelper.DrawString(null, "取货号：" + goodOrderInfoModel.PickupCode, new Font(new FontFamily("黑体"), 12), null, new Rectangle(0, 15 * i, 300, 50));
@@ -886,7 +882,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
 
 
                         //如果是会员卡支付
-                        if (goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == PaymentWayCode.MembershipCardPay.ToString()))
+                        if (goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == PaymentWayCode.MemberCard.ToString()))
                         {
                             //且商品是会员卡打折（排除减免）
                             //且有折扣优惠
