@@ -7,7 +7,7 @@ using Xunit;
 namespace SolnoVo.Tests.PosService
 {
     [Collection("Global")]
-    public class QuanMingPayTest
+    public class QuanMingPayTests
     {
         // A success reply that echoes the request's LRC (record 58-60) at 149, as the terminal does.
         static byte[] Success(string request, string message)

@@ -7,7 +7,7 @@ using Xunit;
 namespace SolnoVo.Tests.PosService
 {
     [Collection("Global")]
-    public class LakalaPayTest
+    public class LakalaPayTests
     {
         [Fact]
         public void RequestRecords()

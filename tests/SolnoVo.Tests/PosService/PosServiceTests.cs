@@ -12,7 +12,7 @@ using static SolnoVo.Contract.Global;
 namespace SolnoVo.Tests.PosService
 {
     [Collection("Global")]
-    public class PosServiceTest
+    public class PosServiceTests
     {
         [Fact]
         public void PosService_IsExportedAndHandsOutOneOfEachPos()

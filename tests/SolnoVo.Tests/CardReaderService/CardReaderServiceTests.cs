@@ -11,7 +11,7 @@ using static SolnoVo.Contract.Global;
 namespace SolnoVo.Tests.CardReaderService
 {
     [Collection("Global")]
-    public class CardReaderServiceTest : IDisposable
+    public class CardReaderServiceTests : IDisposable
     {
         static void SetReaderType(ReaderTypeValue type)
         {
