@@ -8,7 +8,6 @@ using System.IO;
 using System.IO.Packaging;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using Xunit;
 
 namespace SolnoVo.Tests.Foundation
@@ -40,7 +39,7 @@ namespace SolnoVo.Tests.Foundation
             var function = Guid.NewGuid().ToString("N");
             Directory.CreateDirectory(Path.GetDirectoryName(TodayFile));
             var locked = new FileStream(TodayFile, FileMode.Append, FileAccess.Write, FileShare.None);
-            Task.Delay(50).ContinueWith(_ => locked.Dispose());
+            new Thread(() => { Thread.Sleep(50); locked.Dispose(); }).Start();
 
             Global.Container.GetExportedValue<ILogService>().WriteUserOperationLog(function, "retry");
 
