@@ -144,7 +144,7 @@ namespace SolnoVo.Modules.DataService
             // than an exception.
             if (response != null)
             {
-                // A blank OrderStatus is read as Paying; any other text must match an OrderStatus
+                // A blank OrderStatus is read as INIT; any other text must match an OrderStatus
                 // name or Enum.Parse throws.
                 orderResultModel = new OrderResultModel
                 {
@@ -154,7 +154,7 @@ namespace SolnoVo.Modules.DataService
                     PayCode = response.PayCode,
                     Status =
                         string.IsNullOrWhiteSpace(response.OrderStatus)
-                            ? OrderStatus.Paying
+                            ? OrderStatus.INIT
                             : (OrderStatus) Enum.Parse(typeof (OrderStatus), response.OrderStatus),
                     //卖品同卖票使用PickupCode取票码
                     PrintCodes = response.PrintCodes
@@ -177,7 +177,7 @@ namespace SolnoVo.Modules.DataService
                     CinemaLinkId = _userModel.CinemaLinkId,
                     OutOrderId = outOrderId,
                     OrderType =
-                        submitGoodsOrderModel.OrderType == SaleGoodMode.GiftExchange
+                        submitGoodsOrderModel.OrderType == SaleGoodMode.Sale
                             ? (int) RequestOrderType.SaleGoodsExchange
                             : (int) RequestOrderType.SaleGoodsSynchronize,
                     GoodsList = submitGoodsOrderModel.GoodsList.Select(
@@ -201,7 +201,7 @@ namespace SolnoVo.Modules.DataService
                     OrderId = response.OrderNo,
                     PayCode = response.PayCode,
                     Status = (string.IsNullOrWhiteSpace(response.Status)
-                        ? OrderStatus.Paying
+                        ? OrderStatus.INIT
                         : (OrderStatus) Enum.Parse(typeof (OrderStatus), response.Status)),
                     PrintCodes = null
                 };
@@ -327,7 +327,7 @@ namespace SolnoVo.Modules.DataService
                 ChannelTypeCode = getOrderInfoResponse.ChannelTypeCode,
                 ChannelType = getOrderInfoResponse.ChannelType,
                 OrderStatus = (string.IsNullOrWhiteSpace(getOrderInfoResponse.OrderStatus)
-                    ? OrderStatus.Paying
+                    ? OrderStatus.INIT
                     : (OrderStatus) Enum.Parse(typeof (OrderStatus), getOrderInfoResponse.OrderStatus)),
                 PrintCode = getOrderInfoResponse.PrintCode,
                 Duration = getOrderInfoResponse.Duration,
@@ -355,6 +355,40 @@ namespace SolnoVo.Modules.DataService
                 .ToList()
                 .ForEach(t => info.TicketBaseInfoList.Add(ConvertFromGetAddConfirmInfoResponse(t)));
             return info;
+        }
+
+        private TicketInfo ConvertFromGetAddConfirmInfoResponse(GetOrderInfoResponse.TicketInfo t)
+        {
+            // Amounts come in cents.
+            return new TicketInfo
+            {
+                SeatTypeCode = (SeatTypes)Enum.Parse(typeof(SeatTypes), t.SeatTypeCode),
+                RowNum = t.SeatRowNo,
+                ColNum = t.SeatColunmNo,
+                TicketNo = t.TicketNo,
+                SerialNo = t.SerialNo,
+                InfoCode = t.InfoCode,
+                SectionCode = t.SectionCode,
+                SectionName = t.SectionName,
+                SeatCode = t.SeatCode,
+                RowName = t.RowName,
+                ColName = t.ColName,
+                TicketTypeId = t.TicketTypeId,
+                TicketTypeName = t.TicketTypeName,
+                TicketTypePrice = t.TicketTypePrice / 100,
+                AreaTypeId = t.AreaTypeId,
+                AreaTypeName = t.AreaTypeName,
+                OriginalPrice = t.OriginalPrice / 100,
+                Price = t.Price / 100,
+                AgentFee = t.AgentFee / 100,
+                AreaTypeFee = t.AreaTypeFee / 100,
+                ChannelFee = t.ChannelFee / 100,
+                ServiceFee = t.ServiceFee / 100,
+                PrintCount = t.PrintCount,
+                Status = (TicketStatus)Enum.Parse(typeof(TicketStatus), t.Status),
+                PaymentList = t.PaymentList == null ? null : t.PaymentList.Select(p => new PaymentWayModel { PaymentMethodCode = p.PaymentMethodCode, PaymentMethodName = p.PaymentMethodName, PayAmount = p.PayAmount / 100 }).ToList(),
+                RefundPaymentList = t.RefundPaymentList == null ? null : t.RefundPaymentList.Select(p => new PaymentWayModel { PaymentMethodCode = p.PaymentMethodCode, PaymentMethodName = p.PaymentMethodName, PayAmount = p.PayAmount / 100 }).ToList()
+            };
         }
 
         public CardOrderInfoModel GetOrderInfoByOutId(string outId, string orderCategory)

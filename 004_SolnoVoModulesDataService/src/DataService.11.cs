@@ -104,22 +104,22 @@ namespace SolnoVo.Modules.DataService
                         return false;
                     }
                     //解挂自助机
-                    if (noCardConfig == NoCardConfigEnum.SelfCancelLoss)
+                    if (noCardConfig == NoCardConfigEnum.CancelLoss)
                     {
                         return result.CancelLoss == "1";
                     }
                     //激活卡自助机
-                    if (noCardConfig == NoCardConfigEnum.SelfCardActivate)
+                    if (noCardConfig == NoCardConfigEnum.Activate)
                     {
                         return result.Activate == "1";
                     }
                     //卡片整合自助机
-                    if (noCardConfig == NoCardConfigEnum.SelfCombineCard)
+                    if (noCardConfig == NoCardConfigEnum.CardCombine)
                     {
                         return result.CardCombine == "1";
                     }
                     //卡片转换自助机
-                    if (noCardConfig == NoCardConfigEnum.SelfChangeCard)
+                    if (noCardConfig == NoCardConfigEnum.ChangeCard)
                     {
                         return result.ChangeCard == "1";
                     }
@@ -139,7 +139,7 @@ namespace SolnoVo.Modules.DataService
                         return result.ModifyCardRule == "1";
                     }
                     //修改资料
-                    if (noCardConfig == NoCardConfigEnum.ModifyPersonalData)
+                    if (noCardConfig == NoCardConfigEnum.ModifyData)
                     {
                         return result.ModifyData == "1";
                     }
@@ -500,7 +500,7 @@ namespace SolnoVo.Modules.DataService
                 ChannelCode = result.ChannelCode,
                 CinemaLinkId = result.CinemaLinkId,
                 OrderId = result.OrderId,
-                OrderStatus = string.IsNullOrWhiteSpace(result.OrderStatus) ? OrderStatus.UnPaid : (OrderStatus)Enum.Parse(typeof(OrderStatus), result.OrderStatus),
+                OrderStatus = string.IsNullOrWhiteSpace(result.OrderStatus) ? OrderStatus.INIT : (OrderStatus)Enum.Parse(typeof(OrderStatus), result.OrderStatus),
                 PayCode = result.PayCode
             };
         }
@@ -610,7 +610,7 @@ namespace SolnoVo.Modules.DataService
                 ChannelCode = result.ChannelCode,
                 PayCode = result.PayCode,
                 CinemaLinkId = result.CinemaLinkId,
-                OrderStatus = string.IsNullOrWhiteSpace(result.OrderStatus) ? OrderStatus.UnPaid : (OrderStatus)Enum.Parse(typeof(OrderStatus), result.OrderStatus)
+                OrderStatus = string.IsNullOrWhiteSpace(result.OrderStatus) ? OrderStatus.INIT : (OrderStatus)Enum.Parse(typeof(OrderStatus), result.OrderStatus)
             };
         }
 

@@ -286,7 +286,7 @@ namespace SolnoVo.Modules.DataService
                 ChannelCode = res.ChannelCode,
                 CinemaLinkId = res.CinemaLinkId,
                 OrderId = res.OrderId,
-                OrderStatus = string.IsNullOrWhiteSpace(res.OrderStatus) ? Contract.Models.Pay.OrderStatus.Ordered : (Contract.Models.Pay.OrderStatus)Enum.Parse(typeof(Contract.Models.Pay.OrderStatus), res.OrderStatus),//未确认(交易环境下线状态为：交易正常)
+                OrderStatus = string.IsNullOrWhiteSpace(res.OrderStatus) ? Contract.Models.Pay.OrderStatus.INIT : (Contract.Models.Pay.OrderStatus)Enum.Parse(typeof(Contract.Models.Pay.OrderStatus), res.OrderStatus),//未确认(交易环境下线状态为：交易正常)
                 PayCode = res.PayCode,
             };
         }
@@ -657,7 +657,7 @@ namespace SolnoVo.Modules.DataService
                 ChannelCode = res.ChannelCode,
                 CinemaLinkId = res.CinemaLinkId,
                 OrderId = res.OrderId,
-                OrderStatus = string.IsNullOrWhiteSpace(res.OrderStatus) ? Contract.Models.Pay.OrderStatus.Ordered : (Contract.Models.Pay.OrderStatus)Enum.Parse(typeof(Contract.Models.Pay.OrderStatus), res.OrderStatus),//未确认(交易环境下线状态为：交易正常)
+                OrderStatus = string.IsNullOrWhiteSpace(res.OrderStatus) ? Contract.Models.Pay.OrderStatus.INIT : (Contract.Models.Pay.OrderStatus)Enum.Parse(typeof(Contract.Models.Pay.OrderStatus), res.OrderStatus),//未确认(交易环境下线状态为：交易正常)
                 PayCode = res.PayCode,
             };
         }

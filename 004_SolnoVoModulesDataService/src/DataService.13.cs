@@ -64,7 +64,7 @@ namespace SolnoVo.Modules.DataService
                 OrderId = response.OrderId,
                 RefundId = response.RefundId,
                 CinemaLinkId = response.CinemaLinkId,
-                OrderStatus = string.IsNullOrWhiteSpace(response.OrderStatus) ? OrderStatus.WAIT_PAY : (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus),
+                OrderStatus = string.IsNullOrWhiteSpace(response.OrderStatus) ? OrderStatus.INIT : (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus),
                 PayCode = response.PayCode
             };
         }
@@ -219,7 +219,7 @@ namespace SolnoVo.Modules.DataService
                 ChannelCode = response.ChannelCode,
                 OrderId = response.OrderId,
                 CinemaLinkId = response.CinemaLinkId,
-                OrderStatus = string.IsNullOrWhiteSpace(response.OrderStatus) ? OrderStatus.WAIT_PAY : (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus),
+                OrderStatus = string.IsNullOrWhiteSpace(response.OrderStatus) ? OrderStatus.INIT : (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus),
                 PayCode = response.PayCode,
                 EffectiveDate = response.EffectiveDate,
             };
@@ -511,7 +511,7 @@ namespace SolnoVo.Modules.DataService
             {
                 CardNo = order.NewCardNo,
                 OrderId = response.OrderId,
-                OrderStatus = string.IsNullOrWhiteSpace(response.OrderStatus) ? OrderStatus.WAIT_PAY : (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus),
+                OrderStatus = string.IsNullOrWhiteSpace(response.OrderStatus) ? OrderStatus.INIT : (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus),
                 Balance = response.Amount / 100.0m
             };
         }

@@ -122,7 +122,7 @@ namespace SolnoVo.Modules.DataService
                         ItemName = x.GoodsInfo.ItemName,
                         ItemQuantity = x.GoodsInfo.ItemQuantity,
 
-                        ItemType = string.IsNullOrWhiteSpace(x.GoodsInfo.ItemType) ? GoodsType.初始化
+                        ItemType = string.IsNullOrWhiteSpace(x.GoodsInfo.ItemType) ? GoodsType.S
                             : (GoodsType)Enum.Parse(typeof(GoodsType), x.GoodsInfo.ItemType),
                         TipsCount = x.GoodsInfo.TipsCount,
                         ItemPrice = x.GoodsInfo.ItemPrice / 100,
@@ -213,7 +213,7 @@ namespace SolnoVo.Modules.DataService
             {
                 ChannelType = getGoodsOrderInfoResponse.ChannelType,
                 Status = string.IsNullOrWhiteSpace(getGoodsOrderInfoResponse.OrderStatus)
-                            ? OrderStatus.待自提
+                            ? OrderStatus.ORDER_SUCCESS
                             : (OrderStatus)Enum.Parse(typeof(OrderStatus), getGoodsOrderInfoResponse.OrderStatus),
                 GmtPickup = getGoodsOrderInfoResponse.GmtPickup,
                 PickupCode = getGoodsOrderInfoResponse.PickupCode,
@@ -221,7 +221,7 @@ namespace SolnoVo.Modules.DataService
                 PickupOperator = getGoodsOrderInfoResponse.PickupOperator,
                 Seller = getGoodsOrderInfoResponse.Seller,
                 OrderType = string.IsNullOrWhiteSpace(getGoodsOrderInfoResponse.OrderType)
-                        ? SaleGoodMode.影票后卖
+                        ? SaleGoodMode.Sale
                         : (SaleGoodMode)Enum.Parse(typeof(SaleGoodMode), getGoodsOrderInfoResponse.OrderType),
                 OrderId = getGoodsOrderInfoResponse.OrderId,
                 PayAmount = getGoodsOrderInfoResponse.PayAmount / 100,
@@ -235,22 +235,35 @@ namespace SolnoVo.Modules.DataService
                 {
                     new PaymentWayModel
                     {
-                        PaymentMethodCode =PaymentWayCode.消费积分.ToString(),
+                        PaymentMethodCode =PaymentWayCode.MemberPoints.ToString(),
                         PaymentMethodName ="假的支付方式",
                         PayAmount=666
                     }
                 },
                 GoodsList = getGoodsOrderInfoResponse.GoodsList != null ? getGoodsOrderInfoResponse.GoodsList.Select(g => new GoodOrderInfoModel.Good
                 {
+                    ThirdGoodsStatus = g.ThirdGoodsStatus,
                     ItemCode = g.ItemCode,
                     ItemName = g.ItemName,
-                    IntegralType = g.IntegralType,
-                    Integral = g.Integral,
-                    ItemQuantity = g.ItemQuantity,
-                    SellPrice = g.SellPrice,
-                    ItemSpec = g.ItemSpec,
-                    Amount = g.Amount,
-                    AbatementPrice = g.AbatementPrice
+                    CategoryId = g.CategoryId,
+                    CategoryName = g.CategoryName,
+                    GoodsStatus = (GoodsStatus)Enum.Parse(typeof(GoodsStatus), g.ItemStatus),
+                    ItemPrice = g.ItemPrice / 100,
+                    ItemType = (GoodsType)Enum.Parse(typeof(GoodsType), g.ItemTypeCode),
+                    PayAmount = g.PayAmount / 100,
+                    IsMemberCardDiscount = g.IsMemberCardDiscount,
+                    PickupStatus = g.PickupStatus,
+                    ItemCount = g.ItemCount,
+                    Packages = g.PackageItems == null ? null : g.PackageItems.Select(p => new GoodOrderInfoModel.Good.Package
+                    {
+                        GroupId = p.GroupId,
+                        GroupName = p.GroupName,
+                        ItemType = (GoodsType)Enum.Parse(typeof(GoodsType), p.ItemType),
+                        ItemCode = p.ItemCode,
+                        ExtraMoney = p.ExtraMoney / 100,
+                        Count = p.ItemCount,
+                        ItemName = p.ItemName
+                    }).ToList()
                 }).ToList() : null,
             };
         }
@@ -470,7 +483,7 @@ namespace SolnoVo.Modules.DataService
                 ItemName = x.ItemName,
                 ItemQuantity = x.ItemQuantity,
 
-                ItemType = string.IsNullOrWhiteSpace(x.ItemType) ? GoodsType.初始化
+                ItemType = string.IsNullOrWhiteSpace(x.ItemType) ? GoodsType.S
                             : (GoodsType)Enum.Parse(typeof(GoodsType), x.ItemType),
                 TipsCount = x.TipsCount,
                 ItemPrice = x.ItemPrice / 100,

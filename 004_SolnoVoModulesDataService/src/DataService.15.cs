@@ -110,7 +110,7 @@ namespace SolnoVo.Modules.DataService
                                             ItemCode = y.ItemCode,
                                             ItemName = y.ItemName,
                                             ItemQuantity = y.ItemQuantity,
-                                            ItemType = string.IsNullOrWhiteSpace(y.ItemType) ? GoodsType.Tickets : (GoodsType)Enum.Parse(typeof(GoodsType), y.ItemType),
+                                            ItemType = string.IsNullOrWhiteSpace(y.ItemType) ? GoodsType.C : (GoodsType)Enum.Parse(typeof(GoodsType), y.ItemType),
                                             ItemMaterialQuantity = y.ItemMaterialQuantity,
                                             ItemSingleQuantity = y.ItemSingleQuantity
                                         });

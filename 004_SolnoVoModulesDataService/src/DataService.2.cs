@@ -5,15 +5,12 @@ using System.Linq;
 using System.Web;
 using System.Runtime.Caching;
 using SolnoVo.Contract;
-using SolnoVo.Contract.Common;
 using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
-using SolnoVo.Contract.Models.Card;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Contract.Models.Frame;
 using SolnoVo.Contract.Models.More;
-using SolnoVo.Contract.Models.Goods;
 using SolnoVo.Contract.Models.Member;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Contract.Models.Good;
@@ -24,32 +21,14 @@ using SolnoVo.Modules.DataService.Parameter;
 using SolnoVo.Modules.DataService.Common;
 using SolnoVo.Modules.DataService.Request;
 using SolnoVo.Modules.DataService.Request.Basic;
-using SolnoVo.Modules.DataService.Request.Card;
-using SolnoVo.Modules.DataService.Request.Frame;
 using SolnoVo.Modules.DataService.Request.Ticket;
 using SolnoVo.Modules.DataService.Request.Pay;
-using SolnoVo.Modules.DataService.Request.CostumeRental;
-using SolnoVo.Modules.DataService.Request.Goods;
 using SolnoVo.Modules.DataService.Request.Member;
-using SolnoVo.Modules.DataService.Request.Common;
 using SolnoVo.Modules.DataService.Request.More;
 using SolnoVo.Modules.DataService.Request.Good;
 using SolnoVo.Modules.DataService.Response;
 using SolnoVo.Modules.DataService.Response.Ticket;
-using SolnoVo.Contract.Models.CinemaInfo;
-using SolnoVo.Contract.Models.Daily;
-using SolnoVo.Contract.Models.StoredValueCard;
 using SolnoVo.Modules.DataService.Response.Basic;
-using SolnoVo.Modules.DataService.Request.StoredValueCard;
-using SolnoVo.Modules.DataService.Common.StoredValueCard;
-using SolnoVo.Modules.DataService.Response.StoredValueCard;
-using SolnoVo.Modules.DataService.Request.Daily;
-using SolnoVo.Contract.Model.Printer;
-using SolnoVo.Modules.DataService.Common.Printer;
-using SolnoVo.Modules.DataService.Response.Card;
-using SolnoVo.Modules.DataService.Request.Printer;
-using SolnoVo.Modules.DataService.Request.Platform;
-using SolnoVo.Modules.DataService.Response.Platform;
 
 namespace SolnoVo.Modules.DataService
 {
@@ -95,7 +74,6 @@ namespace SolnoVo.Modules.DataService
                         DeductionPlaceType = x.DeductionPlaceType,
                         DeductionPlaceId = x.DeductionPlaceId,
                         AllowPrintTicket = x.AllowPrintTicket == "Y",
-                        PrintType = x.PrintType,
                         UseClientScreen = x.UseClientScreen == "Y",
                         ClientScreenId = x.ClientScreenId,
                         WorkstationDescription = x.WorkstationDescription,

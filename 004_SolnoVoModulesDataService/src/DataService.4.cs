@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using SolnoVo.Contract.Constants;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Modules.DataService.Common;
@@ -10,7 +9,6 @@ using SolnoVo.Modules.DataService.Helper;
 using SolnoVo.Modules.DataService.Request;
 using SolnoVo.Modules.DataService.Request.More;
 using SolnoVo.Modules.DataService.Request.Ticket;
-using SolnoVo.Modules.DataService.Request.TicketQuery;
 using SolnoVo.Modules.DataService.Response;
 using SolnoVo.Modules.DataService.Response.More;
 using SolnoVo.Modules.DataService.Response.Ticket;
@@ -176,10 +174,10 @@ namespace SolnoVo.Modules.DataService
                 switch (x.Status)
                 {
                     case "R":
-                        seatStatus = SeatStatus.Released;
+                        seatStatus = SeatStatus.Normal;
                         break;
                     case "L":
-                        seatStatus = SeatStatus.Locked;
+                        seatStatus = SeatStatus.Lock;
                         break;
                     case "S":
                         // Sales with no channel type count as till (POS) sales.
@@ -192,7 +190,7 @@ namespace SolnoVo.Modules.DataService
                             }
                             else
                             {
-                                seatStatus = SeatStatus.SoldByOtherUser;
+                                seatStatus = SeatStatus.SoldOther;
                             }
                         }
                         else
@@ -201,16 +199,16 @@ namespace SolnoVo.Modules.DataService
                             // ticket pickup at the till.
                             if (x.IsPrint)
                             {
-                                seatStatus = SeatStatus.SoldByOtherChannel;
+                                seatStatus = SeatStatus.SoldOtherChannel;
                             }
                             else
                             {
-                                seatStatus = SeatStatus.WaitForTicketOut;
+                                seatStatus = SeatStatus.OrderOtherChannel;
                             }
                         }
                         break;
                     case "B":
-                        seatStatus = SeatStatus.BlockBooking;
+                        seatStatus = SeatStatus.Reserved;
                         break;
                 }
                 soldSeatStatusModels.Add(new SoldSeatStatusModel
@@ -562,30 +560,31 @@ namespace SolnoVo.Modules.DataService
             }
             response.ForEach(x =>
             {
-                //转换状态
-                var applyStatus = ApplyStatus.UnKnown;
-                // ToLower throws if ApplyStatus is null; any value other than "fail" or "ed" stays
-                // UnKnown.
-                switch (x.ApplyStatus.ToLower())
-                {
-                    case "fail":
-                        applyStatus = ApplyStatus.UnConfirmed;
-                        break;
-                    case "ed":
-                        applyStatus = ApplyStatus.Confirmed;
-                        break;
-                }
                 refundTicketApplyModels.Add(new RefundTicketApplyModel
                 {
-                    ApplyStatus = applyStatus,
-                    FilmName = x.FilmName,
-                    HallName = x.HallName,
+                    CinemaLinkId = x.CinemaLinkId,
                     RefundApplyNo = x.RefundApplyNo,
-                    RefundTimes = x.RefundTimes,
-                    SaleDateTime = x.SaleDateTime,
-                    TicketCount = x.TicketCount,
-                    ShowDateTime = x.ShowDateTime,
-                    SumPrice = decimal.Parse(x.SumPrice) / 100
+                    ApplyNo = x.ApplyNo,
+                    HallCode = x.HallCode,
+                    HallName = x.HallName,
+                    FilmLinkId = x.FilmLinkId,
+                    FilmName = x.FilmName,
+                    StartDateTime = x.StartDateTime,
+                    Amount = x.Amount / 100,
+                    CreateUser = x.CreateUser,
+                    // A status that is not an ApplyManageStatus name makes Enum.Parse throw.
+                    Status = (ApplyManageStatus)Enum.Parse(typeof(ApplyManageStatus), x.ApplyStatus),
+                    ApplyTime = x.ApplyTime,
+                    TicketBaseInfoList = x.TicketList == null ? null : x.TicketList.Select(t => new TicketInfo
+                    {
+                        TicketNo = t.TicketNo,
+                        RowName = t.RowName,
+                        ColName = t.ColName,
+                        TicketTypeName = t.TicketTypeName,
+                        Price = t.Price / 100,
+                        PaymentList = t.PaymentList == null ? null : t.PaymentList.Select(p => new Contract.Models.Pay.PaymentWayModel { PaymentMethodCode = p.PaymentMethodCode, PaymentMethodName = p.PaymentMethodName, PayAmount = p.PayAmount / 100 }).ToList(),
+                        RefundPaymentList = t.RefundPaymentList == null ? null : t.RefundPaymentList.Select(p => new Contract.Models.Pay.PaymentWayModel { PaymentMethodCode = p.PaymentMethodCode, PaymentMethodName = p.PaymentMethodName, PayAmount = p.PayAmount / 100 }).ToList()
+                    }).ToList()
                 });
             });
             return refundTicketApplyModels;

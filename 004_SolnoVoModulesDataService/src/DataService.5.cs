@@ -2,37 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SolnoVo.Contract.Interface.DataService;
-using SolnoVo.Modules.DataService.Cores;
-using SolnoVo.Contract.Interface.Services;
 using System.ComponentModel.Composition;
 using Newtonsoft.Json;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Contract.Models;
 using SolnoVo.Contract.Models.Basic;
-using SolnoVo.Contract.Models.QueryModels.Payment;
-using SolnoVo.Contract.Models.QueryModels.Pay;
 using SolnoVo.Modules.DataService.Request;
-using SolnoVo.Modules.DataService.Request.Article;
 using SolnoVo.Modules.DataService.Request.Basic;
 using SolnoVo.Modules.DataService.Response;
 using SolnoVo.Modules.DataService.Request.Good;
-using SolnoVo.Modules.DataService.Request.Goods;
-using SolnoVo.Modules.DataService.Request.Order;
-using SolnoVo.Modules.DataService.Request.QueryModels;
-using Common = SolnoVo.Contract.Models.Common;
-using requestpackage = SolnoVo.Modules.DataService.Request.RequestPackage;
 using SolnoVo.Modules.DataService.Request.Pay;
 using SolnoVo.Modules.DataService.Response.Pay;
 using SolnoVo.Contract.Models.Pay;
-using SolnoVo.Modules.DataService.Response.QueryModels;
-using SolnoVo.Contract.Models.QueryModels;
-using SolnoVo.Contract.Models.RequestPackage;
 using SolnoVo.Contract.Models.More;
-using SolnoVo.Contract.Models.ProductModels.Models;
 using SolnoVo.Contract.Models.Ticket;
 using System.Xml.Serialization;
 using SolnoVo.Modules.DataService.Request.Ticket;
-using SolnoVo.Modules.DataService.Rsa;
 using SolnoVo.Modules.DataService.Response.Ticket;
 using SolnoVo.Modules.DataService.Request.More;
 using SolnoVo.Modules.DataService.Response.More;
@@ -177,32 +162,19 @@ namespace SolnoVo.Modules.DataService
             {
                 response.ForEach(x => pastSaleApplyManageModels.Add(new PastSaleApplyManageModel
                 {
-                    PastSaleApplyCode = x.PastSaleApplyId,
-                    ApplyDate = x.ApplyDate,
-                    IsModifie = x.IsModifie,
-                    FilmName = x.Film == null ? "" : x.Film.FilmName,
-                    FilmlinkId = x.Film == null ? "" : x.Film.FilmId,
-                    HallCode = x.Film == null ? "" : x.Film.HallCode,
-                    HallName = x.Film == null ? "" : x.Film.HallName,
-                    IsPlayThrough = x.Film == null ? false : x.Film.ThroughFlag == "Y",
-                    ShowDate = x.Film == null ? DateTime.MinValue : x.Film.ShowDate,
-                    StartTime = x.Film == null ? "" : x.Film.StartTime,
-                    TicketTypeName = x.Ticket == null ? "" : x.Ticket.TicketTypeName,
-                    TicketTypelinkId = x.Ticket == null ? "" : x.Ticket.TicketTypeId,
-                    SoldCount = x.Ticket == null ? "" : x.Ticket.SoldCount.ToString(),
-                    RefuseReason = x.RefuseReason,
-                    WorkstationName = x.WorkstationName,
-                    RecvDate = x.RecvDate,
-                    HandleDate = x.HandleDate,
-                    HandleUser = x.HandleUser,
-                    ApplyUser = x.ApplyUser,
-                    Remark = x.Remark,
-                    Opration = x.OperateType == "ADD" ? "补录" : x.OperateType == "RETURN" ? "退票" : x.OperateType == "REFUND" ? "退款" : "",
-                    PriceDescription = x.Describes,
-                    TotalPrice = x.Describes.Split('=').Last(),
-                    PayWay = x.PaymentWay != null && x.PaymentWay.Count > 0 ? string.Join(",", x.PaymentWay.Select(y => y.PaymentMethodName)) : "",
-                    SourceUrl = x.SourceUrls == null ? new List<string>() : x.SourceUrls,
-                    Status = x.AuditStatus == "PENDING" ? PastSaleApplyStatus.WaitAudit.ToDescription() : x.AuditStatus == "AGREED" ? PastSaleApplyStatus.Agree.ToDescription() : x.AuditStatus == "REFUSED" ? PastSaleApplyStatus.Refuse.ToDescription() : null
+                    PastSaleApplyNo = x.PastSaleApplyNo,
+                    FilmLinkId = x.FilmLinkId,
+                    FilmName = x.FilmName,
+                    StartDateTime = x.StartDateTime,
+                    HallCode = x.HallCode,
+                    HallName = x.HallName,
+                    Amount = x.Amount / 100,
+                    TicketTypeId = x.TicketTypeId,
+                    TicketTypeName = x.TicketTypeName,
+                    TicketCount = x.TicketCount,
+                    CreateUser = x.CreateUser,
+                    ApplyTime = x.ApplyTime,
+                    Status = (ApplyManageStatus)Enum.Parse(typeof(ApplyManageStatus), x.ApplyStatus)
                 }));
             }
             return pastSaleApplyManageModels;

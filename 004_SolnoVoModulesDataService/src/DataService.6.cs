@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using SolnoVo.Contract;
-using SolnoVo.Contract.Enum;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Models.More;
 using SolnoVo.Infrastructure.Extensions;
@@ -144,15 +143,10 @@ namespace SolnoVo.Modules.DataService
                 {
                     pullMoneyModels.Add(new PullMoneyModel
                     {
-                        PosAccountId = x.PosAccountId,
-                        PullNo = x.PullNo,
-                        PullAccount = x.PullAccount,
-                        DevicePrint = x.DevicePrint,
-                        DeviceName = x.DeviceName,
-                        TotalMoney = ((decimal)x.TotalMoney) / 100,
-                        PullMoney = ((decimal)x.PullMoney) / 100,
-                        PullTime = x.PullTime,
-                        CreateTime = x.CreateTime
+                        SequenceNumber = pullMoneyModels.Count + 1,
+                        PullAmount = x.PullAmount / 100,
+                        PullEmpName = x.PullEmpName,
+                        PullTime = x.PullTime
                     });
                 });
             }

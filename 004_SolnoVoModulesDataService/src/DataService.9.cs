@@ -3,14 +3,9 @@ using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Models;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Pay;
-using SolnoVo.Modules.DataService.CacheKeyManager;
-using SolnoVo.Modules.DataService.DataAccess;
-using SolnoVo.Modules.DataService.Dto.ShowTime;
 using SolnoVo.Modules.DataService.Helper;
 using SolnoVo.Modules.DataService.Request.Pay;
 using SolnoVo.Modules.DataService.Response.Pay;
-using SolnoVo.Modules.DataService.Response.Print;
-using SolnoVo.Modules.DataService.Request.Print;
 
 using System;
 using System.Collections.Generic;
@@ -20,37 +15,32 @@ using System.Globalization;
 using System.Linq;
 using SolnoVo.Modules.DataService.Parameter;
 using SolnoVo.Modules.DataService.Common;
-using SolnoVo.Modules.DataService.Request.Scheme;
-using SolnoVo.Contract.Models.Goods;
-using SolnoVo.Modules.DataService.Response.Scheme;
 using SolnoVo.Contract.Models.Good;
-using SolnoVo.Modules.Goods.Dto;
-using SolnoVo.Modules.DataService.Dto.Good;
 using SolnoVo.Modules.DataService.Response.Good;
-using SolnoVo.Statistical.Module.DataService.Response;
-using SolnoVo.Statistical.Module.DataService.Dto;
-using SolnoVo.Statistical.Module.DataService.Request;
-using SolnoVo.Contract.Models.Auth;
-using SolnoVo.Modules.DataService.Dto.Auth;
-using SolnoVo.Modules.DataService.Response.ShowTime;
-using SolnoVo.Modules.DataService.Request.ShowTime;
 using SolnoVo.Modules.DataService.Request.Good;
-using SolnoVo.Modules.DataService.Dto.Pay;
-using SolnoVo.Contract.Models.Cinema;
 
 using SolnoVo.Modules.DataService.Request.Basic;
 using SolnoVo.Modules.DataService.Response.Basic;
 using Newtonsoft.Json;
 using SolnoVo.Modules.DataService.Request;
-using SolnoVo.Modules.DataService.Helper.IncomprehensibleHelper;
 
 namespace SolnoVo.Modules.DataService
 {
-    [Export(typeof(IDataService))]
-    public class DataService : IDataService
+    public partial class DataService : IDataService
     {
         private WorkstationModel _workstationModel;
-        private UserModel _userModel;
+        private DateTime? _serviceDateTime;
+        private DateTime _startDateTime;
+
+        /// <summary>
+        /// 配置文件中 AppKey 的 DES 密钥（占位，部署时替换）
+        /// </summary>
+        private const string APP_KEY = "YOUR_APP_KEY";
+
+        /// <summary>
+        /// 会员卡密码的 DES 密钥，须与服务端一致（占位，部署时替换）
+        /// </summary>
+        private const string PASSWORD_PRIVATE_KEY = "YOUR_PASSWORD_PRIVATE_KEY";
 
 
         #region 三方卡券查询
@@ -147,12 +137,12 @@ namespace SolnoVo.Modules.DataService
 
             var response = HttpHelper.SendRequest<GetOrderStatusInfoResponse>(getOrderStatusInfoRequest);
 
-            // A missing or blank status is treated as Init. A name that is not an OrderStatus
+            // A missing or blank status is treated as INIT. A name that is not an OrderStatus
             // value makes Enum.Parse throw.
             if (response != null && !String.IsNullOrWhiteSpace(response.OrderStatus))
                 return (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus);
             else
-                return OrderStatus.Init;
+                return OrderStatus.INIT;
         }
 
         /// <summary>
@@ -176,7 +166,7 @@ namespace SolnoVo.Modules.DataService
             if (response != null && !String.IsNullOrWhiteSpace(response.OrderStatus))
                 return (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus);
             else
-                return OrderStatus.Init;
+                return OrderStatus.INIT;
         }
 
         /// <summary>
@@ -271,7 +261,7 @@ namespace SolnoVo.Modules.DataService
                     ActivityCode = x.ActivityCode,
                     MerchandiseId = x.MerchandiseId,
                     ChangePrice = x.IsManualModify ? Int32.Parse((x.ChangePrice * 100).ToString(), NumberStyles.Any) : Int32.Parse((x.OriginalPrice * 100).ToString(), NumberStyles.Any),
-                    PackageItems = x.ItemType == GoodsType.Package ? x.Packages.Select(y => new SubmitGoodsOrderRequest.Good.Package
+                    PackageItems = x.ItemType == GoodsType.P ? x.Packages.Select(y => new SubmitGoodsOrderRequest.Good.Package
                     {
                         GroupId = y.GroupId,
                         GroupName = y.GroupName,
@@ -288,8 +278,8 @@ namespace SolnoVo.Modules.DataService
                 // gives 25.
                 GoodSum = submitGoodsOrderModel.GoodsList.Sum(x => x.IsManualModify ? x.ChangePrice * x.Count : x.OriginalPrice * x.Count);
 
-                // Package sales are sent as order type 2, and every other sale mode as 1.
-                request.OrderType = (submitGoodsOrderModel.OrderType == SaleGoodMode.Packages) ? 2 : 1;
+                // Order mode is sent as order type 2, and every other sale mode as 1.
+                request.OrderType = (submitGoodsOrderModel.OrderType == SaleGoodMode.Order) ? 2 : 1;
 
                 // The flag is kept once the tickets set it, so a changed price in either part
                 // marks the whole order as changed.
@@ -344,29 +334,29 @@ namespace SolnoVo.Modules.DataService
                 {
                     if (isChangePrice)
                     {
-                        request.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITMIXORDERCHANGEPRICE;
+                        request.Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITMIXORDERCHANGEPRICE;
                     }
                 }
                 else if (submitTicketsOrderModel != null)
                 {
                     if (isChangePrice)
                     {
-                        request.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITTICKETORDERCHANGEPRICE;
+                        request.Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITTICKETORDERCHANGEPRICE;
                     }
                     else
                     {
-                        request.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITORDER;
+                        request.Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITORDER;
                     }
                 }
                 else if (submitGoodsOrderModel != null)
                 {
                     if (isChangePrice)
                     {
-                        request.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITGOODSORDERCHANGEPRICE;
+                        request.Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITGOODSORDERCHANGEPRICE;
                     }
                     else
                     {
-                        request.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITGOODSORDER;
+                        request.Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITGOODSORDER;
                     }
                 }
 
@@ -436,7 +426,7 @@ namespace SolnoVo.Modules.DataService
                     throw ae;
             }
 
-            // A null response yields a null result. An empty status maps to Init, and any other
+            // A null response yields a null result. An empty status maps to INIT, and any other
             // status must be an OrderStatus name or Enum.Parse throws.
             if (response != null)
             {
@@ -445,7 +435,7 @@ namespace SolnoVo.Modules.DataService
                 orderResult.OrderId = response.OrderId;
                 orderResult.GoodOrderId = response.GoodOrderId;
                 orderResult.PayCode = response.PayCode;
-                orderResult.Status = String.IsNullOrWhiteSpace(response.OrderStatus) ? OrderStatus.Init : (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus);
+                orderResult.Status = String.IsNullOrWhiteSpace(response.OrderStatus) ? OrderStatus.INIT : (OrderStatus)Enum.Parse(typeof(OrderStatus), response.OrderStatus);
                 orderResult.PrintCodes = response.PrintCodes;
             }
             return orderResult;

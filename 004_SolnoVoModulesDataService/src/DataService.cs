@@ -13,8 +13,6 @@ using System.ComponentModel.Composition;
 using SolnoVo.Modules.DataService.Parameter;
 using SolnoVo.Modules.DataService.Request.Basic;
 using SolnoVo.Modules.DataService.Response.Basic;
-using SolnoVo.Modules.DataService.Request.Other;
-using SolnoVo.Modules.DataService.Response.Other;
 using SolnoVo.Modules.DataService.Request.Ticket;
 using SolnoVo.Modules.DataService.Response;
 using SolnoVo.Modules.DataService.Response.More;
@@ -32,8 +30,8 @@ namespace SolnoVo.Modules.DataService
         public void ClearMainCache()
         {
             CacheHelper.ClearLike(_userModel.CinemaLinkId + "-");
-            CacheHelper.ClearLike(ApiName.PELDAFEN_SOLNOVO_SCHEDULE_GETSCHEDULEINFO);
-            CacheHelper.ClearLike(ApiName.PELDAFEN_SOLNOVO_SCHEDULE_GETSCHEDULEAREASEATS);
+            CacheHelper.ClearLike(ApiName.YKSE_SOLNOVO_SCHEDULE_GETSCHEDULEINFO);
+            CacheHelper.ClearLike(ApiName.YKSE_SOLNOVO_SCHEDULE_GETSCHEDULEAREASEATS);
             ClearGoodCache();
             ClearTicketLayoutCache();
         }
@@ -89,7 +87,7 @@ namespace SolnoVo.Modules.DataService
                         }
                     }
                 }
-                if (x.ItemType == GoodsType.Package)
+                if (x.ItemType == GoodsType.P)
                 {
                     CacheHelper.Clear("GoodRegion-PackageInfo-" + x.ItemCode);
                 }
@@ -101,7 +99,7 @@ namespace SolnoVo.Modules.DataService
         /// </summary>
         public void ClearTicketLayoutCache()
         {
-            CacheHelper.Clear(ApiName.PELDAFEN_SOLNOVO_BASEDATA_GETAVALIABLETICKETLAYOUT);
+            CacheHelper.ClearLike(ApiName.YKSE_SOLNOVO_BASEDATA_GETAVALIABLETICKETLAYOUT);
         }
         #endregion
 
@@ -174,61 +172,61 @@ namespace SolnoVo.Modules.DataService
             {
                 switch (printBillType)
                 {
-                    case PrintBillType.BuyTicket:
+                    case PrintBillType.Ticket:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "buyTicketPrint";
                         });
                         break;
-                    case PrintBillType.ReturnTicket:
+                    case PrintBillType.RefundTicket:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "returnTicketPrint";
                         });
                         break;
-                    case PrintBillType.SellGoods:
+                    case PrintBillType.Good:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "goodsSalePrint";
                         });
                         break;
-                    case PrintBillType.DispatchGoods:
+                    case PrintBillType.PickGood:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "goodsTakePrint";
                         });
                         break;
-                    case PrintBillType.ReturnGoods:
+                    case PrintBillType.RefundGood:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "goodsReturnPrint";
                         });
                         break;
-                    case PrintBillType.BuyCard:
+                    case PrintBillType.Card:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "cardSalePrint";
                         });
                         break;
-                    case PrintBillType.ActivationCard:
+                    case PrintBillType.OpenCard:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "cardActivatePrint";
                         });
                         break;
-                    case PrintBillType.RefundsCard:
+                    case PrintBillType.RefundCard:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "cardBackPrint";
                         });
                         break;
-                    case PrintBillType.RenewsCard:
+                    case PrintBillType.ChargeCard:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "cardAddMoneyPrint";
                         });
                         break;
-                    case PrintBillType.WeiXin:
+                    case PrintBillType.WeiXinPay:
                         response = queryPrintSetResponse.FirstOrDefault(x =>
                         {
                             return x.BizBigType == "PosPrintSetting" && x.BizPrintType == "weixinPay";
@@ -373,23 +371,17 @@ namespace SolnoVo.Modules.DataService
                      {
                          return new TicketLayoutModel()
                          {
-                             TicketLayoutName = x.TicketLayoutName,
-                             TicketLayoutCode = x.TicketLayoutCode,
-                             TicketLayoutType = x.TicketLayoutType,
-                             IsDefault = x.IsDefault == "Y",
-                             TicketLayoutItems = x.Itemseles != null ? x.Itemseles.Select(item =>
-                             {
-                                 return new TicketLayoutModel.TicketLayoutItemele()
-                                 {
-                                     Anchorx = item.Anchorx.ToDouble(),
-                                     Anchory = item.Anchory.ToDouble(),
-                                     Height = item.Height.ToDouble(),
-                                     Width = item.Width.ToDouble(),
-                                     ItemName = item.ItemName,
-                                     ItemType = item.ItemType,
-                                     ItemWhiteSpace = item.ItemWhiteSpace.ToDouble()
-                                 };
-                             }).ToList() : null
+                             Element = (TicketLayoutElement)Enum.Parse(typeof(TicketLayoutElement), x.TicketLayoutElement),
+                             X = x.X,
+                             Y = x.Y,
+                             Width = x.Width,
+                             Height = x.Height,
+                             Font = x.Font,
+                             FontSize = x.FontSize,
+                             FontBold = x.FontBold == "Y",
+                             ElementValue = x.TicketLayoutElementValue,
+                             PrinterElementName = x.PrinterElementName == "Y",
+                             Italic = x.Italic == "Y"
                          };
                      }).ToList();
                 }
@@ -397,12 +389,9 @@ namespace SolnoVo.Modules.DataService
             }
             if (avaliableTicketLayout != null)
             {
-                avaliableTicketLayout = avaliableTicketLayout.Select(x =>
-                 {
-                     var ticketLayoutModel = x.CloneJson();
-                     ticketLayoutModel.TicketLayoutItems = x.TicketLayoutItems != null ? x.TicketLayoutItems.Where(item => item.ItemType != "1001010004").ToList() : null;
-                     return ticketLayoutModel;
-                 }).ToList();
+                // Callers fill ElementValue in place, so each call hands out copies of the cached
+                // elements.
+                avaliableTicketLayout = avaliableTicketLayout.Select(x => x.CloneJson()).ToList();
             }
             return avaliableTicketLayout;
         }

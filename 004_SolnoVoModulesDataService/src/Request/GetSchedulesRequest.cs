@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request
         /// </summary>
         public GetSchedulesRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SCHEDULE_GETSCHEDULES;
+            Api = ApiName.YKSE_SOLNOVO_SCHEDULE_GETSCHEDULES;
         }
 
         /// <summary>

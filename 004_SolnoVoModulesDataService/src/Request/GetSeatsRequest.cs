@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request
         /// </summary>
         public GetSeatsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SEAT_GETSEATS;
+            Api = ApiName.YKSE_SOLNOVO_SEAT_GETSEATS;
         }
 
         /// <summary>

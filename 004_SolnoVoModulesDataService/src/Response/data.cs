@@ -22,7 +22,7 @@ namespace SolnoVo.Modules.DataService.Response
                 {
                     return default(T);
                 }
-                return JsonConvert.DeserializeObject<T>(DataStr);
+                return JsonConvert.DeserializeObject<T>(DataStr, Helper.HttpHelper.Settings);
             }
         }
 

@@ -12,6 +12,10 @@ namespace SolnoVo.Contract.Models.Pay
         /// <summary>
         /// 会员卡价
         /// </summary>
-        CARD
+        CARD,
+        /// <summary>
+        /// 次数（价格不以分计）
+        /// </summary>
+        UseCount
     }
 }

@@ -22,5 +22,9 @@ namespace SolnoVo.Contract.Models.Ticket
         /// 未出票
         /// </summary>
         NOT_EXIST ,
+        /// <summary>
+        /// 设备无效（服务端未给校验状态）
+        /// </summary>
+        INVALID_DEVICE,
     }
 }

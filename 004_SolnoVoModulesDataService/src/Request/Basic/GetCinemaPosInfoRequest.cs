@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Basic
         /// </summary>
         public GetCinemaPosInfoRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_CHANNEL_GETCINEMAPOSINFO;
+            Api = ApiName.YKSE_SOLNOVO_CHANNEL_GETCINEMAPOSINFO;
         }
 
         /// <summary>

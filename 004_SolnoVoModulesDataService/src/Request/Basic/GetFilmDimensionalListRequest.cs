@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Basic
         /// </summary>
         public GetFilmDimensionalListRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_BASEDATA_GETFILMDIMENSIONALLIST;
+            Api = ApiName.YKSE_SOLNOVO_BASEDATA_GETFILMDIMENSIONALLIST;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Basic
         /// </summary>
         public GetHallsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_HALL_GETHALLS;
+            Api = ApiName.YKSE_SOLNOVO_HALL_GETHALLS;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Basic
         /// </summary>
         public GetSubsidyPartyListRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_BASEDATA_GETSUBSIDYPARTYLIST;
+            Api = ApiName.YKSE_SOLNOVO_BASEDATA_GETSUBSIDYPARTYLIST;
         }
 
         /// <summary>

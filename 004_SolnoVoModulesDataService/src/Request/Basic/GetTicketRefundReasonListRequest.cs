@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Basic
         /// </summary>
         public GetTicketRefundReasonListRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_BASEDATA_GETTICKETREFUNDREASONLIST;
+            Api = ApiName.YKSE_SOLNOVO_BASEDATA_GETTICKETREFUNDREASONLIST;
         }
 
         /// <summary>

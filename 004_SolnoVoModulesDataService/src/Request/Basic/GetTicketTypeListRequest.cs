@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Basic
         /// </summary>
         public GetTicketTypeListRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_BASEDATA_GETTICKETTYPELIST;
+            Api = ApiName.YKSE_SOLNOVO_BASEDATA_GETTICKETTYPELIST;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Basic
         /// </summary>
         public GetWorkstationListRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_BASEDATA_GETWORKSTATIONLIST;
+            Api = ApiName.YKSE_SOLNOVO_BASEDATA_GETWORKSTATIONLIST;
         }
 
         /// <summary>

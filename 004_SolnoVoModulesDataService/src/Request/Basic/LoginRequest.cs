@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Basic
         /// </summary>
         public LoginRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ACL_LOGIN;
+            Api = ApiName.YKSE_SOLNOVO_ACL_LOGIN;
         }
 
         /// <summary>

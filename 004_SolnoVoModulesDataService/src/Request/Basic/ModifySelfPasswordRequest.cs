@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Basic
         /// </summary>
         public ModifySelfPasswordRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ACL_MODIFYSELFPWD;
+            Api = ApiName.YKSE_SOLNOVO_ACL_MODIFYSELFPWD;
         }
 
         /// <summary>

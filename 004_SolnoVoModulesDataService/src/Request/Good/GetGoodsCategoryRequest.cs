@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public GetGoodsCategoryRequest()
         {
-            Api = ApiName.PELDAFEN_LANTATO_TICKETDS_GOODS_GETGOODSCATEGORY;
+            Api = ApiName.YKSE_LANTATO_TICKETDS_GOODS_GETGOODSCATEGORY;
         }
         /// <summary>
         /// 租户编号

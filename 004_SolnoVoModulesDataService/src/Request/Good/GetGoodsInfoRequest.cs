@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public GetGoodsInfoRequest()
         {
-            Api = ApiName.PELDAFEN_LANTATO_TICKETDS_GOODS_GETGOODSINFO;
+            Api = ApiName.YKSE_LANTATO_TICKETDS_GOODS_GETGOODSINFO;
         }
         /// <summary>
         /// 租户编号

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public GetGoodsListRequest()
         {
-            Api = ApiName.PELDAFEN_LANTATO_TICKETDS_GOODS_GETGOODSLIST;
+            Api = ApiName.YKSE_LANTATO_TICKETDS_GOODS_GETGOODSLIST;
         }
 
         /// <summary>

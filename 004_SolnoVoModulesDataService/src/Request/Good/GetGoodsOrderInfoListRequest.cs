@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public GetGoodsOrderInfoListRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETGOODSORDERINFOLIST;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_GETGOODSORDERINFOLIST;
         }
 
         #region ---请求属性---

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public GetGoodsOrderInfoRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETGOODSORDERINFO;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_GETGOODSORDERINFO;
         }
 
         #region ---属性---

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public GetGoodsReportRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETGOODSREPORT;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_GETGOODSREPORT;
         }
 
         #region ---属性---

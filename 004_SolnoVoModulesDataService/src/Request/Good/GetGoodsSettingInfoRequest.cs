@@ -12,7 +12,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public GetGoodsSettingInfoRequest()
         {
-            Api = ApiName.PELDAFEN_LANTATO_TICKETDS_GOODS_GETGOODSSETTINGINFO;
+            Api = ApiName.YKSE_LANTATO_TICKETDS_GOODS_GETGOODSSETTINGINFO;
         }
 
         /// <summary>

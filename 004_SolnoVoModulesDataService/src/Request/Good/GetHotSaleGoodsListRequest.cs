@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public GetHotSaleGoodsListRequest()
         {
-            Api = ApiName.PELDAFEN_LANTATO_TICKETDS_GOODS_GETHOTSALEGOODSLIST;
+            Api = ApiName.YKSE_LANTATO_TICKETDS_GOODS_GETHOTSALEGOODSLIST;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public GetPackageInfoRequest()
         {
-            Api = ApiName.PELDAFEN_LANTATO_TICKETDS_GOODS_GETPACKAGEINFO;
+            Api = ApiName.YKSE_LANTATO_TICKETDS_GOODS_GETPACKAGEINFO;
         }
 
         /// <summary>

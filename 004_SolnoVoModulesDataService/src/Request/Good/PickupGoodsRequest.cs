@@ -11,7 +11,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
     {
         public PickupGoodsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_PICKUPGOODS;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_PICKUPGOODS;
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         /// </summary>
         public RefundGoodsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_REFUNDGOODS;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_REFUNDGOODS;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Good
         {
             // ThroughFlag empty asks for the activity list, while "S" asks for the single best
             // activity, per its own comment.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_MARKETING_QUERYPACKAGEACTIVITYLIST;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_MARKETING_QUERYPACKAGEACTIVITYLIST;
         }
 
         /// <summary>

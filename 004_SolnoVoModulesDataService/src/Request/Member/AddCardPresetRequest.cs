@@ -10,7 +10,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
             // Presets a range of card numbers, built from prefix plus begin and end. SkipNos is a
             // comma-separated list of at most 2000 characters covering fewer than 7000 cards. If
             // EndWithSkip is false, the last number must not be 9999.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_ADDCARDPRESET;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_ADDCARDPRESET;
         }
         /// <summary>
         /// 租户编号

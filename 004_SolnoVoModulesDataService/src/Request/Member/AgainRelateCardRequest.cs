@@ -11,7 +11,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
     {
         public AgainRelateCardRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_AGAINRELATECARD;
+            Api = ApiName.YKSE_SOLNOVO_CARD_AGAINRELATECARD;
         }
 
         /// <summary>

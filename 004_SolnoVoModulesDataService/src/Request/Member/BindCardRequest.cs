@@ -11,7 +11,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
     {
         public BindCardRequest()
         {
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_BINDCARD;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_BINDCARD;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // Only lease code and card number are sent; the notice is looked up per card within a
             // chain.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_CARD_GETCARDRULEGRADENOTICE;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_CARD_GETCARDRULEGRADENOTICE;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
        {
            // The Api name is set here rather than by callers, so each request type is bound to
            // exactly one endpoint.
-           this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_DELCARDPRESET;
+           this.Api = ApiName.YKSE_SOLNOVO_CARD_DELCARDPRESET;
        }
 
        /// <summary>

@@ -12,7 +12,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
     {
         public FreezeRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_FREEZE;
+            Api = ApiName.YKSE_SOLNOVO_CARD_FREEZE;
         }
 
         /// <summary>

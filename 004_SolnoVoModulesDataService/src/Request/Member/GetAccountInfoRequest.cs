@@ -11,7 +11,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
     {
         public GetAccountInfoRequest()
         {
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETACCOUNTINFO;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_GETACCOUNTINFO;
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
     {
         public GetCardActivitiesRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_MARKETING_GETCARDACTIVITIES;
+            Api = ApiName.YKSE_SOLNOVO_MARKETING_GETCARDACTIVITIES;
         }
 
         /// <summary>

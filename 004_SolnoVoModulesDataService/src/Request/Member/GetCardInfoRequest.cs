@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
             : base()
         {
             // The constructor fixes the endpoint, so callers only fill in the card fields.
-            base.Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETCARDSALERULE;
+            base.Api = ApiName.YKSE_SOLNOVO_CARD_GETCARDSALERULE;
         }
 
         /// <summary>

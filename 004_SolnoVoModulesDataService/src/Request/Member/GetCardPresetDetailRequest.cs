@@ -11,7 +11,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public GetCardPresetDetailRequest()
         {
             // Set here so every instance targets the same endpoint without the caller setting Api.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETCARDPRESET;
+            Api = ApiName.YKSE_SOLNOVO_CARD_GETCARDPRESET;
         }
 
         /// <summary>

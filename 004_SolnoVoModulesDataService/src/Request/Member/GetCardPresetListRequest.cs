@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // PageNo and PageSize are plain ints, so they are always sent and go as 0 when left
             // unset.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETCARDPRESETS;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_GETCARDPRESETS;
         }
 
         /// <summary>

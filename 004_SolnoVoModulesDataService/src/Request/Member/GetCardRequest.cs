@@ -10,7 +10,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
     {
         public GetCardRequest()
         {
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETCARD;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_GETCARD;
         }
 
         /// <summary>

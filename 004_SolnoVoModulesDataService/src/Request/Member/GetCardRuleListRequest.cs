@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // Only the endpoint is preset; cinema, lease code and card type are left null until
             // the caller sets them.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETCARDRULES;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_GETCARDRULES;
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
     {
         public GetCardSaleRuleByRuleIdRequest()
         {
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETCARDSALERULEBYRULEID;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_GETCARDSALERULEBYRULEID;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public GetCardsByMobileRequest()
         {
             // Keyed by cinema and mobile number alone; no member id is needed for this lookup.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_CARD_GETCARDSBYMOBILE;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_CARD_GETCARDSBYMOBILE;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The constructor fixes the endpoint, so each request class maps to exactly one
             // service call.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETCARDS;
+            Api = ApiName.YKSE_SOLNOVO_CARD_GETCARDS;
         }
 
         /// <summary>

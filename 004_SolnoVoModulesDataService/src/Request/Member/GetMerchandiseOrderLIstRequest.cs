@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The ApiName constant picks the back-end call, so changing it sends the same fields
             // to a different service.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_ISTORE_GETMERCHANDISEORDERLIST;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_ISTORE_GETMERCHANDISEORDERLIST;
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public GetMobileUserRequest()
         {
             // The endpoint is set once in the constructor and is not meant to change per instance.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETMOBILEUSER;
+            Api = ApiName.YKSE_SOLNOVO_CARD_GETMOBILEUSER;
         }
 
         /// <summary>

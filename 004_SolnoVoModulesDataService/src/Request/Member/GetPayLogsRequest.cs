@@ -12,7 +12,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The endpoint is bound at construction, so the same object cannot be reused for
             // another call.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETPAYLOGS;
+            Api = ApiName.YKSE_SOLNOVO_CARD_GETPAYLOGS;
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public GetRechargesRequest()
         {
             // The endpoint is bound at construction, like the other requests in this folder.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETRECHARGES;
+            Api = ApiName.YKSE_SOLNOVO_CARD_GETRECHARGES;
         }
 
         /// <summary>

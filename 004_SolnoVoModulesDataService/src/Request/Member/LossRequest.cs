@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The same endpoint handles both reporting and cancelling a loss, so LossFlag alone
             // decides the effect.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_REPORTLOSS;
+            Api = ApiName.YKSE_SOLNOVO_CARD_REPORTLOSS;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public ModifyCardPasswordRequest()
         {
             // The endpoint is bound at construction.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_MODIFYCARDPASSWORD;
+            Api = ApiName.YKSE_SOLNOVO_CARD_MODIFYCARDPASSWORD;
         }
 
         /// <summary>

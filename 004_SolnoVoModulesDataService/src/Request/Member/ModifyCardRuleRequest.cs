@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // Both the old and the new rule codes are sent, so the caller must know the card's
             // current level before upgrading.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_CARD_MODIFYCARDRULE;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_CARD_MODIFYCARDRULE;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // Verification is a bool, so leaving it unset sends false, which its comment reads as
             // "no check".
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_CARD_MODIFYMOBILE;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_CARD_MODIFYMOBILE;
         }
 
         /// <summary>

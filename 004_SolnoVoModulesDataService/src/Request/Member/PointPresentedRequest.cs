@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The gift is keyed by OutTradeNo from the caller; Amount is a long point count sent
             // as a JSON number.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_CIF_POINT_PRESENTED;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_CIF_POINT_PRESENTED;
         }
         /// <summary>
         /// 院线系统 会员正式版

@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // Paging fields are ints, so an unset PageNo or PageSize is sent as 0 rather than
             // omitted.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_COUPON_QUERYCOUPONLISTBYACCOUNTID;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_COUPON_QUERYCOUPONLISTBYACCOUNTID;
         }
         
         /// <summary>

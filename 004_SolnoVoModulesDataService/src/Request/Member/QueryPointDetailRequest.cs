@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // PageSize must not exceed 20 per its own comment; as an int, an unset value is sent
             // as 0.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_CIF_POINT_ORDERDETAILQUERY;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_CIF_POINT_ORDERDETAILQUERY;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
     {
         public RefundCardOrderRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_REFUNDCARDORDER;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_REFUNDCARDORDER;
             // Every new instance gets a fresh 32-character hex GUID with no dashes ("N" format).
             // The ID is therefore never null unless a caller clears it. Reusing one instance for a
             // retry keeps the same ID, which per the field note lets the service treat concurrent

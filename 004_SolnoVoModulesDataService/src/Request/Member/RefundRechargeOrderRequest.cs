@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // Only the endpoint is set here. No refund ID is generated, so a retry does not carry
             // a stable ID unless the caller supplies one.
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_REFUNDRECHARGEORDER;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_REFUNDRECHARGEORDER;
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public RelateCardRequest()
         {
             // The endpoint is bound at construction.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_RELATECARD;
+            Api = ApiName.YKSE_SOLNOVO_CARD_RELATECARD;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public ResetAnywayRequest()
         {
             // The endpoint is bound at construction.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_RESETANYWAY;
+            Api = ApiName.YKSE_SOLNOVO_CARD_RESETANYWAY;
         }
 
         /// <summary>

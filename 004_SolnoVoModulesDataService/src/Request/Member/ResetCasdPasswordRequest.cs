@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The class name is spelled "Casd", but the endpoint it binds is the card-password
             // reset.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_RESETCARDPASSWORD;
+            Api = ApiName.YKSE_SOLNOVO_CARD_RESETCARDPASSWORD;
         }
 
         /// <summary>

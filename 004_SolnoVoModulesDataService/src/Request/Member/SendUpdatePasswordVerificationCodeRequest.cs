@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // This is a different endpoint from the general mobile-verify code, so the two codes
             // are not interchangeable.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_SENDUPDATEPWDCAPTCHA;
+            Api = ApiName.YKSE_SOLNOVO_CARD_SENDUPDATEPWDCAPTCHA;
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public SendVerificationCodeRequest()
         {
             // The endpoint is bound at construction.
-            Api = ApiName.PELDAFEN_SOLNOVO_CARD_SENDMOBILEVERIFYCAPTCHA;
+            Api = ApiName.YKSE_SOLNOVO_CARD_SENDMOBILEVERIFYCAPTCHA;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The endpoint is bound at construction. No outOrderId is generated here, so the
             // caller must supply one.
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITCARDCHANGEORDER;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITCARDCHANGEORDER;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public SubmitCardOrderRequest()
         {
             // The endpoint is bound at construction. The outOrderId comes from the caller.
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITCARDORDER;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITCARDORDER;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public SubmitCardRechargeOrderRequest()
         {
             // The endpoint is bound at construction.
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITCARDRECHARGEORDER;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITCARDRECHARGEORDER;
         }
 
         /// <summary>

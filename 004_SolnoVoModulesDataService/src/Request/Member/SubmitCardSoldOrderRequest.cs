@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public SubmitCardSoldOrderRequest()
         {
             // The endpoint is bound at construction. The outOrderId is supplied by the caller.
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITCARDSOLDORDER;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITCARDSOLDORDER;
         }
 
         /// <summary>

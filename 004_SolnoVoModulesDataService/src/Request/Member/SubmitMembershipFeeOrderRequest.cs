@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The member session token travels in the body, so build this request only after the
             // member has logged in.
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITMEMBERSHIPFEEORDER;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_SUBMITMEMBERSHIPFEEORDER;
         }
 
         #region ---属性列表---

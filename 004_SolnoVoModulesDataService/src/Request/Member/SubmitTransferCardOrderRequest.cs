@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // Amounts are longs, and the payment list is serialized as a JSON array of PaymentWay
             // entries; a null list is written as null by default Newtonsoft settings.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_ORDER_SUBMITTRANSFERCARDORDER;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_ORDER_SUBMITTRANSFERCARDORDER;
         }
 
         /// <summary>

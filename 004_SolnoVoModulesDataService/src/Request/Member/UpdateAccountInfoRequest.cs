@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         public UpdateAccountInfoRequest()
         {
             // This type is internal, so only this assembly builds account updates.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_UPDATEACCOUNTINFO;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_UPDATEACCOUNTINFO;
         }
 
         /// <summary>

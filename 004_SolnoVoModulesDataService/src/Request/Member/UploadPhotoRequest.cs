@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The photo goes inside the JSON as a base64 string under "photoBase64", so the
             // payload grows with the image size.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_UPLOADPHOTO;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_UPLOADPHOTO;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // The password is carried as a plain string field in this body, and the body
             // identifies the card by card number, chip code and media type.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_GETCARDACCESSTOKEN;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_GETCARDACCESSTOKEN;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Member
         {
             // This body carries only the mobile number and the captcha; no cinema or lease code is
             // sent.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD__VERIFYMOBILECAPTCHA;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD__VERIFYMOBILECAPTCHA;
         }
 
 

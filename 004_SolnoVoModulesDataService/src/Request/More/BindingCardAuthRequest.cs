@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         {
             // OpType is a free string here; its accepted values are set by the service, not by
             // this class.
-            Api = SolnoVo.Modules.DataService.Parameter.ApiName.PELDAFEN_SOLNOVO_ACL_CARDAUTH;
+            Api = SolnoVo.Modules.DataService.Parameter.ApiName.YKSE_SOLNOVO_ACL_CARDAUTH;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         /// </summary>
         public ExistOtherAccountPosOnlineRequest()
         {
-            this.Api = ApiName.PELDAFEN_SOLNOVO_FINANCE_EXISTOTHERACCOUNTPOSONLINE;
+            this.Api = ApiName.YKSE_SOLNOVO_FINANCE_EXISTOTHERACCOUNTPOSONLINE;
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace SolnoVo.Modules.DataService.Request.More
     {
         public ForceLogoutOtherPosAccountRequest()
         {
-            this.Api = ApiName.PELDAFEN_SOLNOVO_FINANCE_FORCELOGOUTOTHERPOSACCOUNT;
+            this.Api = ApiName.YKSE_SOLNOVO_FINANCE_FORCELOGOUTOTHERPOSACCOUNT;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         /// </summary>
         public GetGoodSalesDetailsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_RPT_GOODS_SALE;
+            Api = ApiName.YKSE_SOLNOVO_RPT_GOODS_SALE;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         /// </summary>
         public GetPosMoneyTotalRequest()
         {
-            this.Api = ApiName.PELDAFEN_SOLNOVO_FINANCE_GETPOSMONEYTOTAL;
+            this.Api = ApiName.YKSE_SOLNOVO_FINANCE_GETPOSMONEYTOTAL;
         }
 
         /// <summary>

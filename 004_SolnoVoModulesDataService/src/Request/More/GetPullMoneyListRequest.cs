@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         /// </summary>
         public GetPullMoneyListRequest()
         {
-            this.Api = ApiName.PELDAFEN_SOLNOVO_FINANCE_GETPULLMONEYLIST;
+            this.Api = ApiName.YKSE_SOLNOVO_FINANCE_GETPULLMONEYLIST;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         {
             // Operating income report. Like the goods sales request, both business-day bounds
             // always go out, even when the caller never sets them.
-            Api = ApiName.PELDAFEN_SOLNOVO_RPT_INCOME_OPERATING;
+            Api = ApiName.YKSE_SOLNOVO_RPT_INCOME_OPERATING;
         }
 
         /// <summary>

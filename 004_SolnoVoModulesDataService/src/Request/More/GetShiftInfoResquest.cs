@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         /// </summary>
         public GetShiftInfoResquest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_FINANCE_GETSHIFTINFO;
+            Api = ApiName.YKSE_SOLNOVO_FINANCE_GETSHIFTINFO;
         }
 
         /// <summary>

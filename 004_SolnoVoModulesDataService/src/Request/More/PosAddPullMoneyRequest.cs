@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         {
             // TotalMoney and PullMoney are decimals, so they are always sent and go as 0 when
             // unset.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_FINANCE_POSADDPULLMONEY;
+            this.Api = ApiName.YKSE_SOLNOVO_FINANCE_POSADDPULLMONEY;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         public QueryCardAuthRequest()
         {
             // The Account property is sent under the JSON key "loginId", not "account".
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ACL_QUERYCARDAUTHLIST;
+            this.Api = ApiName.YKSE_SOLNOVO_ACL_QUERYCARDAUTHLIST;
         }
 
         /// <summary>

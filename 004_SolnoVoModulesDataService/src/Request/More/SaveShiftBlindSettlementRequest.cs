@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.More
         public SaveShiftBlindSettlementRequest()
         {
             // UseItems is sent as null if not set; no empty list is created here.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_FINANCE_BLINDSHIFTSETTLEMENT;
+            this.Api = ApiName.YKSE_SOLNOVO_FINANCE_BLINDSHIFTSETTLEMENT;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         public CancelOrderRequest()
         {
             // This type is internal, so cancellation is built only inside this assembly.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_CANCELORDER;
+            this.Api = ApiName.YKSE_SOLNOVO_ORDER_CANCELORDER;
         }
 
         /// <summary>

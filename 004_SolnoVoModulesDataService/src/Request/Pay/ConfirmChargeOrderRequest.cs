@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         {
             // It carries the same three fields as the sale and refund confirms; only the endpoint
             // differs.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_CONFIRMCHARGEORDER;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_CONFIRMCHARGEORDER;
 
         }
 

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         public ConfirmRefundChargeOrderRequest()
         {
             // Its fields match the other confirm bodies; only the Api value tells them apart.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_CONFIRMREFUNDCHARGEORDER;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_CONFIRMREFUNDCHARGEORDER;
         }
 
         /// <summary>

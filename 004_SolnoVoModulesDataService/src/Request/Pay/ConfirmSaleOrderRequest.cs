@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         {
             // It has the same fields as the top-up and refund confirms; only the Api value tells
             // them apart.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_CARD_CONFIRMSALEORDER;
+            this.Api = ApiName.YKSE_SOLNOVO_CARD_CONFIRMSALEORDER;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         /// </summary>
         public GetOrderDetailByOrderIdRequest()
         {
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETORDERDETAILBYORDERID;
+            this.Api = ApiName.YKSE_SOLNOVO_ORDER_GETORDERDETAILBYORDERID;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         {
             // The operator is sent under the key "operatorUserId", not "operator" as in the member
             // bodies.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETORDERINFOBYORDERNO;
+            this.Api = ApiName.YKSE_SOLNOVO_ORDER_GETORDERINFOBYORDERNO;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         public GetOrderInfoByOutIdRequest()
         {
             // The constructor binds this body to the lookup by external id.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETORDERINFOBYOUTID;
+            this.Api = ApiName.YKSE_SOLNOVO_ORDER_GETORDERINFOBYOUTID;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         public GetOrderInfoBySeatInfoRequest()
         {
             // IsPlayThrough is a bool, so it is always sent and goes as false when unset.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETORDERINFOBYSEATINFO;
+            this.Api = ApiName.YKSE_SOLNOVO_ORDER_GETORDERINFOBYSEATINFO;
         }
 
         /// <summary>

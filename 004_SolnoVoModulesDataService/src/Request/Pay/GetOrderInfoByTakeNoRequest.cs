@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         public GetOrderInfoByTakeNoRequest()
         {
             // The constructor binds this body to the pickup code lookup.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETORDERINFOBYTAKENO;
+            this.Api = ApiName.YKSE_SOLNOVO_ORDER_GETORDERINFOBYTAKENO;
         }
 
         /// <summary>

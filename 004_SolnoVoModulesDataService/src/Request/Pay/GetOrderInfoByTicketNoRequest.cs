@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         public GetOrderInfoByTicketNoRequest()
         {
             // The constructor binds this body to the ticket number lookup.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETORDERINFOBYTICKETNO;
+            this.Api = ApiName.YKSE_SOLNOVO_ORDER_GETORDERINFOBYTICKETNO;
         }
 
         /// <summary>

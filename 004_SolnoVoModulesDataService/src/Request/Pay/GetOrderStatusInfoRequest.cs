@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         public GetOrderStatusInfoRequest()
         {
             // OrderCategory is an int and is sent as 0 when unset.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETORDERSTATUSINFO;
+            this.Api = ApiName.YKSE_SOLNOVO_ORDER_GETORDERSTATUSINFO;
         }
 
         /// <summary>

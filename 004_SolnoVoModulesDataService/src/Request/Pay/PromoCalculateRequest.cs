@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         public PromoCalculateRequest()
         {
             // The constructor binds this body to the promo calculation endpoint.
-            this.Api = ApiName.PELDAFEN_SOLNOVO_ORDER_PROMOCALCULATE;
+            this.Api = ApiName.YKSE_SOLNOVO_ORDER_PROMOCALCULATE;
         }
 
         /// <summary>

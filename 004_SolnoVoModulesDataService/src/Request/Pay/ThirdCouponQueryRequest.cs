@@ -58,7 +58,7 @@ namespace SolnoVo.Modules.DataService.Request.Pay
         /// 支付计算优惠---商品列表
         /// </summary>
         [JsonProperty(PropertyName = "pcpGoodsRequests")]
-        public List<Good> PcpGoodsRequests { get; set; }
+        public List<PromoCalculateRequest.Good> PcpGoodsRequests { get; set; }
     }
     #endregion
 }

@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public GetPastSaleApplyListRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_GETPASTSALEAPPLY;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_GETPASTSALEAPPLY;
         }
         /// <summary>
         /// 购票方影院LinkId

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public GetScheduleSoldSeatsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SEAT_GETSCHEDULESOLDSEATS;
+            Api = ApiName.YKSE_SOLNOVO_SEAT_GETSCHEDULESOLDSEATS;
         }
 
         /// <summary>

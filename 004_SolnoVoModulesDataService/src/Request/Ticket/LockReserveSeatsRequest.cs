@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public LockReserveSeatsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SEAT_LOCKRESERVESEATS;
+            Api = ApiName.YKSE_SOLNOVO_SEAT_LOCKRESERVESEATS;
         }
         /// <summary>
         /// 购票方影院LinkId

@@ -17,7 +17,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public LockSeatsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SEAT_LOCKSEATS;
+            Api = ApiName.YKSE_SOLNOVO_SEAT_LOCKSEATS;
         }
         /// <summary>
         /// 第三方订单id

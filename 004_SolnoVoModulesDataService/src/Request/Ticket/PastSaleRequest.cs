@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public PastSaleRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_PASTSALE;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_PASTSALE;
         }
         /// <summary>
         /// 购票方影院LinkId

@@ -18,7 +18,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public RefundOrderRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_REFUNDORDER;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_REFUNDORDER;
         }
         /// <summary>
         /// 购票方影院LinkId

@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public ReleaseBookingSeatsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SEAT_RELEASEBOOKINGSEATS;
+            Api = ApiName.YKSE_SOLNOVO_SEAT_RELEASEBOOKINGSEATS;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public ReleaseReserveSeatsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SEAT_RELEASERESERVESEATS;
+            Api = ApiName.YKSE_SOLNOVO_SEAT_RELEASERESERVESEATS;
         }
         /// <summary>
         /// 购票方影院LinkId

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public ReleaseScheduleReserveSeatsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SEAT_RELEASESCHEDULERESERVESEATS;
+            Api = ApiName.YKSE_SOLNOVO_SEAT_RELEASESCHEDULERESERVESEATS;
         }
         /// <summary>
         /// 购票方影院LinkId

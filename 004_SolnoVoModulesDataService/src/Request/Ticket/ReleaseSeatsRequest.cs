@@ -16,7 +16,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public ReleaseSeatsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SEAT_RELEASESEATS;
+            Api = ApiName.YKSE_SOLNOVO_SEAT_RELEASESEATS;
         }
 
         /// <summary>

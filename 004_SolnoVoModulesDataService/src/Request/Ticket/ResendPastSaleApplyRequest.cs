@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public ResendPastSaleApplyRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_RESENDPASTSALEAPPLY;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_RESENDPASTSALEAPPLY;
         }
         /// <summary>
         /// 购票方影院LinkId

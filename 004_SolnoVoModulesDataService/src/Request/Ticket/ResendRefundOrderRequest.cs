@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public ResendRefundOrderRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_ORDER_RESENDREFUNDORDERAPPLY;
+            Api = ApiName.YKSE_SOLNOVO_ORDER_RESENDREFUNDORDERAPPLY;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         /// </summary>
         public ReserveSeatsRequest()
         {
-            Api = ApiName.PELDAFEN_SOLNOVO_SEAT_RESERVESEATS;
+            Api = ApiName.YKSE_SOLNOVO_SEAT_RESERVESEATS;
         }
         /// <summary>
         /// 购票方影院LinkId

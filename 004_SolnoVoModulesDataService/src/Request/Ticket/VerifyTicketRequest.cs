@@ -12,7 +12,7 @@ namespace SolnoVo.Modules.DataService.Request.Ticket
         {
             // Binds this request to the ticket-check call. It sends both the unique ticket number
             // and the check code, so the caller supplies both values.
-            Api = ApiName.PELDAFEN_SOLNOVO_TICKET_VERIFYTICKET;
+            Api = ApiName.YKSE_SOLNOVO_TICKET_VERIFYTICKET;
         }
         /// <summary>
         /// 购票方影院LinkId

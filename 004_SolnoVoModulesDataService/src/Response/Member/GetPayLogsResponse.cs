@@ -1,4 +1,3 @@
-using SolnoVo.Contract.ViewModel.Member;
 using Newtonsoft.Json;
 
 namespace SolnoVo.Modules.DataService.Response.Member

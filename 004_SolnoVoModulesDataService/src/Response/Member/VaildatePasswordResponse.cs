@@ -1,4 +1,3 @@
-using SolnoVo.Contract.ViewModel.Member;
 using SolnoVo.Modules.DataService.Common;
 using Newtonsoft.Json;
 

@@ -1,0 +1,6 @@
+namespace SolnoVo.Modules.DataService.Response.Member
+{
+    class ModifyMobileResponse
+    {
+    }
+}
