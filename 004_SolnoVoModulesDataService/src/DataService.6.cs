@@ -69,6 +69,7 @@ namespace SolnoVo.Modules.DataService
 
         public void SetServiceAddress(string serviceAddress)
         {
+            ApiParameter.ServiceAddress = serviceAddress;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.DataService.Parameter
         /// <summary>
         /// 服务地址
         /// </summary>
-        public static string ServiceAddress { get; private set; }
+        public static string ServiceAddress { get; internal set; }
 
         public static string CinemaLinkId { get; set; }
 
