@@ -1,6 +1,8 @@
 using SolnoVo.Contract;
+using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Frame;
 using SolnoVo.Contract.Interface.LogService;
+using SolnoVo.Contract.Models.More;
 using SolnoVo.Modules.LogService;
 using System;
 using System.ComponentModel.Composition.Hosting;
@@ -20,7 +22,34 @@ namespace SolnoVo.Tests.Foundation
 
         public LogServiceTests()
         {
-            Global.Container = new CompositionContainer(new AggregateCatalog(new AssemblyCatalog(typeof(LogService).Assembly)));
+            Global.Container = new CompositionContainer(new AggregateCatalog(new AssemblyCatalog(typeof(LogService).Assembly),
+                new AssemblyCatalog(typeof(SolnoVo.Modules.DataService.DataServiceModule).Assembly)));
+        }
+
+        [Fact]
+        public void Buried_points_are_written_only_when_the_user_setting_asks()
+        {
+            var dataService = Global.Container.GetExportedValue<IDataService>();
+            var logService = Global.Container.GetExportedValue<ILogService>();
+            var file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs", "BuriedPointLog",
+                DateTime.Now.ToString("yyyyMM"), DateTime.Now.ToString("yyyyMMdd") + ".txt");
+            var on = Guid.NewGuid().ToString("N");
+            var off = Guid.NewGuid().ToString("N");
+            try
+            {
+                dataService.SetUserSettingModel(new UserSettingModel { IsWriteBuriedPointLog = true });
+                logService.WriteBuriedPointLog("Ticket", on, "detail");
+                dataService.SetUserSettingModel(new UserSettingModel { IsWriteBuriedPointLog = false });
+                logService.WriteBuriedPointLog("Ticket", off, "detail");
+            }
+            finally
+            {
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserSettingConfig.xml"));
+            }
+
+            var lines = File.ReadAllLines(file);
+            Assert.Contains(lines, x => x.EndsWith(",Ticket," + on + ",detail"));
+            Assert.DoesNotContain(lines, x => x.Contains(off));
         }
 
         [Fact]
