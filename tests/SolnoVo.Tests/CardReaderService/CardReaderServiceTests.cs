@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Runtime.Serialization;
 using SolnoVo.Contract.Interface.CardReaderService;
@@ -13,6 +14,16 @@ namespace SolnoVo.Tests.CardReaderService
     [Collection("Global")]
     public class CardReaderServiceTests : IDisposable
     {
+        public CardReaderServiceTests()
+        {
+            Container = new CompositionContainer(new AggregateCatalog(
+                new AssemblyCatalog(typeof(Modules.CardReaderService.CardReaderService).Assembly),
+                new AssemblyCatalog(typeof(Modules.DataService.DataService).Assembly),
+                new AssemblyCatalog(typeof(Modules.LogService.LogService).Assembly)));
+        }
+
+        // Saved as the settings screen saves them: DataService writes UserSettingConfig.xml beside
+        // the program (ConfigHelper) and drops its cached copy.
         static void SetReaderType(ReaderTypeValue type)
         {
             var setting = new UserSettingModel();
@@ -23,15 +34,14 @@ namespace SolnoVo.Tests.CardReaderService
         public void Dispose()
         {
             Container.GetExportedValue<IDataService>().SetUserSettingModel(new UserSettingModel());
-            File.Delete(CardReaderServiceSettings.File);
+            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserSettingConfig.xml"));
         }
 
         [Fact]
         public void GetCardReader_TakesTheReaderKindFromUserSettings()
         {
-            CardReaderServiceSettings.UseContainer(typeof(Modules.CardReaderService.CardReaderService));
             // The constructor only fills the settings screen's lists, through ResourceHelper, which
-            // needs WPF (absent under Mono); so are the chip-card readers' names, so those aren't built here.
+            // needs WPF (absent under Mono); so do the chip-card readers' names, so those aren't built here.
             var service = (ICardReaderService)FormatterServices.GetUninitializedObject(typeof(Modules.CardReaderService.CardReaderService));
 
             SetReaderType(ReaderTypeValue.ID读卡器);

@@ -66,12 +66,13 @@ namespace SolnoVo.Tests.PosService
         }
 
         /// <summary>
-        /// The parts' container as the program builds it, here over the POS and log services.
+        /// The parts' container as the program builds it, here over the POS, data and log services.
         /// </summary>
         public static void UseContainer()
         {
             Contract.Global.Container = new CompositionContainer(new AggregateCatalog(
                 new AssemblyCatalog(typeof(Modules.PosService.PosService).Assembly),
+                new AssemblyCatalog(typeof(Modules.DataService.DataService).Assembly),
                 new AssemblyCatalog(typeof(Modules.LogService.LogService).Assembly)));
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Reflection;
 using SolnoVo.Contract.Interface.DataService;
@@ -5,7 +6,6 @@ using SolnoVo.Contract.Interface.PosService;
 using SolnoVo.Contract.Models.More;
 using SolnoVo.Modules.PosService.LakalaPay;
 using SolnoVo.Modules.PosService.QuanMingPay;
-using SolnoVo.Tests.CardReaderService;
 using Xunit;
 using static SolnoVo.Contract.Global;
 
@@ -17,7 +17,7 @@ namespace SolnoVo.Tests.PosService
         [Fact]
         public void PosService_IsExportedAndHandsOutOneOfEachPos()
         {
-            CardReaderServiceSettings.UseContainer(typeof(Modules.PosService.PosService));
+            PosServiceTerminal.UseContainer();
             var driver = Path.Combine(Path.GetTempPath(), "SolnoVoNoPosDriver");
             Container.GetExportedValue<IDataService>().SetUserSettingModel(new UserSettingModel { QuanMingPayPosDriver = driver });
             try
@@ -37,7 +37,7 @@ namespace SolnoVo.Tests.PosService
             finally
             {
                 Container.GetExportedValue<IDataService>().SetUserSettingModel(new UserSettingModel());
-                File.Delete(CardReaderServiceSettings.File);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserSettingConfig.xml"));
             }
         }
     }
