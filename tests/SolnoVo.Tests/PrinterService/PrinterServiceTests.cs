@@ -13,6 +13,7 @@ using Xunit;
 
 namespace SolnoVo.Tests.PrinterService
 {
+    [Collection("Global")]
     public class PrinterServiceTests
     {
         // Private members are read where the printers build their output, before any port is opened.
