@@ -1,34 +1,31 @@
 using System;
 using System.IO.Ports;
-using System.Runtime.InteropServices;
 using System.Text;
+using SolnoVo.Modules.PrinterService.Printer.Order;
 
 namespace SolnoVo.Modules.PrinterService
 {
     /// <summary>
-    /// Raw port access for LptPrinter: a parallel port through kernel32, a serial port through
+    /// Raw port access for LptPrinter: a parallel port through LPTControl, a serial port through
     /// SerialPort. Callers pass only the port number ("1"), so the "LPT"/"COM" prefix is added here.
     /// </summary>
     public static class PrintApi
     {
-        private const uint GENERIC_WRITE = 0x40000000;
-        private const uint OPEN_EXISTING = 3;
-
-        [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Auto)]
-        private static extern IntPtr CreateFile(string fileName, uint desiredAccess, uint shareMode, IntPtr securityAttributes, uint creationDisposition, uint flagsAndAttributes, IntPtr templateFile);
-        [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern bool WriteFile(IntPtr handle, byte[] buffer, int numberOfBytesToWrite, out int numberOfBytesWritten, IntPtr overlapped);
-        [DllImport("kernel32.dll")]
-        private static extern bool CloseHandle(IntPtr handle);
+        /// <summary>
+        /// The parallel port goes through LPTControl, which holds the kernel32 port calls.
+        /// </summary>
+        private static readonly LPTControl LptControl = new LPTControl();
 
         public static bool OpenLptPort(string port, out IntPtr handle)
         {
-            handle = CreateFile("LPT" + port, GENERIC_WRITE, 0, IntPtr.Zero, OPEN_EXISTING, 0, IntPtr.Zero);
-            return handle != new IntPtr(-1);
+            int lptHandle = -1;
+            bool opened = LptControl.OpenLPT("LPT" + port, ref lptHandle);
+            handle = new IntPtr(lptHandle);
+            return opened;
         }
 
         /// <summary>
-        /// Text goes out GB2312-encoded, as the printers read Chinese.
+        /// Text goes out GB2312-encoded, as the printers read Chinese. Returns 0 when written.
         /// </summary>
         public static int Write(IntPtr handle, string data)
         {
@@ -36,21 +33,17 @@ namespace SolnoVo.Modules.PrinterService
         }
 
         /// <summary>
-        /// Returns 0 when every byte was written, else the Win32 error code (-1 for a short write).
+        /// Returns 0 when written, -1 when nothing was.
         /// </summary>
         public static int Write(IntPtr handle, byte[] data)
         {
-            int written;
-            if (!WriteFile(handle, data, data.Length, out written, IntPtr.Zero))
-            {
-                return Marshal.GetLastWin32Error();
-            }
-            return written == data.Length ? 0 : -1;
+            return LptControl.WriteLPT(data, handle.ToInt32()) ? 0 : -1;
         }
 
         public static void CloseLptPort(IntPtr handle)
         {
-            CloseHandle(handle);
+            int lptHandle = handle.ToInt32();
+            LptControl.CloseLPT(ref lptHandle);
         }
 
         /// <summary>
