@@ -23,5 +23,16 @@ namespace SolnoVo.Infrastructure.Helper
             } while (index < str.Length);
             return list;
         }
+
+        /// <summary>
+        /// Covers count characters from start with the given character, to mask a phone, ID or
+        /// coupon number on screen; a shorter text is covered up to its end.
+        /// </summary>
+        public static string CoverWithChar(this string str, int start, int count, char c)
+        {
+            if (string.IsNullOrEmpty(str) || start >= str.Length) return str;
+            count = Math.Min(count, str.Length - start);
+            return str.Substring(0, start) + new string(c, count) + str.Substring(start + count);
+        }
     }
 }
