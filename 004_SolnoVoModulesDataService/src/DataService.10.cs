@@ -337,9 +337,9 @@ namespace SolnoVo.Modules.DataService
                 ShortName = _userModel.ShortName,
                 OrderCategory = getOrderInfoResponse.OrderCategory,
                 OrderType = getOrderInfoResponse.OrderType,
-                PayAmount = getOrderInfoResponse.PayAmount,
+                PayAmount = getOrderInfoResponse.PayAmount / 100,
                 Mobile = getOrderInfoResponse.Mobile,
-                OrderPrice = getOrderInfoResponse.OrderPrice,
+                OrderPrice = getOrderInfoResponse.OrderPrice / 100,
                 OperatorUserName = getOrderInfoResponse.OperatorUserName
             };
             info.TicketBaseInfoList = new List<TicketInfo>();

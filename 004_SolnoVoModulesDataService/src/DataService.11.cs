@@ -426,7 +426,7 @@ namespace SolnoVo.Modules.DataService
                 FaceValue = result.CardAmount / 100M,
                 CardTypeName = result.CardTypeName,
                 RechargeExpireMonth = result.RechargeExpireMonth,
-                ChangeCost = result.ChangeCost,
+                ChangeCost = result.ChangeCost / 100M,
                 MembershipFee = result.MembershipFee / 100M,
                 CardMaxTickets = result.CardMaxTickets
             };

@@ -422,7 +422,7 @@ namespace SolnoVo.Modules.DataService
                     FreezeReason = res.FreezeReason,
                     UsefulBenTickets = res.UsefulBenTickets,
                     CashReplenish = res.CashReplenish,
-                    DestroyFee = res.DestroyFee,
+                    DestroyFee = res.DestroyFee / 100M,
                     AccountId = res.AccountId
                 };
             }

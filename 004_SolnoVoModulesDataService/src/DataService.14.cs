@@ -230,7 +230,7 @@ namespace SolnoVo.Modules.DataService
                 {
                     PaymentMethodCode = p.PaymentMethodCode,
                     PaymentMethodName = p.PaymentMethodName,
-                    PayAmount = p.PayAmount
+                    PayAmount = p.PayAmount / 100
                 }).ToList() : new List<PaymentWayModel>
                 {
                     new PaymentWayModel

@@ -37,7 +37,7 @@ namespace SolnoVo.Modules.DataService
             ApiParameter.CinemaLinkId = settingModel.CinemaLinkId;
             ApiParameter.AppKey = settingModel.AppKey;
             ApiParameter.ChannelCode = settingModel.ChannelCode;
-            ApiParameter.Enviorment = settingModel.Enviorment;
+            ApiParameter.ApplyEnviorment(settingModel.Enviorment, settingModel.ServiceAddress);
 
             // Encrypt the key before clearing it below; only the encrypted form should reach the
             // settings file.

@@ -30,11 +30,7 @@ namespace SolnoVo.Modules.DataService
             
             // Copies each setting into shared static parameters, so later API calls see this
             // cinema's environment, key, channel, link and project.
-            ApiParameter.Enviorment = model.Enviorment;
-            // A set service address points later calls at that gateway instead of the
-            // environment's.
-            if (!string.IsNullOrWhiteSpace(model.ServiceAddress))
-                Container.GetExportedValue<IDataService>().SetServiceAddress(model.ServiceAddress);
+            ApiParameter.ApplyEnviorment(model.Enviorment, model.ServiceAddress);
             ApiParameter.AppKey = model.AppKey;
             ApiParameter.ChannelCode = model.ChannelCode;
             ApiParameter.CinemaLinkId = model.CinemaLinkId;

@@ -54,23 +54,25 @@ namespace SolnoVo.Modules.DataService.Helper
         /// <param name="isDataText">应答信封为 data（data 为 JSON 文本）</param>
         public static T SendRequest<T>(RequestBase request, int timeout, int retryCount, bool isDataText)
         {
-            var body = Send(request, timeout, retryCount);
+            long runtime;
+            var body = Send(request, timeout, retryCount, out runtime);
             if (isDataText)
             {
                 var envelope = body.ToObject<data<T>>(Serializer);
-                Check(request, body, envelope.result_code == "0", envelope.result_code, envelope.result_msg);
+                Check(request, body, runtime, envelope.result_code == "0", envelope.result_code, envelope.result_msg);
                 return envelope.Data;
             }
             var response = body.ToObject<ResponseBase<T>>(Serializer);
-            Check(request, body, response.Success && response.ResultCode == "0000", response.ResultCode, response.ResultMsg);
+            Check(request, body, runtime, response.Success && response.ResultCode == "0000", response.ResultCode, response.ResultMsg);
             return response.Data;
         }
 
         public static T SendRequest<T>(RequestBase request, out PageInfo pageInfo)
         {
-            var body = Send(request, 30, 1);
+            long runtime;
+            var body = Send(request, 30, 1, out runtime);
             var response = body.ToObject<PaginationResponseBase<T>>(Serializer);
-            Check(request, body, response.Success && response.ResultCode == "0000", response.ResultCode, response.ResultMsg);
+            Check(request, body, runtime, response.Success && response.ResultCode == "0000", response.ResultCode, response.ResultMsg);
             pageInfo = response.PageInfo;
             return response.DataList;
         }
@@ -83,15 +85,17 @@ namespace SolnoVo.Modules.DataService.Helper
             }
         }
 
-        private static void Check(RequestBase request, JObject body, bool success, string code, string message)
+        private static void Check(RequestBase request, JObject body, long runtime, bool success, string code, string message)
         {
             if (!success)
             {
-                throw new ApiException(request.Api, "ApiResultCode_" + code, (string)body["request_id"], message);
+                var requestId = (string)body["request_id"];
+                Container.GetExportedValue<ILogService>().WriteApiErrorLog(requestId, runtime, request.Api, code, message);
+                throw new ApiException(request.Api, "ApiResultCode_" + code, requestId, message);
             }
         }
 
-        private static JObject Send(RequestBase request, int timeout, int retryCount)
+        private static JObject Send(RequestBase request, int timeout, int retryCount, out long runtime)
         {
             var parameters = new Dictionary<string, string>
             {
@@ -158,6 +162,7 @@ namespace SolnoVo.Modules.DataService.Helper
                     log.WriteApiErrorLog(requestId, watch.ElapsedMilliseconds, request.Api, error.Code, error.SubMsg ?? error.Msg);
                     throw new ApiException(request.Api, "ApiResultCode_" + error.Code, requestId, error.SubMsg ?? error.Msg);
                 }
+                runtime = watch.ElapsedMilliseconds;
                 return body;
             }
         }

@@ -111,6 +111,17 @@ namespace SolnoVo.Modules.DataService.Parameter
         }
 
         /// <summary>
+        /// Sets Enviorment; a set service address then points later calls at that gateway instead
+        /// of the environment's.
+        /// </summary>
+        internal static void ApplyEnviorment(string enviorment, string serviceAddress)
+        {
+            Enviorment = enviorment;
+            if (!string.IsNullOrWhiteSpace(serviceAddress))
+                ServiceAddress = serviceAddress;
+        }
+
+        /// <summary>
         /// Only the Enviorment setter writes these three, and TopSessionKey is "test" in every
         /// branch.
         /// </summary>

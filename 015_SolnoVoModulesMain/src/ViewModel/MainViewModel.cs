@@ -356,7 +356,8 @@ namespace SolnoVo.Modules.Main.ViewModel
 
         private void OnKeyDown(KeyEventArgs obj)
         {
-            switch (obj.Key)
+            // WPF reports F10 as Key.System with the real key in SystemKey.
+            switch (obj.Key == Key.System ? obj.SystemKey : obj.Key)
             {
             case Key.F5:
             {

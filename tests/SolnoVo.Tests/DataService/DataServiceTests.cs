@@ -200,10 +200,10 @@ namespace SolnoVo.Tests.DataService
         }
 
         [Fact]
-        public void GoodsOrder_MapsItsGoodsAndPackages()
+        public void GoodsOrder_MapsItsGoodsPackagesAndPaymentsInYuan()
         {
             Login();
-            _gateway.Data(ApiName.YKSE_SOLNOVO_ORDER_GETGOODSORDERINFO, "{\"orderId\":\"G1\",\"payAmount\":1800,\"paymentList\":[],\"goodsList\":[{\"itemCode\":\"I1\",\"itemTypeCode\":\"P\","
+            _gateway.Data(ApiName.YKSE_SOLNOVO_ORDER_GETGOODSORDERINFO, "{\"orderId\":\"G1\",\"payAmount\":1800,\"paymentList\":[{\"paymentMethodCode\":\"Cash\",\"payAmount\":1800}],\"goodsList\":[{\"itemCode\":\"I1\",\"itemTypeCode\":\"P\","
                 + "\"itemStatus\":\"ITEM_SUCCESS\",\"itemPrice\":1800,\"payAmount\":1800,\"itemCount\":1,\"pickupStatus\":1,"
                 + "\"packageItems\":[{\"itemCode\":\"I2\",\"itemType\":\"S\",\"extraMoney\":100,\"itemCount\":2}]}]}");
 
@@ -211,6 +211,7 @@ namespace SolnoVo.Tests.DataService
 
             Assert.Equal(OrderStatus.ORDER_SUCCESS, order.Status);
             Assert.Equal(SaleGoodMode.Sale, order.OrderType);
+            Assert.Equal(18m, order.PaymentList.Single().PayAmount);
             var good = order.GoodsList.Single();
             Assert.Equal(GoodsType.P, good.ItemType);
             Assert.Equal(GoodsStatus.ITEM_SUCCESS, good.GoodsStatus);
@@ -220,6 +221,16 @@ namespace SolnoVo.Tests.DataService
             Assert.Equal(GoodsType.S, package.ItemType);
             Assert.Equal(1m, package.ExtraMoney);
             Assert.Equal(2, package.Count);
+        }
+
+        [Fact]
+        public void SavingTheSettings_KeepsLaterCallsOnTheConfiguredGateway()
+        {
+            _service.SetSettingModel(new SystemSettingModel { ServiceAddress = _gateway.Address, Enviorment = "1", AppKey = "K1", CinemaLinkId = "C1" });
+
+            // Checked before any call, so a lost address sends nothing to the environment's host.
+            Assert.Equal(_gateway.Address, ApiParameter.ServiceAddress);
+            Assert.Equal("u1", Login().Account);
         }
 
         [Fact]
@@ -266,9 +277,12 @@ namespace SolnoVo.Tests.DataService
             Assert.False(error.IsServiceError);
 
             _gateway.Reply(ApiName.YKSE_SOLNOVO_CARD_GETCARD, "{\"resultCode\":\"3001\",\"resultMsg\":\"frozen\",\"success\":false,\"request_id\":\"r3\"}");
+            var log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs", "ApiErrorLog", DateTime.Now.ToString("yyyyMM"), DateTime.Now.ToString("yyyyMMdd") + ".txt");
+            var logged = File.ReadAllText(log).Length;
             error = Assert.Throws<ApiException>(() => _service.GetCard("N1"));
             Assert.Equal("ApiResultCode_3001", error.ResultCode);
             Assert.Equal("frozen", error.Message);
+            Assert.Contains(",r3,", File.ReadAllText(log).Substring(logged));
         }
 
         [Fact]
