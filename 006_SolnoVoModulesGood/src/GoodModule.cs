@@ -1,9 +1,10 @@
 using System;
+using System.Collections.Generic;
+using SolnoVo.Contract.Models.Good;
 using System.ComponentModel.Composition;
 using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.Frame;
 using SolnoVo.Contract.Interface.Modules;
-using SolnoVo.Infrastructure.Logs;
 using SolnoVo.Modules.Good.View;
 using SolnoVo.Modules.Good.ViewModel;
 
@@ -25,7 +26,7 @@ namespace SolnoVo.Modules.Good
             if (_goodView == null)
             {
                 _goodView = new GoodView();
-                _goodViewModel = new GoodViewModel();
+                _goodViewModel = _goodViewModel ?? new GoodViewModel();
                 _goodView.DataContext = _goodViewModel;
             }
             _goodViewModel.IntiData();
@@ -58,6 +59,54 @@ namespace SolnoVo.Modules.Good
         public object GoodSaleInfoView()
         {
             return new GoodSaleInfoView() { DataContext = new GoodSaleInfoViewModel() };
+        }
+
+        public void RefleshGoodInfo()
+        {
+            _goodViewModel?.RefleshGoods();
+        }
+
+        public void SetIsShowModifyTicketPriceTip(bool isShow)
+        {
+            if (_goodViewModel != null)
+            {
+                _goodViewModel.IsModifyTicketPriceTip = isShow;
+            }
+        }
+
+        /// <summary>
+        /// A pick in the combo list goes through the sale screen's view model, which is created
+        /// here when the sale screen has not been opened yet.
+        /// </summary>
+        public object GetTicketGoodPackageView(List<TicketGoodPackageModel> ticketGoodPackageModels)
+        {
+            _goodViewModel = _goodViewModel ?? new GoodViewModel();
+            var vm = new TicketGoodPackageViewModel
+            {
+                GoodViewModel = _goodViewModel,
+                IsNegativeStock = _goodViewModel.IsNegativeStock,
+                TicketGoodPackageModels = ticketGoodPackageModels
+            };
+            return new TicketGoodPackageView { DataContext = vm };
+        }
+
+        /// <summary>
+        /// Returns the confirmed package line for a point redemption; null when it was not
+        /// confirmed or, outside a redemption, when it went to the cart.
+        /// </summary>
+        public ShoppingGoodsInfoModel ShowGoodPackageInfoView(string itemCode, bool isPointRedeem)
+        {
+            var vm = new PackageInfoViewModel
+            {
+                IsPointRedeem = isPointRedeem,
+                ItemQuantity = 1,
+                IsNegativeStock = _goodViewModel != null ? _goodViewModel.IsNegativeStock : 0
+            };
+            if (vm.QueryGoodPackageInfo(itemCode))
+            {
+                new PackageInfoView { DataContext = vm }.ShowStandardDialog();
+            }
+            return vm.ShoppingGoodsInfoModel;
         }
 
          #region IModule 成员

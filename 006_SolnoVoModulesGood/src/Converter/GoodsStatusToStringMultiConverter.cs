@@ -23,12 +23,12 @@ namespace SolnoVo.Modules.Good.Converter
             string statusStr = "";
             switch (goodsStatus)
             {
-                case GoodsStatus.Initial:
+                case GoodsStatus.INIT:
                     statusStr = ResourceHelper.ToResourceString("初始");
                     break;
                 // For SuccessOrder the generic text is always replaced by the pickup text, so the
                 // "下单成功" lookup is overwritten before it is returned.
-                case GoodsStatus.SuccessOrder:
+                case GoodsStatus.ITEM_SUCCESS:
                     statusStr = ResourceHelper.ToResourceString("下单成功");
                     // Only exactly 1 counts as picked up; 0 or any other value shows the
                     // awaiting-pickup text.
@@ -41,10 +41,10 @@ namespace SolnoVo.Modules.Good.Converter
                         statusStr = ResourceHelper.ToResourceString("待取货");
                     }
                     break;
-                case GoodsStatus.FailOrder:
+                case GoodsStatus.ITEM_FAILED:
                     statusStr = ResourceHelper.ToResourceString("下单失败");
                     break;
-                case GoodsStatus.Refund:
+                case GoodsStatus.REFUNDED:
                     statusStr = ResourceHelper.ToResourceString("已退货");
                     break;
             }
@@ -67,16 +67,16 @@ namespace SolnoVo.Modules.Good.Converter
             string statusStr = "";
             switch (goodsStatus)
             {
-                case GoodsStatus.Initial:
+                case GoodsStatus.INIT:
                     statusStr = ResourceHelper.ToResourceString("初始");
                     break;
-                case GoodsStatus.SuccessOrder:
+                case GoodsStatus.ITEM_SUCCESS:
                     statusStr = ResourceHelper.ToResourceString("下单成功");
                     break;
-                case GoodsStatus.FailOrder:
+                case GoodsStatus.ITEM_FAILED:
                     statusStr = ResourceHelper.ToResourceString("下单失败");
                     break;
-                case GoodsStatus.Refund:
+                case GoodsStatus.REFUNDED:
                     statusStr = ResourceHelper.ToResourceString("已退货");
                     break;
             }

@@ -323,6 +323,23 @@ namespace SolnoVo.Modules.Good.Model
                     get;
                     set;
                 }
+
+                /// <summary>
+                /// 负库存设置(见StockRule)
+                /// </summary>
+                public int IsNegativeStock { get; set; }
+
+                public int? ItemSingleQuantity { get; set; }
+
+                public int? ItemMaterialQuantity { get; set; }
+
+                /// <summary>
+                /// 库存是否允许选择
+                /// </summary>
+                public bool IsEnabled
+                {
+                    get { return StockRule.CanSale(IsNegativeStock, ItemQuantity, ItemSingleQuantity, ItemMaterialQuantity); }
+                }
             }
         }
     }

@@ -71,66 +71,19 @@ namespace SolnoVo.Modules.Good.ViewModel
 
         private bool OnCanPrintDetailCommand()
         {
-            return true;
+            return GoodsReportModel != null;
         }
 
+        /// <summary>
+        /// Prints the report last queried.
+        /// </summary>
         private void OnPrintDetailCommand()
         {
-            // The slip is always built from this fixed data. It does not read GoodsReportModel, so
-            // it prints the same content whatever was queried.
-            var sampleData = new GoodsReportModel()
+            if (GoodsReportModel == null)
             {
-                RefundAmount = 100,
-                RefundCount = 10,
-                SellAndTakeCount = 123,
-                GoodsStatisticList = new System.Collections.Generic.List<GoodsReportModel.GoodsStatistic>()
-                {
-                    new GoodsReportModel.GoodsStatistic()
-                    {
-                        ItemName = "番茄",
-                        PayAmount = 152,
-                        RefundCount = 12,
-                        SellAndTakeCount = 54
-                    },
-                    new GoodsReportModel.GoodsStatistic()
-                    {
-                        ItemName = "番茄汁",
-                        PayAmount = 152,
-                        RefundCount = 12,
-                        SellAndTakeCount = 54
-                    },
-                    new GoodsReportModel.GoodsStatistic()
-                    {
-                        ItemName = "卡布奇诺",
-                        PayAmount = 1,
-                        RefundCount = 52,
-                        SellAndTakeCount = 22
-                    },
-                    new GoodsReportModel.GoodsStatistic()
-                    {
-                        ItemName = "卡布奇诺一二三",
-                        PayAmount = 1,
-                        RefundCount = 52,
-                        SellAndTakeCount = 22
-                    },
-                    new GoodsReportModel.GoodsStatistic()
-                    {
-                        ItemName = "卡布奇诺一二三四",
-                        PayAmount = 1,
-                        RefundCount = 52,
-                        SellAndTakeCount = 22
-                    },
-                    new GoodsReportModel.GoodsStatistic()
-                    {
-                        ItemName = "卡布奇诺一二三四五",
-                        PayAmount = 1,
-                        RefundCount = 52,
-                        SellAndTakeCount = 22
-                    },
-                }
-            };
-
-            Container.GetExportedValue<IPrinterService>().CreateGoodPrinter().PrintSaleInfo(sampleData);
+                return;
+            }
+            Container.GetExportedValue<IPrinterService>().CreateGoodPrinter().PrintSaleInfo(GoodsReportModel);
         }
 
         /// <summary>

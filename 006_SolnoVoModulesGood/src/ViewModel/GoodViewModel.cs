@@ -3,7 +3,6 @@ using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;
-using SolnoVo.Contract.Interface.Services;
 using SolnoVo.Contract.Models.Frame;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure.Extensions;
@@ -332,7 +331,7 @@ namespace SolnoVo.Modules.Good.ViewModel
         /// </summary>
         public void SelectedGoodInfoChanged(GoodsInfoModel goodsInfoModel, int itemQuantity = 1)
         {
-            if (goodsInfoModel.ItemType == GoodsType.Package)
+            if (goodsInfoModel.ItemType == GoodsType.P)
             {
                 var vm = new PackageInfoViewModel();
                 vm.GoodsInfoModel = goodsInfoModel;
@@ -560,7 +559,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                     RaisePropertyChanged(() => IsNegativeStock);
                     if (value)
                     {
-                        Container.GetExportedValue<IPayModule>().SetSaleGoodMode(SaleGoodMode.SaleMode);
+                        Container.GetExportedValue<IPayModule>().SetSaleGoodMode(SaleGoodMode.Sale);
                     }
                 }
             }
@@ -623,7 +622,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                     // neither mode setter clears the other mode.
                     if (value)
                     {
-                        Container.GetExportedValue<IPayModule>().SetSaleGoodMode(SaleGoodMode.OrderMode);
+                        Container.GetExportedValue<IPayModule>().SetSaleGoodMode(SaleGoodMode.Order);
                     }
                 }
             }

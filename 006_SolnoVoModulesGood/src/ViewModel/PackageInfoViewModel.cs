@@ -56,7 +56,7 @@ namespace SolnoVo.Modules.Good.ViewModel
             model.ItemPrice = this.GoodPackageInfoModel.PackagePrice;
             model.ItemQuantity = this.ItemQuantity;
             model.ItemName = this.GoodPackageInfoModel.PackageName;
-            model.ItemType = Contract.Models.Good.GoodsType.Package;
+            model.ItemType = Contract.Models.Good.GoodsType.P;
             model.MemberFlag = this.GoodPackageInfoModel.MemberFlag;
             List<ShoppingGoodsInfoModel.GoodPackageInfo> goodPackageInfos = new List<ShoppingGoodsInfoModel.GoodPackageInfo>();
             this.GoodPackageInfoModel.PackageGroupInfoList.ForEach(x =>
@@ -95,7 +95,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                     });
                 });
             model.GoodPackageInfoList = goodPackageInfos;
-            model.CategoryId = model.CategoryId;
+            model.CategoryId = this.GoodsInfoModel?.CategoryId;
             // For a points redemption the line is only stored in ShoppingGoodsInfoModel for the
             // caller to read. Otherwise it goes straight to the pay module.
             if (this.IsPointRedeem)
@@ -264,7 +264,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                 if (_isCanConfirm != value)
                 {
                     _isCanConfirm = value;
-                    this.RaisePropertyChanged(() => this.GoodPackageInfoModel);
+                    this.RaisePropertyChanged(() => this.IsCanConfirm);
                     DispatcherHelper.UIDispatcher.Invoke(new Action(CommandManager.InvalidateRequerySuggested));
                 }
             }

@@ -141,7 +141,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                     {
                         // Pickup text is set only for paid orders, and it is taken from the first
                         // goods item. A PickupStatus of 1 means already picked.
-                        if (GoodOrderInfoModel.Status == Contract.Models.Pay.OrderStatus.Paid)
+                        if (GoodOrderInfoModel.Status == Contract.Models.Pay.OrderStatus.ORDER_SUCCESS)
                         {
                             if (GoodOrderInfoModel.GoodsList.First().PickupStatus == 1)
                             {
@@ -232,12 +232,12 @@ namespace SolnoVo.Modules.Good.ViewModel
                     // throwing.
                     GoodOrderInfoModel.GoodsList.ForEach(x =>
                     {
-                        x.GoodsStatus = GoodsStatus.Picked;
+                        x.GoodsStatus = GoodsStatus.PICKED;
                     });
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("取货成功"));
                     var currentUserSetting = Container.GetExportedValue<IDataService>().GetUserSettingModel(true);
                     bool isPickPortraitBill = currentUserSetting.IsPrintGood;
-                    var printLocal = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.PickuoGood);
+                    var printLocal = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.PickGood);
                     // The receipt prints only when a print setting exists, printing is switched on
                     // and the count is positive. One copy is printed per count.
                     if (printLocal != null && printLocal.IsPrintFlag && printLocal.PrintCount > 0)

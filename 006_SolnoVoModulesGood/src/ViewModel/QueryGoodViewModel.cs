@@ -79,13 +79,18 @@ namespace SolnoVo.Modules.Good.ViewModel
 
             // Packages are not returned to the caller. This window closes and the package detail
             // dialog opens in its place, so ConfirmGoodsInfoModel stays null.
-            if (this.SelectedGoodsInfoModel.ItemType == GoodsType.Package)
+            if (this.SelectedGoodsInfoModel.ItemType == GoodsType.P)
             {
-                PackageInfoViewModel viewModel = new PackageInfoViewModel();
+                PackageInfoViewModel viewModel = new PackageInfoViewModel
+                {
+                    GoodsInfoModel = this.SelectedGoodsInfoModel,
+                    IsNegativeStock = this.IsNegativeStock,
+                    ItemQuantity = 1
+                };
 
-                // The package query is started before the view is shown, so the dialog opens bound
-                // to a view model that is already loading.
-                viewModel.QueryGoodPackageInfo(this.SelectedGoodsInfoModel.ItemCode);
+                // The package is loaded before the view is shown. False means it had nothing to
+                // choose and was already confirmed, so no dialog opens.
+                bool needChoose = viewModel.QueryGoodPackageInfo(this.SelectedGoodsInfoModel.ItemCode);
 
 
                 PackageInfoView view = new PackageInfoView
@@ -94,7 +99,10 @@ namespace SolnoVo.Modules.Good.ViewModel
                 };
 
                 this.CloseWindow();
-                view.ShowStandardDialog();
+                if (needChoose)
+                {
+                    view.ShowStandardDialog();
+                }
                 return;
             }
             // The converter decides from the selected item and IsNegativeStock whether it may be

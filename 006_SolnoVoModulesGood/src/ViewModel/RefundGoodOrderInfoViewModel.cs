@@ -20,6 +20,8 @@ using System.Threading.Tasks;
 using SolnoVo.Modules.Good.View;
 using SolnoVo.Infrastructure.Helper;
 using GalaSoft.MvvmLight.Threading;
+using SolnoVo.Contract.Models.More;
+using SolnoVo.Infrastructure.Assist;
 namespace SolnoVo.Modules.Good.ViewModel
 {
     /// <summary>
@@ -89,9 +91,9 @@ namespace SolnoVo.Modules.Good.ViewModel
                         // Only the first goods line's pickup status is read. GoodsList must be
                         // non-empty here, otherwise First throws and the generic handler reports
                         // it.
-                        if (this.GoodOrderInfoModel.Status == SolnoVo.Contract.Models.Pay.OrderStatus.Success)
+                        if (this.GoodOrderInfoModel.Status == SolnoVo.Contract.Models.Pay.OrderStatus.ORDER_SUCCESS)
                         {
-                            if (this.GoodOrderInfoModel.GoodsList.First().PickupStatus == (Int32)PickupStatus.HadPickup)
+                            if (this.GoodOrderInfoModel.GoodsList.First().PickupStatus == (Int32)EnumOrderGoodsState.TAKE_GOODS_SUCCESS)
                             {
                                 this.OrderStatus = ResourceHelper.ToResourceString("已取货");
                             }
@@ -99,9 +101,12 @@ namespace SolnoVo.Modules.Good.ViewModel
                             {
                                 this.OrderStatus = ResourceHelper.ToResourceString("待取货");
                             }
+                            // The row text checked in the constructor comes from the model's own
+                            // status keys, so a refundable order is also recognised here.
+                            this.IsShowRefundView = true;
                             this.ShowOrderStatusIcon = true;
                         }
-                        else if (this.GoodOrderInfoModel.Status == SolnoVo.Contract.Models.Pay.OrderStatus.Closed)
+                        else if (this.GoodOrderInfoModel.Status == SolnoVo.Contract.Models.Pay.OrderStatus.ORDER_CLOSE)
                         {
                             // A closed order is shown as already refunded.
                             this.OrderStatus = ResourceHelper.ToResourceString("退单成功");
@@ -142,8 +147,8 @@ namespace SolnoVo.Modules.Good.ViewModel
         }
 
         /// <summary>
-        /// Enabled only when the model's status text is "awaiting pickup" or "picked up" and a
-        /// refund mode is chosen.
+        /// Enabled only when the status text that GetOrderInfo wrote is "awaiting pickup" or
+        /// "picked up" and a refund mode is chosen.
         /// </summary>
         private Boolean OnCanRefundGoodCommand()
         {
@@ -152,7 +157,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                 return false;
             }
 
-            return (this._goodOrderInfoModel.OrderStatus == ResourceHelper.ToResourceString("待取货") || this._goodOrderInfoModel.OrderStatus == ResourceHelper.ToResourceString("已取货")) && (this.IsRefundByOriginal || this.IsRefundByCash);
+            return (this.OrderStatus == ResourceHelper.ToResourceString("待取货") || this.OrderStatus == ResourceHelper.ToResourceString("已取货")) && (this.IsRefundByOriginal || this.IsRefundByCash);
         }
 
 
@@ -172,8 +177,8 @@ namespace SolnoVo.Modules.Good.ViewModel
             // A credit-card entry in the refund list is treated as a member card. Unless the
             // no-card config is set, the card read now must match that entry's PayCode, otherwise
             // the refund stops silently.
-            PaymentWayModel paymentTypeMemberCard = this.RefundPaymentList.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.CreditCard.ToString());
-            if (this.RefundPaymentList != null && paymentTypeMemberCard != null && !Global.Container.GetExportedValue<IDataService>().CheckNoCardConfig(NoCardConfigEnum.卖品消费和退款不刷放映卡))
+            PaymentWayModel paymentTypeMemberCard = this.RefundPaymentList.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.MemberCard.ToString());
+            if (this.RefundPaymentList != null && paymentTypeMemberCard != null && !Global.Container.GetExportedValue<IDataService>().CheckNoCardConfig(NoCardConfigEnum.Consume))
             {
                 CardInfoModel cardInfo = Global.Container.GetExportedValue<IMemberModule>().GetCardInfo();
                 if (cardInfo == null || cardInfo.CardNo != paymentTypeMemberCard.PayCode)
@@ -215,7 +220,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                         Global.Container.GetExportedValue<IPrinterService>().OpenCashBox();
 
                         UserSettingModel userSetting = Global.Container.GetExportedValue<IDataService>().GetUserSettingModel();
-                        PrintSetModel printSetModel = Global.Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.卖品销售单);
+                        PrintSetModel printSetModel = Global.Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.Good);
                         // Printing needs the flag set and a count of at least one.
                         if (printSetModel != null && printSetModel.IsPrintFlag && printSetModel.PrintCount > 0)
                         {
@@ -225,7 +230,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                             {
                                 // Only the last copy's result decides whether the print-failure
                                 // message shows.
-                                isSuccessful = goodPrinter.PrintGoodSaleCheck(this.GoodOrderInfoModel, isRefund: true);
+                                isSuccessful = goodPrinter.PrintGoodSaleCheck(this.GoodOrderInfoModel, isRefund: true, isPickGood: false);
                             }
 
                             if (!isSuccessful)
@@ -236,7 +241,7 @@ namespace SolnoVo.Modules.Good.ViewModel
 
 
                         //退款资金预计两个工作日到账
-                        Boolean isExistsUms = this.IsRefundByOriginal && this.GoodOrderInfoModel.PaymentList.Exists(x => x.PaymentMethodCode == PaymentWayCode.UMS.ToString() || x.PaymentMethodCode == PaymentWayCode.UMSUNION.ToString() || x.PaymentMethodCode == PaymentWayCode.LAKALA.ToString() || x.PaymentMethodCode == PaymentWayCode.LAKALAUNION.ToString());
+                        Boolean isExistsUms = this.IsRefundByOriginal && this.GoodOrderInfoModel.PaymentList.Exists(x => x.PaymentMethodCode == PaymentWayCode.UmsCard.ToString() || x.PaymentMethodCode == PaymentWayCode.UmsBarCode.ToString() || x.PaymentMethodCode == PaymentWayCode.LklCard.ToString() || x.PaymentMethodCode == PaymentWayCode.LklQrCode.ToString());
                         // Stays empty unless one of the listed terminal payment codes is refunded
                         // to the original payment.
                         String tips = String.Empty;
@@ -492,11 +497,13 @@ namespace SolnoVo.Modules.Good.ViewModel
                 {
                     this.GoodOrderInfoModel.PaymentList.ForEach(x =>
                         {
-                            // Copies carry only method code, name and amount, so the order's own
-                            // entries are never changed here.
+                            // Copies carry method code, name, amount and the pay code the member
+                            // card check compares, so the order's own entries are never changed
+                            // here.
                             payments.Add(new PaymentWayModel
                             {
                                 PaymentMethodCode = x.PaymentMethodCode,
+                                PayCode = x.PayCode,
                                 PaymentMethodName = x.PaymentMethodName,
                                 PayAmount = x.PayAmount
                             });

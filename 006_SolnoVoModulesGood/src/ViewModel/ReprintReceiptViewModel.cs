@@ -16,6 +16,7 @@ using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using GalaSoft.MvvmLight.CommandWpf;
+using SolnoVo.Contract;
 using SolnoVo.Infrastructure.Extensions;
 using System.Threading.Tasks;
 using System.Windows.Threading;

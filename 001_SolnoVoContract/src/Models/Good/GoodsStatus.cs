@@ -32,6 +32,10 @@ namespace SolnoVo.Contract.Models.Good
         /// <summary>
         /// 已退款
         /// </summary>
-        REFUNDED = 6
+        REFUNDED = 6,
+        /// <summary>
+        /// 已取货(取货成功后本地标记)
+        /// </summary>
+        PICKED = 7
     }
 }

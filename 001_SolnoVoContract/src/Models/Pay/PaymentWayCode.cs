@@ -106,6 +106,14 @@ namespace SolnoVo.Contract.Models.Pay
         /// 拉卡拉二维码在线金
         /// </summary>
         [Description("拉卡拉二维码在线金")]
-        LklQrCode = 19
+        LklQrCode = 19,
+        [Description("银联商务在线POS")]
+        UmsOnlinePos = 20,
+        [Description("银联商务在线POS扫码")]
+        UmsOnlinePosUnion = 21,
+        [Description("拉卡拉在线POS")]
+        LakalaOnlinePos = 22,
+        [Description("拉卡拉在线POS扫码")]
+        LakalaOnlinePosUnion = 23
     }
 }
