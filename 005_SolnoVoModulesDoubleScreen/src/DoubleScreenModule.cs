@@ -47,12 +47,11 @@ namespace SolnoVo.Modules.DoubleScreen
             //加载到第二屏幕
             DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
             {
-                // The same call toggles: if the window is already showing it is closed and nothing
-                // else happens. The closed window's view model is not disposed here, and a later
-                // call replaces both fields.
+                // The same call toggles: if the window is already showing it is closed, its view
+                // model disposed and both fields cleared, and nothing else happens.
                 if (_doubleScreenView != null && _doubleScreenView.IsVisible)
                 {
-                    _doubleScreenView.Close();
+                    CloseDoubleScreenView();
                     return;
                 }
                 _doubleScreenView = new DoubleScreenView();
