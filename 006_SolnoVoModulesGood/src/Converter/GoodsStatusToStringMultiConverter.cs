@@ -26,7 +26,7 @@ namespace SolnoVo.Modules.Good.Converter
                 case GoodsStatus.INIT:
                     statusStr = ResourceHelper.ToResourceString("初始");
                     break;
-                // For SuccessOrder the generic text is always replaced by the pickup text, so the
+                // For ITEM_SUCCESS the generic text is always replaced by the pickup text, so the
                 // "下单成功" lookup is overwritten before it is returned.
                 case GoodsStatus.ITEM_SUCCESS:
                     statusStr = ResourceHelper.ToResourceString("下单成功");
@@ -58,7 +58,7 @@ namespace SolnoVo.Modules.Good.Converter
         }
 
         /// <summary>
-        /// Single-value form: no pickup flag is available here, so SuccessOrder shows the plain
+        /// Single-value form: no pickup flag is available here, so ITEM_SUCCESS shows the plain
         /// order-success text.
         /// </summary>
         public Object Convert(Object value, Type targetType, Object parameter, System.Globalization.CultureInfo culture)

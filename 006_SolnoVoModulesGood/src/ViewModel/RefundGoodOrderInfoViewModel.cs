@@ -174,7 +174,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                 return;
             }
 
-            // A credit-card entry in the refund list is treated as a member card. Unless the
+            // For a member-card entry in the refund list, unless the
             // no-card config is set, the card read now must match that entry's PayCode, otherwise
             // the refund stops silently.
             PaymentWayModel paymentTypeMemberCard = this.RefundPaymentList.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.MemberCard.ToString());
