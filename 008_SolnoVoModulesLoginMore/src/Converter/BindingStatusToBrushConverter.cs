@@ -24,13 +24,13 @@ namespace SolnoVo.Modules.Login.More.Converter
 
             switch (v)
             {
-                case BindEmployeeCardStatus.Bound:
+                case BindEmployeeCardStatus.Binding:
                     // TryFindResource returns null rather than throwing when the key is missing,
                     // so the target gets no brush.
                     return Application.Current.TryFindResource("T5");
-                case BindEmployeeCardStatus.Unbind:
+                case BindEmployeeCardStatus.UnBinding:
                     return Application.Current.TryFindResource("T1");
-                case BindEmployeeCardStatus.Frozen:
+                case BindEmployeeCardStatus.Freezed:
                     return Application.Current.TryFindResource("T3");
                 // Unknown enum values fall back to an empty string, the same as null input.
                 default:

@@ -22,13 +22,13 @@ namespace SolnoVo.Modules.Login.More.Converter
 
             switch (v)
             {
-                case BindEmployeeCardStatus.Bound:
+                case BindEmployeeCardStatus.Binding:
                     // The literal is a resource key passed to ResourceHelper, not the text shown
                     // directly.
                     return ResourceHelper.ToResourceString("已绑定");
-                case BindEmployeeCardStatus.Unbind:
+                case BindEmployeeCardStatus.UnBinding:
                     return ResourceHelper.ToResourceString("未绑定");
-                case BindEmployeeCardStatus.Frozen:
+                case BindEmployeeCardStatus.Freezed:
                     return ResourceHelper.ToResourceString("已冻结");
                 // Statuses outside the three known ones show as blank text.
                 default:

@@ -31,15 +31,23 @@ namespace SolnoVo.Modules.Login.More.ViewModel
 
         private bool OnCanPullMoneyCommand()
         {
-            // Amount must be positive and both account and password non-blank; zero or negative
-            // amounts disable the command.
-            return PullMoney > 0
-                && !string.IsNullOrWhiteSpace(PullAccount)
-                && !string.IsNullOrWhiteSpace(PullPassword);
+            // Amount must be positive; zero or negative amounts disable the command. A blank
+            // account or password shows its tip when the command runs.
+            return PullMoney > 0;
         }
 
         private void OnPullMoneyCommand()
         {
+            if (string.IsNullOrWhiteSpace(PullAccount))
+            {
+                PullAccountTipsVisibility = Visibility.Visible;
+                return;
+            }
+            if (string.IsNullOrWhiteSpace(PullPassword))
+            {
+                PullPasswordTipsVisibility = Visibility.Visible;
+                return;
+            }
             IsBusy = true;
             // The server call runs on a background task so the UI stays responsive while IsBusy is
             // set.

@@ -78,9 +78,9 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             StatusList = new List<KeyValueModel<BindEmployeeCardStatus, string>>()
             {
                  new KeyValueModel<BindEmployeeCardStatus, string>(){ Key = BindEmployeeCardStatus.All, Value = ResourceHelper.ToResourceString("全部")},
-                 new KeyValueModel<BindEmployeeCardStatus, string>(){ Key = BindEmployeeCardStatus.NotBinded, Value = ResourceHelper.ToResourceString("未绑定") },
-                 new KeyValueModel<BindEmployeeCardStatus, string>(){ Key = BindEmployeeCardStatus.Binded, Value = ResourceHelper.ToResourceString("已绑定") },
-                 new KeyValueModel<BindEmployeeCardStatus, string>(){ Key = BindEmployeeCardStatus.Freeze, Value =ResourceHelper.ToResourceString("已冻结") }
+                 new KeyValueModel<BindEmployeeCardStatus, string>(){ Key = BindEmployeeCardStatus.UnBinding, Value = ResourceHelper.ToResourceString("未绑定") },
+                 new KeyValueModel<BindEmployeeCardStatus, string>(){ Key = BindEmployeeCardStatus.Binding, Value = ResourceHelper.ToResourceString("已绑定") },
+                 new KeyValueModel<BindEmployeeCardStatus, string>(){ Key = BindEmployeeCardStatus.Freezed, Value =ResourceHelper.ToResourceString("已冻结") }
             };
             // The first entry is All, so a new screen searches every status until the user changes
             // it. Keep All first if the list order changes.

@@ -185,7 +185,7 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                             {
                                 if (!JudgeHelper.IsMobile(Phone))
                                 {
-                                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("手机号格式不正确"), LantatoDialogIcon.Error);
+                                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("手机号格式不正确"), LantatoDialogIcon.Fail);
                                     return;
                                 }
                             }
@@ -207,14 +207,14 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                                 name);
 
                     // A null result is treated the same as a failed order.
-                    if (orderResultModel != null && orderResultModel.Status == OrderStatus.Success)
+                    if (orderResultModel != null && orderResultModel.Status == OrderStatus.ORDER_SUCCESS)
                     {
                         LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("赠券成功"), LantatoDialogIcon.Success);
                         OnClearCommand();
                     }
                     else
                     {
-                        LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("赠券失败"), LantatoDialogIcon.Error);
+                        LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("赠券失败"), LantatoDialogIcon.Fail);
                     }
                 }
                 catch (ApiException exception)

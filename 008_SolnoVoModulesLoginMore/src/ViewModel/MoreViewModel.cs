@@ -36,6 +36,9 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             IsShowPullMoney = dataService.CheckUserRights("POS_OTHERS_PULL_MONEY");
             IsShowBingEmployeeCard = dataService.CheckUserRights("POS_OTHERS_BINDING_EMPLOYEE_CARD");
             IsShowGiftCoupon = dataService.CheckUserRights("POS_OTHERS_GIFTCOUPON");
+            // The customer screen button is offered where the workstation uses a customer screen.
+            var workstation = dataService.GetCurrentWorkstationModel();
+            IsShowDoubleScreenButton = workstation != null && workstation.UseClientScreen;
             
         }
 

@@ -1,0 +1,10 @@
+namespace SolnoVo.Modules.Login.More.View
+{
+    public partial class BindEmployeeCardView
+    {
+        public BindEmployeeCardView()
+        {
+            InitializeComponent();
+        }
+    }
+}
