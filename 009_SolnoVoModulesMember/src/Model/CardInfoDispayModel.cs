@@ -1,12 +1,4 @@
-using SolnoVo.Contract.Interfaces.Member;
 using SolnoVo.Contract.Models.Member;
-using SolnoVo.Contract.Services.Member;
-using SolnoVo.Infrastructure.Base;
-using SolnoVo.Infrastructure.Models;
-using SolnoVo.Infrastructure.Utility;
-using SolnoVo.Contract.Models.Backup;
-using SolnoVo.Contract.Services.Backup;
-
 
 namespace SolnoVo.Modules.Member.Model
 {

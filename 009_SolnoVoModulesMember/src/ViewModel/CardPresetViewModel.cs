@@ -308,17 +308,15 @@ namespace SolnoVo.Modules.Member.ViewModel
         }
 
         /// <summary>
-        /// A CardReader-type reader is polled directly; any other type only yields a chip after
-        /// RaiseGetIDChipNoSuccessEvent has stored one.
+        /// Every reader type is polled directly (an ID reader gives its card number through
+        /// GetChipNo too); a chip stored by RaiseGetIDChipNoSuccessEvent is taken first.
         /// </summary>
         private string GetChipNo()
         {
-            if (this._cardReader.ReaderType == ReaderType.CardReader)
-                return this._cardReader.GetChipNo();
-            else if (this._isGetIDChipNoSuccess)
+            if (this._isGetIDChipNoSuccess)
                 return this._idChipNo;
             else
-                return string.Empty;
+                return this._cardReader.GetChipNo();
         }
 
         /// <summary>
