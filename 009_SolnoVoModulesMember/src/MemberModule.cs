@@ -154,11 +154,84 @@ namespace SolnoVo.Modules.Member
                 Line("有效期", transferCardResult.ExpireDate));
         }
 
-        public void GoCardManageView() { throw new NotImplementedException(); }
-        public void ShowMemberCardDetailView(CardInfoModel card) { throw new NotImplementedException(); }
-        public void GoRefundChargeView() { throw new NotImplementedException(); }
-        public void GoCardActivityView() { throw new NotImplementedException(); }
-        public void GoPointRedeemView() { throw new NotImplementedException(); }
+        #endregion
+
+        #region 会员卡管理
+
+        /// <summary>
+        /// 读卡后进入该卡的管理界面
+        /// </summary>
+        public void GoCardManageView()
+        {
+            var card = GetCardInfo(true);
+            if (card != null)
+            {
+                ShowMemberCardDetailView(card);
+            }
+        }
+
+        public void ShowMemberCardDetailView(CardInfoModel card)
+        {
+            SetWholeView(new CardDetailView(), () => new CardDetailViewModel(card));
+        }
+
+        public void GoRefundChargeView()
+        {
+            GoRefundChargeView(null);
+        }
+
+        internal void GoRefundChargeView(CardInfoModel card)
+        {
+            SetWholeView(new RefundChargeView(), () => new RefundChargeViewModel(card));
+        }
+
+        public void GoCardActivityView()
+        {
+            GoCardActivityView(null);
+        }
+
+        internal void GoCardActivityView(CardInfoModel card)
+        {
+            SetWholeView(new CardActivityView(), () => new CardActivityViewModel(card));
+        }
+
+        public void GoPointRedeemView()
+        {
+            GoPointRedeemView(null);
+        }
+
+        internal void GoPointRedeemView(CardInfoModel card)
+        {
+            SetWholeView(new PointRedeemView(), () => new PointRedeemViewModel(card));
+        }
+
+        internal void GoModifyMemberInfoView(CardInfoModel card)
+        {
+            SetWholeView(new ModifyMemberInfoView(), () => new ModifyMemberInfoViewModel(card));
+        }
+
+        internal void GoCardMergeView(CardInfoModel card)
+        {
+            SetWholeView(new CardMergeView(), () => new CardMergeViewModel(card));
+        }
+
+        internal void ShowChangeCardResult(ReissueOrChangeCardViewModel viewModel)
+        {
+            ShowResult(viewModel.IsReissue ? "补卡成功" : "换卡成功", GoCardManageView, "继续管理",
+                Line("原卡号", viewModel.Card.CardNo),
+                Line("新卡号", viewModel.NewCardNo),
+                Line("费用", viewModel.ChangeCost.ToString("0.00")));
+        }
+
+        internal void ShowRefundCardResult(RefundCardViewModel viewModel)
+        {
+            ShowResult("退卡成功", GoCardManageView, "继续管理",
+                Line("卡号", viewModel.Card.CardNo),
+                Line("退卡内余额", viewModel.RefundCardAmount.ToString("0.00")),
+                Line("退卡费", viewModel.RefundCostAmount.ToString("0.00")),
+                Line("销户费", viewModel.DestroyFee.ToString("0.00")),
+                Line("实退", viewModel.RefundAmount.ToString("0.00")));
+        }
 
         #endregion
 
@@ -247,7 +320,7 @@ namespace SolnoVo.Modules.Member
         /// <summary>
         /// 建好视图模型后放到主窗体整屏区域;建立时出错(如取数据失败)则提示并留在当前界面
         /// </summary>
-        private static void SetWholeView<T>(System.Windows.FrameworkElement view, Func<T> createViewModel) where T : class
+        internal static void SetWholeView<T>(System.Windows.FrameworkElement view, Func<T> createViewModel) where T : class
         {
             var viewModel = CreateViewModel(createViewModel);
             if (viewModel == null)

@@ -1,0 +1,13 @@
+namespace SolnoVo.Modules.Member.View
+{
+    /// <summary>
+    /// 会员卡激活
+    /// </summary>
+    public partial class CardActivityView
+    {
+        public CardActivityView()
+        {
+            InitializeComponent();
+        }
+    }
+}
