@@ -23,7 +23,7 @@ namespace SolnoVo.Modules.Pay.Converters
                 // InvalidCastException.
                 var key = (string)model.Object;
                 var result = "";
-                if (key == CardTypeEnum.Times.ToString())
+                if (key == CardTypeEnum.METER.ToString())
                 {
                     result = model.Number + ResourceHelper.ToResourceString(@"次") + @"(" + model.Money.ToString(@"C2") + @")";
                 }

@@ -60,7 +60,7 @@ namespace SolnoVo.Modules.Pay.Model
                 //次卡显示次数，积分抵值
                 var displayTest = (string)Object;
                 var result = "";
-                if (displayTest == CardTypeEnum.Times.ToString())
+                if (displayTest == CardTypeEnum.METER.ToString())
                 {
                     result = Number + ResourceHelper.ToResourceString(@"次") + @"(" + Money.ToString(@"C2") + @")";
                 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using SolnoVo.Contract.Models.Cinema;
-using SolnoVo.Contract.Models.Hall;
 using SolnoVo.Contract.Models.Ticket;
 using GalaSoft.MvvmLight;
 

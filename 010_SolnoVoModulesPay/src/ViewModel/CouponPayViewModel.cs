@@ -5,22 +5,18 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Enums;
 using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Models.Frame;
 using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Infrastructure.Controls;
-using SolnoVo.Infrastructure.Enums;
 using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Threading;
-using SolnoVo.Infrastructure.Window;
 using SolnoVo.Modules.Pay.Model;
-using SolnoVo.Modules.Pay.Mvvm;
 using SolnoVo.Modules.Pay.View;
 
 namespace SolnoVo.Modules.Pay.ViewModel

@@ -43,7 +43,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 }
 
                 //如果是赠送卡的话，不校验余额
-                if (CardInfoModel.CardType == CardTypeEnum.GiftCard)
+                if (CardInfoModel.CardType == CardTypeEnum.GIFT)
                 {
                     return true;
                 }
@@ -253,7 +253,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 }
             }
 
-            if (paymentWayObservableModel.PaymentWayCode == PaymentWayCode.Accountcharge.ToString())
+            else if (paymentWayObservableModel.PaymentWayCode == PaymentWayCode.Accountcharge.ToString())
             {
                 //判断移除的是不是适用于优惠券的
                 var useToPromotion =
@@ -272,7 +272,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
             }
 
             //积分抵扣
-            if (paymentWayObservableModel.PaymentWayCode == PaymentWayCode.Privilege.ToString())
+            else if (paymentWayObservableModel.PaymentWayCode == PaymentWayCode.Privilege.ToString())
             {
                 // With no coupons or account entries passed, promotions are recalculated as if the
                 // points deduction were gone.

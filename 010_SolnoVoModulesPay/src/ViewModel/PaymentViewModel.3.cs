@@ -10,18 +10,15 @@ using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Contract;
 using SolnoVo.Contract.CustomException;
 using SolnoVo.Infrastructure.Controls;
-using SolnoVo.Contract.Models.Cashier;
 using SolnoVo.Modules.Pay.Model;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Contract.Models.Frame;
 using static SolnoVo.Contract.Global;
-using SolnoVo.Contract.Interface.Services.Cashier;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Infrastructure.Extensions;
 using System.Collections.ObjectModel;
-using SolnoVo.Contract.Interface.Services.Seller;
 
 namespace SolnoVo.Modules.Pay.ViewModel
 {
@@ -686,10 +683,13 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     }
 
                     // Each wallet code is mapped onto the type value that the QR payment view
-                    // expects. The wallets are handled in pairs.
+                    // expects: 0 Alipay, 1 WeChat.
                     int payType = 0;
-                    if (paymentWayModel.PaymentMethodCode == PaymentWayCode.微信.ToString()
-                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.支付宝.ToString())
+                    if (paymentWayModel.PaymentMethodCode == PaymentWayCode.微信.ToString())
+                    {
+                        payType = 1;
+                    }
+                    else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.支付宝.ToString())
                     {
                         payType = 0;
                     }
@@ -796,7 +796,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                             Name = paymentWayModel.PaymentMethodName,
                             Number = 1
                         };
-                        PaymentWayObservableModels.Add(paymentWayObservableModel);
+                        AddPaymentWay(paymentWayObservableModel);
                         bool result = false;
                         if (IsBusy)
                         {
@@ -904,9 +904,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 #region UMSPOS付款
                 else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.UMP借记卡.ToString() || paymentWayModel.PaymentMethodCode == PaymentWayCode.UMP贷记卡.ToString())
                 {
-                    // A debit card is sent as type 0 and a credit card as type 1. The same type
-                    // value is used again if the charge has to be revoked.
-                    int type = paymentWayModel.PaymentMethodCode == PaymentWayCode.UMP借记卡.ToString() ? 0 : 1;
+                    // Debit and credit cards are both paid on the terminal by card, type 1 (type 0
+                    // is QR). The same type value is used again if the charge has to be revoked.
+                    int type = 1;
                     PosPayResultModel umsPayResultModel = Container.GetExportedValue<IPayModule>().ShowUmsPosPayView(StayPayMoney, type, paymentWayModel.PaymentMethodName);
                     // A null result means the terminal dialog was closed without an outcome. A
                     // result that is not a success shows the terminal's message, and nothing is
@@ -982,9 +982,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 #region 拉卡拉付款
                 else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉电子现金.ToString() || paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉借记贷记联合.ToString())
                 {
-                    // The combined debit and credit method is sent as type 0, and electronic cash
-                    // as type 1. This mapping is the reverse order of the UMS branch.
-                    int type = paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉借记贷记联合.ToString() ? 0 : 1;
+                    // The combined debit and credit method is a card payment, type 1, and electronic
+                    // cash goes as type 0, the same meaning as in the UMS branch.
+                    int type = paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉借记贷记联合.ToString() ? 1 : 0;
                     PosPayResultModel lakalaPayModel = Container.GetExportedValue<IPayModule>().ShowLakalaPosPayView(StayPayMoney, type, paymentWayModel.PaymentMethodName);
                     if (lakalaPayModel != null)
                     {
@@ -1099,7 +1099,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         PayCode = customViewModel.SelectCustomPay.CustomPayId,
                         CustomPaymentName = customViewModel.SelectCustomPay.CustomPayName,
                     };
-                    PaymentWayObservableModels.Add(paymentWayObservableModel);
+                    AddPaymentWay(paymentWayObservableModel);
 
                     bool result = false;
                     if (IsBusy)

@@ -66,7 +66,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 // status check, so that message wins over a status message.
                 if (IsManualModify)
                 {
-                    if (cardInfoModel.CardType == CardTypeEnum.EquityCard || cardInfoModel.CardType == CardTypeEnum.TimesCard)
+                    if (cardInfoModel.CardType == CardTypeEnum.BENEFIT || cardInfoModel.CardType == CardTypeEnum.METER)
                     {
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("订单已手动改价,不可使用权益卡/计次卡")
                             , "", System.Windows.MessageBoxButton.OK);
@@ -74,31 +74,31 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     }
                 }
 
-                if (cardInfoModel.CardStatus == CardStatusEnum.Frozen)
+                if (cardInfoModel.CardStatus == CardStatusEnum.FROZEN)
                 {
                     LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("该会员卡已冻结"), "", System.Windows.MessageBoxButton.OK);
                     return false;
                 }
 
-                if (cardInfoModel.CardStatus == CardStatusEnum.Cancellation)
+                if (cardInfoModel.CardStatus == CardStatusEnum.DESTROY)
                 {
                     LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("该会员卡已注销"), "", System.Windows.MessageBoxButton.OK);
                     return false;
                 }
 
-                if (cardInfoModel.CardStatus == CardStatusEnum.Loss)
+                if (cardInfoModel.CardStatus == CardStatusEnum.LOSS)
                 {
                     LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("该会员卡已挂失"), "", System.Windows.MessageBoxButton.OK);
                     return false;
                 }
 
-                if (cardInfoModel.CardStatus == CardStatusEnum.Expired)
+                if (cardInfoModel.CardStatus == CardStatusEnum.TIMEOUT_DISABLE)
                 {
                     LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("该会员卡已过期"), "", System.Windows.MessageBoxButton.OK);
                     return false;
                 }
 
-                if (cardInfoModel.CardStatus == CardStatusEnum.UnActive)
+                if (cardInfoModel.CardStatus == CardStatusEnum.INIT)
                 {
                     LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("该会员卡未激活"), "", System.Windows.MessageBoxButton.OK);
                     return false;

@@ -8,7 +8,6 @@ using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure.Helper;
 using GalaSoft.MvvmLight.Threading;
-using SolnoVo.Infrastructure.PubSubEvent;
 using SolnoVo.Contract.Models;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Modules;
@@ -33,79 +32,26 @@ namespace SolnoVo.Modules.Pay.ViewModel
         /// </summary>
         public bool SubmitOrder(List<PaymentWayModel> paymentWayModels, PromoCalculateModel promoCalculateModel)
         {
-            string accountId = string.Empty;
-            var memberCardNo = string.Empty;
-            if (_cardInfoModel != null)
-            {
-                accountId = _cardInfoModel.AccountId;
-                memberCardNo = _cardInfoModel.CardNo;
-            }
-            else if (_memberAccountModel != null)
-            {
-                accountId = _memberAccountModel.AccountId;
-            }
-
             var paymentList = new List<PaymentWayModel>();
 
-            // Each row chosen on screen becomes a payment entry, with OrderAmount set to the
-            // entered money and ReturnAmount to zero.
+            // Each row chosen on screen becomes a payment entry with its entered money.
             PaymentWayObservableModels.ToList().ForEach(
                 p =>
                     paymentList.Add(new PaymentWayModel
                     {
-                        PaymentMethodCode = p.PayWay.ToString(),
-                        PayAmount = p.PayMoney,
-                        PaymentMethodName = p.PayWayName,
-                        OrderAmount = p.PayMoney,
-                        ReturnAmount = 0,
-                        ChannelModel = p.PayPlatform,
-                        SubPayWay = p.SubPayWay,
-                        ModularCode = p.ModularCode
+                        PaymentMethodCode = p.PaymentWayCode,
+                        PayAmount = p.Money,
+                        PaymentMethodName = p.Name,
+                        PaymentConfigId = p.PaymentConfigId,
+                        PayCode = p.PayCode,
+                        CouponApply = p.CouponApply,
+                        QrCode = p.QrCode
                     }));
 
-            // Only the first entry of paymentWayModels decides which branch runs; later entries
-            // are added only by the branches that copy the whole list.
+            // Only the first entry of paymentWayModels decides what happens.
             if (paymentWayModels != null && paymentWayModels.Count > 0)
             {
                 var paymentWayModel = paymentWayModels.First();
-                //这儿特殊处理 321支付，付款购物
-                if (paymentWayModel.PaymentMethodCode == PaymentWayCode._321Pay.ToString())
-                {
-                    //清掉所有支付
-                    paymentList.ToList().ForEach(p => p.PayAmount = 0);
-
-                    paymentWayModels.ForEach(
-                        p => paymentList.Add(new PaymentWayModel
-                        {
-                            PaymentMethodCode = p.PaymentMethodCode,
-                            PayAmount = p.PayAmount,
-                            PaymentMethodName = p.PaymentMethodName,
-                            OrderAmount = p.PayAmount,
-                            ReturnAmount = 0,
-                            ChannelModel = p.ChannelModel,
-                            SubPayWay = p.SubPayWay,
-                            ModularCode = p.ModularCode
-                        }));
-                }
-                else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.FriendPay.ToString())
-                {
-                    //清掉所有支付
-                    paymentList.ToList().ForEach(p => p.PayAmount = 0);
-
-                    paymentWayModels.ForEach(
-                        p => paymentList.Add(new PaymentWayModel
-                        {
-                            PaymentMethodCode = p.PaymentMethodCode,
-                            PayAmount = p.PayAmount,
-                            PaymentMethodName = p.PaymentMethodName,
-                            OrderAmount = p.PayAmount,
-                            ReturnAmount = 0,
-                            ChannelModel = p.ChannelModel,
-                            SubPayWay = p.SubPayWay,
-                            ModularCode = p.ModularCode
-                        }));
-                }
-                else
                 {
                     // If the first passed-in method is already on screen, only the first entry's
                     // amount is added to that row. For example, 30 on screen plus 20 passed in
@@ -119,32 +65,31 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     }
                     else
                     {
-                        // This branch also copies BankCardNumber, which the two branches above
-                        // leave out.
                         paymentWayModels.ForEach(
                             p => paymentList.Add(new PaymentWayModel
                             {
                                 PaymentMethodCode = p.PaymentMethodCode,
                                 PayAmount = p.PayAmount,
                                 PaymentMethodName = p.PaymentMethodName,
-                                OrderAmount = p.PayAmount,
-                                ReturnAmount = 0,
-                                ChannelModel = p.ChannelModel,
-                                BankCardNumber = p.BankCardNumber,
-                                SubPayWay = p.SubPayWay,
-                                ModularCode = p.ModularCode
+                                PaymentConfigId = p.PaymentConfigId,
+                                PayCode = p.PayCode,
+                                PointCount = p.PointCount,
+                                CouponApply = p.CouponApply,
+                                QrCode = p.QrCode,
+                                SelectCustomPay = p.SelectCustomPay
                             }));
                     }
                 }
             }
-            // Only the first Ticket or TicketForMovie row receives the Token.
-            var payment2 =
-                               paymentList.FirstOrDefault(
-                                   p => p.PaymentMethodCode == PaymentWayCode.Ticket.ToString() || p.PaymentMethodCode == PaymentWayCode.TicketForMovie.ToString());
-            if (payment2 != null)
+            // Member card rows carry the member and the token of the validated password.
+            paymentList.Where(
+                               p => p.PaymentMethodCode == PaymentWayCode.MemberCard.ToString() || p.PaymentMethodCode == PaymentWayCode.CardBalance.ToString())
+                       .ToList().ForEach(p =>
             {
-                payment2.Token = Token;
-            }
+                p.Token = Token;
+                p.AccountId = AccountId;
+                p.MemberCardNo = MemberCardNo;
+            });
             if (OldPaymentWayList != null)
             {
                 // OutId is the key sent with the order submission; it is kept only when the new
@@ -172,137 +117,28 @@ namespace SolnoVo.Modules.Pay.ViewModel
             }
 
 
-            // The list is recorded before cash and deduction-fee rows are removed below, so the
-            // next comparison sees the same unfiltered shape.
-            OldPaymentWayList = paymentList;
+            // A copy is recorded before point payments are added below, so the next comparison
+            // sees the same shape.
+            OldPaymentWayList = paymentList.ToList();
 
-            // Only the first Cash row is removed, and this happens after OldPaymentWayList is
-            // recorded, so cash still counts toward OutId reuse but is not submitted.
-            var temp = paymentList.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.Cash.ToString());
-            if (temp != null)
-            {
-                paymentList.Remove(temp);
-            }
-
-            if (DisplayGoodShoppingCartModelList != null && DisplayGoodShoppingCartModelList.Count > 0)
-            {
-                // BarcodeValues is rebuilt from scratch on each submission, so a retry never piles
-                // up duplicate VIP or coupon barcodes.
-                DisplayGoodShoppingCartModelList.ToList().ForEach(
-                    p =>
-                    {
-                        p.BarcodeValues = new ObservableCollection<DiscountBarcode>();
-                        if (!string.IsNullOrEmpty(p.SelectVipNo))
-                        {
-                            p.BarcodeValues.Add(new DiscountBarcode
-                            {
-                                Barcode = p.SelectVipNo,
-                                BarcodeType = (int)DiscountScannerCodeEnum.VipCard
-                            });
-                        }
-                        if (!string.IsNullOrEmpty(p.SelectCouponNo))
-                        {
-                            p.BarcodeValues.Add(new DiscountBarcode
-                            {
-                                Barcode = p.SelectCouponNo,
-                                BarcodeType = (int)DiscountScannerCodeEnum.Coupon
-                            });
-                        }
-                    });
-            }
-
-            if (TicketShoppingCartModels != null && TicketShoppingCartModels.Count > 0)
-            {
-                // Only the seats of the first ticket cart get barcodes, even though every cart's
-                // seats are submitted below.
-                TicketShoppingCartModels.First().ShoppingCartSeatModels.ToList().ForEach(
-                    p =>
-                    {
-                        p.BarcodeValues = new ObservableCollection<DiscountBarcode>();
-                        if (!string.IsNullOrEmpty(p.SelectVipNo))
-                        {
-                            p.BarcodeValues.Add(new DiscountBarcode
-                            {
-                                Barcode = p.SelectVipNo,
-                                BarcodeType = (int)DiscountScannerCodeEnum.VipCard
-                            });
-                        }
-                        if (!string.IsNullOrEmpty(p.SelectCouponNo))
-                        {
-                            p.BarcodeValues.Add(new DiscountBarcode
-                            {
-                                Barcode = p.SelectCouponNo,
-                                BarcodeType = (int)DiscountScannerCodeEnum.Coupon
-                            });
-                        }
-                    });
-            }
-
-            // Deduction-fee rows are not submitted as payments.
-            if (paymentList.Exists(p => p.PaymentMethodCode == PaymentWayCode.DeductionFee.ToString()))
-            {
-                paymentList.RemoveAll(p => p.PaymentMethodCode == PaymentWayCode.DeductionFee.ToString());
-            }
-
-            SubmitGoodsOrderModel submitGoodsOrderModel = null;
-            SubmitTicketsOrderModel submitTicketsOrderModel = null;
+            SubmitGoodsOrderModel submitGoodsOrderModel = CreateSubmitGoodsOrderModel(DisplayGoodShoppingCartModelList);
+            SubmitTicketsOrderModel submitTicketsOrderModel = CreateSubmitTicketsOrderModel();
             OrderResultModel orderResult = null;
-            if (DisplayGoodShoppingCartModelList != null && DisplayGoodShoppingCartModelList.Count > 0)
+            SubmitGoodsOrderModel = submitGoodsOrderModel;
+            SubmitTicketsOrderModel = submitTicketsOrderModel;
+
+            // Seats and goods exchanged for points each add a point payment.
+            PaymentList = paymentList;
+            if (TicketShoppingCartModels != null)
             {
-                submitGoodsOrderModel = new SubmitGoodsOrderModel();
-                submitGoodsOrderModel.OrderType = SaleGoodMode;
-                // The goods order amount is sent as zero; prices go in through each item's
-                // UnitPrice.
-                submitGoodsOrderModel.OrderAmount = 0;
-                submitGoodsOrderModel.GoodsList =
-                    DisplayGoodShoppingCartModelList.Select(
-                        p => new SubmitGoodsOrderModel.Good
-                        {
-                            GoodsId = p.SkuId,
-                            Qty = p.Qty,
-                            UnitPrice = p.Price,
-                            IsGift = p.Price == 0 ? true : false,
-                            GoodsName = p.SkuName,
-                            GoodsCode = p.SkuCode,
-                            StandardCode = p.StandardCode,
-                            SeatCode = p.SeatCode,
-                            BatchCode = p.BatchCode,
-                            EnoughReduceId = p.ActivityCode,
-                            SeatPrice = p.Price,
-                            HasPrint = p.HasPrint,
-                            MarketingId = p.MarketingId,
-                            Orderdetailid = p.Orderdetailid
-                        }).ToList();
+                TicketShoppingCartModels.SelectMany(p => p.ShoppingCartSeatModels)
+                    .Where(p => p.SelectedTicketTypePriceModel.IsMemberPoint).ToList().ForEach(AddPointPaymentWayModel);
             }
-            if (TicketShoppingCartModels != null && TicketShoppingCartModels.Count > 0)
+            if (DisplayGoodShoppingCartModelList != null)
             {
-                submitTicketsOrderModel = new SubmitTicketsOrderModel();
-                submitTicketsOrderModel.ScheduleList =
-                    TicketShoppingCartModels.Select(
-                        p => new SubmitTicketsOrderModel.Schedule
-                        {
-                            SeatIdList =
-                                p.ShoppingCartSeatModels.Select(
-                                    q => new SubmitTicketsOrderModel.Schedule.Seat
-                                    {
-                                        IsSubsidy = false,
-                                        SeatId = q.SeatId,
-                                        HallSeatUniqueId = q.HallSeatUniqueId,
-                                        Qty = q.Qty,
-                                        Price = q.Price,
-                                        RowNum = q.RowNum,
-                                        ColumnNum = q.ColumnNum,
-                                        NowPrice = q.Price,
-                                        PriceFormulaId = q.PriceFormulaId,
-                                        TicketCode = q.Ticket.TicketCode,
-                                        BarCode = q.Ticket.BarCode,
-                                        MarketingId = q.MarketingId,
-                                    }).ToList(),
-                            ScheduleId = p.ScheduleId,
-                            HallId = p.HallId,
-                            OriginalValue = p.ShoppingCartSeatModels.Sum(q => q.Price)
-                        }).ToList();
+                DisplayGoodShoppingCartModelList.Where(p => p.IsMemberPoint).ToList().ForEach(AddPointPaymentWayModel);
             }
+
             // With neither tickets nor goods there is nothing to order, so the method returns
             // false without calling the service.
             if (submitTicketsOrderModel == null && submitGoodsOrderModel == null)
@@ -324,14 +160,6 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     !string.IsNullOrWhiteSpace(SelectedMarketingPromotionInfo.ActivityCode))
                 {
                     promotionInfos = SelectedMarketingPromotionInfo.PromotionInfoList;
-                }
-
-                if (promotionInfos != null)
-                {
-                    // Each promotion's point list is overwritten in place and keeps only points
-                    // where AppUse is set, so the caller's promotion objects are changed too.
-                    promotionInfos.ForEach(
-                        p => p.PromotionPointModels = p.PromotionPointModels.Where(q => q.AppUse).Select(q => q).ToList());
                 }
 
                 // A member's mobile number, when present, takes priority over the phone number
@@ -364,9 +192,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
             catch (ApiException ex)
             {
                 LantatoDialog.ShowApiMessage(ex);
-                // The result of HandleApiCode becomes the return value, so some API errors may
-                // still count as handled.
-                return HandleApiCode(ex.ResultCode);
+                return false;
             }
             catch (Exception ex)
             {
@@ -383,21 +209,21 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 return false;
             }
 
-            if (orderResult.Status == OrderStatus.Fix)
+            if (orderResult.Status == OrderStatus.ORDER_FAIL)
             {
                 LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("下单失败"), "", MessageBoxButton.OK);
                 OutId = Guid.NewGuid().ToString("N");
                 return false;
             }
 
-            if (orderResult.Status == OrderStatus.Close)
+            if (orderResult.Status == OrderStatus.ORDER_CLOSE)
             {
                 LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("订单关闭"), "", MessageBoxButton.OK);
                 OutId = Guid.NewGuid().ToString("N");
                 return false;
             }
 
-            if (orderResult.Status == OrderStatus.Cancel)
+            if (orderResult.Status == OrderStatus.ORDER_CANCEL)
             {
                 LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("订单取消"), "", MessageBoxButton.OK);
                 OutId = Guid.NewGuid().ToString("N");
@@ -412,7 +238,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
             }
             // A status other than Success means payment is still pending and has to be completed
             // through the QR view.
-            if (orderResult.Status != OrderStatus.Success)
+            if (orderResult.Status != OrderStatus.ORDER_SUCCESS)
             {
                 // Order kind passed to the QR view: 4 for tickets plus goods, 1 for tickets only,
                 // 2 for goods only.
@@ -434,10 +260,11 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 string paymentMethodCode = "";
                 decimal payAmount = 0;
 
-                // These lookups use the numeric enum value as the code. When more than one is
-                // present the last match wins, so 321 pay takes priority over Ali, and Ali over
-                // Wx.
-                var paymentWayModel = paymentList.FirstOrDefault(p => p.PaymentMethodCode == ((int)PaymentWayCode.WxScanCodePay).ToString());
+                // The wallet row decides the name and amount shown with the QR code; when more
+                // than one is present the last one wins.
+                var walletCodes = new[] { PaymentWayCode.AliMicroPay, PaymentWayCode.OpenAliPay, PaymentWayCode.WeChatPay, PaymentWayCode.OpenWeChatPay, PaymentWayCode.SuningPay, PaymentWayCode.SuningYeePay }
+                    .Select(p => p.ToString()).ToList();
+                var paymentWayModel = paymentList.LastOrDefault(p => walletCodes.Contains(p.PaymentMethodCode));
                 if (paymentWayModel != null)
                 {
                     payWayName = paymentWayModel.PaymentMethodName;
@@ -445,27 +272,11 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     payAmount = paymentWayModel.PayAmount;
                 }
 
-                paymentWayModel = paymentList.FirstOrDefault(p => p.PaymentMethodCode == ((int)PaymentWayCode.AliScanCodePay).ToString());
-                if (paymentWayModel != null)
-                {
-                    payWayName = paymentWayModel.PaymentMethodName;
-                    paymentMethodCode = paymentWayModel.PaymentMethodCode;
-                    payAmount = paymentWayModel.PayAmount;
-                }
-
-                paymentWayModel = paymentList.FirstOrDefault(p => p.PaymentMethodCode == ((int)PaymentWayCode._321Pay).ToString());
-                if (paymentWayModel != null)
-                {
-                    payWayName = paymentWayModel.PaymentMethodName;
-                    paymentMethodCode = paymentWayModel.PaymentMethodCode;
-                    payAmount = paymentWayModel.PayAmount;
-                }
-
-                // For these methods a missing PayCode means there is no QR code to show, so
-                // payment is abandoned; OutId is left as it is.
-                if (paymentMethodCode == PaymentWayCode.ScanCodePay.ToString() ||
-                    paymentMethodCode == PaymentWayCode.AliScanCodePay.ToString() ||
-                    paymentMethodCode == PaymentWayCode.ZxgcPay.ToString())
+                // For the static QR methods a missing PayCode means there is no QR code to show,
+                // so payment is abandoned; OutId is left as it is.
+                if (paymentMethodCode == PaymentWayCode.OpenAliPay.ToString() ||
+                    paymentMethodCode == PaymentWayCode.OpenWeChatPay.ToString() ||
+                    paymentMethodCode == PaymentWayCode.SuningYeePay.ToString())
                 {
                     if (string.IsNullOrWhiteSpace(orderResult.PayCode))
                     {
@@ -505,26 +316,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
             {
                 try
                 {
-                    // An exception while printing one code is swallowed silently, and printResult
-                    // keeps the outcome of the last code only, so an earlier failure can go
-                    // unreported.
-                    orderResult.PrintCodes.ForEach(p =>
-                        {
-                            try
-                            {
-                                if (Container.GetExportedValue<IDataService>().UsePrinterFacad())
-                                {
-                                    printResult = Container.GetExportedValue<IPrinterService>().CreateexExteriorFacadePrinter().Print(p, 1);
-                                }
-                                else
-                                {
-                                    printResult = Container.GetExportedValue<IPrinterService>().CreateTicketPrinter().Print(p, 1);
-                                }
-                            }
-                            catch (Exception)
-                            {
-                            }
-                        });
+                    // Each print code is a pickup number; printResult keeps the outcome of the last
+                    // one.
+                    orderResult.PrintCodes.ForEach(PrintTicket);
                 }
                 catch (ApiException ex)
                 {
@@ -547,41 +341,21 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
             try
             {
-                var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.GoodsSaleInvoice);
+                var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.Good);
                 if (printSetModel != null && printSetModel.IsPrintFlag && printSetModel.PrintCount > 0)
                 {
                     if (submitGoodsOrderModel != null)
                     {
-                        var goodOrderInfoModel = new GoodOrderInfoModel();
-                        goodOrderInfoModel = Container.GetExportedValue<IDataService>().GetGoodsOrderInfo(orderResult.OrderId);
+                        var goodOrderInfoModel = Container.GetExportedValue<IDataService>().GetGoodsOrderInfo(
+                            string.IsNullOrWhiteSpace(orderResult.PickupCode) ? orderResult.OrderId : orderResult.PickupCode);
                         var paymentWay =
                             paymentList.FirstOrDefault(
-                                p => p.PaymentMethodCode == PaymentWayCode.ScanCodePay.ToString());
-                        // For mixed ticket and goods orders with scan-code pay, whatever the goods
-                        // order has not covered is shown as box-office cash. For example, 80
-                        // scanned minus 50 already on the goods order gives a row of 30.
-                        if (TicketShoppingCartModels != null && TicketShoppingCartModels.Count > 0)
-                        {
-                            decimal alreadyPay = 0;
-                            if (paymentWay != null)
-                            {
-                                alreadyPay = goodOrderInfoModel.PaymentList.Sum(p => p.PayAmount);
-
-                                var diff = paymentWay.PayAmount - alreadyPay;
-                                goodOrderInfoModel.PaymentList.Add(
-                                    new PaymentWayModel
-                                    {
-                                        PayAmount = diff,
-                                        PaymentMethodCode = PaymentWayCode.BoxOfficeCash.ToString(),
-                                        PaymentMethodName = ResourceHelper.ToResourceString("票房现金")
-                                    });
-                            }
-                        }
+                                p => p.PaymentMethodCode == PaymentWayCode.现金.ToString());
 
                         if (paymentWay != null)
                         {
-                            // The amount tendered is the scan-code amount plus change. For
-                            // example, 50 plus 10 change gives 60.
+                            // The amount tendered is the cash amount plus change. For example, 50
+                            // plus 10 change gives 60.
                             goodOrderInfoModel.CashReality = paymentWay.PayAmount + ChangeMoney;
                             goodOrderInfoModel.CashOddChange = ChangeMoney;
                         }
@@ -591,7 +365,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         // printResult reflects only the final copy printed.
                         for (var i = 0; i < printSetModel.PrintCount; i++)
                         {
-                            printResult = goodPrinter.PrintGoodSaleCheck(goodOrderInfoModel);
+                            printResult = goodPrinter.PrintGoodSaleCheck(goodOrderInfoModel, false, false);
                         }
 
                         if (!printResult)
@@ -612,16 +386,18 @@ namespace SolnoVo.Modules.Pay.ViewModel
             }
 
             //打印三方支付凭证
+            var aliCodes = new[] { PaymentWayCode.支付宝, PaymentWayCode.AliMicroPay, PaymentWayCode.OpenAliPay }.Select(p => p.ToString()).ToList();
+            var weChatCodes = new[] { PaymentWayCode.微信, PaymentWayCode.WeChatPay, PaymentWayCode.OpenWeChatPay }.Select(p => p.ToString()).ToList();
             var paymentWayThird =
-                paymentList.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.WxScanCodePay.ToString() || p.PaymentMethodCode == PaymentWayCode.AliScanCodePay.ToString());
+                paymentList.FirstOrDefault(p => aliCodes.Contains(p.PaymentMethodCode) || weChatCodes.Contains(p.PaymentMethodCode));
             if (paymentWayThird != null)
             {
                 try
                 {
-                    if (paymentWayThird.PaymentMethodCode == PaymentWayCode.AliScanCodePay.ToString() || paymentWayThird.PaymentMethodCode == PaymentWayCode.AliPay.ToString())
+                    if (aliCodes.Contains(paymentWayThird.PaymentMethodCode))
                     {
                         var title = ResourceHelper.ToResourceString("支付宝") + ResourceHelper.ToResourceString("交易凭证");
-                        var thirdPrintModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.Alipay);
+                        var thirdPrintModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.AliPay);
                         if (thirdPrintModel != null && thirdPrintModel.IsPrintFlag && thirdPrintModel.PrintCount > 0)
                         {
                             var thirdPartyPrinter = Container.GetExportedValue<IPrinterService>().CreateGoodPrinter();
@@ -636,10 +412,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
                             }
                         }
                     }
-                    if (paymentWayThird.PaymentMethodCode == PaymentWayCode.WxScanCodePay.ToString() || paymentWayThird.PaymentMethodCode == PaymentWayCode.ScanCodePay.ToString())
+                    if (weChatCodes.Contains(paymentWayThird.PaymentMethodCode))
                     {
                         var title = ResourceHelper.ToResourceString("微信") + ResourceHelper.ToResourceString("交易凭证");
-                        var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.WeChat);
+                        var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.WeiXinPay);
                         if (printSetModel != null && printSetModel.IsPrintFlag && printSetModel.PrintCount > 0)
                         {
                             var thirdPartyPrinter = Container.GetExportedValue<IPrinterService>().CreateGoodPrinter();
@@ -683,17 +459,17 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     }
 
                     MemberPrintModel memberPrintModel = null;
-                    var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.MemberConsume);
+                    var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.Card);
                     if (printSetModel != null && printSetModel.IsPrintFlag && printSetModel.PrintCount > 0)
                     {
                         var userModel = Container.GetExportedValue<IDataService>().GetUserModel();
                         var workstationModel = Container.GetExportedValue<IDataService>().GetCurrentWorkstationModel();
-                        // Deposit and discount cards print the consumed amount from the Member
+                        // Deposit and gift cards print the consumed amount from the member card
                         // payment row. Without that row, no voucher is printed.
-                        if (cardInfoModel2.CardType == CardTypeEnum.Deposit || cardInfoModel2.CardType == CardTypeEnum.Discount)
+                        if (cardInfoModel2.CardType == CardTypeEnum.DEPOSIT || cardInfoModel2.CardType == CardTypeEnum.GIFT)
                         {
                             var paymentWayMenber =
-                                paymentList.FirstOrDefault(p => p.PaymentMethodCode == ((int)PaymentWayCode.Member).ToString());
+                                paymentList.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.MemberCard.ToString() || p.PaymentMethodCode == PaymentWayCode.CardBalance.ToString());
                             if (paymentWayMenber != null)
                             {
                                 memberPrintModel = new MemberPrintModel();
@@ -707,14 +483,14 @@ namespace SolnoVo.Modules.Pay.ViewModel
                             }
                         }
 
-                        // Count cards print consumed times: the sum of seat quantities in the
-                        // first ticket cart. For example, 2 seats of 1 each give 2.
-                        if (cardInfoModel2.CardType == CardTypeEnum.Counts && TicketShoppingCartModels != null)
+                        // Count cards print consumed times: the number of seats in the first
+                        // ticket cart.
+                        if (cardInfoModel2.CardType == CardTypeEnum.METER && TicketShoppingCartModels != null)
                         {
                             var ticketShoppingCartModel = TicketShoppingCartModels.FirstOrDefault();
                             if (ticketShoppingCartModel != null)
                             {
-                                var consumeTimes = ticketShoppingCartModel.ShoppingCartSeatModels.Sum(p => p.Qty);
+                                var consumeTimes = ticketShoppingCartModel.ShoppingCartSeatModels.Count;
                                 memberPrintModel = new MemberPrintModel();
                                 memberPrintModel.ConsumeTimes = consumeTimes;
                                 memberPrintModel.CardNo = cardInfoModel2.CardNo;
@@ -772,14 +548,14 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     if (memberAccounts.IsNotNullOrEmpty())
                     {
                         DispatcherHelper.UIDispatcher.Invoke(
-               new Action(() => PresentWindow(memberAccounts)));
+               new Action(() => ShowMemberCardInfoView(memberAccounts)));
                     }
                 }
             }
 
             // The payment state is cleared on the UI thread only after all printing and the member
             // prompt have finished.
-            DispatcherHelper.UIDispatcher.Invoke(new Action(ClearPay));
+            DispatcherHelper.UIDispatcher.Invoke(new Action(AfterPaySucessOperation));
 
             return true;
         }

@@ -1,22 +1,18 @@
+using static SolnoVo.Contract.Global;
+
 namespace SolnoVo.Modules.Pay.ViewModel
 {
     using Infrastructure.Controls;
-    using Infrastructure.Cryptography;
     using Infrastructure.Helper;
     using Infrastructure.LantatoViewModel;
     using Model;
-    using Model.Enum;
-    using Resources;
     using System;
     using System.Collections.Generic;
-    using System.ComponentModel;
     using System.Linq;
     using Contract.CustomException;
-    using Contract.Global;
     using Contract.Interface.DataService;
     using Contract.Interface.LogService;
     using Contract.Interface.Modules;
-    using Contract.Interface.PayService;
     using Contract.Interface.PrinterService;
     using Contract.Models.Good;
     using Contract.Models.Member;
@@ -178,7 +174,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 // Stock is updated and goods info refreshed only for a goods order in warehouse
                 // mode. Other modes leave stock untouched.
                 if (SubmitGoodsOrderModel != null &&
-                    this.SaleGoodMode == SaleGoodMode.WarehouseMode)
+                    this.SaleGoodMode == SaleGoodMode.Sale)
                 {
                     //更新库存
                     Container.GetExportedValue<IDataService>()

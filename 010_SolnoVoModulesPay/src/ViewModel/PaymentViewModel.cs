@@ -17,7 +17,6 @@ using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using GalaSoft.MvvmLight.CommandWpf;
-using SolnoVo.Infrastructure.Security;
 using SolnoVo.Modules.Pay.Model;
 using SolnoVo.Modules.Pay.View;
 
@@ -274,7 +273,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         Container.GetExportedValue<IDataService>().SendCaptcha(_memberMobile);
                         // Raised from a worker thread; the toast is shown after the send call
                         // returns without throwing.
-                        LantatoDialog.ShowToastMessage(Helper.ResourceHelper.ToResourceString("验证码已发送"), LantatoDialogIcon.Success);
+                        LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("验证码已发送"), LantatoDialogIcon.Success);
                     }
                   
                     catch (ApiException)
@@ -323,7 +322,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
         {
             // The first match is used if the list holds more than one entry with this code.
             var paymentWayViewData =
-                PaymentWayModels.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.Point.ToString());
+                PaymentWayModels.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.会员积分兑换.ToString());
             if (paymentWayViewData == null)
             {
                 return false;
@@ -337,7 +336,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
         private void OnMemberPointPayCommand()
         {
             var paymentWayViewData =
-                PaymentWayModels.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.Point.ToString());
+                PaymentWayModels.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.会员积分兑换.ToString());
             if (paymentWayViewData != null)
             {
                 CommonPayCommand.Execute(paymentWayViewData);
@@ -351,7 +350,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
          private bool OnCanCouponPayCommand()
         {
             var paymentWayViewData =
-                PaymentWayModels.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.Coupon.ToString());
+                PaymentWayModels.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.优惠券.ToString());
             if (paymentWayViewData == null)
             {
                 return false;
@@ -363,7 +362,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
         private void OnCouponPayCommand()
         {
             var paymentWayViewData =
-                PaymentWayModels.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.Coupon.ToString());
+                PaymentWayModels.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.优惠券.ToString());
             if (paymentWayViewData != null)
             {
                 CommonPayCommand.Execute(paymentWayViewData);
@@ -431,7 +430,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
                 // Matching is done on the localized display text, so this check depends on
                 // MemberBalancePayContent being set through the same resource key.
-                if (MemberBalancePayContent == Helper.ResourceHelper.ToResourceString("余额不足请充值"))
+                if (MemberBalancePayContent == ResourceHelper.ToResourceString("余额不足请充值"))
                 {
                     return false;
                 }
@@ -475,17 +474,16 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         CardInfoModel.CardType == CardTypeEnum.MemberPoint)
                     {
                         // Nothing is added once the order is fully covered. The line carries the
-                        // whole card balance, not the amount still due; for example, with 30 due
-                        // and a balance of 100, Money is 100.
+                        // amount still due, or the whole balance when that is less.
                         if (StayPayMoney > 0)
                         {
                             AddPaymentWay(new PaymentWayObservableModel
                                 {
                                     Key = PaymentWayCode.CardBalance.ToString(),
                                     PayCode = CardInfoModel.CardNo,
-                                    Money = CardInfoModel.Balance,
+                                    Money = Math.Min(CardInfoModel.Balance, StayPayMoney),
                                     PaymentWayCode = PaymentWayCode.CardBalance.ToString()
-                                    ,Name = Helper.ResourceHelper.ToResourceString("会员卡")
+                                    ,Name = ResourceHelper.ToResourceString("会员卡")
                                 });
                         }
 

@@ -286,8 +286,8 @@ namespace SolnoVo.Modules.Pay.ViewModel
         }
 
         /// <summary>
-        /// Sets the title and the matching wallet flag before storing the value. The flags are only
-        /// ever set to true here, and IsAliPay already starts true. Values outside 0 to 3 change
+        /// Sets the title and the matching wallet flag before storing the value. IsAliPay starts
+        /// true and is cleared for the WeChat and Suning types. Values outside 0 to 3 change
         /// nothing but _showType.
         /// </summary>
         public int ShowType
@@ -305,6 +305,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                      case 1:
                          Title = ResourceHelper.ToResourceString("微信支付");
                          IsWeChatPay = true;
+                         IsAliPay = false;
                          break;
                      case 2:
                          Title = ResourceHelper.ToResourceString("支付宝微信支付"); 
@@ -317,6 +318,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                      case 3:
                          Title = ResourceHelper.ToResourceString("易支付");
                          IsSuningPay = true;
+                         IsAliPay = false;
                          break;        
                  }
 

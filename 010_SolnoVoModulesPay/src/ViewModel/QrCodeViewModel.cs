@@ -162,12 +162,12 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     // Status is looked up by OutId and OrderCategory. CancelOrder and DoBack use
                     // OrderId instead, so both ids must be set before polling starts.
                     var orderStatus = Container.GetExportedValue<IDataService>().GetOrderStatusInfo(this.OutId, this.OrderCategory);
-                    if (orderStatus == OrderStatus.Paid)
+                    if (orderStatus == OrderStatus.ORDER_SUCCESS)
                     {
                         this.Result = true;
                         break;
                     }
-                    else if (orderStatus == OrderStatus.Cancel || orderStatus == OrderStatus.Refunded || orderStatus == OrderStatus.Refunding)
+                    else if (orderStatus == OrderStatus.ORDER_CANCEL || orderStatus == OrderStatus.REFUND_SUCCESS || orderStatus == OrderStatus.REFUNDING)
                     {
                         break;
                     }

@@ -1,11 +1,9 @@
 using SolnoVo.Contract;
 using SolnoVo.Contract.CustomException;
-using SolnoVo.Contract.Enum;
 using static SolnoVo.Contract.Global;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Models.Ticket;
-using SolnoVo.Contract.Service;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;

@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
-using SolnoVo.Contract.Common;
+using SolnoVo.Contract;
 using static SolnoVo.Contract.Global;
 using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Contract.Interface.Modules;
@@ -279,6 +279,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 {
                     var settingTime = shoppingCartModel.ScheduleInfoModel.ShowDateTime;
                     var cinemaPosInfo = Global.Container.GetExportedValue<IDataService>().GetCinemaPosInfo(false);
+                    var releaseBookingOrderTime = cinemaPosInfo == null ? 0 : cinemaPosInfo.ReleaseBookingOrderTime;
                     if (cinemaPosInfo != null)
                     {
                         // Booking closes ReleaseBookingOrderTime minutes before the show: a 20:00
@@ -288,16 +289,14 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     }
                     if (settingTime < DateTime.Now)
                     {
-                        // This message and the dialog below read cinemaPosInfo even when it is
-                        // null.
-                        LantatoDialog.ShowMessage(string.Format(ResourceHelper.ToResourceString("超过最晚预定时间"), cinemaPosInfo.ReleaseBookingOrderTime), "", MessageBoxButton.OK);
+                        LantatoDialog.ShowMessage(string.Format(ResourceHelper.ToResourceString("超过最晚预定时间"), releaseBookingOrderTime), "", MessageBoxButton.OK);
                     }
                     else
                     {
                         DispatcherHelper.UIDispatcher.Invoke(() =>
                         {
                             var view = new BookingSeatInfoView();
-                            var reservedSeatViewModel = new BookingSeatInfoViewModel(shoppingCartModel.ScheduleInfoModel, shoppingCartModel, cinemaPosInfo.ReleaseBookingOrderTime);
+                            var reservedSeatViewModel = new BookingSeatInfoViewModel(shoppingCartModel.ScheduleInfoModel, shoppingCartModel, releaseBookingOrderTime);
                             view.DataContext = reservedSeatViewModel;
                             view.ShowStandardDialog();
                             if (reservedSeatViewModel.Result)
@@ -397,11 +396,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     // ToList copies the groups first so the handler cannot change the collection
                     // mid-loop.
                     this.TicketShoppingCartModels.ToList().ForEach(this.OnDeleteScheduleSeatCommand);
-
-                    foreach (var ticketShoppingCartModel in this.TicketShoppingCartModels)
-                    {
-                        ticketShoppingCartModel.ShoppingCartSeatModels.Clear();
-                    }
+                    this.TicketShoppingCartModels.Clear();
                 }
 
                 if (this.GoodShoppingCartModelList != null && this.GoodShoppingCartModelList.Count > 0)
@@ -437,12 +432,12 @@ namespace SolnoVo.Modules.Pay.ViewModel
                             }
                             break;
                         }
-                    // Option 3 releases seats without removing the ticket groups from the cart.
                     case 3:
                         {
                             if (this.TicketShoppingCartModels != null && this.TicketShoppingCartModels.Count > 0)
                             {
                                 this.TicketShoppingCartModels.ToList().ForEach(this.OnDeleteScheduleSeatCommand);
+                                this.TicketShoppingCartModels.Clear();
                             }
                             if (this.GoodShoppingCartModelList != null && this.GoodShoppingCartModelList.Count > 0)
                             {
@@ -1198,11 +1193,11 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
             // Packages merge only when their code matches and their contents match item for item
             // by code and quantity; a package with a different selection becomes its own line.
-            if (goodShoppingCartModel.ItemType == GoodsType.Package)
+            if (goodShoppingCartModel.ItemType == GoodsType.P)
             {
                 GoodShoppingCartModel goodShoppingCartModelTmp = null;
 
-                this.GoodShoppingCartModelList.Where(x => x.ItemType == GoodsType.Package && x.ItemCode == goodShoppingCartModel.ItemCode).ToList().ForEach(goodShoppingCart =>
+                this.GoodShoppingCartModelList.Where(x => x.ItemType == GoodsType.P && x.ItemCode == goodShoppingCartModel.ItemCode).ToList().ForEach(goodShoppingCart =>
                     {
                         var isSame = true;
                         // Both package lists are assumed non-null here; AddGood leaves

@@ -55,6 +55,11 @@ namespace SolnoVo.Modules.Pay.ViewModel
             set { Set(() => MessageTips2, ref _messageTips2, value); }
         }
 
+        public string Title
+        {
+            get { return _title; }
+        }
+
         public TransTypeEnum TransType
         {
             get { return _transType; }
@@ -144,6 +149,31 @@ namespace SolnoVo.Modules.Pay.ViewModel
         }
 
         #region 方法
+
+        /// <summary>
+        /// 退款/撤单所用的POS
+        /// </summary>
+        protected virtual IPos Pos
+        {
+            get { return Container.GetExportedValue<IPosService>().GetQuanMingPayPos(); }
+        }
+
+        /// <summary>
+        /// 传给POS的应用类型
+        /// </summary>
+        protected virtual string AppType
+        {
+            get { return ""; }
+        }
+
+        /// <summary>
+        /// 记录收银员取消重试的交易日志
+        /// </summary>
+        protected virtual void WriteTranLog(string tranType, string payCode, string trace, decimal amount)
+        {
+            Container.GetExportedValue<ILogService>().WriteUmsTranLog(tranType, payCode, trace, amount, "用户取消重试", "");
+        }
+
         private void RunPosPayRevokeTask()
         {
             Task.Factory.StartNew(() =>
@@ -158,7 +188,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     // same trace.
                     while (true)
                     {
-                        Result = Container.GetExportedValue<IPosService>().GetQuanMingPayPos().Revoke(_trace, "");
+                        Result = Pos.Revoke(_trace, AppType);
                         if (Result.IsSuccess)
                         {
                             CloseWindow();
@@ -173,7 +203,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         // closing.
                         if (dialogResult != MessageBoxResult.Yes)
                         {
-                            Container.GetExportedValue<ILogService>().WriteUmsTranLog("撤单", "", _trace, 0, "用户取消重试", "");
+                            WriteTranLog("撤单", "", _trace, 0);
                             CloseWindow();
                             break;
                         }
@@ -206,7 +236,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     while (true)
                     {
                         // Same retry loop as revoke; the trace stays fixed across attempts.
-                        Result = Container.GetExportedValue<IPosService>().GetQuanMingPayPos().Refund(trace, _payCode, _refundAmount, "");
+                        Result = Pos.Refund(trace, _payCode, _refundAmount, AppType);
                         if (Result.IsSuccess)
                         {
                             CloseWindow();
@@ -219,7 +249,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         // amount.
                         if (dialogResult != MessageBoxResult.Yes)
                         {
-                            Container.GetExportedValue<ILogService>().WriteUmsTranLog("退款", _payCode, "",_refundAmount, "用户取消重试", "");
+                            WriteTranLog("退款", _payCode, "", _refundAmount);
                             CloseWindow();
                             break;
                         }

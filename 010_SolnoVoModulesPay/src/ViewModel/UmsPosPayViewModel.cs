@@ -25,6 +25,14 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
         #region 方法
 
+        /// <summary>
+        /// 支付所用的POS
+        /// </summary>
+        protected virtual IPos Pos
+        {
+            get { return Container.GetExportedValue<IPosService>().GetQuanMingPayPos(); }
+        }
+
         protected override void RunPosPayTask()
         {
             Task.Factory.StartNew(() =>
@@ -33,11 +41,11 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     string trace = System.Guid.NewGuid().ToString("N");
                     if (Mode == 0)
                     {
-                        Result = Container.GetExportedValue<IPosService>().GetQuanMingPayPos().QrCodePay(trace, PayAmount);
+                        Result = Pos.QrCodePay(trace, PayAmount);
                     }
                     else
                     {
-                        Result = Container.GetExportedValue<IPosService>().GetQuanMingPayPos().BankCardPay(trace, PayAmount);
+                        Result = Pos.BankCardPay(trace, PayAmount);
                     }
                   
                     // Closes regardless of outcome; callers must inspect Result for success.

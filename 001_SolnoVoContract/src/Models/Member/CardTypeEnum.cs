@@ -23,6 +23,11 @@ namespace SolnoVo.Contract.Models.Member
         /// <summary>
         /// 计次
         /// </summary>
-        METER = 3
+        METER = 3,
+        ConsumeCard,
+        ConsumeAndCouponCard,
+        MarketingProductCard,
+        MemberColumnar,
+        MemberPoint
     }
 }

@@ -85,5 +85,9 @@ namespace SolnoVo.Contract.Models.Member
         /// 赠送积分
         /// </summary>
         SendScore,
+        /// <summary>
+        /// 无卡输入卡号查询
+        /// </summary>
+        EnterCardNumber
     }
 }

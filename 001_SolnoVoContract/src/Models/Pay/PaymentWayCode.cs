@@ -106,6 +106,50 @@ namespace SolnoVo.Contract.Models.Pay
         /// 拉卡拉二维码在线金
         /// </summary>
         [Description("拉卡拉二维码在线金")]
-        LklQrCode = 19
+        LklQrCode = 19,
+        /// <summary>
+        /// Codes the pay module compares with the server's payment method codes by name.
+        /// </summary>
+        Point,
+        CardBalance,
+        ElectronicCoupon,
+        Accountcharge,
+        Privilege,
+        RMB,
+        Member,
+        Integral,
+        现金,
+        自定义,
+        会员积分兑换,
+        补贴,
+        会员,
+        抵券,
+        优惠券,
+        微信,
+        支付宝,
+        银联钱包,
+        百度钱包,
+        京东钱包,
+        拉卡拉,
+        银行卡,
+        招待,
+        UMP借记卡,
+        UMP贷记卡,
+        拉卡拉电子现金,
+        拉卡拉借记贷记联合,
+        挂账,
+        Alipay,
+        AlipayScan,
+        WechatPayMicro,
+        WechatPayScan,
+        EpayMicro,
+        EpayScan,
+        CaptchaValidate,
+        OpenAliPay,
+        OpenWeChatPay,
+        SuningYeePay,
+        AliMicroPay,
+        WeChatPay,
+        SuningPay
     }
 }

@@ -60,6 +60,11 @@ namespace SolnoVo.Contract.Models.Pay
 
         public List<MarketingPromotionInfo> MarketingPromotionInfoList { get; set; }
 
+        /// <summary>
+        /// 影票服务费优惠
+        /// </summary>
+        public decimal PromoTicketServerFee { get; set; }
+
         public class IstoreOrderPromInfoModel
         {
             /// <summary>

@@ -22,6 +22,7 @@ namespace SolnoVo.Contract.Models.Ticket
         /// <summary>
         /// 未处于售票模式（离开影票页）
         /// </summary>
-        None = -1
+        None = -1,
+        NoCouponPay = 3
     }
 }
