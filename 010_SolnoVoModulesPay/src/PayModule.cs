@@ -134,8 +134,8 @@ namespace SolnoVo.Modules.Pay
         #region 支付
 
         /// <summary>
-        /// Fills the checkout from the cart: carts, sale mode, a new OutId, the payment methods and
-        /// the first promotion calculation (with the booking card when one was set).
+        /// Clears the checkout and fills it from the cart: carts, sale mode, a new OutId, the payment
+        /// methods and the first promotion calculation (with the booking card when one was set).
         /// </summary>
         public object GetPaymentView()
         {
@@ -145,16 +145,17 @@ namespace SolnoVo.Modules.Pay
             {
                 _paymentView = new PaymentView { DataContext = vm };
             }
+            vm.ClearData();
             vm.TicketShoppingCartModels = cart.TicketShoppingCartModels;
             vm.GoodShoppingCartModelList = cart.GoodShoppingCartModelList;
             vm.SaleGoodMode = cart.SaleGoodMode;
             vm.IsManualModify = GetModifyTicketNum() > 0
                 || (cart.GoodShoppingCartModelList != null && cart.GoodShoppingCartModelList.Any(x => x.IsManualModify));
             vm.OutId = Guid.NewGuid().ToString("N");
-            vm.OldPaymentWayList = null;
             vm.ChangeMoney = 0;
-            vm.ShowPaymentWay();
+            // Builds the displayed goods, which ShowPaymentWay reads to pick the method group.
             vm.PromoCalculateModel = null;
+            vm.ShowPaymentWay();
             try
             {
                 if (!string.IsNullOrWhiteSpace(cart.BookingCardNo))
