@@ -423,7 +423,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
             var promo = _promoCalculateModel;
             var selected = _selectedMarketingPromotionInfo;
             bool useActivity = selected != null && !string.IsNullOrWhiteSpace(selected.ActivityCode);
-            bool usePoint = promo != null && promo.IstoreOrderPromInfo != null;
+            bool usePoint = promo != null && promo.IstoreOrderPromInfo != null && promo.IstoreOrderPromInfo.PointNum > 0;
             DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
             {
                 if (TicketShoppingCartModels != null)

@@ -361,70 +361,11 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         }
                     });
 
-                    SubmitTicketsOrderModel ticketOrder = null;
-                    // The server checks vouchers against the actual order. These blocks rebuild
-                    // the ticket part and the goods part in the same shape that submission uses. A
-                    // part with an empty cart stays null.
-                    if (TicketShoppingCartModels != null)
-                    {
-                        //影视票部分
-                        ticketOrder = new SubmitTicketsOrderModel()
-                        {
-                            ScheduleList = TicketShoppingCartModels.Select(x => new SubmitTicketsOrderModel.Schedule()
-                            {
-                                ScheduleId = x.ScheduleInfoModel.ScheduleId,
-                                LockOrderId = x.LockOrderId,
-                                ShowDateTime = x.ScheduleInfoModel.ShowDateTime,
-                                ScheduleKey = x.ScheduleInfoModel.ScheduleKey,
-                                ThroughFlag = x.ScheduleInfoModel.ThroughStatus,
-                                TicketList = x.ShoppingCartSeatModels.Select(shoppingCartSeatModel => new SubmitTicketsOrderModel.Schedule.Seat
-                                {
-                                    AreaTypeId = shoppingCartSeatModel.AreaTypeId,
-                                    SeatCode = shoppingCartSeatModel.SeatCode,
-                                    TicketTypeId = shoppingCartSeatModel.SelectedTicketTypePriceModel.TicketTypeId,
-                                    TicketTypeName = shoppingCartSeatModel.SelectedTicketTypePriceModel.TicketTypeName,
-                                    TicketTypePrice = shoppingCartSeatModel.SelectedTicketTypePriceModel.TicketTypePrice,
-                                    AreaTypeFee = shoppingCartSeatModel.AreaPrice,
-                                    ServiceFee = shoppingCartSeatModel.AreaServiceFee,
-                                }).ToList()
-                            }).ToList()
-                        };
-                    }
-                    SubmitGoodsOrderModel goodOrder = null;
-                    if (DisplayGoodShoppingCartModelList != null && DisplayGoodShoppingCartModelList.Count > 0)
-                    {
-                        //商品部分
-                        goodOrder = new SubmitGoodsOrderModel()
-                        {
-                            OrderType = SaleGoodMode,
-                            OrderAmount = 0,
-                            GoodsList = DisplayGoodShoppingCartModelList.Select(x =>
-                            new SubmitGoodsOrderModel.Good()
-                            {
-                                CategoryId = x.CategoryId,
-                                ItemCode = x.ItemCode,
-                                ItemName = x.ItemName,
-                                ItemPrice = x.ItemPrice,
-                                TotalMoney = x.TotalMoney,
-                                OriginalPrice = x.OriginalPrice,
-                                ItemType = x.ItemType,
-                                Count = x.ItemQuantity,
-                                MemberFlag =x.MemberFlag,
-                                Packages = x.GoodPackageInfoList == null ? null : x.GoodPackageInfoList.Select(y =>
-                                new SubmitGoodsOrderModel.Good.Package()
-                                {
-                                    GroupId = y.GroupId,
-                                    GroupName = y.GroupName,
-                                    GroupPrice = y.InitialPrice,
-                                    ItemType = y.ItemType,
-                                    ItemCode = y.ItemCode,
-                                    ItemName = y.ItemName,
-                                    Count = y.ItemQuantity,
-                                    ExtraMoney = y.ExtraMoney
-                                }).ToList()
-                            }).ToList()
-                        };
-                    }
+                    // The server checks vouchers against the actual order, so the ticket part and
+                    // the goods part are built in the shape that submission uses. A part with an
+                    // empty cart stays null.
+                    var ticketOrder = CreateSubmitTicketsOrderModel();
+                    var goodOrder = CreateSubmitGoodsOrderModel(DisplayGoodShoppingCartModelList);
 
                     var dlgView = new ThirdCouponPayView();
                     var dlgViewModel = new ThirdCouponPayViewModel();
