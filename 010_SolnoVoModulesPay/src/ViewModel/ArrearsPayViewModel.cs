@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using SolnoVo.Contract.CustomException;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Models.Frame;
+using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using static SolnoVo.Contract.Global;
 
@@ -17,7 +19,14 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
         public ArrearsPayViewModel()
         {
-            ArrearsList = Container.GetExportedValue<IDataService>().GetArrearsList();
+            try
+            {
+                ArrearsList = Container.GetExportedValue<IDataService>().GetArrearsList();
+            }
+            catch (ApiException ex)
+            {
+                LantatoDialog.ShowApiMessage(ex);
+            }
         }
 
         public decimal ReceivableMoney { get; set; }

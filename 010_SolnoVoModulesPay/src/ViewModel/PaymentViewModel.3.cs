@@ -409,9 +409,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         });
                         if (dlgViewModel.PromoCalculateModel != null && dlgViewModel.PromoCalculateModel.ThirdCouponList != null && dlgViewModel.CouponObservableModels != null)
                         {
-                            dlgViewModel.CouponObservableModels.ToList().ForEach(x =>
+                            dlgViewModel.CouponObservableModels.Where(x => x.Number > 0).ToList().ForEach(x =>
                             {
-                                // One row is added for each voucher template. Its amount is the
+                                // One row is added for each voucher template in use. Its amount is the
                                 // sum of the real prices of all entries in the calculation that
                                 // share that template code. For example, two entries worth 20 and
                                 // 15 give one row worth 35.

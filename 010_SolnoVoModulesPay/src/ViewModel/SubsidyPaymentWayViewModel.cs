@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using SolnoVo.Contract.CustomException;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Models.Frame;
+using SolnoVo.Infrastructure.Controls;
 using static SolnoVo.Contract.Global;
 
 namespace SolnoVo.Modules.Pay.ViewModel
@@ -14,7 +16,14 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
         public SubsidyPaymentWayViewModel()
         {
-            SubsidyList = Container.GetExportedValue<IDataService>().GetSubsidyPartyList();
+            try
+            {
+                SubsidyList = Container.GetExportedValue<IDataService>().GetSubsidyPartyList();
+            }
+            catch (ApiException ex)
+            {
+                LantatoDialog.ShowApiMessage(ex);
+            }
         }
 
         public List<KeyValueModel> SubsidyList { get; private set; }
