@@ -225,7 +225,6 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 if (value != null)
                 {
                     PayMode = 1;
-                    _memberMobile = value.Mobile;
                     MemberTimesTips = ResourceHelper.ToResourceString("可用积分") + ":" + value.MemberPoints;
                     StayPayMoney = StayPayMoney;
                 }
