@@ -10,18 +10,15 @@ using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Contract;
 using SolnoVo.Contract.CustomException;
 using SolnoVo.Infrastructure.Controls;
-using SolnoVo.Contract.Models.Cashier;
 using SolnoVo.Modules.Pay.Model;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Contract.Models.Frame;
 using static SolnoVo.Contract.Global;
-using SolnoVo.Contract.Interface.Services.Cashier;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Infrastructure.Extensions;
 using System.Collections.ObjectModel;
-using SolnoVo.Contract.Interface.Services.Seller;
 
 namespace SolnoVo.Modules.Pay.ViewModel
 {
@@ -364,70 +361,11 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         }
                     });
 
-                    SubmitTicketsOrderModel ticketOrder = null;
-                    // The server checks vouchers against the actual order. These blocks rebuild
-                    // the ticket part and the goods part in the same shape that submission uses. A
-                    // part with an empty cart stays null.
-                    if (TicketShoppingCartModels != null)
-                    {
-                        //影视票部分
-                        ticketOrder = new SubmitTicketsOrderModel()
-                        {
-                            ScheduleList = TicketShoppingCartModels.Select(x => new SubmitTicketsOrderModel.Schedule()
-                            {
-                                ScheduleId = x.ScheduleInfoModel.ScheduleId,
-                                LockOrderId = x.LockOrderId,
-                                ShowDateTime = x.ScheduleInfoModel.ShowDateTime,
-                                ScheduleKey = x.ScheduleInfoModel.ScheduleKey,
-                                ThroughFlag = x.ScheduleInfoModel.ThroughStatus,
-                                TicketList = x.ShoppingCartSeatModels.Select(shoppingCartSeatModel => new SubmitTicketsOrderModel.Schedule.Seat
-                                {
-                                    AreaTypeId = shoppingCartSeatModel.AreaTypeId,
-                                    SeatCode = shoppingCartSeatModel.SeatCode,
-                                    TicketTypeId = shoppingCartSeatModel.SelectedTicketTypePriceModel.TicketTypeId,
-                                    TicketTypeName = shoppingCartSeatModel.SelectedTicketTypePriceModel.TicketTypeName,
-                                    TicketTypePrice = shoppingCartSeatModel.SelectedTicketTypePriceModel.TicketTypePrice,
-                                    AreaTypeFee = shoppingCartSeatModel.AreaPrice,
-                                    ServiceFee = shoppingCartSeatModel.AreaServiceFee,
-                                }).ToList()
-                            }).ToList()
-                        };
-                    }
-                    SubmitGoodsOrderModel goodOrder = null;
-                    if (DisplayGoodShoppingCartModelList != null && DisplayGoodShoppingCartModelList.Count > 0)
-                    {
-                        //商品部分
-                        goodOrder = new SubmitGoodsOrderModel()
-                        {
-                            OrderType = SaleGoodMode,
-                            OrderAmount = 0,
-                            GoodsList = DisplayGoodShoppingCartModelList.Select(x =>
-                            new SubmitGoodsOrderModel.Good()
-                            {
-                                CategoryId = x.CategoryId,
-                                ItemCode = x.ItemCode,
-                                ItemName = x.ItemName,
-                                ItemPrice = x.ItemPrice,
-                                TotalMoney = x.TotalMoney,
-                                OriginalPrice = x.OriginalPrice,
-                                ItemType = x.ItemType,
-                                Count = x.ItemQuantity,
-                                MemberFlag =x.MemberFlag,
-                                Packages = x.GoodPackageInfoList == null ? null : x.GoodPackageInfoList.Select(y =>
-                                new SubmitGoodsOrderModel.Good.Package()
-                                {
-                                    GroupId = y.GroupId,
-                                    GroupName = y.GroupName,
-                                    GroupPrice = y.InitialPrice,
-                                    ItemType = y.ItemType,
-                                    ItemCode = y.ItemCode,
-                                    ItemName = y.ItemName,
-                                    Count = y.ItemQuantity,
-                                    ExtraMoney = y.ExtraMoney
-                                }).ToList()
-                            }).ToList()
-                        };
-                    }
+                    // The server checks vouchers against the actual order, so the ticket part and
+                    // the goods part are built in the shape that submission uses. A part with an
+                    // empty cart stays null.
+                    var ticketOrder = CreateSubmitTicketsOrderModel();
+                    var goodOrder = CreateSubmitGoodsOrderModel(DisplayGoodShoppingCartModelList);
 
                     var dlgView = new ThirdCouponPayView();
                     var dlgViewModel = new ThirdCouponPayViewModel();
@@ -471,9 +409,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         });
                         if (dlgViewModel.PromoCalculateModel != null && dlgViewModel.PromoCalculateModel.ThirdCouponList != null && dlgViewModel.CouponObservableModels != null)
                         {
-                            dlgViewModel.CouponObservableModels.ToList().ForEach(x =>
+                            dlgViewModel.CouponObservableModels.Where(x => x.Number > 0).ToList().ForEach(x =>
                             {
-                                // One row is added for each voucher template. Its amount is the
+                                // One row is added for each voucher template in use. Its amount is the
                                 // sum of the real prices of all entries in the calculation that
                                 // share that template code. For example, two entries worth 20 and
                                 // 15 give one row worth 35.
@@ -686,10 +624,13 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     }
 
                     // Each wallet code is mapped onto the type value that the QR payment view
-                    // expects. The wallets are handled in pairs.
+                    // expects: 0 Alipay, 1 WeChat.
                     int payType = 0;
-                    if (paymentWayModel.PaymentMethodCode == PaymentWayCode.微信.ToString()
-                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.支付宝.ToString())
+                    if (paymentWayModel.PaymentMethodCode == PaymentWayCode.微信.ToString())
+                    {
+                        payType = 1;
+                    }
+                    else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.支付宝.ToString())
                     {
                         payType = 0;
                     }
@@ -796,7 +737,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                             Name = paymentWayModel.PaymentMethodName,
                             Number = 1
                         };
-                        PaymentWayObservableModels.Add(paymentWayObservableModel);
+                        AddPaymentWay(paymentWayObservableModel);
                         bool result = false;
                         if (IsBusy)
                         {
@@ -904,9 +845,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 #region UMSPOS付款
                 else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.UMP借记卡.ToString() || paymentWayModel.PaymentMethodCode == PaymentWayCode.UMP贷记卡.ToString())
                 {
-                    // A debit card is sent as type 0 and a credit card as type 1. The same type
-                    // value is used again if the charge has to be revoked.
-                    int type = paymentWayModel.PaymentMethodCode == PaymentWayCode.UMP借记卡.ToString() ? 0 : 1;
+                    // Debit and credit cards are both paid on the terminal by card, type 1 (type 0
+                    // is QR). The same type value is used again if the charge has to be revoked.
+                    int type = 1;
                     PosPayResultModel umsPayResultModel = Container.GetExportedValue<IPayModule>().ShowUmsPosPayView(StayPayMoney, type, paymentWayModel.PaymentMethodName);
                     // A null result means the terminal dialog was closed without an outcome. A
                     // result that is not a success shows the terminal's message, and nothing is
@@ -982,9 +923,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 #region 拉卡拉付款
                 else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉电子现金.ToString() || paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉借记贷记联合.ToString())
                 {
-                    // The combined debit and credit method is sent as type 0, and electronic cash
-                    // as type 1. This mapping is the reverse order of the UMS branch.
-                    int type = paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉借记贷记联合.ToString() ? 0 : 1;
+                    // The combined debit and credit method is a card payment, type 1, and electronic
+                    // cash goes as type 0, the same meaning as in the UMS branch.
+                    int type = paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉借记贷记联合.ToString() ? 1 : 0;
                     PosPayResultModel lakalaPayModel = Container.GetExportedValue<IPayModule>().ShowLakalaPosPayView(StayPayMoney, type, paymentWayModel.PaymentMethodName);
                     if (lakalaPayModel != null)
                     {
@@ -1099,7 +1040,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         PayCode = customViewModel.SelectCustomPay.CustomPayId,
                         CustomPaymentName = customViewModel.SelectCustomPay.CustomPayName,
                     };
-                    PaymentWayObservableModels.Add(paymentWayObservableModel);
+                    AddPaymentWay(paymentWayObservableModel);
 
                     bool result = false;
                     if (IsBusy)

@@ -28,6 +28,11 @@ namespace SolnoVo.Contract.Models.Member
         /// <summary>
         /// Aystar卡
         /// </summary>
-        AystarCard = 4
+        AystarCard = 4,
+        ConsumeCard,
+        ConsumeAndCouponCard,
+        MarketingProductCard,
+        MemberColumnar,
+        MemberPoint
     }
 }
