@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
-using SolnoVo.Contract.Models.Cinema;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Infrastructure.Helper;
 

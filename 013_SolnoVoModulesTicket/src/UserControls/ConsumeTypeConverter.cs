@@ -37,11 +37,11 @@ namespace SolnoVo.Modules.Ticket.UserControls
             // The second and third parts of a three-wide seat return null and draw nothing,
             // because the ThreeUser seat to their left already paints the whole three-wide shape
             // and their column labels.
-            if (seat.SeatType == SeatTypes.ThreeUser_2 || seat.SeatType == SeatTypes.ThreeUser_3)
+            if (seat.SeatType == SeatTypes.TM || seat.SeatType == SeatTypes.TR)
             {
                 return null;
             }
-            if (seat.SeatType == SeatTypes.ThreeUser)
+            if (seat.SeatType == SeatTypes.TL)
             {
                 dg.Children.Add(new GeometryDrawing() { Brush = normalBrush, Geometry = SeatsTypesGeometry.ThreeSeats });
             }
@@ -51,12 +51,12 @@ namespace SolnoVo.Modules.Ticket.UserControls
             }
             // Any status other than Noraml takes this branch. A status with no case adds no mark,
             // and only the base shape is returned.
-            if (seat.SeatStatus != SeatStatus.Noraml)
+            if (seat.SeatStatus != SeatStatus.Normal)
             {
                 switch (seat.SeatStatus)
                 {
                     case SeatStatus.Selected: //座位被选中;
-                        if (seat.SeatType == SeatTypes.ThreeUser)
+                        if (seat.SeatType == SeatTypes.TL)
                         {
                             // A selected seat draws the selected fill over the base shape, then
                             // the tick in the area colour, so the tick keeps the seat's area
@@ -71,8 +71,8 @@ namespace SolnoVo.Modules.Ticket.UserControls
                         }
 
                         break;
-                    case SeatStatus.Solded:
-                        if (seat.SeatType == SeatTypes.ThreeUser)
+                    case SeatStatus.Sold:
+                        if (seat.SeatType == SeatTypes.TL)
                         {
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.Sold });
                             // The shared status geometry is cloned before a transform is set on
@@ -94,7 +94,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
                         }
                         break;
                     case SeatStatus.SoldOtherChannel:
-                        if (seat.SeatType == SeatTypes.ThreeUser)
+                        if (seat.SeatType == SeatTypes.TL)
                         {
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.SoldOtherChannel });
                             Geometry gs1 = SeatsStatusGeometry.SoldOtherChannel.CloneCurrentValue();
@@ -112,7 +112,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
                         }
                         break;
                     case SeatStatus.OrderOtherChannel:
-                        if (seat.SeatType == SeatTypes.ThreeUser)
+                        if (seat.SeatType == SeatTypes.TL)
                         {
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.OrderOtherChannel });
                             Geometry gs1 = SeatsStatusGeometry.OrderOtherChannel.CloneCurrentValue();
@@ -130,7 +130,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
                         }
                         break;
                     case SeatStatus.SoldOther:
-                        if (seat.SeatType == SeatTypes.ThreeUser)
+                        if (seat.SeatType == SeatTypes.TL)
                         {
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.SoldOther });
                             Geometry gs1 = SeatsStatusGeometry.SoldOther.CloneCurrentValue();
@@ -147,8 +147,8 @@ namespace SolnoVo.Modules.Ticket.UserControls
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.SoldOther });
                         }
                         break;
-                    case SeatStatus.Locked:
-                        if (seat.SeatType == SeatTypes.ThreeUser)
+                    case SeatStatus.Lock:
+                        if (seat.SeatType == SeatTypes.TL)
                         {
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.Lock });
                             Geometry gs1 = SeatsStatusGeometry.Lock.CloneCurrentValue();
@@ -168,8 +168,8 @@ namespace SolnoVo.Modules.Ticket.UserControls
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.Lock });
                         }
                         break;
-                    case SeatStatus.Damage:
-                        if (seat.SeatType == SeatTypes.ThreeUser)
+                    case SeatStatus.Damaged:
+                        if (seat.SeatType == SeatTypes.TL)
                         {
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.Damaged });
                             Geometry gs1 = SeatsStatusGeometry.Damaged.CloneCurrentValue();
@@ -187,7 +187,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
                         }
                         break;
                     case SeatStatus.Reserved:
-                        if (seat.SeatType == SeatTypes.ThreeUser)
+                        if (seat.SeatType == SeatTypes.TL)
                         {
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.Reserved });
                             Geometry gs1 = SeatsStatusGeometry.Reserved.CloneCurrentValue();
@@ -205,7 +205,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
                         }
                         break;
                     case SeatStatus.PosBooking:
-                        if (seat.SeatType == SeatTypes.ThreeUser)
+                        if (seat.SeatType == SeatTypes.TL)
                         {
                             dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsStatusGeometry.PosBooking });
                             Geometry gs1 = SeatsStatusGeometry.PosBooking.CloneCurrentValue();
@@ -234,16 +234,16 @@ namespace SolnoVo.Modules.Ticket.UserControls
                 // default and show only the base shape and labels.
                 switch (seat.SeatType)
                 {
-                    case SeatTypes.Lovers_Left:
+                    case SeatTypes.DL:
                         dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsTypesGeometry.LoversLeft });
                         break;
-                    case SeatTypes.Lovers_Right:
+                    case SeatTypes.DR:
                         dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsTypesGeometry.LoversRight });
                         break;
-                    case SeatTypes.Disability:
+                    case SeatTypes.Disabled:
                         dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsTypesGeometry.Disability });
                         break;
-                    case SeatTypes.Invalid:
+                    case SeatTypes.Vip:
                         dg.Children.Add(new GeometryDrawing() { Brush = SeatsBrush.PatternBrush, Geometry = SeatsTypesGeometry.Box });
                         break;
                     default:
@@ -252,7 +252,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
             }
 
             //三座画字母
-            if (seat.SeatType == SeatTypes.ThreeUser)
+            if (seat.SeatType == SeatTypes.TL)
             {
                 // The first label uses the three-wide seat's own column name at the origin.
                 dg.Children.Add(new GeometryDrawing() { Brush = SeatMapUserControl.StaticSeatNumberColor, Geometry = SeatMapUserControl.GetGeometry(seat.ColName) });
@@ -266,7 +266,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
                     // and the rest still draws.
                     var subSeatMapInfos1 = SeatMapUserControl.SeatMapInfoModels.FirstOrDefault(
                         x =>
-                        x.SeatType == SeatTypes.ThreeUser_2 &&
+                        x.SeatType == SeatTypes.TM &&
                         x.ColNum == seat.ColNum + 1 && x.RowNum == seat.RowNum &&
                         x.SectionCode == seat.SectionCode
                         );
@@ -285,7 +285,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
                     // the whole static seat list, so each three-wide seat costs two linear passes.
                     var subSeatMapInfos2 = SeatMapUserControl.SeatMapInfoModels.FirstOrDefault(
                         x =>
-                        x.SeatType == SeatTypes.ThreeUser_3 && x.ColNum == seat.ColNum + 2 && x.RowNum == seat.RowNum &&
+                        x.SeatType == SeatTypes.TR && x.ColNum == seat.ColNum + 2 && x.RowNum == seat.RowNum &&
                         x.SectionCode == seat.SectionCode
                         );
                     if (subSeatMapInfos2 != null)

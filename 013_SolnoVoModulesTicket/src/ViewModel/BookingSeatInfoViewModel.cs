@@ -9,7 +9,6 @@ using SolnoVo.Contract.CustomException;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;
-using SolnoVo.Contract.Models.DataService;
 using SolnoVo.Contract.Models.Member;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Infrastructure.Controls;
@@ -74,22 +73,22 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// </summary>
         private bool CheckCardStatus(CardInfoModel cardInfoModel)
         {
-            if (cardInfoModel.CardStatus == CardStatusEnum.CARD_STATUS_FROZEN)
+            if (cardInfoModel.CardStatus == CardStatusEnum.FROZEN)
             {
                 LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("该会员卡已冻结"));
                 return false;
             }
-            if (cardInfoModel.CardStatus == CardStatusEnum.CARD_STATUS_UNREGISTERED)
+            if (cardInfoModel.CardStatus == CardStatusEnum.DESTROY)
             {
                 LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("该会员卡已注销"));
                 return false;
             }
-            if (cardInfoModel.CardStatus == CardStatusEnum.CARD_STATUS_REPORTED_LOST)
+            if (cardInfoModel.CardStatus == CardStatusEnum.LOSS)
             {
                 LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("该会员卡已挂失"));
                 return false;
             }
-            if (cardInfoModel.CardStatus == CardStatusEnum.CARD_STATUS_OVERDUE)
+            if (cardInfoModel.CardStatus == CardStatusEnum.TIMEOUT_DISABLE)
             {
                 LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("该会员卡已过期"));
                 return false;
@@ -156,7 +155,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 {
                     // The mode must be set to booking before LockSeats, so the seats are locked as
                     // a booking pick and not as a new sale.
-                    SeatViewModel.SetSaleTicketMode(SaleTicketMode.BOOKING_TIKCET);
+                    SeatViewModel.SetSaleTicketMode(SaleTicketMode.Booking);
                     // The window stays open and the booking card is not passed on when LockSeats
                     // returns false, so staff can retry.
                     if (SeatViewModel.LockSeats(SeatMapInfoModels, LockSeatTypeEnums.Booking))

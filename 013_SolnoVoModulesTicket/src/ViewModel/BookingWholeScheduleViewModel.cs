@@ -108,12 +108,12 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 {
                     new PaymentWayModel
                         {
-                            PaymentMethodCode = PaymentWayCode.CASH.ToString(),
+                            PaymentMethodCode = PaymentWayCode.Cash.ToString(),
                             PaymentMethodName = ResourceHelper.ToResourceString("现金"),
                         },
                     new PaymentWayModel
                         {
-                            PaymentMethodCode = PaymentWayCode.UNIONCARD.ToString(),
+                            PaymentMethodCode = PaymentWayCode.BankCard.ToString(),
                             PaymentMethodName = ResourceHelper.ToResourceString("银行卡")
                         }
                 };
@@ -125,13 +125,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         {
                             // ALIPAY and ALIPAY_CODE share one "支付宝" entry. Whichever code the
                             // server lists first is kept, and the other is skipped.
-                            if (paymentWayModel.PaymentMethodCode == PaymentWayCode.ALIPAY_CODE.ToString() ||
-                                paymentWayModel.PaymentMethodCode == PaymentWayCode.ALIPAY.ToString())
+                            if (paymentWayModel.PaymentMethodCode == PaymentWayCode.AliBarCode.ToString() ||
+                                paymentWayModel.PaymentMethodCode == PaymentWayCode.AliQRCode.ToString())
                             {
                                 if (PaymentMethodList.Exists(
                                     y =>
-                                    y.PaymentMethodCode == PaymentWayCode.ALIPAY.ToString() ||
-                                    y.PaymentMethodCode == PaymentWayCode.ALIPAY_CODE.ToString()))
+                                    y.PaymentMethodCode == PaymentWayCode.AliQRCode.ToString() ||
+                                    y.PaymentMethodCode == PaymentWayCode.AliBarCode.ToString()))
                                 {
                                     return;
                                 }
@@ -146,13 +146,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                             }
 
                             // WECHAT and WECHAT_CODE are merged the same way into one "微信" entry.
-                            if (paymentWayModel.PaymentMethodCode == PaymentWayCode.WECHAT_CODE.ToString() ||
-                                paymentWayModel.PaymentMethodCode == PaymentWayCode.WECHAT.ToString())
+                            if (paymentWayModel.PaymentMethodCode == PaymentWayCode.WeChatBarCode.ToString() ||
+                                paymentWayModel.PaymentMethodCode == PaymentWayCode.WeChatQRCode.ToString())
                             {
                                 if (PaymentMethodList.Exists(
                                     y =>
-                                    y.PaymentMethodCode == PaymentWayCode.WECHAT_CODE.ToString() ||
-                                    y.PaymentMethodCode == PaymentWayCode.WECHAT.ToString()))
+                                    y.PaymentMethodCode == PaymentWayCode.WeChatBarCode.ToString() ||
+                                    y.PaymentMethodCode == PaymentWayCode.WeChatQRCode.ToString()))
                                 {
                                     return;
                                 }
@@ -169,10 +169,10 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                             // CLOUDPAY expands into one entry per custom pay, each carrying its
                             // CustomPayId as PayCode. A second CLOUDPAY group is ignored once any
                             // CLOUDPAY entry exists, and a group with no custom pays adds nothing.
-                            if (paymentWayModel.PaymentMethodCode == PaymentWayCode.CLOUDPAY.ToString())
+                            if (paymentWayModel.PaymentMethodCode == PaymentWayCode.Custom.ToString())
                             {
                                 if (PaymentMethodList.Exists(
-                                    y => y.PaymentMethodCode == PaymentWayCode.CLOUDPAY.ToString()))
+                                    y => y.PaymentMethodCode == PaymentWayCode.Custom.ToString()))
                                 {
                                     return;
                                 }
@@ -188,7 +188,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                         }));
                                 } 
                             }
-                            else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.ARREARS.ToString())
+                            else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.DebtPay.ToString())
                             {
                                 // ARREARS is not deduplicated, so a repeated ARREARS group would
                                 // add a second entry and start a second reason fetch.
@@ -261,7 +261,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             // Arrears needs a reason, because its key is sent as PayCode when the order is
             // submitted.
             if (SelectedPaymentMethod.PaymentMethodCode ==
-                PaymentWayCode.ARREARS.ToString() && SelectedArrear == null)
+                PaymentWayCode.DebtPay.ToString() && SelectedArrear == null)
             {
                 return false;
             }
@@ -353,7 +353,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
 			List<PaymentWayModel> paymentWayModels = new List<PaymentWayModel>();
 			// The whole amount goes to the one chosen method; no split payments are built.
 			SelectedPaymentMethod.PayAmount = Money;
-			if (SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.ARREARS.ToString()
+			if (SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.DebtPay.ToString()
 				&& SelectedArrear != null)
 			{
 				SelectedPaymentMethod.PayCode = SelectedArrear.Key;
@@ -362,14 +362,14 @@ namespace SolnoVo.Modules.Ticket.ViewModel
 			// QR wallets collect payment through the QR view first, and the model it returns
 			// replaces the selected method in the order. Closing or cancelling that view returns
 			// null and ends the submit with no order made.
-			if (SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.ALIPAY.ToString()
-			|| SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.ALIPAY_CODE.ToString()
-			|| SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.WECHAT.ToString()
-			|| SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.WECHAT_CODE.ToString())
+			if (SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.AliQRCode.ToString()
+			|| SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.AliBarCode.ToString()
+			|| SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.WeChatQRCode.ToString()
+			|| SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.WeChatBarCode.ToString())
 			{
 				Int32 scanType;
-				if (SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.ALIPAY.ToString()
-				|| SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.ALIPAY_CODE.ToString())
+				if (SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.AliQRCode.ToString()
+				|| SelectedPaymentMethod.PaymentMethodCode == PaymentWayCode.AliBarCode.ToString())
 				{
 					scanType = (Int32)QrCodeScanType.AliPay;
 				}
@@ -425,39 +425,37 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("下单失败"));
                         return;
                     }
-                    if (orderResultModel.Status == OrderStatus.Failed)
+                    if (orderResultModel.Status == OrderStatus.ORDER_FAIL)
                     {
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("下单失败"));
                         return;
                     }
-                    if (orderResultModel.Status == OrderStatus.Closing)
+                    if (orderResultModel.Status == OrderStatus.ORDER_CLOSE)
                     {
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("订单关闭"));
                         return;
                     }
-                    if (orderResultModel.Status == OrderStatus.Cancellation)
+                    if (orderResultModel.Status == OrderStatus.ORDER_CANCEL)
                     {
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("订单取消"));
                         return;
                     }
 
-                    var cardNo = "";
-                    var cardBalance = new decimal(0);
                     // Any status left after the failure checks above, other than Complete, still
                     // needs payment. If the QR view does not report success, no tickets print and
                     // the window stays open.
-                    if (orderResultModel.Status != OrderStatus.Complete)
+                    if (orderResultModel.Status != OrderStatus.ORDER_SUCCESS)
                     {
                         var nResult = Container.GetExportedValue<IPayModule>()
                             .ShowQrCodeView(orderResultModel.OrderId, orderKey,
                                             (Int32)ShowQrCodeScene.TicketNoCinema, orderResultModel.PayCode,
-                                            cardBalance, cardNo, null);
+                                            Money, SelectedPaymentMethod.PaymentMethodName, null);
                         if (nResult != (Int32)PayStatus.Success)//交易未成功
                         {
                            return;
                         }
                     }
-                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("支付成功"), LantatoDialogIcon.Normal);
+                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("支付成功"), LantatoDialogIcon.None);
                     //打印票据
 		            Boolean printResult = false;
                     // Each print code is one take-out number. Its order is fetched and printed in
@@ -915,7 +913,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                 SeatType =
                                     (SeatTypes)Enum.Parse(typeof(SeatTypes), y.SeatTypeCode),
                                 Damaged = y.Damaged,
-                                SeatStatus = y.Damaged ? SeatStatus.DAMAGED : SeatStatus.AVAILABLE,
+                                SeatStatus = y.Damaged ? SeatStatus.Damaged : SeatStatus.Normal,
                             });
                         });
                     });
@@ -941,7 +939,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     {
                         // Only a completed order is kept; any other status is treated as if no
                         // order exists, so TicketOrderInfo stays null and reprint does nothing.
-                        if (TicketOrderInfo.OrderStatus != OrderStatus.Complete)//判断订单是否是正常订单
+                        if (TicketOrderInfo.OrderStatus != OrderStatus.ORDER_SUCCESS)//判断订单是否是正常订单
                         {
                             TicketOrderInfo = null;
                             return;

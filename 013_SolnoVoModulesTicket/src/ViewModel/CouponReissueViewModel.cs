@@ -107,7 +107,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             {
                 // Both coupon payment codes are left out here because the coupons are already
                 // listed above. Any other payment code is refunded as its own row.
-                if (x.PaymentMethodCode != PaymentWayCode.COUPON.ToString() 
+                if (x.PaymentMethodCode != PaymentWayCode.Coupon.ToString() 
                     && x.PaymentMethodCode != PaymentWayCode.MEMBER_COUPON.ToString())
                 {
                     refundList.Add(new KeyValueModel<string, decimal>()
@@ -132,7 +132,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             var refundList = new List<KeyValueModel<string, decimal>>();
             PaymentWays.ForEach(x =>
             {
-                if (x.PaymentMethodCode != PaymentWayCode.COUPON.ToString() 
+                if (x.PaymentMethodCode != PaymentWayCode.Coupon.ToString() 
                     && x.PaymentMethodCode != PaymentWayCode.MEMBER_COUPON.ToString())
                 {
                     refundList.Add(new KeyValueModel<string, decimal>()
@@ -275,7 +275,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     var wayModels =
                         _paymentWays.Where(
                             x =>
-                                x.PaymentMethodCode == PaymentWayCode.COUPON.ToString())
+                                x.PaymentMethodCode == PaymentWayCode.Coupon.ToString())
                             .Select(x => x.PaymentMethodName + x.PayAmount.ToString("C2"))
                             .ToList();
                     // Each part is the payment name followed by the amount formatted as currency
@@ -285,7 +285,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     var payWayList =
                         _paymentWays.Where(
                             x =>
-                                x.PaymentMethodCode != PaymentWayCode.COUPON.ToString()
+                                x.PaymentMethodCode != PaymentWayCode.Coupon.ToString()
                                 && x.PaymentMethodCode != PaymentWayCode.MEMBER_COUPON.ToString())
                             .Select(x => x.PaymentMethodName + x.PayAmount.ToString("C2"))
                             .ToList();

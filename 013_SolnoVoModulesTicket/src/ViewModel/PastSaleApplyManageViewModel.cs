@@ -50,23 +50,23 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             });
             list.Add(new KeyValueModel
             {
-                Key = ApplyManageStatus.Pending.ToString(),
-                Value = ResourceHelper.ToResourceString(ApplyManageStatus.Pending.ToString())
+                Key = ApplyManageStatus.INIT.ToString(),
+                Value = ResourceHelper.ToResourceString(ApplyManageStatus.INIT.ToString())
             });
             list.Add(new KeyValueModel
             {
-                Key = ApplyManageStatus.Approved.ToString(),
-                Value = ResourceHelper.ToResourceString(ApplyManageStatus.Approved.ToString())
+                Key = ApplyManageStatus.PASSED.ToString(),
+                Value = ResourceHelper.ToResourceString(ApplyManageStatus.PASSED.ToString())
             });
             list.Add(new KeyValueModel
             {
-                Key = ApplyManageStatus.Reject.ToString(),
-                Value = ResourceHelper.ToResourceString(ApplyManageStatus.Reject.ToString())
+                Key = ApplyManageStatus.REJECTED.ToString(),
+                Value = ResourceHelper.ToResourceString(ApplyManageStatus.REJECTED.ToString())
             });
             list.Add(new KeyValueModel
             {
-                Key = ApplyManageStatus.Failed.ToString(),
-                Value = ResourceHelper.ToResourceString(ApplyManageStatus.Failed.ToString())
+                Key = ApplyManageStatus.SEND_FAILED.ToString(),
+                Value = ResourceHelper.ToResourceString(ApplyManageStatus.SEND_FAILED.ToString())
             });
             StatusList = list;
             // "ALL" is added first, so the screen opens with no status filter.
@@ -93,7 +93,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// </summary>
         private bool OnCanSendAgainCommand(PastSaleApplyManageModel arg)
         {
-            if (arg.Status == ApplyManageStatus.Pending || arg.Status == ApplyManageStatus.SendFailed)
+            if (arg.Status == ApplyManageStatus.INIT || arg.Status == ApplyManageStatus.SEND_FAILED)
             {
                 return true;
             }
@@ -113,7 +113,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     // Mark the matching row in the current list as Pending after a successful
                     // resend. First throws if that row is no longer in the list, and the general
                     // catch then shows and logs it.
-                    PastSaleApplyManageModels.First((PastSaleApplyManageModel x) => x.PastSaleApplyNo == obj.PastSaleApplyNo).Status = ApplyManageStatus.Pending;
+                    PastSaleApplyManageModels.First((PastSaleApplyManageModel x) => x.PastSaleApplyNo == obj.PastSaleApplyNo).Status = ApplyManageStatus.INIT;
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("发送成功"), LantatoDialogIcon.Success);
                 }
                 catch (Contract.CustomException.ApiException ex)

@@ -159,7 +159,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         switch (TicketOrderInfo.OrderStatus)
                         {
                             //支付成功--可能是已取票、未取票
-                            case Contract.Models.Pay.OrderStatus.Success:
+                            case Contract.Models.Pay.OrderStatus.ORDER_SUCCESS:
                                 // A paid order counts as already collected when any of its tickets
                                 // has printed at least once.
                                 var printCount = TicketOrderInfo.TicketBaseInfoList.Sum(x => x.PrintCount);

@@ -1,6 +1,5 @@
 using SolnoVo.Contract.CustomException;
 using static SolnoVo.Contract.Global;
-using SolnoVo.Contract.Interface.Controller;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;

@@ -111,10 +111,10 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             // text is looked up from resources by that name.
             foreach (ApplyManageStatus status in new[]
             {
-                ApplyManageStatus.API失败,
-                ApplyManageStatus.待审核,
-                ApplyManageStatus.审核通过,
-                ApplyManageStatus.审核拒绝
+                ApplyManageStatus.SEND_FAILED,
+                ApplyManageStatus.INIT,
+                ApplyManageStatus.PASSED,
+                ApplyManageStatus.REJECTED
             })
             {
                 statusList.Add(new KeyValueModel
@@ -173,7 +173,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// </summary>
         private bool OnCanSendAgainCommand(RefundTicketApplyModel arg)
         {
-            if (arg.Status == ApplyManageStatus.API失败)
+            if (arg.Status == ApplyManageStatus.SEND_FAILED)
             {
                 return true;
             }
@@ -189,7 +189,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             try
             {
                 Container.GetExportedValue<IDataService>().ResendRefundOrder(obj.RefundApplyNo);
-                RefundTicketApplyModels.First(x => x.RefundApplyNo == obj.RefundApplyNo).Status = ApplyManageStatus.API失败;
+                RefundTicketApplyModels.First(x => x.RefundApplyNo == obj.RefundApplyNo).Status = ApplyManageStatus.INIT;
                 LantatoDialog.ShowToastMessage("发送成功".ToResourceString(), LantatoDialogIcon.Success);
             }
             catch (ApiException ex)

@@ -213,7 +213,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         {
             // Tickets already refunded or under review cannot be toggled. The select-all and
             // auto-select logic use the same status filter.
-            if (arg.Status == TicketStatus.已退票 || arg.Status == TicketStatus.审核中) return false;
+            if (arg.Status == TicketStatus.REFUNDED || arg.Status == TicketStatus.REFUNDING_PROCESSING) return false;
             return true;
         }
 
@@ -262,7 +262,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             var couponPayment = RefundPaymentList.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.POS_MEMBERCOUPON.ToString());
 
             //若为会员优惠券，需检查卡是否在场
-            if (RefundPaymentList != null && couponPayment != null && !Container.GetExportedValue<IDataService>().CheckNoCardConfig(NoCardConfigEnum.RefundTicket))
+            if (RefundPaymentList != null && couponPayment != null && !Container.GetExportedValue<IDataService>().CheckNoCardConfig(NoCardConfigEnum.ReturnMoney))
             {
                 var cardInfo = Container.GetExportedValue<IMemberModule>().GetCardInfo(false);
                 if (cardInfo == null || cardInfo.CardNo != couponPayment.PayCode)
@@ -378,12 +378,12 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         {
                             // Only the first matching UMS terminal payment is refunded here, using
                             // that payment's own amount.
-                            var umsPayment = payments.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.UMSPOSCARD.ToString() || p.PaymentMethodCode == PaymentWayCode.UMSPOSALIPAY.ToString());
+                            var umsPayment = payments.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.UmsCard.ToString() || p.PaymentMethodCode == PaymentWayCode.UmsBarCode.ToString());
 
                             if (umsPayment != null && umsPayment.PayAmount > 0)
                             {
                                 // 0 is passed for UMSPOSCARD and 1 for UMSPOSALIPAY.
-                                var type = umsPayment.PaymentMethodCode == PaymentWayCode.UMSPOSCARD.ToString() ? 0 : 1;
+                                var type = umsPayment.PaymentMethodCode == PaymentWayCode.UmsCard.ToString() ? 0 : 1;
 
                                 // Invoke blocks the worker until the terminal refund view returns,
                                 // so the steps below wait for the terminal.
@@ -397,20 +397,20 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         //拉卡拉
                         if (IsRefundByOriginal)
                         {
-                            var umsPayment = payments.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.LAKALAPOSCARD.ToString() || p.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString());
+                            var umsPayment = payments.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.LklCard.ToString() || p.PaymentMethodCode == PaymentWayCode.LklQrCode.ToString());
                             // The amount is the sum of all Lakala terminal payments. The PayCode
                             // comes from the first matching payment only. Example: card 30 plus QR
                             // 20 gives one terminal refund of 50 against the first entry's
                             // PayCode.
-                            var lakalaMoney = payments.Sum(x => x.PaymentMethodCode == PaymentWayCode.LAKALAPOSCARD.ToString()
-                                                                || x.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? x.PayAmount : 0);
+                            var lakalaMoney = payments.Sum(x => x.PaymentMethodCode == PaymentWayCode.LklCard.ToString()
+                                                                || x.PaymentMethodCode == PaymentWayCode.LklQrCode.ToString() ? x.PayAmount : 0);
 
                             if (umsPayment != null && lakalaMoney > 0)
                             {
                                 DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                                 {
                                     //退款业务类型，0：刷卡退货，1：扫码退货
-                                    var type = umsPayment.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? 0 : 1;
+                                    var type = umsPayment.PaymentMethodCode == PaymentWayCode.LklQrCode.ToString() ? 0 : 1;
 
                                     var payArr = umsPayment.PayCode.Split(new char[] { '-' });
                                     var orderRefId = payArr[1];
@@ -436,7 +436,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
 
                             // Unchecking here keeps the rows from being refunded again while the
                             // approval is pending.
-                            selectRefundTicketInfo.ForEach(x => { x.Status = TicketStatus.审核中; x.IsChecked = false; });
+                            selectRefundTicketInfo.ForEach(x => { x.Status = TicketStatus.REFUNDING_PROCESSING; x.IsChecked = false; });
                         }
                         else
                         {
@@ -450,13 +450,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                             }
 
                             // Status is changed in memory only; the list is not queried again.
-                            selectRefundTicketInfo.ForEach(x => { x.Status = TicketStatus.已退票; x.IsChecked = false; });
+                            selectRefundTicketInfo.ForEach(x => { x.Status = TicketStatus.REFUNDED; x.IsChecked = false; });
 
                             // The cash box opens after every completed refund, whatever the refund
                             // method.
                             Container.GetExportedValue<IPrinterService>().OpenCashBox();
 
-                            var printModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.Refund);
+                            var printModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.RefundTicket);
                             // A voucher is printed only when printing is enabled and the copy
                             // count is at least 1.
                             if (printModel != null && printModel.IsPrintFlag && printModel.PrintCount > 0)
@@ -536,11 +536,11 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         private void OnTicketCheckCommand(RefundTicketInfoModel refundTicketInfoModel)
         {
             ///如果选中为情侣座，需相关情侣座一并选中
-            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.情侣座)
+            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.DL)
             {
                 // A couple seat pairs the left seat at column n with a 情侣右 seat at column n+1 in
                 // the same row. Example: a left seat at row 3, column 5 pulls in row 3, column 6.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.情侣右 && refundTicketInfoModel.ColNum == x.ColNum - 1
+                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DR && refundTicketInfoModel.ColNum == x.ColNum - 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
                 if (l.Count > 0)
                 {
@@ -556,10 +556,10 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     });
                 }
             }
-            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.情侣右)
+            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.DR)
             {
                 // The mirror case: a right seat at column n pulls in the 情侣座 at column n-1.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.情侣座 && refundTicketInfoModel.ColNum == x.ColNum + 1
+                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DL && refundTicketInfoModel.ColNum == x.ColNum + 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
                 if (l.Count > 0)
                 {
@@ -575,13 +575,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             }
 
             /// 如果选中为三连座的左，需右两个座位一并选中
-            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.三连左)
+            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.TL)
             {
                 // A triple seat runs 三连左 at n, 三连中 at n+1 and 三连右 at n+2. Example: left at column
                 // 4 pulls in columns 5 and 6.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.三连中 && refundTicketInfoModel.ColNum == x.ColNum - 1
+                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TM && refundTicketInfoModel.ColNum == x.ColNum - 1
                                    && refundTicketInfoModel.RowNum == x.RowNum ||
-                                   x.SeatTypeCode == SeatTypes.三连右 && refundTicketInfoModel.ColNum == x.ColNum - 2
+                                   x.SeatTypeCode == SeatTypes.TR && refundTicketInfoModel.ColNum == x.ColNum - 2
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
                 if (l.Count > 0)
                 {
@@ -597,12 +597,12 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             }
 
             /// 如果选中为三连座的中，需左右两个座位一并选中
-            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.三连中)
+            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.TM)
             {
                 // The middle seat at n pulls in the left at n-1 and the right at n+1.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.三连左 && refundTicketInfoModel.ColNum == x.ColNum + 1
+                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 1
                                    && refundTicketInfoModel.RowNum == x.RowNum ||
-                                   x.SeatTypeCode == SeatTypes.三连右 && refundTicketInfoModel.ColNum == x.ColNum - 1
+                                   x.SeatTypeCode == SeatTypes.TR && refundTicketInfoModel.ColNum == x.ColNum - 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
                 if (l.Count > 0)
                 {
@@ -617,12 +617,12 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 }
             }
             /// 如果选中为三连座的右，需左两个座位一并选中
-            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.三连右)
+            if (refundTicketInfoModel.SeatTypeCode == SeatTypes.TR)
             {
                 // The right seat at n pulls in the middle at n-1 and the left at n-2.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.三连左 && refundTicketInfoModel.ColNum == x.ColNum + 2
+                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 2
                                    && refundTicketInfoModel.RowNum == x.RowNum ||
-                                   x.SeatTypeCode == SeatTypes.三连中 && refundTicketInfoModel.ColNum == x.ColNum + 1
+                                   x.SeatTypeCode == SeatTypes.TM && refundTicketInfoModel.ColNum == x.ColNum + 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
                 if (l.Count > 0)
                 {
@@ -638,14 +638,14 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             }
 
             // 如果每一个未出票订单都选择则为全选选择
-            if (RefundTicketInfoModels.Where(x => x.Status != TicketStatus.已退票 && x.Status != TicketStatus.审核中).All(x => x.IsChecked))
+            if (RefundTicketInfoModels.Where(x => x.Status != TicketStatus.REFUNDED && x.Status != TicketStatus.REFUNDING_PROCESSING).All(x => x.IsChecked))
             {
                 // Setting IsAllChecked runs AllCheckedChanged. Because every eligible row is
                 // already checked, nothing else changes.
                 IsAllChecked = true;
             }
             // 如果每一个订单都不选择则为全不选
-            if (RefundTicketInfoModels.Where(x => x.Status != TicketStatus.已退票 && x.Status != TicketStatus.审核中).All(x => !x.IsChecked))
+            if (RefundTicketInfoModels.Where(x => x.Status != TicketStatus.REFUNDED && x.Status != TicketStatus.REFUNDING_PROCESSING).All(x => !x.IsChecked))
             {
                 IsAllChecked = false;
             }
@@ -788,7 +788,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     if (!string.IsNullOrWhiteSpace(ticketNo))
                     {
                         var model = RefundTicketInfoModels.FirstOrDefault(x => x.TicketNo == ticketNo
-                            && x.Status != TicketStatus.已退票 && x.Status != TicketStatus.审核中);
+                            && x.Status != TicketStatus.REFUNDED && x.Status != TicketStatus.REFUNDING_PROCESSING);
                         if (model != null)
                         {
                             model.IsChecked = true;
@@ -799,7 +799,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     // A single-ticket order is selected automatically.
                     if (RefundTicketInfoModels != null && RefundTicketInfoModels.Count == 1)
                     {
-                        var model = RefundTicketInfoModels.FirstOrDefault(x => x.Status != TicketStatus.已退票 && x.Status != TicketStatus.审核中);
+                        var model = RefundTicketInfoModels.FirstOrDefault(x => x.Status != TicketStatus.REFUNDED && x.Status != TicketStatus.REFUNDING_PROCESSING);
                         if (model != null)
                         {
                             model.IsChecked = true;
@@ -930,7 +930,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     payments.Add(new PaymentWayModel()
                     {
                         PayAmount = sum,
-                        PaymentMethodCode = PaymentWayCode.POS_CASH.ToString(),
+                        PaymentMethodCode = PaymentWayCode.Cash.ToString(),
                         PaymentMethodName = ResourceHelper.ToResourceString("现金")
                     });
                 }
@@ -1259,7 +1259,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         {
             if (RefundTicketInfoModels == null) return;
             //座位改变
-            RefundTicketInfoModels.Where(x => x.Status != TicketStatus.已退票 && x.Status != TicketStatus.审核中).ToList().ForEach(x => { x.IsChecked = IsAllChecked; });
+            RefundTicketInfoModels.Where(x => x.Status != TicketStatus.REFUNDED && x.Status != TicketStatus.REFUNDING_PROCESSING).ToList().ForEach(x => { x.IsChecked = IsAllChecked; });
             CountMoney();
         }
 

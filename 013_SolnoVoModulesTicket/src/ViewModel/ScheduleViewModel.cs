@@ -18,7 +18,6 @@ using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using GalaSoft.MvvmLight.CommandWpf;
-using SolnoVo.Modules.Ticket.Common;
 using SolnoVo.Modules.Ticket.Model;
 using SolnoVo.Modules.Ticket.View;
 using System.Timers;
@@ -496,6 +495,8 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     };
                     _scheduleRefleshTimer.Enabled = true;
                     _scheduleRefleshTimer.Start();
+                    // The first load, once the date and format are set.
+                    ChangeLeftScheduleList(true);
                 }
                 catch (ApiException ex)
                 {

@@ -80,7 +80,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// </summary>
         private void OnPrintTicketCommand()
         {
-            if (TicketOrderInfo.OrderStatus == OrderStatus.Printed)
+            if (TicketOrderInfo.OrderStatus == OrderStatus.ORDER_SUCCESS)
             {
                 // A printed order whose tickets all have a PrintCount of zero has never been
                 // picked up, so reprinting is refused and the user is sent to the pick-up screen
@@ -89,7 +89,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 if (printCount == 0)
                 {
                     //当前订单，影票未取票成功 需要先补印全部操作
-                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("当前订单尚未取票,请先取票"), LantatoDialogIcon.Error);
+                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("当前订单尚未取票,请先取票"), LantatoDialogIcon.Fail);
                     CloseWindow();
                     //到取票页面
                     var pickTicketView = Container.GetExportedValue<ITicketModule>().GetPickTicketView(true, TicketOrderInfo.PrintCode);
@@ -162,7 +162,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// </summary>
         private void OnPrintOrderTicketCommand()
         {
-            if (TicketOrderInfo.OrderStatus == OrderStatus.Printed)
+            if (TicketOrderInfo.OrderStatus == OrderStatus.ORDER_SUCCESS)
             {
                 // Same pick-up guard as the single-seat reprint: a total PrintCount of zero on a
                 // printed order means the whole order must go through pick-up first.
@@ -170,7 +170,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 if (printCount == 0)
                 {
                     //当前订单，影票未取票成功 需要先补印全部操作
-                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("当前订单尚未取票,请先取票"), LantatoDialogIcon.Error);
+                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("当前订单尚未取票,请先取票"), LantatoDialogIcon.Fail);
                     CloseWindow();
                     //到取票页面
                     var pickTicketView = Container.GetExportedValue<ITicketModule>().GetPickTicketView(true, TicketOrderInfo.PrintCode);
@@ -192,7 +192,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 try
                 {
                     //已退票和出票失败的票不补印
-                    this.TicketOrderInfo.TicketBaseInfoList.RemoveAll(x => x.Status == TicketStatus.Refund || x.Status == TicketStatus.PrintTicketFail);
+                    this.TicketOrderInfo.TicketBaseInfoList.RemoveAll(x => x.Status == TicketStatus.REFUNDED || x.Status == TicketStatus.ITEM_FAILED);
                     //开始打印
                     List<TicketInfo> failTickets;
                     isSuccess = Container.GetExportedValue<IPrinterService>().CreateTicketPrinter().PrintTickets(TicketOrderInfo, out failTickets);

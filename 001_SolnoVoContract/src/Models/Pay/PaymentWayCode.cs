@@ -106,6 +106,21 @@ namespace SolnoVo.Contract.Models.Pay
         /// 拉卡拉二维码在线金
         /// </summary>
         [Description("拉卡拉二维码在线金")]
-        LklQrCode = 19
+        LklQrCode = 19,
+        /// <summary>
+        /// Codes of the ticket part's refund screens that have no member above: deposit, POS
+        /// terminal, POS coupon and member coupon, member coupon, WeChat card, and the UMS and
+        /// Lakala online (non-terminal) card and QR payments.
+        /// </summary>
+        Deposit = 20,
+        POS = 21,
+        POS_COUPON = 22,
+        POS_MEMBERCOUPON = 23,
+        MEMBER_COUPON = 24,
+        WEIXIN = 25,
+        UMSCARD = 26,
+        UMSALIPAY = 27,
+        LAKALACARD = 28,
+        LAKALAALIPAYANDWECHAT = 29
     }
 }
