@@ -40,20 +40,22 @@ namespace SolnoVo.Modules.Ticket
 
         #region views
 
+        /// <summary>
+        /// The ticket tab: one container that holds the schedule view or the seat view. Showing it
+        /// again refreshes the schedules, and entering the tab puts the sale mode back to Sale.
+        /// </summary>
         public object GetTicketIndexView()
         {
-            DispatcherHelper.UIDispatcher.Invoke((Action)(() =>
+            if (!EnsureViews())
             {
-                if (_ticketIndexView == null)
+                DispatcherHelper.UIDispatcher.Invoke((Action)(() =>
                 {
-                    CreateViews();
-                    _ticketIndexView.ContentHost.Content = _scheduleView;
-                }
-                else if (_ticketIndexView.ContentHost.Content == _scheduleView)
-                {
-                    _scheduleViewModel.ChangeLeftScheduleList(true);
-                }
-            }));
+                    if (_ticketIndexView.ContentHost.Content == _scheduleView)
+                    {
+                        _scheduleViewModel.ChangeLeftScheduleList(true);
+                    }
+                }));
+            }
             if (_saleTicketMode == SaleTicketMode.None)
             {
                 SetSaleTicketMode(SaleTicketMode.Sale);
@@ -61,21 +63,43 @@ namespace SolnoVo.Modules.Ticket
             return _ticketIndexView;
         }
 
+        /// <summary>
+        /// Creates the views on the UI thread the first time; true when it did.
+        /// </summary>
+        private bool EnsureViews()
+        {
+            var created = false;
+            DispatcherHelper.UIDispatcher.Invoke((Action)(() =>
+            {
+                if (_ticketIndexView == null)
+                {
+                    _scheduleViewModel = new ScheduleViewModel { TicketModule = this };
+                    _scheduleView = new ScheduleView { DataContext = _scheduleViewModel };
+                    _seatViewModel = new SeatViewModel { TicketModule = this };
+                    _seatView = new SeatView { DataContext = _seatViewModel };
+                    _ticketIndexView = new TicketIndexView();
+                    _ticketIndexView.ContentHost.Content = _scheduleView;
+                    created = true;
+                }
+            }));
+            return created;
+        }
+
         public object GetScheduleView()
         {
-            GetTicketIndexView();
+            EnsureViews();
             return _scheduleView;
         }
 
         public object GetSeatView()
         {
-            GetTicketIndexView();
+            EnsureViews();
             return _seatView;
         }
 
         public void GoScheduleView()
         {
-            GetTicketIndexView();
+            EnsureViews();
             DispatcherHelper.UIDispatcher.Invoke((Action)(() =>
             {
                 _ticketIndexView.ContentHost.Content = _scheduleView;
@@ -90,7 +114,7 @@ namespace SolnoVo.Modules.Ticket
 
         public void GoSeatView()
         {
-            GetTicketIndexView();
+            EnsureViews();
             DispatcherHelper.UIDispatcher.Invoke((Action)(() => _ticketIndexView.ContentHost.Content = _seatView));
         }
 
@@ -132,15 +156,6 @@ namespace SolnoVo.Modules.Ticket
                 _seatViewModel.IsBusy = false;
             }
             return false;
-        }
-
-        private void CreateViews()
-        {
-            _scheduleViewModel = new ScheduleViewModel { TicketModule = this };
-            _scheduleView = new ScheduleView { DataContext = _scheduleViewModel };
-            _seatViewModel = new SeatViewModel { TicketModule = this };
-            _seatView = new SeatView { DataContext = _seatViewModel };
-            _ticketIndexView = new TicketIndexView();
         }
 
         public void RefleshSchedule()
@@ -476,42 +491,58 @@ namespace SolnoVo.Modules.Ticket
 
         public object GetPickTicketView(bool isFromTicketView, string takeNo)
         {
-            throw new NotImplementedException();
+            var viewModel = new PickTicketViewModel { IsFromTicketView = isFromTicketView, TakeNo = takeNo };
+            var view = new PickTicketView { DataContext = viewModel };
+            if (!string.IsNullOrWhiteSpace(takeNo))
+            {
+                viewModel.QueryCommand.Execute(null);
+            }
+            return view;
         }
 
+        /// <summary>
+        /// The refund screen. A ticket number comes only from a sold seat's dialog, so with one the
+        /// screen is marked as opened from the seat map and queries that ticket at once.
+        /// </summary>
         public object GetRefundTicketView(string ticketNo)
         {
-            throw new NotImplementedException();
+            var viewModel = new RefundTicketViewModel { TicketNo = ticketNo, IsFromTicketView = !string.IsNullOrWhiteSpace(ticketNo) };
+            var view = new RefundTicketView { DataContext = viewModel };
+            if (!string.IsNullOrWhiteSpace(ticketNo))
+            {
+                viewModel.QueryCommand.Execute(ticketNo);
+            }
+            return view;
         }
 
         public object GetRefundTicketApplyView()
         {
-            throw new NotImplementedException();
+            return new RefundTicketApplyManageView { DataContext = new RefundTicketApplyManageViewModel() };
         }
 
         public object GetVerifyTicketView()
         {
-            throw new NotImplementedException();
+            return new VerifyTicketView { DataContext = new VerifyTicketViewModel() };
         }
 
         public object GetPastSaleApplyView()
         {
-            throw new NotImplementedException();
+            return new PastSaleApplyView { DataContext = new PastSaleApplyViewModel() };
         }
 
         public object GetPastSaleApplyManageView()
         {
-            throw new NotImplementedException();
+            return new PastSaleApplyManageView { DataContext = new PastSaleApplyManageViewModel() };
         }
 
         public object GetQueryReservedSeatView()
         {
-            throw new NotImplementedException();
+            return new QueryReservedSeatView { DataContext = new QueryReservedSeatViewModel() };
         }
 
         public object GetQueryBookingSeatView()
         {
-            throw new NotImplementedException();
+            return new QueryBookingSeatView { DataContext = new QueryBookingSeatViewModel() };
         }
 
         #endregion

@@ -8,7 +8,7 @@ using SolnoVo.Contract.Models.Ticket;
 namespace SolnoVo.Modules.Ticket.Converter
 {
     /// <summary>
-    /// Shows every payment amount, deposits included, written back to back with no separator.
+    /// Shows every payment amount, deposits included, joined with "+".
     /// </summary>
     public class RefundTicketPayMoneyConverter : IValueConverter
     {
@@ -20,11 +20,10 @@ namespace SolnoVo.Modules.Ticket.Converter
             {
                 payWay.ForEach(p =>
                 {
-                    str += p.PayAmount.ToString("C2");
+                    str += p.PayAmount.ToString("C2") + "+";
                 });
             }
-            // The loop never adds "+", so this trim changes nothing. A null list gives an empty
-            // string.
+            // Trim strips the trailing "+" left by the loop. A null list gives an empty string.
             return str.Trim(new char[] { '+' });
         }
 

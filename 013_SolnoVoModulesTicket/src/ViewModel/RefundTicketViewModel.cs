@@ -228,7 +228,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         private bool OnCanConfirmRefundCommand()
         {
             // Confirm needs at least one selected ticket, a refund method and a refund reason.
-            if (RefundNum > 0 && (IsRefundByCash || IsRefundByOriginal || IsRefundByOriginal) && SelectedRefundReason != null)
+            if (RefundNum > 0 && (IsRefundByCash || IsRefundByCredit || IsRefundByOriginal) && SelectedRefundReason != null)
                 return true;
             return false;
         }
@@ -259,7 +259,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         private void OnConfirmRefundCommand()
         {
             // 购票时是否为优惠券购买
-            var couponPayment = RefundPaymentList.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.POS_MEMBERCOUPON.ToString());
+            var couponPayment = RefundPaymentList == null ? null : RefundPaymentList.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.POS_MEMBERCOUPON.ToString());
 
             //若为会员优惠券，需检查卡是否在场
             if (RefundPaymentList != null && couponPayment != null && !Container.GetExportedValue<IDataService>().CheckNoCardConfig(NoCardConfigEnum.ReturnMoney))
@@ -410,10 +410,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                 DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                                 {
                                     //退款业务类型，0：刷卡退货，1：扫码退货
-                                    var type = umsPayment.PaymentMethodCode == PaymentWayCode.LklQrCode.ToString() ? 0 : 1;
-
-                                    var payArr = umsPayment.PayCode.Split(new char[] { '-' });
-                                    var orderRefId = payArr[1];
+                                    var type = umsPayment.PaymentMethodCode == PaymentWayCode.LklQrCode.ToString() ? 1 : 0;
 
                                     Container.GetExportedValue<IPayModule>().ShowLakalaPosRefundView(type, umsPayment.PayCode, lakalaMoney);
                                 }));
