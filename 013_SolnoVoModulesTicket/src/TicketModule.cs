@@ -142,14 +142,9 @@ namespace SolnoVo.Modules.Ticket
                 }));
                 return true;
             }
-            catch (ApiException ex)
-            {
-                LantatoDialog.ShowApiMessage(ex);
-            }
             catch (Exception ex)
             {
-                LantatoDialog.ShowExceptionMessage(ex);
-                Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex);
+                ShowException(ex);
             }
             finally
             {
@@ -186,14 +181,9 @@ namespace SolnoVo.Modules.Ticket
             {
                 _seatViewModel.RefleshSeatStatus();
             }
-            catch (ApiException ex)
-            {
-                LantatoDialog.ShowApiMessage(ex);
-            }
             catch (Exception ex)
             {
-                LantatoDialog.ShowExceptionMessage(ex);
-                Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex);
+                ShowException(ex);
             }
         }
 
@@ -295,14 +285,9 @@ namespace SolnoVo.Modules.Ticket
                 var seatCodes = (seats ?? new List<SeatInfoModel>()).Select(x => x.SeatCode).ToList();
                 return _seatViewModel.LockSeats(_seatViewModel.SeatMapInfoModels.Where(x => seatCodes.Contains(x.SeatCode)).ToList(), lockSeatType);
             }
-            catch (ApiException ex)
-            {
-                LantatoDialog.ShowApiMessage(ex);
-            }
             catch (Exception ex)
             {
-                LantatoDialog.ShowExceptionMessage(ex);
-                Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex);
+                ShowException(ex);
             }
             return false;
         }
@@ -400,14 +385,9 @@ namespace SolnoVo.Modules.Ticket
             {
                 ReleaseSeats(record.ScheduleModel, record.SeatInfoModels.ToList());
             }
-            catch (ApiException ex)
-            {
-                LantatoDialog.ShowApiMessage(ex);
-            }
             catch (Exception ex)
             {
-                LantatoDialog.ShowExceptionMessage(ex);
-                Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex);
+                ShowException(ex);
             }
         }
 
@@ -546,6 +526,20 @@ namespace SolnoVo.Modules.Ticket
         }
 
         #endregion
+
+        /// <summary>
+        /// Shows a server refusal as it comes; any other fault is also written to the error log.
+        /// </summary>
+        private static void ShowException(Exception ex)
+        {
+            if (ex is ApiException)
+            {
+                LantatoDialog.ShowApiMessage(ex);
+                return;
+            }
+            LantatoDialog.ShowExceptionMessage(ex);
+            Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex);
+        }
 
         #region IModule
 
