@@ -49,7 +49,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
             {
                 dg.Children.Add(new GeometryDrawing() { Brush = normalBrush, Geometry = SeatsTypesGeometry.Normal });
             }
-            // Any status other than Noraml takes this branch. A status with no case adds no mark,
+            // Any status other than Normal takes this branch. A status with no case adds no mark,
             // and only the base shape is returned.
             if (seat.SeatStatus != SeatStatus.Normal)
             {
