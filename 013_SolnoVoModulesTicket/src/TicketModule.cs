@@ -35,6 +35,7 @@ namespace SolnoVo.Modules.Ticket
         private ScheduleView _scheduleView;
         private ScheduleViewModel _scheduleViewModel;
         private SeatView _seatView;
+        private SeatView _doubleScreenSeatView;
         private SeatViewModel _seatViewModel;
         private SaleTicketMode _saleTicketMode = SaleTicketMode.None;
 
@@ -77,6 +78,9 @@ namespace SolnoVo.Modules.Ticket
                     _scheduleView = new ScheduleView { DataContext = _scheduleViewModel };
                     _seatViewModel = new SeatViewModel { TicketModule = this };
                     _seatView = new SeatView { DataContext = _seatViewModel };
+                    // The customer screen gets its own view of the same seat map: one element
+                    // can't stand in two windows.
+                    _doubleScreenSeatView = new SeatView { DataContext = _seatViewModel };
                     _ticketIndexView = new TicketIndexView();
                     _ticketIndexView.ContentHost.Content = _scheduleView;
                     created = true;
@@ -103,6 +107,7 @@ namespace SolnoVo.Modules.Ticket
             DispatcherHelper.UIDispatcher.Invoke((Action)(() =>
             {
                 _ticketIndexView.ContentHost.Content = _scheduleView;
+                _ticketIndexView.PackageHost.Content = null;
                 _scheduleViewModel.ChangeLeftScheduleList(true);
             }));
         }
@@ -138,7 +143,7 @@ namespace SolnoVo.Modules.Ticket
                 {
                     Container.GetExportedValue<IPayModule>().SetSelectSchedule(_seatViewModel.ScheduleInfoModel);
                     _ticketIndexView.ContentHost.Content = _seatView;
-                    Container.GetExportedValue<IDoubleScreenModule>().SetSeatView(_seatView);
+                    Container.GetExportedValue<IDoubleScreenModule>().SetSeatView(_doubleScreenSeatView);
                 }));
                 return true;
             }
@@ -229,6 +234,10 @@ namespace SolnoVo.Modules.Ticket
             new FilmInfoView { DataContext = viewModel }.ShowStandardDialog();
         }
 
+        /// <summary>
+        /// Shows the ticket-and-goods packages of the showing on the map below it in the ticket tab,
+        /// or nothing when it has none.
+        /// </summary>
         public void ShowTicketGoodPackage()
         {
             var info = _seatViewModel == null ? null : _seatViewModel.ScheduleInfoModel;
@@ -236,11 +245,19 @@ namespace SolnoVo.Modules.Ticket
             {
                 return;
             }
-            var packages = Container.GetExportedValue<IDataService>().GetTicketGoodPackageList(info.ScheduleId, info.ThroughStatus);
-            if (packages != null && packages.Count > 0)
+            try
             {
-                Container.GetExportedValue<IMainModule>().SetOtherView(
-                    Container.GetExportedValue<IGoodModule>().GetTicketGoodPackageView(packages));
+                var packages = Container.GetExportedValue<IDataService>().GetTicketGoodPackageList(info.ScheduleId, info.ThroughStatus);
+                DispatcherHelper.UIDispatcher.Invoke((Action)(() =>
+                {
+                    _ticketIndexView.PackageHost.Content = packages != null && packages.Count > 0
+                        ? Container.GetExportedValue<IGoodModule>().GetTicketGoodPackageView(packages)
+                        : null;
+                }));
+            }
+            catch (Exception ex)
+            {
+                ShowException(ex);
             }
         }
 
