@@ -177,7 +177,7 @@ namespace SolnoVo.Modules.Good.ViewModel
             // For a member-card entry in the refund list, unless the
             // no-card config is set, the card read now must match that entry's PayCode, otherwise
             // the refund stops silently.
-            PaymentWayModel paymentTypeMemberCard = this.RefundPaymentList.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.MemberCard.ToString());
+            PaymentWayModel paymentTypeMemberCard = this.RefundPaymentList.FirstOrDefault(x => x.PaymentMethodCode == PaymentWayCode.CreditCard.ToString());
             if (this.RefundPaymentList != null && paymentTypeMemberCard != null && !Global.Container.GetExportedValue<IDataService>().CheckNoCardConfig(NoCardConfigEnum.Consume))
             {
                 CardInfoModel cardInfo = Global.Container.GetExportedValue<IMemberModule>().GetCardInfo();
@@ -241,7 +241,7 @@ namespace SolnoVo.Modules.Good.ViewModel
 
 
                         //退款资金预计两个工作日到账
-                        Boolean isExistsUms = this.IsRefundByOriginal && this.GoodOrderInfoModel.PaymentList.Exists(x => x.PaymentMethodCode == PaymentWayCode.UmsCard.ToString() || x.PaymentMethodCode == PaymentWayCode.UmsBarCode.ToString() || x.PaymentMethodCode == PaymentWayCode.LklCard.ToString() || x.PaymentMethodCode == PaymentWayCode.LklQrCode.ToString());
+                        Boolean isExistsUms = this.IsRefundByOriginal && this.GoodOrderInfoModel.PaymentList.Exists(x => x.PaymentMethodCode == PaymentWayCode.UMS.ToString() || x.PaymentMethodCode == PaymentWayCode.UMSUNION.ToString() || x.PaymentMethodCode == PaymentWayCode.LAKALA.ToString() || x.PaymentMethodCode == PaymentWayCode.LAKALAUNION.ToString());
                         // Stays empty unless one of the listed terminal payment codes is refunded
                         // to the original payment.
                         String tips = String.Empty;

@@ -425,39 +425,37 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("下单失败"));
                         return;
                     }
-                    if (orderResultModel.Status == OrderStatus.Failed)
+                    if (orderResultModel.Status == OrderStatus.ORDER_FAIL)
                     {
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("下单失败"));
                         return;
                     }
-                    if (orderResultModel.Status == OrderStatus.Closing)
+                    if (orderResultModel.Status == OrderStatus.ORDER_CLOSE)
                     {
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("订单关闭"));
                         return;
                     }
-                    if (orderResultModel.Status == OrderStatus.Cancellation)
+                    if (orderResultModel.Status == OrderStatus.ORDER_CANCEL)
                     {
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("订单取消"));
                         return;
                     }
 
-                    var cardNo = "";
-                    var cardBalance = new decimal(0);
                     // Any status left after the failure checks above, other than Complete, still
                     // needs payment. If the QR view does not report success, no tickets print and
                     // the window stays open.
-                    if (orderResultModel.Status != OrderStatus.Complete)
+                    if (orderResultModel.Status != OrderStatus.ORDER_SUCCESS)
                     {
                         var nResult = Container.GetExportedValue<IPayModule>()
                             .ShowQrCodeView(orderResultModel.OrderId, orderKey,
                                             (Int32)ShowQrCodeScene.TicketNoCinema, orderResultModel.PayCode,
-                                            cardBalance, cardNo, null);
+                                            Money, SelectedPaymentMethod.PaymentMethodName, null);
                         if (nResult != (Int32)PayStatus.Success)//交易未成功
                         {
                            return;
                         }
                     }
-                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("支付成功"), LantatoDialogIcon.Normal);
+                    LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("支付成功"), LantatoDialogIcon.None);
                     //打印票据
 		            Boolean printResult = false;
                     // Each print code is one take-out number. Its order is fetched and printed in
@@ -915,7 +913,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                 SeatType =
                                     (SeatTypes)Enum.Parse(typeof(SeatTypes), y.SeatTypeCode),
                                 Damaged = y.Damaged,
-                                SeatStatus = y.Damaged ? SeatStatus.DAMAGED : SeatStatus.AVAILABLE,
+                                SeatStatus = y.Damaged ? SeatStatus.Damaged : SeatStatus.Normal,
                             });
                         });
                     });
@@ -941,7 +939,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     {
                         // Only a completed order is kept; any other status is treated as if no
                         // order exists, so TicketOrderInfo stays null and reprint does nothing.
-                        if (TicketOrderInfo.OrderStatus != OrderStatus.Complete)//判断订单是否是正常订单
+                        if (TicketOrderInfo.OrderStatus != OrderStatus.ORDER_SUCCESS)//判断订单是否是正常订单
                         {
                             TicketOrderInfo = null;
                             return;

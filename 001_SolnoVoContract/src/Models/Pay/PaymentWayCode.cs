@@ -158,6 +158,41 @@ namespace SolnoVo.Contract.Models.Pay
         SuningYeePay,
         AliMicroPay,
         WeChatPay,
-        SuningPay
+        SuningPay,
+        /// <summary>
+        /// Codes the ticket, goods and refund screens compare with the server's payment codes as
+        /// text, so their spelling is kept: deposit, cash, bank card, the POS terminal and its
+        /// coupons, member coupon, wallets, cloud pay, arrears, member credit card, and the UMS
+        /// and Lakala card and QR payments.
+        /// </summary>
+        Deposit,
+        POS,
+        POS_COUPON,
+        POS_MEMBERCOUPON,
+        MEMBER_COUPON,
+        WEIXIN,
+        UMSCARD,
+        UMSALIPAY,
+        LAKALACARD,
+        LAKALAALIPAYANDWECHAT,
+        CASH,
+        POS_CASH,
+        UNIONCARD,
+        ALIPAY,
+        ALIPAY_CODE,
+        WECHAT,
+        WECHAT_CODE,
+        CLOUDPAY,
+        ARREARS,
+        COUPON,
+        UMSPOSCARD,
+        UMSPOSALIPAY,
+        LAKALAPOSCARD,
+        LAKALAPOSALIPAYANDWECHAT,
+        CreditCard,
+        UMS,
+        UMSUNION,
+        LAKALA,
+        LAKALAUNION
     }
 }
