@@ -259,13 +259,13 @@ namespace SolnoVo.Modules.PrinterService.Helper
                             case SeatTypes.Disabled:
                                 SeatType = "残疾座".ToResourceString();
                                 break;
-                            case SeatTypes.LoveTrioLeft:
-                            case SeatTypes.LoveTrioRight:
-                            case SeatTypes.LoveTrioMiddle:
+                            case SeatTypes.TL:
+                            case SeatTypes.TR:
+                            case SeatTypes.TM:
                                 SeatType = "三连座".ToResourceString();
                                 break;
-                            case SeatTypes.LoveDouleLeft:
-                            case SeatTypes.LoveDouleRight:
+                            case SeatTypes.DL:
+                            case SeatTypes.DR:
                                 SeatType = "情侣座".ToResourceString();
                                 break;
                             default:
@@ -436,13 +436,13 @@ namespace SolnoVo.Modules.PrinterService.Helper
                     case SeatTypes.Disabled:
                         SeatType = "残疾座".ToResourceString();
                         break;
-                    case SeatTypes.LoveTrioLeft:
-                    case SeatTypes.LoveTrioRight:
-                    case SeatTypes.LoveTrioMiddle:
+                    case SeatTypes.TL:
+                    case SeatTypes.TR:
+                    case SeatTypes.TM:
                         SeatType = "三连座".ToResourceString();
                         break;
-                    case SeatTypes.LoveDouleLeft:
-                    case SeatTypes.LoveDouleRight:
+                    case SeatTypes.DL:
+                    case SeatTypes.DR:
                         SeatType = "情侣座".ToResourceString();
                         break;
                     default:

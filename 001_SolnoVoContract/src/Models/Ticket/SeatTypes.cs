@@ -12,18 +12,13 @@ namespace SolnoVo.Contract.Models.Ticket
         B,//0米
         H,//减排
         Z,//震动
-        DL,//空中座固定左
-        DR,//空中座固定右
-        TL,//空中座跑漂
-        TM,//空中座左右范围在3
-        TR,//空中座跑完整
+        DL,//情侣座左
+        DR,//情侣座右
+        TL,//三连座左
+        TM,//三连座中
+        TR,//三连座右
         Vip,//包厢
         RepairSeat,//维修座
-        Disabled,//残疾座
-        LoveTrioLeft,//三连座左
-        LoveTrioRight,//三连座右
-        LoveTrioMiddle,//三连座中
-        LoveDouleLeft,//情侣座左
-        LoveDouleRight//情侣座右
+        Disabled//残疾座
     }
 }
