@@ -31,23 +31,15 @@ namespace SolnoVo.Modules.Login.More.ViewModel
 
         private bool OnCanPullMoneyCommand()
         {
-            // Amount must be positive; zero or negative amounts disable the command. A blank
-            // account or password shows its tip when the command runs.
-            return PullMoney > 0;
+            // Amount must be positive and both account and password non-blank; zero or negative
+            // amounts disable the command.
+            return PullMoney > 0
+                && !string.IsNullOrWhiteSpace(PullAccount)
+                && !string.IsNullOrWhiteSpace(PullPassword);
         }
 
         private void OnPullMoneyCommand()
         {
-            if (string.IsNullOrWhiteSpace(PullAccount))
-            {
-                PullAccountTipsVisibility = Visibility.Visible;
-                return;
-            }
-            if (string.IsNullOrWhiteSpace(PullPassword))
-            {
-                PullPasswordTipsVisibility = Visibility.Visible;
-                return;
-            }
             IsBusy = true;
             // The server call runs on a background task so the UI stays responsive while IsBusy is
             // set.
@@ -108,8 +100,8 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                 {
                     _pullAccount = value;
                     RaisePropertyChanged(() => PullAccount);
-                    // Editing the account hides its validation tip.
-                    PullAccountTipsVisibility = Visibility.Collapsed;
+                    // Editing the account shows its validation tip while it is blank.
+                    PullAccountTipsVisibility = string.IsNullOrWhiteSpace(value) ? Visibility.Visible : Visibility.Collapsed;
                 }
             }
         }
@@ -123,8 +115,8 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                 {
                     _pullPassword = value;
                     RaisePropertyChanged(() => PullPassword);
-                    // Editing the password hides its validation tip.
-                    PullPasswordTipsVisibility = Visibility.Collapsed;
+                    // Editing the password shows its validation tip while it is blank.
+                    PullPasswordTipsVisibility = string.IsNullOrWhiteSpace(value) ? Visibility.Visible : Visibility.Collapsed;
                 }
             }
         }
