@@ -30,15 +30,12 @@ namespace SolnoVo.Modules.Main
         {
             // Until logout changes this, closing the main window ends the application.
             Application.Current.ShutdownMode = ShutdownMode.OnMainWindowClose;
-            // After a logout the previous view model's clock and business-day timers are stopped,
-            // so only the new session checks the business day.
-            if (_mainViewModel != null)
-            {
-                _mainViewModel.Cleanup();
-            }
             // The window shows as busy until InitData has loaded its data.
             _mainViewModel = new MainViewModel { IsBusy = true };
             var window = new MainView { DataContext = _mainViewModel };
+            // Once the window is closed (logout, business-day end) its clock and business-day
+            // timers stop, so they don't run on behind the login window.
+            window.Closed += (sender, e) => ((MainViewModel)window.DataContext).Cleanup();
             Application.Current.MainWindow = window;
             window.Show();
             var workStation = Container.GetExportedValue<IDataService>().GetCurrentWorkstationModel();
