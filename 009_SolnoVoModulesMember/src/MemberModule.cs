@@ -249,26 +249,13 @@ namespace SolnoVo.Modules.Member
         }
 
         /// <summary>
-        /// 刷卡,或输入卡号/手机号(可查询时);输入卡号查到的卡需校验卡密码
+        /// 刷卡,或输入卡号/手机号(可查询时);卡密码由支付界面自己校验
         /// </summary>
         public bool GetCardInfoForConsume(bool isCanQuery, out CardInfoModel cardInfo, out MemberAccountModel memberAccountInfo)
         {
             var viewModel = ShowReadCardView(new ReadCardViewModel(isCanQuery, false, true));
             cardInfo = viewModel.CardInfo;
             memberAccountInfo = viewModel.AccountInfo;
-            if (cardInfo != null && viewModel.IsTyped)
-            {
-                var passwordViewModel = new ValidatePasswordViewModel(cardInfo.CardNo);
-                new ValidatePasswordView { DataContext = passwordViewModel }.ShowStandardDialog();
-                if (!passwordViewModel.Result)
-                {
-                    cardInfo = null;
-                    return false;
-                }
-                cardInfo.Validated = true;
-                cardInfo.Password = passwordViewModel.Password;
-                cardInfo.Token = passwordViewModel.Token;
-            }
             return cardInfo != null || memberAccountInfo != null;
         }
 

@@ -3,7 +3,7 @@ using System.Windows;
 namespace SolnoVo.Modules.Member.View
 {
     /// <summary>
-    /// 验证的是会员卡的密码
+    /// 验证的是操作员的登录密码
     /// </summary>
     public partial class ValidatePasswordView
     {

@@ -78,11 +78,6 @@ namespace SolnoVo.Modules.Member.ViewModel
         public MemberAccountModel AccountInfo { get; private set; }
 
         /// <summary>
-        /// 卡是输入卡号查到的(未刷卡)
-        /// </summary>
-        public bool IsTyped { get; private set; }
-
-        /// <summary>
         /// 授权时选择了改用密码
         /// </summary>
         public bool IsBackPassword { get; private set; }
@@ -124,7 +119,7 @@ namespace SolnoVo.Modules.Member.ViewModel
                         }
                         try
                         {
-                            if (Find(() => _dataService.GetCards(null, chipNo, MediaType), false))
+                            if (Find(() => _dataService.GetCards(null, chipNo, MediaType)))
                             {
                                 ChipNo = chipNo;
                                 return;
@@ -176,11 +171,11 @@ namespace SolnoVo.Modules.Member.ViewModel
                                 return;
                             }
                         }
-                        Find(() => _dataService.GetCardsByMobile(text), true);
+                        Find(() => _dataService.GetCardsByMobile(text));
                     }
                     else
                     {
-                        Find(() => new List<CardInfoModel> { _dataService.GetCard(text) }, true);
+                        Find(() => new List<CardInfoModel> { _dataService.GetCard(text) });
                     }
                 }
                 catch (Exception ex)
@@ -197,12 +192,11 @@ namespace SolnoVo.Modules.Member.ViewModel
         /// <summary>
         /// 查到一张卡即关闭;多张卡时列出供选择;没有时提示
         /// </summary>
-        private bool Find(Func<List<CardInfoModel>> lookup, bool isTyped)
+        private bool Find(Func<List<CardInfoModel>> lookup)
         {
             var cards = (lookup() ?? new List<CardInfoModel>()).Where(c => c != null).ToList();
             if (cards.Count == 1)
             {
-                IsTyped = isTyped;
                 SelectCard(cards[0]);
                 return true;
             }
@@ -211,7 +205,6 @@ namespace SolnoVo.Modules.Member.ViewModel
                 Cards.Clear();
                 Cards.AddRange(cards);
             }));
-            IsTyped = isTyped;
             Tips = cards.Count == 0 ? "未找到会员卡".ToResourceString() : "请选择会员卡".ToResourceString();
             return false;
         }
