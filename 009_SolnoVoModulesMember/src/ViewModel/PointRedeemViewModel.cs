@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Threading;
@@ -55,6 +56,25 @@ namespace SolnoVo.Modules.Member.ViewModel
         public ICommand ReadCardCommand { get { return new RelayCommand(() => Card = Container.GetExportedValue<IMemberModule>().GetCardInfo(true)); } }
         public ICommand SearchCommand { get { return new RelayCommand(Search); } }
         public ICommand BackCommand { get { return new RelayCommand(() => Container.GetExportedValue<IMainModule>().GoBackView()); } }
+        public ICommand RedeemCommand { get { return new RelayCommand<PointGoodModel>(Redeem); } }
+
+        /// <summary>
+        /// 卖品兑换品:选好套餐内容后放入购物车,结账时用积分兑换支付
+        /// </summary>
+        private void Redeem(PointGoodModel good)
+        {
+            var target = good == null || good.GoodsNode == null ? null : good.GoodsNode.FirstOrDefault(x => x.Type == PointGoodModel.GOOD_TYPE_GOODS);
+            if (target == null) return;
+            try
+            {
+                var line = Container.GetExportedValue<IGoodModule>().ShowGoodPackageInfoView(target.Id, true);
+                if (line != null) Container.GetExportedValue<IPayModule>().AddGood(line);
+            }
+            catch (Exception ex)
+            {
+                MemberModule.ShowException(ex);
+            }
+        }
 
         private void Search()
         {
