@@ -80,7 +80,9 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         public void SetSaleTicketMode(SaleTicketMode saleTicketMode)
         {
             _saleTicketMode = saleTicketMode;
-            Container.GetExportedValue<IPayModule>().SetSaleTicketMode(saleTicketMode);
+            // The seat dialogs and the booking query set the mode from worker threads; the cart
+            // clears its bound goods list when the mode changes, so it is told on the UI thread.
+            DispatcherHelper.UIDispatcher.Invoke((Action)(() => Container.GetExportedValue<IPayModule>().SetSaleTicketMode(saleTicketMode)));
         }
 
         /// <summary>
