@@ -79,7 +79,7 @@ namespace SolnoVo.Contract.Interface.Modules
         /// 扫码付款
         /// </summary>
         /// <param name="money">支付金额</param>
-        /// <param name="type">付款码类别 1：名称未知，该类型为直接支付，支付成功返回支付结果 2：微信 3：支付宝 4：苏宁 5：京东</param>
+        /// <param name="type">付款码类别(QrCodeScanType) 0：支付宝 1：微信 2：全部 3：苏宁</param>
         /// <param name="hide"></param>
         /// <returns>支付结果</returns>
         PaymentWayModel ShowQrCodePayView(int type, int payGroupType, decimal money, bool hide = false);
@@ -154,7 +154,7 @@ namespace SolnoVo.Contract.Interface.Modules
         PosRefundResultModel ShowUmsPosRevokeView(int mode, string trace);
 
         /// <summary>
-        /// Card number used for booking payments. IPayModule.BookingToLockSeat takes a card number
+        /// Card number used for booking payments. ITicketModule.BookingToLockSeat takes a card number
         /// in the same way, so both should be given the same card.
         /// </summary>
         void SetBookingCard(string cardNo);
