@@ -310,7 +310,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
 
             //打印影票
-            var printResult = false;
+            printResult = false;
 
             if (orderResult.PrintCodes != null && orderResult.PrintCodes.Count > 0)
             {
