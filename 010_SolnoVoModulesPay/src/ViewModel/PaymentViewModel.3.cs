@@ -624,7 +624,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     }
 
                     // Each wallet code is mapped onto the type value that the QR payment view
-                    // expects: 0 Alipay, 1 WeChat.
+                    // expects (QrCodeScanType): 0 Alipay, 1 WeChat, 3 Suning.
                     int payType = 0;
                     if (paymentWayModel.PaymentMethodCode == PaymentWayCode.微信.ToString())
                     {
