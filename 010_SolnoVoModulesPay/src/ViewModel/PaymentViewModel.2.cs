@@ -197,13 +197,13 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
             // Coupon entries are grouped with their CouponApply value so the promotion engine
             // knows how each remaining coupon is used.
-            if (paymentWayObservableModel.PaymentWayCode == PaymentWayCode.ElectronicCoupon.ToString())
+            if (paymentWayObservableModel.PaymentWayCode == PaymentWayCode.优惠券.ToString())
             {
 
                 //判断移除的是不是适用于优惠券的
                 var useToPromotion =
                     PaymentWayObservableModels.Where(
-                        x => x.Key == PaymentWayCode.ElectronicCoupon.ToString() && x.PayCode != paymentWayObservableModel.PayCode)
+                        x => x.Key == PaymentWayCode.优惠券.ToString() && x.PayCode != paymentWayObservableModel.PayCode)
                         .Select(
                             x => new KeyValueModel<string, int>() { Key = x.PayCode, Value = x.CouponApply })
                         .ToList();
