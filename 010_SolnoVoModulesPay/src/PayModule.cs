@@ -203,21 +203,30 @@ namespace SolnoVo.Modules.Pay
 
         /// <summary>
         /// Returns 1 when the order was paid, 3 when the cashier switched to the customer's
-        /// payment code, otherwise 0.
+        /// payment code, otherwise 0. Callers (SubmitOrder, block booking) run on worker threads,
+        /// so the QR image and the window are made on the UI thread.
         /// </summary>
         public int ShowQrCodeView(string orderId, string outId, int orderCategory, string payCode, decimal money, string payMethodName, object owner = null)
         {
-            var vm = CreateQrCodeViewModel(orderId, outId, orderCategory, payCode, money, payMethodName);
-            vm.StartQueryOrderStatus();
-            ShowQrCodeView(vm, owner);
+            QrCodeViewModel vm = null;
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                vm = CreateQrCodeViewModel(orderId, outId, orderCategory, payCode, money, payMethodName);
+                vm.StartQueryOrderStatus();
+                ShowQrCodeView(vm, owner);
+            }));
             return QrCodeResult(vm);
         }
 
         public int ShowCardOrderQrCodeView(string orderId, string outId, int orderCategory, string payCode, decimal money, string payMethodName, out CardOrderResultModel cardOrderResult, object owner = null, int type = 1)
         {
-            var vm = CreateQrCodeViewModel(orderId, outId, orderCategory, payCode, money, payMethodName);
-            vm.StartQueryOrderStatusForCardOrder(type);
-            ShowQrCodeView(vm, owner);
+            QrCodeViewModel vm = null;
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                vm = CreateQrCodeViewModel(orderId, outId, orderCategory, payCode, money, payMethodName);
+                vm.StartQueryOrderStatusForCardOrder(type);
+                ShowQrCodeView(vm, owner);
+            }));
             cardOrderResult = vm.CardOrderReuslt;
             return QrCodeResult(vm);
         }
