@@ -21,9 +21,9 @@ namespace SolnoVo.Modules.Good.Converter
             try
             {
                 //判断图片是否存在
-                StreamResourceInfo imageStream = Application.GetResourceStream(new Uri("/SolnoVo.Modules.Good;component/src/Resources/Images/" + resourceId + ".png", UriKind.Relative));
+                StreamResourceInfo imageStream = Application.GetResourceStream(new Uri("/SolnoVo.Modules.Good;component/Resources/Images/" + resourceId + ".png", UriKind.Relative));
                 // The probed path is pack-relative to this assembly while the returned path is
-                // relative to the view in src/View; both must point at src/Resources/Images.
+                // relative to the view; both must point at the same Resources/Images folder.
                 imageUrl = @"../Resources/Images/" + resourceId + ".png";
             }
             catch (Exception)
