@@ -10,6 +10,9 @@ namespace SolnoVo.Modules.DoubleScreen.View
         public DoubleScreenView()
         {
             InitializeComponent();
+            // Maximized only once shown at the Left/Top the module set, so it fills the second
+            // screen rather than the primary one.
+            Loaded += (sender, e) => WindowState = WindowState.Maximized;
         }
     }
 }
