@@ -71,11 +71,11 @@ namespace SolnoVo.Modules.Good.ViewModel
 
         private bool OnCanPrintDetailCommand()
         {
-            return GoodsReportModel != null;
+            return true;
         }
 
         /// <summary>
-        /// Prints the report last queried.
+        /// Prints the report last queried; before a query there is nothing to print.
         /// </summary>
         private void OnPrintDetailCommand()
         {
