@@ -382,8 +382,8 @@ namespace SolnoVo.Modules.Ticket.ViewModel
 
                             if (umsPayment != null && umsPayment.PayAmount > 0)
                             {
-                                // 0 is passed for UMSPOSCARD and 1 for UMSPOSALIPAY.
-                                var type = umsPayment.PaymentMethodCode == PaymentWayCode.UMSPOSCARD.ToString() ? 0 : 1;
+                                // The refund view reads 0 as a QR payment and 1 as a card payment.
+                                var type = umsPayment.PaymentMethodCode == PaymentWayCode.UMSPOSCARD.ToString() ? 1 : 0;
 
                                 // Invoke blocks the worker until the terminal refund view returns,
                                 // so the steps below wait for the terminal.
@@ -409,8 +409,8 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                             {
                                 DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                                 {
-                                    //退款业务类型，0：刷卡退货，1：扫码退货
-                                    var type = umsPayment.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? 1 : 0;
+                                    //退款业务类型，0：扫码退货，1：刷卡退货
+                                    var type = umsPayment.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? 0 : 1;
 
                                     Container.GetExportedValue<IPayModule>().ShowLakalaPosRefundView(type, umsPayment.PayCode, lakalaMoney);
                                 }));
