@@ -18,7 +18,6 @@ using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using GalaSoft.MvvmLight.CommandWpf;
-using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Modules.Ticket.Model;
 
 namespace SolnoVo.Modules.Ticket.ViewModel
@@ -447,11 +446,10 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     // the window stays open.
                     if (orderResultModel.Status != OrderStatus.ORDER_SUCCESS)
                     {
-                        // The QR window is built on the UI thread; this runs on a worker.
-                        var nResult = DispatcherHelper.UIDispatcher.Invoke(() => Container.GetExportedValue<IPayModule>()
+                        var nResult = Container.GetExportedValue<IPayModule>()
                             .ShowQrCodeView(orderResultModel.OrderId, orderKey,
                                             (Int32)ShowQrCodeScene.TicketNoCinema, orderResultModel.PayCode,
-                                            Money, SelectedPaymentMethod.PaymentMethodName, null));
+                                            Money, SelectedPaymentMethod.PaymentMethodName, null);
                         if (nResult != (Int32)PayStatus.Success)//交易未成功
                         {
                            return;
