@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Contract.Models.Pay;
@@ -85,14 +84,7 @@ namespace SolnoVo.Modules.Member.ViewModel
                 return false;
             }
             var name = _selectedPaymentWay == null ? string.Empty : _selectedPaymentWay.PaymentMethodName;
-            CardOrderResultModel result = null;
-            int payResult = 0;
-            DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
-            {
-                payResult = Container.GetExportedValue<IPayModule>().ShowCardOrderQrCodeView(orderId, outId, CARD_ORDER_CATEGORY, payCode, amount, name, out result, null, type);
-            }));
-            cardOrderResult = result;
-            return payResult == 1;
+            return Container.GetExportedValue<IPayModule>().ShowCardOrderQrCodeView(orderId, outId, CARD_ORDER_CATEGORY, payCode, amount, name, out cardOrderResult, null, type) == 1;
         }
     }
 }
