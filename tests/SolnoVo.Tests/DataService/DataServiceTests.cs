@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -20,6 +21,7 @@ using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Modules.DataService;
 using SolnoVo.Modules.DataService.Helper;
 using SolnoVo.Modules.DataService.Parameter;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace SolnoVo.Tests.DataService
@@ -295,6 +297,120 @@ namespace SolnoVo.Tests.DataService
 
             Assert.True(error.IsServiceError);
             Assert.Equal(ApiName.YKSE_SOLNOVO_CARD_GETCARD, error.ApiName);
+        }
+
+        [Fact]
+        public void SeatLockAndRelease_SendTheSeatsAndHandBackTheServersLock()
+        {
+            Login();
+            _gateway.Data(ApiName.YKSE_SOLNOVO_SEAT_LOCKSEATS, "{\"lockOrderId\":\"LK1\",\"outLockId\":\"OL1\",\"seats\":[{\"seatCode\":\"2\"}]}");
+
+            var locked = _service.LockSeats(null, "OL1", "P1", true, "K1", new List<string> { "1", "2" });
+
+            Assert.Equal(new[] { "2" }, locked.Seats);
+            Assert.Equal(new[] { "LK1", "OL1" }, new[] { locked.LockOrderId, locked.OutLockId });
+            var call = _gateway.Calls.Last();
+            Assert.Equal(new[] { "Y", "[\"1\",\"2\"]", "K1", "u1" }, new[] { call["throughFlag"], call["seatCodes"], call["scheduleKey"], call["operatorUserId"] });
+            Assert.False(call.ContainsKey("lockOrderId"));
+
+            _service.ReleaseSeats(locked.LockOrderId, locked.OutLockId, "P1", false, "K1", locked.Seats);
+            call = _gateway.Calls.Last();
+            Assert.Equal(ApiName.YKSE_SOLNOVO_SEAT_RELEASESEATS, call["method"]);
+            Assert.Equal(new[] { "LK1", "OL1", "N", "[\"2\"]" }, new[] { call["lockOrderId"], call["outLockId"], call["throughFlag"], call["seatCodes"] });
+        }
+
+        [Fact]
+        public void VerifyTicket_ReadsTheStatusAndTheFirstTicketInYuan()
+        {
+            Login();
+            var api = ApiName.YKSE_SOLNOVO_TICKET_VERIFYTICKET;
+            _gateway.Data(api, "{\"verifyStatusCode\":\"SHOWED\",\"orderInfo\":{\"startDateTime\":1700000000000,\"duration\":90,\"ticketInfos\":[{\"seatCode\":\"1\",\"price\":4500,"
+                + "\"serviceFee\":200,\"channelFee\":100,\"paymentList\":[{\"paymentMethodCode\":\"Cash\",\"payAmount\":4700}]},{\"seatCode\":\"2\"}]}}");
+
+            var ticket = _service.VerifyTicket("T1", "I1");
+
+            Assert.Equal(VerifyStatus.SHOWED, ticket.VerifyStatus);
+            Assert.Equal("1", ticket.SeatCode);
+            Assert.Equal(new[] { 45m, 2m, 1m }, new[] { ticket.Price, ticket.ServiceFee, ticket.ChannelFee });
+            Assert.Equal(FromMilliseconds(1700000000000).AddMinutes(90), ticket.EndShowTime);
+            Assert.Equal(47m, ticket.PaymentList.Single().PayAmount);
+            Assert.Empty(ticket.RefundPaymentList);
+            Assert.Equal(new[] { "T1", "I1" }, new[] { _gateway.Calls.Last()["ticketNo"], _gateway.Calls.Last()["infoCode"] });
+
+            // A reply with no status reads as an invalid device, with no order.
+            _gateway.Data(api, "{}");
+            ticket = _service.VerifyTicket("T1", "I1");
+            Assert.Equal(VerifyStatus.INVALID_DEVICE, ticket.VerifyStatus);
+            Assert.Null(ticket.PaymentList);
+        }
+
+        [Fact]
+        public void CardRecharge_SendsCentsAndReadsTheOrderToPay()
+        {
+            Login();
+            _gateway.Data(ApiName.YKSE_SOLNOVO_ORDER_SUBMITCARDRECHARGEORDER, "{\"orderId\":\"R1\",\"cardAmount\":15050,\"orderStatus\":\"ORDER_SUCCESS\",\"payCode\":\"PC1\"}");
+            var order = new CardRechargeOrderModel { CardNo = "N1", OrderAmount = 100.5m, PayAmount = 90.25m, CardAmount = 110m, ActivityCodes = new List<string> { "A1" } };
+
+            var result = _service.SubmitCardRechargeOrder("OUT1", order, new[] { new PaymentWayModel { PaymentMethodCode = "Cash", PayAmount = 90.25m } });
+
+            Assert.Equal(new[] { "R1", "PC1" }, new[] { result.OrderId, result.PayCode });
+            Assert.Equal(150.5m, result.CardAmount);
+            Assert.Equal(OrderStatus.ORDER_SUCCESS, result.OrderStatus);
+            var call = _gateway.Calls.Last();
+            Assert.Equal(new[] { "OUT1", "10050", "9025", "11000", "[\"A1\"]" }, new[] { call["outOrderId"], call["orderAmount"], call["payAmount"], call["cardAmount"], call["activityCodeList"] });
+            Assert.Equal(9025m, (decimal)JArray.Parse(call["paymentList"]).Single()["payAmount"]);
+        }
+
+        [Fact]
+        public void TicketRefund_SendsCentsAndRefreshesThatDaysSchedules()
+        {
+            Login();
+            var show = new DateTime(2023, 11, 14, 19, 30, 0);
+            _gateway.Data(ApiName.YKSE_SOLNOVO_SCHEDULE_GETSCHEDULES, "[]");
+            _gateway.Data(ApiName.YKSE_SOLNOVO_ORDER_REFUNDORDER, "{\"needApply\":true}");
+            _service.GetSchedules(show.Date);
+
+            var needApply = _service.RefundOrder(show, "P1", false, "OUT1", "O1", 45.5m, true,
+                new List<PaymentWayModel> { new PaymentWayModel { PaymentMethodCode = "Cash", PayAmount = 45.5m } }, "R1", new List<string> { "T1" });
+
+            Assert.True(needApply);
+            var call = _gateway.Calls.Last();
+            Assert.Equal(4550m, decimal.Parse(call["amount"], CultureInfo.InvariantCulture));
+            Assert.Equal(4550m, (decimal)JArray.Parse(call["paymentList"]).Single()["payAmount"]);
+            Assert.Equal("[\"T1\"]", call["ticketNoList"]);
+            _service.GetSchedules(show.Date);
+            Assert.Equal(2, _gateway.Count(ApiName.YKSE_SOLNOVO_SCHEDULE_GETSCHEDULES));
+        }
+
+        [Fact]
+        public void GoodsRefund_SendsTheAmountAndEachLineInCents()
+        {
+            Login();
+
+            _service.RefundGoods("OUT1", "G1", 30.5m, true, new List<PaymentWayModel>
+            {
+                new PaymentWayModel { PaymentMethodCode = "Cash", PayAmount = 20m }, new PaymentWayModel { PaymentMethodCode = "WeChat", PayAmount = 10.5m }
+            });
+
+            var call = _gateway.Calls.Last();
+            Assert.Equal(ApiName.YKSE_SOLNOVO_ORDER_REFUNDGOODS, call["method"]);
+            Assert.Equal("3050", call["amount"]);
+            Assert.Equal(new[] { 2000m, 1050m }, JArray.Parse(call["paymentList"]).Select(x => (decimal)x["payAmount"]));
+        }
+
+        [Fact]
+        public void PullMoney_SendsCentsAndTheHashedPassword()
+        {
+            Login();
+            _gateway.DataText(ApiName.YKSE_SOLNOVO_FINANCE_POSADDPULLMONEY, "");
+
+            _service.PosAddPullMoney("PN1", "boss", "pw", "MAC", 100.5m, 50.25m);
+
+            var call = _gateway.Calls.Last();
+            Assert.Equal(10050m, decimal.Parse(call["totalMoney"], CultureInfo.InvariantCulture));
+            Assert.Equal(5025m, decimal.Parse(call["pullMoney"], CultureInfo.InvariantCulture));
+            Assert.Equal(CryptographyHelper.MD5("pw"), call["pullPassword"]);
+            Assert.Equal(new[] { "boss", "u1" }, new[] { call["pullAccount"], call["loginId"] });
         }
     }
 }
