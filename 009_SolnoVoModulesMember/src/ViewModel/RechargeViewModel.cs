@@ -33,8 +33,6 @@ namespace SolnoVo.Modules.Member.ViewModel
 
         public CardOrderPayment Payment { get; private set; }
 
-        public bool IsQuick { get { return _isQuick; } }
-
         public CardInfoModel Card
         {
             get { return _card; }
