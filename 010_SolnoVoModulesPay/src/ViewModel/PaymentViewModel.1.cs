@@ -342,24 +342,6 @@ namespace SolnoVo.Modules.Pay.ViewModel
             set { Set(() => MarketingButtonContent, ref _marketingButtonContent, value); }
         }
 
-        public string CouponButtonContent
-        {
-            get { return _couponButtonContent; }
-            set { Set(() => CouponButtonContent, ref _couponButtonContent, value); }
-        }
-
-        public string MemberPointButtonContent
-        {
-            get { return _memberPointButtonContent; }
-            set { Set(() => MemberPointButtonContent, ref _memberPointButtonContent, value); }
-        }
-
-        public bool ShowPaynetWays
-        {
-            get { return _showPaynetWays; }
-            set { Set(() => ShowPaynetWays, ref _showPaynetWays, value); }
-        }
-
         #endregion
 
         #region 营销
