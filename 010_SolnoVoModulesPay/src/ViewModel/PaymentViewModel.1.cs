@@ -56,17 +56,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
         public SaleGoodMode SaleGoodMode
         {
             get { return _saleGoodMode; }
-            set
-            {
-                Set(() => SaleGoodMode, ref _saleGoodMode, value);
-                SaleGoodModeName = value == SaleGoodMode.Order ? ResourceHelper.ToResourceString("预定") : ResourceHelper.ToResourceString("销售");
-            }
-        }
-
-        public string SaleGoodModeName
-        {
-            get { return _saleGoodModeName; }
-            set { Set(() => SaleGoodModeName, ref _saleGoodModeName, value); }
+            set { Set(() => SaleGoodMode, ref _saleGoodMode, value); }
         }
 
         /// <summary>
