@@ -326,12 +326,6 @@ namespace SolnoVo.Modules.Pay.ViewModel
             set { Set(() => SendCaptchaButtonText, ref _sendCaptchaButtonText, value); }
         }
 
-        public string MarketingButtonContent
-        {
-            get { return _marketingButtonContent; }
-            set { Set(() => MarketingButtonContent, ref _marketingButtonContent, value); }
-        }
-
         #endregion
 
         #region 营销
@@ -360,7 +354,6 @@ namespace SolnoVo.Modules.Pay.ViewModel
             {
                 _selectedMarketingPromotionInfo = value;
                 RaisePropertyChanged(() => SelectedMarketingPromotionInfo);
-                MarketingButtonContent = value == null ? null : value.ActivityName;
                 ApplyPromotion();
             }
         }
