@@ -140,18 +140,6 @@ namespace SolnoVo.Modules.Pay.ViewModel
             set { Set(() => ToTalMoney, ref _toTalMoney, value); }
         }
 
-        public decimal TotalTicketMoney
-        {
-            get { return _totalTicketMoney; }
-            set { Set(() => TotalTicketMoney, ref _totalTicketMoney, value); }
-        }
-
-        public decimal ToTalGoodMoney
-        {
-            get { return _toTalGoodMoney; }
-            set { Set(() => ToTalGoodMoney, ref _toTalGoodMoney, value); }
-        }
-
         public decimal AlreadyPayMoney
         {
             get { return _alreadyPayMoney; }
@@ -536,8 +524,6 @@ namespace SolnoVo.Modules.Pay.ViewModel
             {
                 goodPay = DisplayGoodShoppingCartModelList.Sum(x => x.TotalMoney);
             }
-            TotalTicketMoney = ticketMoney;
-            ToTalGoodMoney = goodMoney;
             ToTalMoney = ticketMoney + goodMoney;
             PromoTicketMoney = ticketMoney - ticketPay;
             PromoGoodMoney = goodMoney - goodPay;
