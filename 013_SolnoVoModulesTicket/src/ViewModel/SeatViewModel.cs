@@ -27,7 +27,6 @@ namespace SolnoVo.Modules.Ticket.ViewModel
     {
         private List<SeatMapInfoModel> _seatMapInfoModels;
         private ScheduleInfoModel _scheduleInfoModel;
-        private SaleTicketMode _saleTicketMode = SaleTicketMode.Sale;
 
         public SeatViewModel()
         {
@@ -79,7 +78,6 @@ namespace SolnoVo.Modules.Ticket.ViewModel
 
         public void SetSaleTicketMode(SaleTicketMode saleTicketMode)
         {
-            _saleTicketMode = saleTicketMode;
             // The seat dialogs and the booking query set the mode from worker threads; the cart
             // clears its bound goods list when the mode changes, so it is told on the UI thread.
             DispatcherHelper.UIDispatcher.Invoke((Action)(() => Container.GetExportedValue<IPayModule>().SetSaleTicketMode(saleTicketMode)));
