@@ -1,7 +1,4 @@
 using SolnoVo.Infrastructure.Controls;
-using System.Windows;
-using System.Windows.Controls;
-using SolnoVo.Modules.Pay.ViewModel;
 
 namespace SolnoVo.Modules.Pay.View
 {
@@ -10,15 +7,6 @@ namespace SolnoVo.Modules.Pay.View
         public PaymentView()
         {
             InitializeComponent();
-        }
-
-        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
-        {
-            var viewModel = DataContext as PaymentViewModel;
-            if (viewModel != null)
-            {
-                viewModel.Password = ((PasswordBox)sender).Password;
-            }
         }
     }
 }
