@@ -19,7 +19,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 namespace SolnoVo.Modules.Login.More.ViewModel
 {
     /// <summary>
-    /// 设置:系统设置(服务地址、影院、密钥、环境)和本机用户设置(读卡器、打印机、钱箱、键盘、语言),确认后保存
+    /// 设置:系统设置(服务地址、影院、密钥、环境)和本机用户设置(读卡器、打印机、钱箱、键盘、语言、授权方式、POS驱动、日志),确认后保存
     /// </summary>
     public class SettingViewModel : LantatoViewModelBase
     {
@@ -39,6 +39,12 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             PrinterSource = printerService.GetPrinterNameList();
             PortTypeSource = Enum.GetNames(typeof(PortType)).ToList();
             CashBoxSource = printerService.GetCashBoxList();
+
+            AuthorizationTypeSource = new List<KeyValueModel>()
+            {
+                new KeyValueModel() { Key = "Password", Value = ResourceHelper.ToResourceString("密码授权") },
+                new KeyValueModel() { Key = "Card", Value = ResourceHelper.ToResourceString("刷卡授权") }
+            };
         }
 
         public SystemSettingModel SystemSetting { get; private set; }
@@ -56,6 +62,17 @@ namespace SolnoVo.Modules.Login.More.ViewModel
         public List<string> PortTypeSource { get; private set; }
 
         public List<KeyValueModel> CashBoxSource { get; private set; }
+
+        public List<KeyValueModel> AuthorizationTypeSource { get; private set; }
+
+        /// <summary>
+        /// 授权方式:"Card"为刷卡授权,其余(含未设置)为密码授权
+        /// </summary>
+        public string AuthorizationType
+        {
+            get { return UserSetting.AuthiruzatuionType == "Card" ? "Card" : "Password"; }
+            set { UserSetting.AuthiruzatuionType = value; }
+        }
 
         /// <summary>
         /// 钱箱列表的Key是CashBoxType的名称
