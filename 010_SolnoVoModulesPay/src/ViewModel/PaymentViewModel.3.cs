@@ -603,7 +603,13 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     || paymentWayModel.PaymentMethodCode == PaymentWayCode.银联钱包.ToString()
                     || paymentWayModel.PaymentMethodCode == PaymentWayCode.百度钱包.ToString()
                     || paymentWayModel.PaymentMethodCode == PaymentWayCode.京东钱包.ToString()
-                    || paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉.ToString())
+                    || paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉.ToString()
+                    || paymentWayModel.PaymentMethodCode == PaymentWayCode.Alipay.ToString()
+                    || paymentWayModel.PaymentMethodCode == PaymentWayCode.AlipayScan.ToString()
+                    || paymentWayModel.PaymentMethodCode == PaymentWayCode.WechatPayMicro.ToString()
+                    || paymentWayModel.PaymentMethodCode == PaymentWayCode.WechatPayScan.ToString()
+                    || paymentWayModel.PaymentMethodCode == PaymentWayCode.EpayMicro.ToString()
+                    || paymentWayModel.PaymentMethodCode == PaymentWayCode.EpayScan.ToString())
                 {
                     // The QR dialog is told what the cart holds: 4 when there are both tickets and
                     // goods, 1 for tickets only, 2 for goods only, and 0 when both carts are
@@ -626,11 +632,15 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     // Each wallet code is mapped onto the type value that the QR payment view
                     // expects (QrCodeScanType): 0 Alipay, 1 WeChat, 3 Suning.
                     int payType = 0;
-                    if (paymentWayModel.PaymentMethodCode == PaymentWayCode.微信.ToString())
+                    if (paymentWayModel.PaymentMethodCode == PaymentWayCode.微信.ToString()
+                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.WechatPayMicro.ToString()
+                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.WechatPayScan.ToString())
                     {
                         payType = 1;
                     }
-                    else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.支付宝.ToString())
+                    else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.支付宝.ToString()
+                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.Alipay.ToString()
+                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.AlipayScan.ToString())
                     {
                         payType = 0;
                     }
@@ -640,7 +650,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         payType = 1;
                     }
                     else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.京东钱包.ToString()
-                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉.ToString())
+                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉.ToString()
+                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.EpayMicro.ToString()
+                        || paymentWayModel.PaymentMethodCode == PaymentWayCode.EpayScan.ToString())
                     {
                         payType = 3;
                     }

@@ -95,8 +95,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
         private void OnBarPayCommand()
         {
-      
-
+            IsShowBarTextBox = true;
         }
 
         /// <summary>

@@ -1048,8 +1048,8 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
                     var shoppingCartSeatModelCollection = new ObservableCollection<ShoppingCartSeatModel>(shoppingCartSeatModels);
 
-                    // The handler is attached only to collections created here, so groups added by
-                    // SetSelectSchedule never report seat changes.
+                    // Seat changes recount the cart and reach the double screen through this
+                    // handler, as for the groups SetSelectSchedule makes.
                     shoppingCartSeatModelCollection.CollectionChanged += this.ShoppingCartSeatModel_CollectionChanged;
 
                     this.TicketShoppingCartModels.Insert(0, new TicketShoppingCartModel
@@ -1089,8 +1089,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
         /// <summary>
         /// Marks a schedule as current and moves or inserts it at the front, without dispatching,
-        /// so it must be called on the UI thread. A group inserted here has null
-        /// ShoppingCartSeatModels.
+        /// so it must be called on the UI thread. A group inserted here starts with no seats.
         /// </summary>
         public void SetSelectSchedule(ScheduleInfoModel scheduleInfoModel)
         {
@@ -1103,11 +1102,13 @@ namespace SolnoVo.Modules.Pay.ViewModel
             }
             else
             {
-                this.TicketShoppingCartModels.Insert(0, new TicketShoppingCartModel
+                shoppingCartModel = new TicketShoppingCartModel
                 {
                     IsChecked = true,
                     ScheduleInfoModel = scheduleInfoModel
-                });
+                };
+                shoppingCartModel.ShoppingCartSeatModels.CollectionChanged += this.ShoppingCartSeatModel_CollectionChanged;
+                this.TicketShoppingCartModels.Insert(0, shoppingCartModel);
             }
         }
 
