@@ -230,7 +230,8 @@ namespace SolnoVo.Modules.DataService
                 {
                     PaymentMethodCode = p.PaymentMethodCode,
                     PaymentMethodName = p.PaymentMethodName,
-                    PayAmount = p.PayAmount / 100
+                    PayAmount = p.PayAmount / 100,
+                    PayCode = p.PayCode
                 }).ToList() : new List<PaymentWayModel>
                 {
                     new PaymentWayModel

@@ -409,6 +409,8 @@ namespace SolnoVo.Modules.DataService
             request.NewPassword = CryptographyHelper.MD5(newPassword);
             request.OriginPassword = CryptographyHelper.MD5(originPassword);
             var response = HttpHelper.SendRequest<ModifySelfPasswordResponse>(request);
+            _userModel.Password = newPassword;
+            _userModel.PasswordMd5 = request.NewPassword;
             return true;
         }
 

@@ -225,7 +225,8 @@ namespace SolnoVo.Modules.Ticket
             {
                 ScheduleModels = schedules,
                 CurrentIndex = index + 1,
-                SelectScheduleModel = scheduleModel
+                SelectScheduleModel = scheduleModel,
+                IsThroughStatus = scheduleModel.ThroughStatus
             };
             if (!string.IsNullOrWhiteSpace(dimensionalLanguages))
             {

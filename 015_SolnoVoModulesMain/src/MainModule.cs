@@ -40,8 +40,8 @@ namespace SolnoVo.Modules.Main
             window.Show();
             var workStation = Container.GetExportedValue<IDataService>().GetCurrentWorkstationModel();
             // The customer-facing screen opens only when the current workstation is configured to
-            // use one.
-            if (workStation != null && workStation.UseClientScreen)
+            // use one and it is not still open from before a logout (the call toggles it).
+            if (workStation != null && workStation.UseClientScreen && !Container.GetExportedValue<IDoubleScreenModule>().IsShowDoubleScreen())
             {
                 Container.GetExportedValue<IDoubleScreenModule>().ShowDoubleScreenView();
             }

@@ -37,6 +37,7 @@ namespace SolnoVo.Modules.Main.View
             InitializeComponent();
             StateChanged += MainView_StateChanged;
             Loaded += new RoutedEventHandler(MainView_Loaded);
+            Closed += MainView_Closed;
             MouseMove += new System.Windows.Input.MouseEventHandler(MainView_MouseMove);
             _workstationModel =
                Container.GetExportedValue<IDataService>().GetCurrentWorkstationModel();
@@ -93,6 +94,18 @@ namespace SolnoVo.Modules.Main.View
                 // next on-switch needs a full ScreensaverTime of new idle ticks.
                 CountSecond = 0;
                 doubleScreenModule.SetIsShowScreenSaver(false);
+            }
+        }
+
+        private void MainView_Closed(object sender, EventArgs e)
+        {
+            // Stopped with the window, as the clock and business-day timers are, so after a
+            // re-login only the new window's timer drives the screensaver.
+            if (_screenSaverCounTimer != null)
+            {
+                _screenSaverCounTimer.Enabled = false;
+                _screenSaverCounTimer.Close();
+                _screenSaverCounTimer.Dispose();
             }
         }
 

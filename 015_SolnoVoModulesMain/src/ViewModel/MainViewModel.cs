@@ -486,8 +486,9 @@ namespace SolnoVo.Modules.Main.ViewModel
 
         private void OnUnLockCommand()
         {
-            // Compared against the password held in UserModel from login, with no server call. A
-            // wrong entry keeps the screen locked and shows a message.
+            // Compared against the password held in UserModel from login or the last password
+            // change, with no server call. A wrong entry keeps the screen locked and shows a
+            // message.
             if (Password == UserModel.Password)
             {
                 // The field is cleared so the next lock starts with an empty box, which also

@@ -205,7 +205,7 @@ namespace SolnoVo.Tests.DataService
         public void GoodsOrder_MapsItsGoodsPackagesAndPaymentsInYuan()
         {
             Login();
-            _gateway.Data(ApiName.YKSE_SOLNOVO_ORDER_GETGOODSORDERINFO, "{\"orderId\":\"G1\",\"payAmount\":1800,\"paymentList\":[{\"paymentMethodCode\":\"Cash\",\"payAmount\":1800}],\"goodsList\":[{\"itemCode\":\"I1\",\"itemTypeCode\":\"P\","
+            _gateway.Data(ApiName.YKSE_SOLNOVO_ORDER_GETGOODSORDERINFO, "{\"orderId\":\"G1\",\"payAmount\":1800,\"paymentList\":[{\"paymentMethodCode\":\"Cash\",\"payAmount\":1800,\"payCode\":\"N1\"}],\"goodsList\":[{\"itemCode\":\"I1\",\"itemTypeCode\":\"P\","
                 + "\"itemStatus\":\"ITEM_SUCCESS\",\"itemPrice\":1800,\"payAmount\":1800,\"itemCount\":1,\"pickupStatus\":1,"
                 + "\"packageItems\":[{\"itemCode\":\"I2\",\"itemType\":\"S\",\"extraMoney\":100,\"itemCount\":2}]}]}");
 
@@ -214,6 +214,7 @@ namespace SolnoVo.Tests.DataService
             Assert.Equal(OrderStatus.ORDER_SUCCESS, order.Status);
             Assert.Equal(SaleGoodMode.Sale, order.OrderType);
             Assert.Equal(18m, order.PaymentList.Single().PayAmount);
+            Assert.Equal("N1", order.PaymentList.Single().PayCode);
             var good = order.GoodsList.Single();
             Assert.Equal(GoodsType.P, good.ItemType);
             Assert.Equal(GoodsStatus.ITEM_SUCCESS, good.GoodsStatus);
@@ -223,6 +224,20 @@ namespace SolnoVo.Tests.DataService
             Assert.Equal(GoodsType.S, package.ItemType);
             Assert.Equal(1m, package.ExtraMoney);
             Assert.Equal(2, package.Count);
+        }
+
+        [Fact]
+        public void PasswordChange_IsWhatLogoutSendsAfterwards()
+        {
+            Login();
+
+            _service.ModifySelfPassword("pw2", "pw");
+            _service.Logout("MAC");
+
+            Assert.Equal(CryptographyHelper.MD5("pw2"), _service.GetUserModel().PasswordMd5);
+            var call = _gateway.Calls.Last();
+            Assert.Equal(ApiName.YKSE_SOLNOVO_ACL_LOGOUT, call["method"]);
+            Assert.Equal("pw2", call["password"]);
         }
 
         [Fact]
