@@ -435,6 +435,7 @@ namespace SolnoVo.Modules.DataService
                 OrderProcessType = response.OrderProcessType,
                 CardNo = response.CardNo,
                 ExpireDate = response.ExpireDate,
+                CardAmount = Convert.ToDecimal(response.CardAmount) / 100,
                 ActivityName = response.ActivityName,
                 CouponGiftInfos = response.CouponGiftInfos.IsNotNullOrEmpty()
                     ? response.CouponGiftInfos.Select(c => new CardOrderResultModel.CouponGift

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using System.Windows;
 using SolnoVo.Contract.CustomException;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Frame;
 using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Interface.Modules;
+using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Frame;
 using SolnoVo.Contract.Models.Member;
 using SolnoVo.Infrastructure.Controls;
@@ -341,6 +343,36 @@ namespace SolnoVo.Modules.Member
             {
                 Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex);
                 LantatoDialog.ShowExceptionMessage(ex);
+            }
+        }
+
+        /// <summary>
+        /// 会员凭证(开卡、充值、换卡/补卡):打印设置开启时备好凭证,按设置的份数打印,同支付界面的会员消费凭证;
+        /// 出错或打印失败只提示,不影响已完成的业务
+        /// </summary>
+        internal static void PrintSlip<T>(PrintBillType billType, string failText, Func<T> prepare, Func<T, bool> print)
+        {
+            try
+            {
+                var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(billType);
+                if (printSetModel == null || !printSetModel.IsPrintFlag || printSetModel.PrintCount <= 0)
+                {
+                    return;
+                }
+                var slip = prepare();
+                var printResult = false;
+                for (var i = 0; i < printSetModel.PrintCount; i++)
+                {
+                    printResult = print(slip);
+                }
+                if (!printResult)
+                {
+                    LantatoDialog.ShowMessage(failText.ToResourceString(), "", MessageBoxButton.OK);
+                }
+            }
+            catch (Exception ex)
+            {
+                ShowException(ex);
             }
         }
 

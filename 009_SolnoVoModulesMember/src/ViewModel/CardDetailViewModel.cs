@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
@@ -121,7 +122,7 @@ namespace SolnoVo.Modules.Member.ViewModel
 
         private void Back()
         {
-            _doubleScreen.CancelMemberInfo();
+            _doubleScreen.GoBack();
             Container.GetExportedValue<IMemberModule>().GoMemberView();
         }
 
@@ -197,7 +198,7 @@ namespace SolnoVo.Modules.Member.ViewModel
         /// </summary>
         public void Refresh()
         {
-            var card = _dataService.GetCard(_card.CardNo);
+            var card = _dataService.GetCards(_card.CardNo).FirstOrDefault();
             if (card == null) return;
             DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
             {

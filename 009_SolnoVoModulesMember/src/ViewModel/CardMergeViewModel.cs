@@ -83,6 +83,12 @@ namespace SolnoVo.Modules.Member.ViewModel
                 };
                 var result = _dataService.SubmitTransferCardOrder(outId, order, new List<PaymentWayModel>());
                 if (result == null) return;
+                result.CardTypeName = newCard.CardTypeName;
+                result.CardPolicy = newCard.CardPolicy;
+                result.Name = newCard.Name;
+                result.Mobile = newCard.Mobile;
+                result.MemberPoints = newCard.MemberPoints;
+                result.ExpireDate = newCard.ExpireDate;
                 DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     Container.GetExportedValue<IMemberModule>().GoCardMergeSucessView(result)));
             });

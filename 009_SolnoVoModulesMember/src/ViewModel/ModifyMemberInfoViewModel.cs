@@ -96,7 +96,7 @@ namespace SolnoVo.Modules.Member.ViewModel
                 var token = GetToken(card.CardNo, password);
                 if (account.EditMobile && mobile != oldMobile)
                 {
-                    _dataService.ModifyMobile(account.AccountId, oldMobile, mobile, false);
+                    _dataService.ModifyMobile(card.AccountId, oldMobile, mobile, false);
                     account.Mobile = mobile;
                 }
                 account.UserName = _userName;

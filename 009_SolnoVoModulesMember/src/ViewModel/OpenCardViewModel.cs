@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Modules;
+using SolnoVo.Contract.Interface.PrinterService;
+using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Frame;
 using SolnoVo.Contract.Models.Member;
 using SolnoVo.Contract.Models.Pay;
@@ -271,6 +274,28 @@ namespace SolnoVo.Modules.Member.ViewModel
                     IdNo = _idNo,
                     Balance = cardOrderResult != null ? cardOrderResult.CardAmount : _rechargeAmount
                 };
+                MemberModule.PrintSlip(PrintBillType.OpenCard, "打印开卡凭证失败", () =>
+                {
+                    // 重新取卡,凭证印开卡后的余额、次数和有效期
+                    var opened = _dataService.GetCards(success.CardNo).FirstOrDefault();
+                    return new MemberPrintModel
+                    {
+                        OrderId = result.OrderId,
+                        CardNo = opened.CardNo,
+                        // 发卡凭证按卡类型的显示名判断计次卡、权益卡
+                        CardType = CardTypeSource.Where(t => t.Key == opened.CardType.ToString()).Select(t => t.Value).FirstOrDefault(),
+                        CardTypeName = opened.CardTypeName,
+                        CardPolicy = opened.CardPolicy,
+                        CardCost = info.CardCost,
+                        MembershipFee = info.MembershipFee,
+                        Balance = opened.Balance,
+                        UsefulBenTickets = opened.UsefulBenTickets,
+                        OpenCardDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm"),
+                        ExpireDate = opened.ExpireDate,
+                        Account = _dataService.GetUserModel().Account,
+                        WorkstationName = _dataService.GetCurrentWorkstationModel().WorkstationName
+                    };
+                }, slip => Container.GetExportedValue<IPrinterService>().CreateMemberPrinter().PrintOpenCardInfo(slip));
                 DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     Container.GetExportedValue<IMemberModule>().GoOpenCardSuccessView(success, 0)));
             });

@@ -171,11 +171,11 @@ namespace SolnoVo.Modules.Member.ViewModel
                                 return;
                             }
                         }
-                        Find(() => _dataService.GetCardsByMobile(text));
+                        Find(() => _dataService.GetCards(null, null, null, text));
                     }
                     else
                     {
-                        Find(() => new List<CardInfoModel> { _dataService.GetCard(text) });
+                        Find(() => _dataService.GetCards(text));
                     }
                 }
                 catch (Exception ex)

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Threading;
 using SolnoVo.Contract.Interface.DataService;
 using SolnoVo.Contract.Interface.Modules;
+using SolnoVo.Contract.Interface.PrinterService;
+using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Member;
 using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Infrastructure.LantatoViewModel;
@@ -137,6 +140,27 @@ namespace SolnoVo.Modules.Member.ViewModel
                     result.UsefulBenTickets = cardOrderResult.UsefulBenTickets;
                 }
                 Result = result;
+                MemberModule.PrintSlip(PrintBillType.ChargeCard, "打印充值凭证失败", () =>
+                {
+                    // 重新取卡,凭证印充值后的余额、次数、积分和有效期
+                    var dataService = Container.GetExportedValue<IDataService>();
+                    var recharged = dataService.GetCards(card.CardNo).FirstOrDefault();
+                    return new MemberPrintModel
+                    {
+                        OrderId = result.OrderId,
+                        CardNo = recharged.CardNo,
+                        // 充值凭证按卡类型名称判断计次卡
+                        CardType = recharged.CardType.ToString(),
+                        RechargeMoney = amount,
+                        Balance = recharged.Balance,
+                        UsefulBenTickets = recharged.UsefulBenTickets,
+                        MemberPoints = recharged.MemberPoints,
+                        RechargeDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm"),
+                        ExpireDate = recharged.ExpireDate,
+                        Account = dataService.GetUserModel().Account,
+                        WorkstationName = dataService.GetCurrentWorkstationModel().WorkstationName
+                    };
+                }, slip => Container.GetExportedValue<IPrinterService>().CreateMemberPrinter().PrintRechargeInfo(slip));
                 if (_isQuick)
                 {
                     CloseWindow();

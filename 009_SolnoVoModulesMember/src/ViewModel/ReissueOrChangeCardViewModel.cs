@@ -3,6 +3,8 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Contract.Interface.CardReaderService;
 using SolnoVo.Contract.Interface.Modules;
+using SolnoVo.Contract.Interface.PrinterService;
+using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Member;
 using SolnoVo.Contract.Models.Pay;
 using static SolnoVo.Contract.Global;
@@ -114,6 +116,9 @@ namespace SolnoVo.Modules.Member.ViewModel
                 if (result != null && Payment.WaitForPayment(result.OrderStatus, result.OrderId, outId, result.PayCode, cost, 1, out cardOrderResult))
                 {
                     Result = result;
+                    // 设置里没有换卡凭证,换卡、补卡发出新卡,按开卡凭证的设置打印;换卡凭证只在卖品打印机上
+                    MemberModule.PrintSlip(PrintBillType.OpenCard, "打印换卡凭证失败", () => Container.GetExportedValue<IPrinterService>().CreateGoodPrinter(),
+                        printer => printer.PrintChangeCard(card, newCard, result.OrderId, cost));
                     CloseWindow();
                 }
             });

@@ -248,6 +248,10 @@ namespace SolnoVo.Tests.DataService
             Assert.Equal(CardTypeEnum.GIFT, card.CardType);
             Assert.Equal(CardStatusEnum.ENABLED, card.CardStatus);
             Assert.Empty(card.CanOperTypeList);
+
+            // A card opened by QR payment: the confirmed sale carries the card amount in cents.
+            _gateway.Data(ApiName.YKSE_SOLNOVO_CARD_CONFIRMSALEORDER, "{\"cardNo\":\"N2\",\"cardAmount\":30025}");
+            Assert.Equal(300.25m, _service.ConfirmSaleOrder("O1").CardAmount);
         }
 
         [Fact]
