@@ -359,9 +359,9 @@ namespace SolnoVo.Modules.DoubleScreen
             {
                 return;
             }
-            // Leaves other pages alone, so cancelling a member login never hides a QR code or seat
-            // map that replaced the login page.
-            if (_doubleScreenViewModel.CurrentIndex == 5)
+            // Leaves the member card page (5) and the member record pages (7-12), and no other page,
+            // so cancelling a member login never hides a QR code or seat map that replaced them.
+            if (_doubleScreenViewModel.CurrentIndex == 5 || _doubleScreenViewModel.CurrentIndex >= 7)
             {
                 GoBack();
             }

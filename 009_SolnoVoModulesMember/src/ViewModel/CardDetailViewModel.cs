@@ -122,7 +122,7 @@ namespace SolnoVo.Modules.Member.ViewModel
 
         private void Back()
         {
-            _doubleScreen.GoBack();
+            _doubleScreen.CancelMemberInfo();
             Container.GetExportedValue<IMemberModule>().GoMemberView();
         }
 
