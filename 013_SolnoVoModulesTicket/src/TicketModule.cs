@@ -225,8 +225,7 @@ namespace SolnoVo.Modules.Ticket
             {
                 ScheduleModels = schedules,
                 CurrentIndex = index + 1,
-                SelectScheduleModel = scheduleModel,
-                IsThroughStatus = scheduleModel.ThroughStatus
+                SelectScheduleModel = scheduleModel
             };
             if (!string.IsNullOrWhiteSpace(dimensionalLanguages))
             {

@@ -276,8 +276,9 @@ namespace SolnoVo.Modules.Member.ViewModel
                 };
                 MemberModule.PrintSlip(PrintBillType.OpenCard, "打印开卡凭证失败", () =>
                 {
-                    // 重新取卡,凭证印开卡后的余额、次数和有效期
-                    var opened = _dataService.GetCards(success.CardNo).FirstOrDefault();
+                    // 重新取卡,凭证印开卡后的余额、次数和有效期;无卡号(无实体卡)时按开卡结果打印
+                    var opened = (string.IsNullOrWhiteSpace(success.CardNo) ? null : _dataService.GetCards(success.CardNo).FirstOrDefault())
+                        ?? new CardInfoModel { CardNo = success.CardNo, CardType = info.CardType, CardTypeName = info.CardTypeName, CardPolicy = info.CardPolicy, Balance = success.Balance, ExpireDate = success.ExpireDate };
                     return new MemberPrintModel
                     {
                         OrderId = result.OrderId,

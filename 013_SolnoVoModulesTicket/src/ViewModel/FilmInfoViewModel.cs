@@ -93,6 +93,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 if (_selectScheduleModel !=null)
                 {
                     Duration = _selectScheduleModel.Film.Duration;
+                    IsThroughStatus = _selectScheduleModel.ThroughStatus;
                     LeastPrice = _selectScheduleModel.LeastPrice;
                     FilmCode = _selectScheduleModel.Film.FilmCode;
                     // For example, a film with Dimensional "3D" and Language "EN" shows "3D/EN".

@@ -29,6 +29,7 @@ namespace SolnoVo.Modules.Main.View
         private WorkstationModel _workstationModel;
 
         private System.Timers.Timer _screenSaverCounTimer;
+        private bool _isClosed;
 
         private int CountSecond;
 
@@ -53,7 +54,7 @@ namespace SolnoVo.Modules.Main.View
                         var clientScreenInfo = Container.GetExportedValue<IDataService>().GetClientScreen(ManagementHelper.GetMacAddress());
                         // With no client screen settings for this MAC address the timer is never
                         // created and the screensaver is never switched on from here.
-                        if (clientScreenInfo != null)
+                        if (clientScreenInfo != null && !_isClosed)
                         {
                             _screenSaverCounTimer = new System.Timers.Timer(5000);
                             _screenSaverCounTimer.Elapsed += new ElapsedEventHandler((send, e) =>
@@ -100,7 +101,8 @@ namespace SolnoVo.Modules.Main.View
         private void MainView_Closed(object sender, EventArgs e)
         {
             // Stopped with the window, as the clock and business-day timers are, so after a
-            // re-login only the new window's timer drives the screensaver.
+            // re-login only the new window's timer drives the screensaver; one not made yet is not made.
+            _isClosed = true;
             if (_screenSaverCounTimer != null)
             {
                 _screenSaverCounTimer.Enabled = false;
