@@ -8,11 +8,6 @@ namespace SolnoVo.Modules.PosService.LakalaPay.Requests
     /// </summary>
     public class LakalaSalesReturnRequest : LakalaPayRequestBase<LakalaPayResponse>
     {
-        protected override string InternelAppType
-        {
-            get { return AppType; }
-        }
-
         protected override string InternelTrans
         {
             // As in LakalaPayRepealRequest, AppType "1" selects a bank card return; any other
