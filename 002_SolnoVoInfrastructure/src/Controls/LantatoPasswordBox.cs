@@ -18,7 +18,6 @@ namespace SolnoVo.Infrastructure.Controls
         static LantatoPasswordBox()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(LantatoPasswordBox), new FrameworkPropertyMetadata(typeof(LantatoPasswordBox)));
-            FocusableProperty.OverrideMetadata(typeof(LantatoPasswordBox), new FrameworkPropertyMetadata(true));
         }
 
         public string Password
