@@ -1,4 +1,3 @@
-using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
