@@ -14,7 +14,6 @@ using SolnoVo.Contract.Models.Pay;
 using SolnoVo.Contract.Models.Pos;
 using SolnoVo.Contract.Models.Ticket;
 using SolnoVo.Infrastructure.Controls;
-using SolnoVo.Modules.Pay.Model;
 using SolnoVo.Modules.Pay.View;
 using SolnoVo.Modules.Pay.ViewModel;
 using static SolnoVo.Contract.Global;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
@@ -11,7 +10,6 @@ using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Member;
 using SolnoVo.Infrastructure.Controls;
-using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using SolnoVo.Modules.Member.View;
@@ -138,41 +136,32 @@ namespace SolnoVo.Modules.Member.ViewModel
                 {
                     case 0:
                         var payLogs = _dataService.GetPayLogs(card.CardNo, pageNo, PAGE_SIZE, out page);
-                        Fill(PayLogs, payLogs);
+                        PayLogs.Fill(payLogs);
                         _doubleScreen.SetPayLogs(card, PayLogs);
                         break;
                     case 1:
                         var recharges = _dataService.GetRechargeRecords(card.CardNo, pageNo, PAGE_SIZE, out page);
-                        Fill(RechargeRecords, recharges);
+                        RechargeRecords.Fill(recharges);
                         _doubleScreen.SetRechargeRecords(card, RechargeRecords);
                         break;
                     case 2:
                         var coupons = _dataService.GetCouponListByAccountId(card.AccountId, out page, pageNo, PAGE_SIZE);
-                        Fill(CouponRecords, coupons);
+                        CouponRecords.Fill(coupons);
                         _doubleScreen.SetCouponRecords(card, CouponRecords);
                         break;
                     case 3:
                         var points = _dataService.GetMemberPointRecords(card.CardNo, pageNo, PAGE_SIZE, out page);
-                        Fill(PointRecords, points);
+                        PointRecords.Fill(points);
                         _doubleScreen.SetPointRedeemRecords(card, PointRecords);
                         break;
                     default:
                         var trades = _dataService.QueryMemberTradeList(card.CardNo, card.CardType, 0, pageNo, PAGE_SIZE, out page);
-                        Fill(Trades, trades);
+                        Trades.Fill(trades);
                         _doubleScreen.SetMemberTradeList(card, Trades);
                         break;
                 }
                 TotalPage = page == null || page.TotalPage < 1 ? 1 : page.TotalPage;
             });
-        }
-
-        private static void Fill<T>(ObservableCollection<T> target, List<T> items)
-        {
-            DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
-            {
-                target.Clear();
-                if (items != null) target.AddRange(items);
-            }));
         }
 
         /// <summary>

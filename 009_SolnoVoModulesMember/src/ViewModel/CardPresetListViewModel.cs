@@ -9,7 +9,6 @@ using SolnoVo.Contract.Interface.Modules;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Member;
 using SolnoVo.Infrastructure.Controls;
-using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using static SolnoVo.Contract.Global;
@@ -111,11 +110,7 @@ namespace SolnoVo.Modules.Member.ViewModel
                 var cardNo = string.IsNullOrWhiteSpace(_searchCardNo) ? null : _searchCardNo.Trim();
                 var list = _dataService.GetCardPresetList(_pageNo, PAGE_SIZE, out page, null, cardNo);
                 TotalPage = page == null || page.TotalPage < 1 ? 1 : page.TotalPage;
-                DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
-                {
-                    Presets.Clear();
-                    if (list != null) Presets.AddRange(list);
-                }));
+                Presets.Fill(list);
             });
         }
 

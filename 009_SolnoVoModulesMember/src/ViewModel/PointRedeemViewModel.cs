@@ -83,11 +83,7 @@ namespace SolnoVo.Modules.Member.ViewModel
             {
                 PageModel page;
                 var goods = _dataService.GetPointGoodsList(null, null, name, null, null, out page, 1, PAGE_SIZE);
-                DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
-                {
-                    Goods.Clear();
-                    if (goods != null) Goods.AddRange(goods);
-                }));
+                Goods.Fill(goods);
             });
         }
 

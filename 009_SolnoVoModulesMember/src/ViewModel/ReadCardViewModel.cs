@@ -6,14 +6,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
-using GalaSoft.MvvmLight.Threading;
-using SolnoVo.Contract.CustomException;
 using SolnoVo.Contract.Interface.CardReaderService;
 using SolnoVo.Contract.Interface.DataService;
-using SolnoVo.Contract.Interface.LogService;
 using SolnoVo.Contract.Models.Member;
-using SolnoVo.Infrastructure.Controls;
-using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
 using static SolnoVo.Contract.Global;
@@ -127,7 +122,7 @@ namespace SolnoVo.Modules.Member.ViewModel
                         }
                         catch (Exception ex)
                         {
-                            HandleException(ex);
+                            MemberModule.ShowException(ex);
                         }
                         // 同一张卡留在读卡器上时不重复查询
                         while (!token.IsCancellationRequested && _cardReader.GetChipNo() == chipNo)
@@ -143,7 +138,7 @@ namespace SolnoVo.Modules.Member.ViewModel
             }
             catch (Exception ex)
             {
-                HandleException(ex);
+                MemberModule.ShowException(ex);
             }
         }
 
@@ -154,37 +149,25 @@ namespace SolnoVo.Modules.Member.ViewModel
             {
                 return;
             }
-            IsBusy = true;
-            Task.Factory.StartNew(() =>
+            this.RunBusy(() =>
             {
-                try
+                if (JudgeHelper.IsMobile(text))
                 {
-                    if (JudgeHelper.IsMobile(text))
+                    if (_isConsume)
                     {
-                        if (_isConsume)
+                        var account = _dataService.GetMemberAccounts(null, text).FirstOrDefault();
+                        if (account != null)
                         {
-                            var account = _dataService.GetMemberAccounts(null, text).FirstOrDefault();
-                            if (account != null)
-                            {
-                                AccountInfo = account;
-                                CloseWindow();
-                                return;
-                            }
+                            AccountInfo = account;
+                            CloseWindow();
+                            return;
                         }
-                        Find(() => _dataService.GetCards(null, null, null, text));
                     }
-                    else
-                    {
-                        Find(() => _dataService.GetCards(text));
-                    }
+                    Find(() => _dataService.GetCards(null, null, null, text));
                 }
-                catch (Exception ex)
+                else
                 {
-                    HandleException(ex);
-                }
-                finally
-                {
-                    IsBusy = false;
+                    Find(() => _dataService.GetCards(text));
                 }
             });
         }
@@ -200,11 +183,7 @@ namespace SolnoVo.Modules.Member.ViewModel
                 SelectCard(cards[0]);
                 return true;
             }
-            DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
-            {
-                Cards.Clear();
-                Cards.AddRange(cards);
-            }));
+            Cards.Fill(cards);
             Tips = cards.Count == 0 ? "未找到会员卡".ToResourceString() : "请选择会员卡".ToResourceString();
             return false;
         }
@@ -223,19 +202,6 @@ namespace SolnoVo.Modules.Member.ViewModel
         {
             IsBackPassword = true;
             CloseWindow();
-        }
-
-        private void HandleException(Exception ex)
-        {
-            if (ex is ApiException)
-            {
-                LantatoDialog.ShowApiMessage(ex);
-            }
-            else
-            {
-                Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex);
-                LantatoDialog.ShowExceptionMessage(ex);
-            }
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
 using SolnoVo.Contract.Interface.CardReaderService;

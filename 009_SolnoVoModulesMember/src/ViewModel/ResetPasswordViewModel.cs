@@ -1,4 +1,3 @@
-using System;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;

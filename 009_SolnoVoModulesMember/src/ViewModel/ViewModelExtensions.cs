@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Threading.Tasks;
+using GalaSoft.MvvmLight.Threading;
+using SolnoVo.Infrastructure.Extensions;
 using SolnoVo.Infrastructure.LantatoViewModel;
 
 namespace SolnoVo.Modules.Member.ViewModel
@@ -27,6 +31,18 @@ namespace SolnoVo.Modules.Member.ViewModel
                     viewModel.IsBusy = false;
                 }
             });
+        }
+
+        /// <summary>
+        /// 在界面线程上把列表换成items(可为null)
+        /// </summary>
+        public static void Fill<T>(this ObservableCollection<T> target, List<T> items)
+        {
+            DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
+            {
+                target.Clear();
+                if (items != null) target.AddRange(items);
+            }));
         }
     }
 }

@@ -22,9 +22,6 @@ namespace SolnoVo.Modules.Pay.ViewModel
     /// </summary>
     public partial class PaymentViewModel : LantatoViewModelBase
     {
-        private SubmitTicketsOrderModel _submitTicketsOrderModel;
-        private SubmitGoodsOrderModel _submitGoodsOrderModel;
-        private string _token;
         private bool _isManualModify;
 
         #region 购物车数据
@@ -113,17 +110,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
         /// </summary>
         public List<PaymentWayModel> PaymentList { get; set; }
 
-        public SubmitTicketsOrderModel SubmitTicketsOrderModel
-        {
-            get { return _submitTicketsOrderModel; }
-            set { _submitTicketsOrderModel = value; }
-        }
+        public SubmitTicketsOrderModel SubmitTicketsOrderModel { get; set; }
 
-        public SubmitGoodsOrderModel SubmitGoodsOrderModel
-        {
-            get { return _submitGoodsOrderModel; }
-            set { _submitGoodsOrderModel = value; }
-        }
+        public SubmitGoodsOrderModel SubmitGoodsOrderModel { get; set; }
 
         /// <summary>
         /// 最近一次打印结果
@@ -257,11 +246,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
         /// <summary>
         /// 会员卡密码验证后的Token
         /// </summary>
-        public string Token
-        {
-            get { return _token; }
-            set { _token = value; }
-        }
+        public string Token { get; set; }
 
         /// <summary>
         /// 支付方式--1:会员卡余额支付;2:已验证;3.短信验证码
