@@ -262,7 +262,8 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
                 // The wallet row decides the name and amount shown with the QR code; when more
                 // than one is present the last one wins.
-                var walletCodes = new[] { PaymentWayCode.AliMicroPay, PaymentWayCode.OpenAliPay, PaymentWayCode.WeChatPay, PaymentWayCode.OpenWeChatPay, PaymentWayCode.SuningPay, PaymentWayCode.SuningYeePay }
+                var walletCodes = new[] { PaymentWayCode.AliMicroPay, PaymentWayCode.OpenAliPay, PaymentWayCode.WeChatPay, PaymentWayCode.OpenWeChatPay, PaymentWayCode.SuningPay, PaymentWayCode.SuningYeePay,
+                        PaymentWayCode.Alipay, PaymentWayCode.AlipayScan, PaymentWayCode.WechatPayMicro, PaymentWayCode.WechatPayScan, PaymentWayCode.EpayMicro, PaymentWayCode.EpayScan }
                     .Select(p => p.ToString()).ToList();
                 var paymentWayModel = paymentList.LastOrDefault(p => walletCodes.Contains(p.PaymentMethodCode));
                 if (paymentWayModel != null)
@@ -276,7 +277,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 // so payment is abandoned; OutId is left as it is.
                 if (paymentMethodCode == PaymentWayCode.OpenAliPay.ToString() ||
                     paymentMethodCode == PaymentWayCode.OpenWeChatPay.ToString() ||
-                    paymentMethodCode == PaymentWayCode.SuningYeePay.ToString())
+                    paymentMethodCode == PaymentWayCode.SuningYeePay.ToString() ||
+                    paymentMethodCode == PaymentWayCode.AlipayScan.ToString() ||
+                    paymentMethodCode == PaymentWayCode.WechatPayScan.ToString() ||
+                    paymentMethodCode == PaymentWayCode.EpayScan.ToString())
                 {
                     if (string.IsNullOrWhiteSpace(orderResult.PayCode))
                     {
@@ -386,8 +390,8 @@ namespace SolnoVo.Modules.Pay.ViewModel
             }
 
             //打印三方支付凭证
-            var aliCodes = new[] { PaymentWayCode.支付宝, PaymentWayCode.AliMicroPay, PaymentWayCode.OpenAliPay }.Select(p => p.ToString()).ToList();
-            var weChatCodes = new[] { PaymentWayCode.微信, PaymentWayCode.WeChatPay, PaymentWayCode.OpenWeChatPay }.Select(p => p.ToString()).ToList();
+            var aliCodes = new[] { PaymentWayCode.支付宝, PaymentWayCode.AliMicroPay, PaymentWayCode.OpenAliPay, PaymentWayCode.Alipay, PaymentWayCode.AlipayScan }.Select(p => p.ToString()).ToList();
+            var weChatCodes = new[] { PaymentWayCode.微信, PaymentWayCode.WeChatPay, PaymentWayCode.OpenWeChatPay, PaymentWayCode.WechatPayMicro, PaymentWayCode.WechatPayScan }.Select(p => p.ToString()).ToList();
             var paymentWayThird =
                 paymentList.FirstOrDefault(p => aliCodes.Contains(p.PaymentMethodCode) || weChatCodes.Contains(p.PaymentMethodCode));
             if (paymentWayThird != null)

@@ -100,7 +100,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
         /// <summary>
         /// Fills the payment record from the static QR channels (OpenAliPay, OpenWeChatPay,
-        /// SuningYeePay) for each flag that is set. If several flags are true, the last matching
+        /// SuningYeePay, or the checkout's codes for them) for each flag that is set. If several flags are true, the last matching
         /// block wins. When no configured entry matches, PaymentWayModel keeps its previous values,
         /// yet Result is still set and the window closes.
         /// </summary>
@@ -114,7 +114,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
                 var paymentWayModelAliPay =
                     PaymentWayModels.FirstOrDefault(
-                        x => x.PaymentMethodCode == PaymentWayCode.OpenAliPay.ToString());
+                        x => IsChannel(x, PaymentWayCode.OpenAliPay));
 
                 if (paymentWayModelAliPay != null)
                 {
@@ -135,7 +135,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
                 var paymentWayModelAliPay =
                     PaymentWayModels.FirstOrDefault(
-                        x => x.PaymentMethodCode == PaymentWayCode.OpenWeChatPay.ToString());
+                        x => IsChannel(x, PaymentWayCode.OpenWeChatPay));
                 if (paymentWayModelAliPay != null)
                 {
                     PaymentWayModel.PaymentMethodCode = paymentWayModelAliPay.PaymentMethodCode;
@@ -151,7 +151,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
                 var paymentWayModelSuning =
                     PaymentWayModels.FirstOrDefault(
-                        x => x.PaymentMethodCode == PaymentWayCode.SuningYeePay.ToString());
+                        x => IsChannel(x, PaymentWayCode.SuningYeePay));
                 if (paymentWayModelSuning != null)
                 {
                     PaymentWayModel.PaymentMethodCode = paymentWayModelSuning.PaymentMethodCode;
@@ -170,7 +170,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
         /// <summary>
         /// Same as the QR path, but it uses the scan-code channels (AliMicroPay, WeChatPay,
-        /// SuningPay) and also records the scanned code.
+        /// SuningPay, or the checkout's codes for them) and also records the scanned code.
         /// </summary>
         private void OnComfirmCommand()
         {
@@ -181,7 +181,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
               
                 var paymentWayModelAliPay =
                     PaymentWayModels.FirstOrDefault(
-                        x => x.PaymentMethodCode == PaymentWayCode.AliMicroPay.ToString());
+                        x => IsChannel(x, PaymentWayCode.AliMicroPay));
 
                 if (paymentWayModelAliPay != null)
                 {
@@ -198,7 +198,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
                 var paymentWayModelAliPay =
                     PaymentWayModels.FirstOrDefault(
-                        x => x.PaymentMethodCode == PaymentWayCode.WeChatPay.ToString());
+                        x => IsChannel(x, PaymentWayCode.WeChatPay));
                 if (paymentWayModelAliPay != null)
                 {
                     PaymentWayModel.PaymentMethodCode = paymentWayModelAliPay.PaymentMethodCode;
@@ -213,7 +213,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
                 var paymentWayModelSuning =
                     PaymentWayModels.FirstOrDefault(
-                        x => x.PaymentMethodCode == PaymentWayCode.SuningPay.ToString());
+                        x => IsChannel(x, PaymentWayCode.SuningPay));
               
                 if (paymentWayModelSuning != null)
                 {
@@ -336,6 +336,25 @@ namespace SolnoVo.Modules.Pay.ViewModel
         public List<PaymentWayModel> PaymentWayModels { get; set; }
 
         /// <summary>
+        /// The checkout's merged wallet buttons name the same channels with these server codes.
+        /// </summary>
+        private static readonly Dictionary<PaymentWayCode, PaymentWayCode> CheckoutCodes = new Dictionary<PaymentWayCode, PaymentWayCode>
+        {
+            { PaymentWayCode.AliMicroPay, PaymentWayCode.Alipay },
+            { PaymentWayCode.WeChatPay, PaymentWayCode.WechatPayMicro },
+            { PaymentWayCode.SuningPay, PaymentWayCode.EpayMicro },
+            { PaymentWayCode.OpenAliPay, PaymentWayCode.AlipayScan },
+            { PaymentWayCode.OpenWeChatPay, PaymentWayCode.WechatPayScan },
+            { PaymentWayCode.SuningYeePay, PaymentWayCode.EpayScan }
+        };
+
+        private static bool IsChannel(PaymentWayModel paymentWayModel, PaymentWayCode channel)
+        {
+            return paymentWayModel.PaymentMethodCode == channel.ToString()
+                || paymentWayModel.PaymentMethodCode == CheckoutCodes[channel].ToString();
+        }
+
+        /// <summary>
         /// Rebuilds PaymentWayModels from the given group and decides the dialog's starting mode.
         /// It reads _showType, so ShowType must be assigned before this property; otherwise the
         /// switch runs with the default 0 and the Alipay rules apply. It can call
@@ -360,7 +379,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                       // configured. The saved ThirdPayType then chooses between showing the choice
                       // and opening the QR code at once. If it holds neither value, the switch
                       // falls through to break with the text box hidden.
-                      if (PaymentWayModels.Count(x => (x.PaymentMethodCode == PaymentWayCode.AliMicroPay.ToString()) || ( x.PaymentMethodCode == PaymentWayCode.OpenAliPay.ToString()))>1)
+                      if (PaymentWayModels.Count(x => (IsChannel(x, PaymentWayCode.AliMicroPay)) || ( IsChannel(x, PaymentWayCode.OpenAliPay)))>1)
                       {
                           IsShowBarTextBox = false;
                           if (userSettingAggregateRoot.ThirdPayType == (int)OpenPayWayEnum.ShowPayMethod)
@@ -379,12 +398,12 @@ namespace SolnoVo.Modules.Pay.ViewModel
                       else
                       {
                           //只存在一种
-                          if (PaymentWayModels.Count(x => x.PaymentMethodCode == PaymentWayCode.AliMicroPay.ToString()) > 0)
+                          if (PaymentWayModels.Count(x => IsChannel(x, PaymentWayCode.AliMicroPay)) > 0)
                           {
                               IsShowBarTextBox = true;
                               return;
                           }
-                          else if (PaymentWayModels.Count(x => x.PaymentMethodCode == PaymentWayCode.OpenAliPay.ToString()) > 0)
+                          else if (PaymentWayModels.Count(x => IsChannel(x, PaymentWayCode.OpenAliPay)) > 0)
                           {
                               IsShowBarTextBox = false;
                               OnQrCodePayCommand();
@@ -393,7 +412,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                       }
                       break;
                   case 1:
-                      if (PaymentWayModels.Count(x =>(x.PaymentMethodCode == PaymentWayCode.WeChatPay.ToString()) || ( x.PaymentMethodCode == PaymentWayCode.OpenWeChatPay.ToString())) > 1)
+                      if (PaymentWayModels.Count(x =>(IsChannel(x, PaymentWayCode.WeChatPay)) || ( IsChannel(x, PaymentWayCode.OpenWeChatPay))) > 1)
                       {
                           IsShowBarTextBox = false;
                           if (userSettingAggregateRoot.ThirdPayType == (int)OpenPayWayEnum.ShowPayMethod)
@@ -412,12 +431,12 @@ namespace SolnoVo.Modules.Pay.ViewModel
                       else
                       {
                           //只存在一种
-                          if (PaymentWayModels.Count(x => x.PaymentMethodCode == PaymentWayCode.WeChatPay.ToString()) > 0)
+                          if (PaymentWayModels.Count(x => IsChannel(x, PaymentWayCode.WeChatPay)) > 0)
                           {
                               IsShowBarTextBox = true;
                               return;
                           }
-                          else if (PaymentWayModels.Count(x => x.PaymentMethodCode == PaymentWayCode.OpenWeChatPay.ToString()) > 0)
+                          else if (PaymentWayModels.Count(x => IsChannel(x, PaymentWayCode.OpenWeChatPay)) > 0)
                           {
                               IsShowBarTextBox = false;
                               OnQrCodePayCommand();
@@ -429,7 +448,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                   // channel, only the scan-code case is handled; otherwise the dialog stays open
                   // with the text box hidden.
                   case 2:
-                      if (PaymentWayModels.Count(x => (x.PaymentMethodCode == PaymentWayCode.AliMicroPay.ToString()) || (x.PaymentMethodCode == PaymentWayCode.OpenAliPay.ToString())) > 1)
+                      if (PaymentWayModels.Count(x => (IsChannel(x, PaymentWayCode.AliMicroPay)) || (IsChannel(x, PaymentWayCode.OpenAliPay))) > 1)
                       {
                           IsShowBarTextBox = false;
                           if (userSettingAggregateRoot.ThirdPayType == (int)OpenPayWayEnum.ShowPayMethod)
@@ -448,7 +467,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                       else
                       {
                           //只存在一种
-                          if (PaymentWayModels.Count(x => x.PaymentMethodCode == PaymentWayCode.AliMicroPay.ToString()) > 0)
+                          if (PaymentWayModels.Count(x => IsChannel(x, PaymentWayCode.AliMicroPay)) > 0)
                           {
                               IsShowBarTextBox = true;
                               return;
@@ -458,18 +477,18 @@ namespace SolnoVo.Modules.Pay.ViewModel
                   case 3:
                       // Unlike the other types, ThirdPayType is not consulted here. When both
                       // channels exist, the choice is always shown.
-                      if (PaymentWayModels.Count(x => (x.PaymentMethodCode == PaymentWayCode.SuningYeePay.ToString()) || (x.PaymentMethodCode == PaymentWayCode.SuningPay.ToString())) > 1)
+                      if (PaymentWayModels.Count(x => (IsChannel(x, PaymentWayCode.SuningYeePay)) || (IsChannel(x, PaymentWayCode.SuningPay))) > 1)
                       {
                           IsShowBarTextBox = false;
                           return;
 
                       }
-                      else if (PaymentWayModels.Count(x => x.PaymentMethodCode == PaymentWayCode.SuningPay.ToString()) > 0)
+                      else if (PaymentWayModels.Count(x => IsChannel(x, PaymentWayCode.SuningPay)) > 0)
                       {
                           IsShowBarTextBox = true;
                           return;
                       }
-                      else if (PaymentWayModels.Count(x => x.PaymentMethodCode == PaymentWayCode.SuningYeePay.ToString()) > 0)
+                      else if (PaymentWayModels.Count(x => IsChannel(x, PaymentWayCode.SuningYeePay)) > 0)
                       {
                           IsShowBarTextBox = false;
                          OnQrCodePayCommand();
