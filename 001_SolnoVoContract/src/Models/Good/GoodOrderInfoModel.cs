@@ -31,12 +31,11 @@ namespace SolnoVo.Contract.Models.Good
                 string _value = string.Empty;
                 if (this.Status == Models.Pay.OrderStatus.ORDER_SUCCESS)
                 {
-                    // A null GoodsList falls back to the Status name, the same as any other
-                    // status.
-                    if (this.GoodsList != null)
+                    // A null or empty GoodsList falls back to the Status name, the same as any
+                    // other status.
+                    if (this.GoodsList != null && this.GoodsList.Count > 0)
                     {
-                        // Only the first good is checked. First() throws InvalidOperationException
-                        // when GoodsList is not null but empty.
+                        // Only the first good is checked.
                         if (this.GoodsList.First().PickupStatus == (int)EnumOrderGoodsState.TAKE_GOODS_SUCCESS)
                         {
                             // ToString gives the member name, for example "TAKE_GOODS_SUCCESS".
