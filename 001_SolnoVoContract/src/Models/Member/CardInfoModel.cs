@@ -168,9 +168,8 @@ namespace SolnoVo.Contract.Models.Member
             {
                 if (CanConsume) { return ""; }
 
-                // OptTypeList is not created in the constructor, so this line expects the list to
-                // be set.
-                var v = OptTypeList.FirstOrDefault(o => o.OptType == CONSUME);
+                // OptTypeList is not created in the constructor, so it may be null here.
+                var v = OptTypeList == null ? null : OptTypeList.FirstOrDefault(o => o.OptType == CONSUME);
                 if (v != null && v.Enable) { return ""; }
                 if (v != null && !string.IsNullOrWhiteSpace(v.Message)) { return v.Message; }
                 // Fallback text when no entry allows consumption and none gives a message.
