@@ -17,16 +17,20 @@ namespace SolnoVo.Contract.Models.Member
         public int Status { get; set; }
 
         /// <summary>
-        /// Looks only at other.Status. It returns 1 when other has Status 1 (disabled), else 2, and
-        /// never returns zero or a negative value. A null other throws NullReferenceException.
+        /// Orders accounts with Status 1 (disabled) before the others; two accounts with the same
+        /// disabled state compare as zero. A null other throws NullReferenceException.
         /// </summary>
         public int CompareTo(MemberAccountModel other)
         {
+            if ((Status == 1) == (other.Status == 1))
+            {
+                return 0;
+            }
             if (other.Status == 1)//禁用
             {
                 return 1;//大于
             }
-            return 2;
+            return -1;
         }
     }
 }
