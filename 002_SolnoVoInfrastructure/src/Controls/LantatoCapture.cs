@@ -128,6 +128,7 @@ namespace SolnoVo.Infrastructure.Controls
             if (_image != null)
             {
                 _image.Loaded += _image_Loaded;
+                _image.Source = this.Photo;
             }
 
             _captureButton = Template.FindName(PART_CaptureButton, this) as Button;
@@ -195,8 +196,8 @@ namespace SolnoVo.Infrastructure.Controls
 
         private void OnPhotoStreamPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
-            // A photo set before the template is applied is not shown here; the image Loaded
-            // handler only fixes the buttons, not the image source.
+            // A photo set before the template is applied is shown by OnApplyTemplate; the image
+            // Loaded handler only fixes the buttons, not the image source.
             if (_image == null)
             {
                 return;
