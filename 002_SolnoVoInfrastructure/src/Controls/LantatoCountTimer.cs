@@ -228,7 +228,11 @@ namespace SolnoVo.Infrastructure.Controls
                 {
                     // The specified-time command is checked against the count after it is
                     // decremented, so a SpecifiedTime of 3 fires on the tick that shows 3.
-                    ExcuteSpecifiedTimeCommand();
+                    // A SpecifiedTime of 0 is left to the finished branch below.
+                    if (_remian > 0)
+                    {
+                        ExcuteSpecifiedTimeCommand();
+                    }
                     SetRemainText(_remian);
                 }));
 
