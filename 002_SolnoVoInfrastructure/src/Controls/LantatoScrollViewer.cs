@@ -94,11 +94,11 @@ namespace SolnoVo.Infrastructure.Controls
                         // Pan scales the raw pointer delta by viewport / (extent + actual size),
                         // so the content moves less than the pointer. Example: a 10 px drag with
                         // extent 1000, actual 200 and viewport 200 shifts the offset by
-                        // 10/1200*200 ≈ 1.67. The start point is never reset, so the offset keeps
-                        // creeping for as long as the pointer stays away from where it was
-                        // pressed.
+                        // 10/1200*200 ≈ 1.67. The start point then moves to the current position,
+                        // so each step applies only the movement since the last one.
                         scp.SetVerticalOffset(scp.VerticalOffset - toVertical / (scp.ExtentHeight + scp.ActualHeight) * ViewportHeight);
                         scp.SetHorizontalOffset(scp.HorizontalOffset - toHorizontal / (scp.ExtentWidth + scp.ActualWidth) * ViewportWidth);
+                        _startPoint = nowPoint;
                     }
                 }
             }
