@@ -64,7 +64,7 @@ namespace SolnoVo.Infrastructure.Helper
 
             using (MemoryStream memoryStream = new MemoryStream())
             {
-                using (System.Xml.XmlTextWriter xmlTextWriter = new System.Xml.XmlTextWriter(memoryStream, Encoding.GetEncoding("utf-8")))
+                using (System.Xml.XmlTextWriter xmlTextWriter = new System.Xml.XmlTextWriter(memoryStream, new UTF8Encoding(false)))
                 {
                     xmlTextWriter.Formatting = System.Xml.Formatting.Indented;
                     System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(T), string.Empty);
