@@ -26,18 +26,15 @@ namespace SolnoVo.Modules.DataService.CustomJsonConverter
 
             // 1970/1/1 + N millisecond
             long value = (long)reader.Value;
-            // A DateTime of unspecified kind is treated as UTC here, so this gives the epoch in
-            // local time. For example, at UTC+8 the base is 1970-01-01 08:00, and a value of
-            // 3,600,000 gives 09:00.
-            DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(
-                new DateTime(1970, 1, 1));
-            // The offset worked out for the base date is applied to every value. The offset of the
-            // target date itself is never looked up.
-            dt = dt.AddMilliseconds(value);
+            // The count is added to the UTC epoch and then converted to local time. For example,
+            // at UTC+8 a value of 3,600,000 gives 1970-01-01 09:00.
+            DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            // The offset of the target date itself is used for the conversion.
+            dt = dt.AddMilliseconds(value).ToLocalTime();
             return dt;
         }
         /// <summary>
-        /// This is the inverse of ReadJson and uses the same local base. A whole-millisecond date
+        /// This is the inverse of ReadJson and uses the same base. A whole-millisecond date
         /// read and written back keeps its number.
         /// </summary>
         public override void WriteJson(JsonWriter writer, Object value,
@@ -47,10 +44,10 @@ namespace SolnoVo.Modules.DataService.CustomJsonConverter
 
             if (value is System.DateTime)
             {
-                DateTime dtBase = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-                // The subtraction ignores Kind, so a UTC DateTime is measured as if it were local
+                DateTime dtBase = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                // Kind is ignored, so a UTC DateTime is measured as if it were local
                 // time.
-                TimeSpan ts = (System.DateTime)value - dtBase;
+                TimeSpan ts = DateTime.SpecifyKind((System.DateTime)value, DateTimeKind.Local).ToUniversalTime() - dtBase;
 
                 double totalMilliseconds = ts.TotalMilliseconds;
                 // Dates before the base are written as 0 rather than a negative count.
