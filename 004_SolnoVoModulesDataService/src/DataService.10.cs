@@ -549,7 +549,9 @@ namespace SolnoVo.Modules.DataService
             return new OrderResultModel
             {
                 OrderId = response.OrderNo,
-                Status = (OrderStatus) Enum.Parse(typeof (OrderStatus), response.Status),
+                Status = string.IsNullOrWhiteSpace(response.Status)
+                    ? OrderStatus.INIT
+                    : (OrderStatus) Enum.Parse(typeof (OrderStatus), response.Status),
                 PayCode = response.PayCode
             };
         }
