@@ -371,7 +371,7 @@ namespace SolnoVo.Modules.DataService
                 DevicePrint = devicePrint,
                 Type = "NAME",
                 CinemaLinkId = _userModel.CinemaLinkId,
-                Password = _userModel.Password
+                Password = _userModel.PasswordMd5
             };
             HttpHelper.SendRequest<LogoutResponse>(request);
             ApiParameter.Token = "";

@@ -237,7 +237,7 @@ namespace SolnoVo.Tests.DataService
             Assert.Equal(CryptographyHelper.MD5("pw2"), _service.GetUserModel().PasswordMd5);
             var call = _gateway.Calls.Last();
             Assert.Equal(ApiName.YKSE_SOLNOVO_ACL_LOGOUT, call["method"]);
-            Assert.Equal("pw2", call["password"]);
+            Assert.Equal(CryptographyHelper.MD5("pw2"), call["password"]);
         }
 
         [Fact]
