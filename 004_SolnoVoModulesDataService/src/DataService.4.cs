@@ -529,7 +529,11 @@ namespace SolnoVo.Modules.DataService
             // refunded seats; a wrong showDate leaves the stale list for up to 10 units.
             ClearSchedulesCache(showDate);
             // The schedules cache is cleared before the response is read, so sold counts refresh
-            // even when the call returned nothing; a null response then throws here.
+            // even when the call returned nothing; a null response then returns false here.
+            if (response == null)
+            {
+                return false;
+            }
             return response.IsNeedApply;
         }
 
