@@ -407,6 +407,8 @@ namespace SolnoVo.Modules.DataService
                 return result.NeedPassword;
             QueryAuthCardSetRequest request = new QueryAuthCardSetRequest { CinemaLinkId = _userModel.CinemaLinkId };
             var json = HttpHelper.SendRequest<QueryAuthCardSetResponse>(request, 10, 1, true);
+            if (json == null)
+                return false;
             CacheHelper.Set("QueryAuthCardSet", json);
             return json.NeedPassword;
         }
