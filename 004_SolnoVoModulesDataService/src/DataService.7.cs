@@ -68,7 +68,7 @@ namespace SolnoVo.Modules.DataService
                                                             : (MerchandisePriceType)
                                                                 Enum.Parse(typeof (MerchandisePriceType),
                                                                     m.MerchandisePriceType),
-                                                    Price = m.Price / ((m.MerchandisePriceType == MerchandisePriceType.UseCount.ToString()) ? 1 : 100)
+                                                    Price = m.Price / ((string.IsNullOrWhiteSpace(m.MerchandisePriceType) || m.MerchandisePriceType == MerchandisePriceType.UseCount.ToString()) ? 1 : 100)
                                                 }).ToList()
                                 }).ToList()
                     }).ToList();
@@ -100,7 +100,7 @@ namespace SolnoVo.Modules.DataService
                                                             : (MerchandisePriceType)
                                                                 Enum.Parse(typeof (MerchandisePriceType),
                                                                     m.MerchandisePriceType),
-                                                    Price =  m.Price / ((m.MerchandisePriceType == MerchandisePriceType.UseCount.ToString()) ? 1 : 100)   
+                                                    Price =  m.Price / ((string.IsNullOrWhiteSpace(m.MerchandisePriceType) || m.MerchandisePriceType == MerchandisePriceType.UseCount.ToString()) ? 1 : 100)   
                                                 }).ToList()
                                 }).ToList()
                     }).ToList();
