@@ -238,9 +238,9 @@ namespace SolnoVo.Modules.DataService
                 // + 2 gives 42, sent as 4200.
                 ticketSum = submitTicketsOrderModel.ScheduleList.Sum(x => x.TicketList.Sum(y => y.IsManualModify ? y.ChangePrice : y.AreaTypeFee + y.ServiceFee + y.TicketTypePrice));
 
-                // Only the tickets of the first schedule are checked for a manual change. If there
-                // are no schedules, the flag stays false.
-                var isManualModify = submitTicketsOrderModel.ScheduleList.FirstOrDefault();
+                // The tickets of every schedule are checked for a manual change. If there is no
+                // such schedule, the flag stays false.
+                var isManualModify = submitTicketsOrderModel.ScheduleList.FirstOrDefault(s => s.TicketList.Exists(x => x.IsManualModify));
                 if (isManualModify != null)
                 {
                     isChangePrice = isManualModify.TicketList.Exists(x => x.IsManualModify);

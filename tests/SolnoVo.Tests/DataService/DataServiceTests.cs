@@ -199,6 +199,14 @@ namespace SolnoVo.Tests.DataService
             Assert.Equal("4200", submit["orderPrice"]);
             Assert.Contains("\"seatCode\":\"1\"", submit["scheduleList"]);
             Assert.Equal("OUT1", _gateway.Calls.Last()["outId"]);
+
+            // A price changed by hand in the second showing sends the order through the change-price call.
+            _gateway.Data(ApiName.YKSE_SOLNOVO_ORDER_SUBMITTICKETORDERCHANGEPRICE, "{\"orderId\":\"O2\",\"orderStatus\":\"ORDER_SUCCESS\"}");
+            tickets.ScheduleList.Add(new SubmitTicketsOrderModel.Schedule { ScheduleId = "P2", TicketList = new List<SubmitTicketsOrderModel.Schedule.Seat>
+            {
+                new SubmitTicketsOrderModel.Schedule.Seat { SeatCode = "2", IsManualModify = true, ChangePrice = 30 }
+            } });
+            Assert.Equal("O2", _service.SubmitOrder("OUT2", tickets, null, new List<PaymentWayModel> { new PaymentWayModel { PaymentMethodCode = "Cash", PayAmount = 72 } }, null, "").OrderId);
         }
 
         [Fact]
