@@ -114,7 +114,7 @@ namespace SolnoVo.Modules.DataService.Response.Member
         /// <summary>
         /// 续费金额
         /// </summary>
-        [JsonProperty(PropertyName = "renewalType")]
+        [JsonProperty(PropertyName = "renewalFee")]
         public decimal RenewalFee { get; set; }
 
         /// <summary>
