@@ -139,11 +139,11 @@ namespace SolnoVo.Modules.DataService.Top.Api.Parser
                 var t = prop.PropertyType;
                 // A generic property type is read as a list of its first type argument. Any other
                 // type becomes ItemType.
-                if(t.IsGenericType)
+                if(t.IsGenericType && Nullable.GetUnderlyingType(t) == null)
                 {
                     var types = t.GetGenericArguments();
                     topattr.ListType = types[0];
-                }else { topattr.ItemType = t; }
+                }else { topattr.ItemType = Nullable.GetUnderlyingType(t) ?? t; }
 
 
                 typeAttrs.Add(prop.Name, topattr);
@@ -413,9 +413,9 @@ namespace SolnoVo.Modules.DataService.Top.Api.Parser
             IDictionary djson = json[name] as IDictionary;
             if (djson != null && djson.Count > 0)
             {
-                // The nested object is read with TopJsonReader, so any list inside it must use the
-                // wrapped form.
-                return convert(new TopJsonReader(djson), type);
+                // The nested object is read with TopJsonSimplifyReader, so any list inside it uses
+                // the plain array form.
+                return convert(new TopJsonSimplifyReader(djson), type);
             }
             return null;
         }
