@@ -33,6 +33,10 @@ namespace SolnoVo.Modules.Good.ViewModel
 
         bool _isShowWorkStationTip;
 
+        readonly object _loadLock = new object();
+        readonly object _busyLock = new object();
+        int _pendingLoads;
+
         public GoodViewModel()
         {
             // Assigned through the property so the pay module is also switched to sale mode when
@@ -199,14 +203,25 @@ namespace SolnoVo.Modules.Good.ViewModel
                     _selectedGoodsCategary = value;
                     this.RaisePropertyChanged(() => this.SelectedGoodsCategary);
 
-                    // IsBusy is cleared right after the reload; errors are handled inside
+                    // IsBusy is cleared once the last pending reload ends; errors are handled inside
                     // SelectedGoodsCategaryChanged, so it does not stay stuck when a load fails.
-                    IsBusy = true;
+                    lock (_busyLock)
+                    {
+                        _pendingLoads++;
+                        IsBusy = true;
+                    }
                     //绑定按商品类别
                     Task.Factory.StartNew(() =>
                     {
-                        SelectedGoodsCategaryChanged(SelectedGoodsCategary);
-                        IsBusy = false;
+                        lock (_loadLock)
+                        {
+                            SelectedGoodsCategaryChanged(SelectedGoodsCategary);
+                        }
+                        lock (_busyLock)
+                        {
+                            if (--_pendingLoads == 0)
+                                IsBusy = false;
+                        }
                     });
                 }
             }
