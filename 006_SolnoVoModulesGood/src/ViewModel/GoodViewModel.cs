@@ -114,8 +114,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                         // Maps the three zero-stock settings to one code for the stock converter
                         // and the dialogs. Both of the "if" flags together count the same as
                         // ZeroStockCanSale (1), single only gives 2 and material only gives 3. If
-                        // none is set, the field keeps its current value, which is 0 on the first
-                        // load.
+                        // none is set, the code is 0.
                         if (settingInfo.ZeroStockCanSale)
                         {
                             IsNegativeStock = 1;
@@ -131,6 +130,10 @@ namespace SolnoVo.Modules.Good.ViewModel
                         else if (settingInfo.ZeroStockCanSaleIfMaterial)
                         {
                             IsNegativeStock = 3;
+                        }
+                        else
+                        {
+                            IsNegativeStock = 0;
                         }
                         
                         var tempGoodsCategaryList = Container.GetExportedValue<IDataService>().GetGoodsCategory();
