@@ -180,6 +180,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                         GetExportedValue<IDataService>().GetGoodsOrderInfo(string.IsNullOrWhiteSpace(pickupCode) ? TakeNo : pickupCode);
                     if (GoodOrderInfoModel != null)
                     {
+                        OrderStatus = null;
                         if (GoodOrderInfoModel.GoodsList != null && GoodOrderInfoModel.GoodsList.Count > 0)
                         {
                             // Only the first goods line decides the status shown; the other lines
@@ -204,7 +205,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                                 case GoodsStatus.OrderFail: OrderStatus = ResourceHelper.ToResourceString("下单失败"); break;
                                 case GoodsStatus.Refund: OrderStatus = ResourceHelper.ToResourceString("已退货"); break;
                                 // An unlisted status, a null GoodsList or an empty GoodsList
-                                // leaves OrderStatus as the previous query left it.
+                                // leaves OrderStatus cleared.
                                 default: break;
                             }
 
