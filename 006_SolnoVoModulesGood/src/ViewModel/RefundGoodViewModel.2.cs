@@ -177,6 +177,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                         GetExportedValue<IDataService>().GetGoodsOrderInfo(TakeNo);
                     if (GoodOrderInfoModel != null)
                     {
+                        OrderStatus = null;
                         if (GoodOrderInfoModel.GoodsList != null && GoodOrderInfoModel.GoodsList.Count > 0)
                         {
                             switch (GoodOrderInfoModel.GoodsList.First().GoodsStatus)
@@ -197,8 +198,8 @@ namespace SolnoVo.Modules.Good.ViewModel
                                     break;
                                 case GoodsStatus.OrderFail: OrderStatus = ResourceHelper.ToResourceString("下单失败"); break;
                                 case GoodsStatus.Refund: OrderStatus = ResourceHelper.ToResourceString("已退货"); break;
-                                // An unlisted status or an empty goods list keeps the previous
-                                // OrderStatus.
+                                // An unlisted status or an empty goods list leaves OrderStatus
+                                // cleared.
                                 default: break;
                             }
                         }
