@@ -304,7 +304,7 @@ namespace SolnoVo.Modules.Good.ViewModel
             OrderNo = "";
             MinPayAmount = 0;
             MaxPayAmount = 0;
-            SelectedWorkstation = WorkstationList.FirstOrDefault();
+            SelectedWorkstation = WorkstationList == null ? null : WorkstationList.FirstOrDefault();
             // Null rather than an empty list, so the bound grid simply shows nothing.
             GoodOrderInfoModelList = null;
         }
