@@ -124,7 +124,11 @@ namespace SolnoVo.Modules.Good.ViewModel
                     RaisePropertyChanged(() => SelectedKeyValueModel);
                 }
                 //根据选择的影票数进行条目过滤
-                if (_selectedKeyValueModel != null)
+                if (_selectedKeyValueModel != null && TicketGoodPackageModels == null)
+                {
+                    DisplayTicketGoodPackageModels = null;
+                }
+                else if (_selectedKeyValueModel != null)
                 {
 
                     // The filter runs on every assignment, even when the value is unchanged, so
