@@ -34,6 +34,7 @@ namespace SolnoVo.Modules.Member.ViewModel
         private bool _isGetIDChipNoSuccess;
         private string _idChipNo;
         private int _mode;
+        private Task _presetTask;
         public List<string> FinishedCardNos
         {
             get;
@@ -237,8 +238,20 @@ namespace SolnoVo.Modules.Member.ViewModel
             // The loop runs on a worker thread and owns the reader between Open and Close;
             // cancelling the token ends it, and a restart reopens the reader from CurrentIndex, so
             // a paused card number is retried rather than skipped.
-            Task.Factory.StartNew(() =>
+            var previousTask = this._presetTask;
+            this._presetTask = Task.Factory.StartNew(() =>
             {
+                // An earlier cancelled run is allowed to close the reader before it is opened again.
+                if (previousTask != null)
+                {
+                    try
+                    {
+                        previousTask.Wait();
+                    }
+                    catch (AggregateException)
+                    {
+                    }
+                }
                 this._cardReader.Open();
                 int i = this.CurrentIndex;
                 // The index is one-based: with 3 numbers, i runs 1..3 and the current number is
@@ -259,6 +272,10 @@ namespace SolnoVo.Modules.Member.ViewModel
                     while (!token.IsCancellationRequested)
                     {
                         Thread.Sleep(1000);
+                        if (token.IsCancellationRequested)
+                        {
+                            break;
+                        }
                         string chipNo = this.GetChipNo();
                         if (string.IsNullOrWhiteSpace(chipNo))
                         {
@@ -300,10 +317,12 @@ namespace SolnoVo.Modules.Member.ViewModel
                 }
                 this._cardReader.Close();
                 // _stop marks a normal end, which lets the closing handler skip its confirmation;
-                // CloseWindow is called only when the run was not cancelled.
-                this._stop = true;
+                // both it and CloseWindow are set only when the run was not cancelled.
                 if (!token.IsCancellationRequested)
+                {
+                    this._stop = true;
                     this.CloseWindow();
+                }
             }, token);
         }
 
