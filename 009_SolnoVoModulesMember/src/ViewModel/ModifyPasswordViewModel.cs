@@ -209,10 +209,13 @@ namespace SolnoVo.Modules.Member.ViewModel
             {
                 if (Set(() => ConfirmPassword, ref _confirmPassword, value))
                 {
-                    // Only the confirmation flag is updated here. If the new password was marked
-                    // invalid because of a mismatch, fixing the confirmation does not recompute
-                    // _isNewPass, so the button stays disabled until the new password is edited
-                    // again.
+                    // The new password flag is recomputed as well, because its check depends on
+                    // the confirmation. It runs first so that the confirmation tip set below is
+                    // not cleared again.
+                    if (string.IsNullOrWhiteSpace(_newPassword) == false)
+                    {
+                        _isNewPass = ValidateNewPassword();
+                    }
                     _isConfirmPass = ValidateConfirmPassword();
 
                     RaisePropertyChanged(() => IsConfirmEnabled);
