@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows;
 using System.Windows.Interop;
+using System.Runtime.InteropServices;
 using System.Windows.Media.Imaging;
 using System.Text;
 using ThoughtWorks.QRCode.Codec;
@@ -13,6 +14,8 @@ namespace SolnoVo.Modules.Pay.Helper
     /// </summary>
     class QrCodeHelper
     {
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         /// <summary>
         /// 生成二微码
         /// </summary>
@@ -31,9 +34,20 @@ namespace SolnoVo.Modules.Pay.Helper
             var bitmap = enCode.Encode(qrString, Encoding.GetEncoding("GB2312"));
             // Fixed on-screen size, whatever the module count of the chosen version.
             var res = new Bitmap(bitmap, 192, 192);
-            // GetHbitmap creates a GDI handle that nothing here deletes, and neither Bitmap is
-            // disposed.
-            var result = Imaging.CreateBitmapSourceFromHBitmap(res.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            // GetHbitmap creates a GDI handle, deleted once the BitmapSource has copied it; both
+            // Bitmaps are disposed as well.
+            var hBitmap = res.GetHbitmap();
+            BitmapSource result;
+            try
+            {
+                result = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+                res.Dispose();
+                bitmap.Dispose();
+            }
             //将Bitmap转换为BitmapSource
             return result;
         }
