@@ -638,7 +638,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 if (_promoCalculateModel != null && _promoCalculateModel.TicketPromotionList != null
                     && (_promoCalculateModel.TicketPromotionList.Exists(x =>
                         x.PromoTicketPrice < 0)
-                        || StayPayMoney >= TotalMoney))
+                        || StayPayMoney < 0))
                 {
                     IsOverPay = true;
                 }
@@ -708,6 +708,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     // Rows are flipped only after the server accepts, so the checkboxes match the
                     // priced set.
                     PromoCouponInfoObservableModels.ToList().ForEach(x => x.IsChecked = IsAllChecked);
+                    CountCouponMoney();
                 }
                 else
                 {
