@@ -101,15 +101,18 @@ namespace SolnoVo.Modules.Pay.ViewModel
             }
 
             Result = true;
+            var claimed = new List<GoodShoppingCartModel>();
             ModifyGoodPriceList.ForEach(x =>
             {
                 // Cart lines are matched by item code, original price and package code, so one row
-                // updates every cart line sharing all three.
-                GoodShoppingCartModelList.Where(y => y.ItemCode == x.ItemCode &&
+                // updates the first not yet updated cart line sharing all three.
+                GoodShoppingCartModelList.Where(y => !claimed.Exists(c => ReferenceEquals(c, y)) &&
+                    y.ItemCode == x.ItemCode &&
                     y.OriginalestPrice == x.Price &&
-                    y.PackageCode == x.PackageCode).ToList().ForEach(
+                    y.PackageCode == x.PackageCode).Take(1).ToList().ForEach(
                     y =>
                     {
+                        claimed.Add(y);
                         // A null row price restores the original price; IsManualModify is cleared
                         // when the set price equals the original.
                         y.RealPrice = x.RealPrice ?? y.OriginalestPrice;
