@@ -798,6 +798,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     dlgViewModel.IsShowGood = DisplayGoodShoppingCartModelList != null &&
                                               DisplayGoodShoppingCartModelList.Count > 0;
                     dlgView.DataContext = dlgViewModel;
+                    IsBusy = true;
                     Task.Factory.StartNew(() =>
                     {
                         try
