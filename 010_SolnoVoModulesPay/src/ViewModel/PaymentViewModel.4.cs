@@ -148,9 +148,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 // below the current remaining price. Example: remaining 100 with offers leaving 90
                 // and 80 picks 80; an offer leaving exactly 100 is never chosen.
                 var r = PromoCalculateModel.PrevilegeInfos.Where(x => x.RemainPrice < PromoCalculateModel.RemainPrice).OrderBy(x => x.RemainPrice).FirstOrDefault();
-                // A current selection with a blank activity code is kept in place of the best
+                // A current selection with a non-blank activity code is kept in place of the best
                 // offer.
-                if (SelectedMarketingPromotionInfo != null && string.IsNullOrWhiteSpace(SelectedMarketingPromotionInfo.ActivityCode))
+                if (SelectedMarketingPromotionInfo != null && !string.IsNullOrWhiteSpace(SelectedMarketingPromotionInfo.ActivityCode))
                 {
                     r = SelectedMarketingPromotionInfo;
                 }
