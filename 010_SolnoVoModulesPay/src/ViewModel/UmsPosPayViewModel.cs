@@ -37,19 +37,24 @@ namespace SolnoVo.Modules.Pay.ViewModel
         {
             Task.Factory.StartNew(() =>
                 {
-                    // Fresh trace per payment; this is the value a later revoke would need.
-                    string trace = System.Guid.NewGuid().ToString("N");
-                    if (Mode == 0)
+                    try
                     {
-                        Result = Pos.QrCodePay(trace, PayAmount);
+                        // Fresh trace per payment; this is the value a later revoke would need.
+                        string trace = System.Guid.NewGuid().ToString("N");
+                        if (Mode == 0)
+                        {
+                            Result = Pos.QrCodePay(trace, PayAmount);
+                        }
+                        else
+                        {
+                            Result = Pos.BankCardPay(trace, PayAmount);
+                        }
                     }
-                    else
+                    finally
                     {
-                        Result = Pos.BankCardPay(trace, PayAmount);
+                        // Closes regardless of outcome; callers must inspect Result for success.
+                        CloseWindow();
                     }
-                  
-                    // Closes regardless of outcome; callers must inspect Result for success.
-                    CloseWindow();
                 });
         }
 
