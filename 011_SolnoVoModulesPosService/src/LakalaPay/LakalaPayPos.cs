@@ -272,7 +272,7 @@ namespace SolnoVo.Modules.PosService.LakalaPay
             try
             {
                 // The query carries no order number; the terminal returns its own last scanned
-                // order, and outId is only attached to the result.
+                // order, which is accepted only when its order number matches outId.
                 var request = new LakalaPayScanOrderQueryRequest();
 
                 var response = this.Execute(request);
@@ -282,11 +282,11 @@ namespace SolnoVo.Modules.PosService.LakalaPay
 
                 Container.GetExportedValue<ILogService>().WriteLakalaTranLog("扫码补单结果", queryPayInfo, response.Trace, 0, response.ToString(), "");
 
-                if (response.IsSuccess)//成功
+                if (response.IsSuccess && response.OrderId.TrimEnd() == outId)//成功
                 {
                     result = ResponseConverter(response);
-                    // OrderId is overwritten with the caller's outId so the result matches the
-                    // order being looked up.
+                    // OrderId is set to the caller's outId, which the terminal's order number was
+                    // checked to match.
                     result.OrderId = outId;
                 }
             }
