@@ -308,7 +308,7 @@ namespace SolnoVo.Modules.PosService.QuanMingPay
                             OutId = outId
                         };
                         var queryResponse = this.Execute(queryRequest);
-                        if (!queryResponse.IsSuccess)
+                        if (queryResponse.IsSuccess)
                         {
                             res = new PosRefundResultModel()
                             {
@@ -319,9 +319,9 @@ namespace SolnoVo.Modules.PosService.QuanMingPay
                         }
                     }
                 }
-                 // This overwrites any result set by the query loop, so the returned result always
-                 // reflects the refund response itself.
-                 res = new PosRefundResultModel() { IsSuccess = response.IsSuccess, Message = response.Message };
+                 // Unless a query confirmed the refund, the returned result reflects the refund
+                 // response itself.
+                 if (!res.IsSuccess) res = new PosRefundResultModel() { IsSuccess = response.IsSuccess, Message = response.Message };
             }
             catch (Exception ex)
             {
