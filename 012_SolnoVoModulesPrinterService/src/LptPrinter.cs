@@ -268,8 +268,7 @@ namespace SolnoVo.Modules.PrinterService
         /// Prints one ticket from row-based layout items. Rows 1..j-1 are sent as text. The eight
         /// rows from j, where j is the QR code row, go into a combined image with the QR code
         /// beside them. Rows from j+8 to the last row are sent as text after that image. With no QR
-        /// code, j is the last row, so rows 1..last-1 are text and the last row is printed only if
-        /// it lies at or after j+8.
+        /// code, j is one past the last row, so every row is sent as text in the upper block.
         /// </summary>
         public bool Print(List<TicketLayoutModel> items)
         {
@@ -283,7 +282,7 @@ namespace SolnoVo.Modules.PrinterService
             var maxHeigth = items.Max(x => x.Y);
             // Only the first QRCode element is used; any others are ignored.
             var qrModel = items.FirstOrDefault(x => x.Element == TicketLayoutElement.QRCode);
-            int j = maxHeigth;
+            int j = maxHeigth + 1;
             // A QR element with a blank value still moves j. Its rows are then skipped as text,
             // and no image is printed for them.
             if (qrModel != null) { j = qrModel.Y; }
@@ -545,7 +544,18 @@ namespace SolnoVo.Modules.PrinterService
             TicketLayoutElementValue = TicketLayoutElementValue + ESC + "j" + Convert.ToChar(10);
             // Feed-and-cut written inline here, the same bytes as _cutEpson.
             TicketLayoutElementValue = TicketLayoutElementValue + GS + "V" + Convert.ToChar(66) + Convert.ToChar(0);
-            return SendCommand(TicketLayoutElementValue);
+            try
+            {
+                if (!Open())
+                {
+                    return false;
+                }
+                return SendCommand(TicketLayoutElementValue);
+            }
+            finally
+            {
+                Close();
+            }
         }
 
         /// <summary>
@@ -619,8 +629,8 @@ namespace SolnoVo.Modules.PrinterService
                 TicketLayoutElementValue = TicketLayoutElementValue + "\t" + _leftText + "退货总数：" + goodsReportModel.RefundCount + "件";
                 TicketLayoutElementValue = TicketLayoutElementValue + _lf + _lf;
                 TicketLayoutElementValue = TicketLayoutElementValue + LptHelper.Set_Distance(0);
-                // The "合计" line prints goodsReportModel.RefundAmount.
-                TicketLayoutElementValue = TicketLayoutElementValue + "\t" + _leftText + "合计：" + goodsReportModel.RefundAmount + "元";
+                // The "合计" line prints the sum of the item subtotals.
+                TicketLayoutElementValue = TicketLayoutElementValue + "\t" + _leftText + "合计：" + goodsReportModel.GoodsStatisticList.Sum(x => x.PayAmount) + "元";
                 TicketLayoutElementValue = TicketLayoutElementValue + _lf + _lf;
 
                 byte[] buff1 = System.Text.Encoding.GetEncoding("GB2312").GetBytes(TicketLayoutElementValue);
