@@ -14,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Printing;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
@@ -33,6 +34,9 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
         private string _layoutName;
 
         private Contract.Models.More.UserSettingModel _userModel;
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// 是否是打印测试票据
@@ -175,7 +179,18 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                             var bitmap = new System.Drawing.Bitmap(QRCodeImgReturn, 192, 192);
                             // Converts the GDI+ bitmap into a WPF BitmapSource through an HBITMAP,
                             // because DrawingContext only accepts WPF images.
-                            BitmapSource bitmapSoucre = Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                            IntPtr hBitmap = bitmap.GetHbitmap();
+                            BitmapSource bitmapSoucre;
+                            try
+                            {
+                                bitmapSoucre = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                            }
+                            finally
+                            {
+                                DeleteObject(hBitmap);
+                                bitmap.Dispose();
+                                QRCodeImgReturn.Dispose();
+                            }
                             // Only the QR's top-left corner comes from the layout. Its Width and
                             // Height are not used, and the drawn size is always 102×102.
                             dc.DrawImage(bitmapSoucre, new Rect(new System.Windows.Point(x.X, x.Y), new System.Windows.Size(102, 102)));
