@@ -747,21 +747,21 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                     {
                         return false;
                     }
-                    orderPrinterHelper.DrawString(null, "退票凭证", new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 15, 300, 32));
-                    orderPrinterHelper.DrawString(null, "影片名称:" + ticketOrderInfo.FilmName, new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 30, 300, 32));
-                    orderPrinterHelper.DrawString(null, "影厅:" + ticketOrderInfo.HallName, new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 45, 300, 32));
-                    orderPrinterHelper.DrawString(null, "票号:" + item.TicketNo, new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 60, 300, 32));
-                    orderPrinterHelper.DrawString(null, "座位号:" + item.RowName + "排" + item.ColName + "座", new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 75, 300, 32));
-                    orderPrinterHelper.DrawString(null, "票类:" + item.TicketTypeName, new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 90, 300, 32));
-                    orderPrinterHelper.DrawString(null, "票价:" + item.Price + ResourceHelper.ToResourceString("元"), new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 105, 300, 32));
+                    orderPrinterHelper.DrawString(null, "退票凭证", new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 15, 300, 32));
+                    orderPrinterHelper.DrawString(null, "影片名称:" + ticketOrderInfo.FilmName, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 30, 300, 32));
+                    orderPrinterHelper.DrawString(null, "影厅:" + ticketOrderInfo.HallName, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 45, 300, 32));
+                    orderPrinterHelper.DrawString(null, "票号:" + item.TicketNo, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 60, 300, 32));
+                    orderPrinterHelper.DrawString(null, "座位号:" + item.RowName + "排" + item.ColName + "座", new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 75, 300, 32));
+                    orderPrinterHelper.DrawString(null, "票类:" + item.TicketTypeName, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 90, 300, 32));
+                    orderPrinterHelper.DrawString(null, "票价:" + item.Price + ResourceHelper.ToResourceString("元"), new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 105, 300, 32));
 
                     // The value-added service fee line shows ServiceFee plus ChannelFee added
                     // together, e.g. 2 + 1 prints 3元.
-                    orderPrinterHelper.DrawString(null, "增值服务费:" + (item.ServiceFee + item.ChannelFee) + ResourceHelper.ToResourceString("元"), new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 120, 300, 32));
-                    orderPrinterHelper.DrawString(null, "网络代售费:" + item.AgentFee + ResourceHelper.ToResourceString("元"), new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 135, 300, 32));
-                    orderPrinterHelper.DrawString(null, "操作人:" + account, new Font(new FontFamily("黑体"), 1), null, new Rectangle(8, 150, 300, 32));
+                    orderPrinterHelper.DrawString(null, "增值服务费:" + (item.ServiceFee + item.ChannelFee) + ResourceHelper.ToResourceString("元"), new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 120, 300, 32));
+                    orderPrinterHelper.DrawString(null, "网络代售费:" + item.AgentFee + ResourceHelper.ToResourceString("元"), new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 135, 300, 32));
+                    orderPrinterHelper.DrawString(null, "操作人:" + account, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 150, 300, 32));
                     // This line starts at x = 16, while the other lines start at x = 8.
-                    orderPrinterHelper.DrawString(null, "退票日期:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), new Font(new FontFamily("黑体"), 1), null, new Rectangle(16, 165, 300, 32));
+                    orderPrinterHelper.DrawString(null, "退票日期:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), new Font(new FontFamily("黑体"), 12), null, new Rectangle(16, 165, 300, 32));
                     // A failed Print stops the loop. Slips already printed stay printed, and the
                     // method returns false.
                     portOpenResult = orderPrinterHelper.Print(false);
