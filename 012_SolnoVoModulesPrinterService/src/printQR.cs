@@ -191,7 +191,7 @@ namespace SolnoVo.Modules.PrinterService
         public static byte[] GetImageByte(Image img, List<string> Content, int start_postion)
         {
             // The image is followed on each band by one line of Content, placed at the tab stop
-            // start_postion. Content needs at least Height/24 entries, or indexing throws.
+            // start_postion. A band with no matching Content entry gets no text.
             string str = "";
             //创建空格数组
             List<byte[]> Nulllist = new List<byte[]>();
@@ -201,13 +201,13 @@ namespace SolnoVo.Modules.PrinterService
 
 
             //添加空格数组
-            for (int i = 0; i < myBitmap.Height / 24; i++)
+            for (int i = 0; i < (myBitmap.Height + 23) / 24; i++)
             {
                 str += LptHelper.Set_Font(true, true, true, true, false);
                 str += LptHelper.Set_HeightWidth(1, 1);
                 str += LptHelper.Set_Distance(new int[] { start_postion });
                 str += '\t';
-                str += Content[i];
+                str += (i < Content.Count ? Content[i] : "");
 
                 Nulllist.Add(System.Text.Encoding.GetEncoding("GB2312").GetBytes(str));
                 str = "";
@@ -228,7 +228,7 @@ namespace SolnoVo.Modules.PrinterService
 
             //添加不能分割成完整图像字节数组
             byte[] GSV0 = new byte[5] { 27, 42, 33, (byte)(myBitmap.Width % 256), (byte)(myBitmap.Width / 256) };
-            for (int j = 0; j < (myBitmap.Height / 24); j++)
+            for (int j = 0; j < ((myBitmap.Height + 23) / 24); j++)
             {
 
                 //添加各行头字节数组
@@ -298,26 +298,26 @@ namespace SolnoVo.Modules.PrinterService
 
 
             //添加结尾文字数组
-            for (int i = 0; i < myBitmap.Height / 24; i++)
+            for (int i = 0; i < (myBitmap.Height + 23) / 24; i++)
             {
                 str += LptHelper.Set_Font(true, true, true, true, false);
                 str += LptHelper.Set_HeightWidth(1, 1);
                 str += LptHelper.Set_Distance(new int[] { Bstartposition });
                 str += '\t';
-                str += BContent[i];
+                str += (i < BContent.Count ? BContent[i] : "");
 
                 Bgap.Add(System.Text.Encoding.GetEncoding("GB2312").GetBytes(str));
                 str = "";
             }
 
             //添加开头空格数组
-            for (int i = 0; i < myBitmap.Height / 24; i++)
+            for (int i = 0; i < (myBitmap.Height + 23) / 24; i++)
             {
                 str += LptHelper.Set_Font(true, true, true, true, false);
                 str += LptHelper.Set_HeightWidth(1, 1);
                 str += LptHelper.Set_Distance(new int[] { Fstartposition });
                 str += '\t';
-                str += FContent[i];
+                str += (i < FContent.Count ? FContent[i] : "");
 
                 Fgap.Add(System.Text.Encoding.GetEncoding("GB2312").GetBytes(str));
                 str = "";
@@ -340,7 +340,7 @@ namespace SolnoVo.Modules.PrinterService
 
 
             //添加不能分割成完整图像字节数组
-            for (int j = 0; j < (myBitmap.Height / 24); j++)
+            for (int j = 0; j < ((myBitmap.Height + 23) / 24); j++)
             {
                 //添加开头空格
                 List.Add(new bt { b = Fgap[j] });
