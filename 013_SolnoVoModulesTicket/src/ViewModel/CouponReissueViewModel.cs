@@ -183,9 +183,11 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         {
                             DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                             {
-                                // The same code can be added twice, because there is no duplicate
-                                // check against CouponInfoList.
-                                CouponInfoList.Add(couponInfos.First());
+                                // A coupon already in CouponInfoList is not added again.
+                                if (!CouponInfoList.Any(x => x.CouponCode == couponInfo.CouponCode))
+                                {
+                                    CouponInfoList.Add(couponInfo);
+                                }
                                 CouponCode = "";
                                 // Clearing the code disables Query, and adding a coupon changes
                                 // whether Next and Skip can run. Requery makes the buttons pick
