@@ -47,8 +47,8 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         }
 
         /// <summary>
-        /// LeastPrice, Duration and FilmCode raise no change notification. The view only sees their
-        /// new values when another property it binds to changes.
+        /// LeastPrice, Duration and FilmCode raise no change notification of their own. Changing the
+        /// selected showtime raises it for them.
         /// </summary>
         public decimal LeastPrice { get; set; }
 
@@ -96,10 +96,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     IsThroughStatus = _selectScheduleModel.ThroughStatus;
                     LeastPrice = _selectScheduleModel.LeastPrice;
                     FilmCode = _selectScheduleModel.Film.FilmCode;
+                    RaisePropertyChanged(() => Duration);
+                    RaisePropertyChanged(() => LeastPrice);
+                    RaisePropertyChanged(() => FilmCode);
                     // For example, a film with Dimensional "3D" and Language "EN" shows "3D/EN".
                     DimensionalLanguages = _selectScheduleModel.Film.Dimensional + "/" + _selectScheduleModel.Film.Language;
                     // Each change of showtime starts its own detail fetch. Fetches can overlap,
-                    // and whichever finishes last sets FilmDetailModel.
+                    // and only the most recently started one sets FilmDetailModel.
                     GetFilmInfo(_selectScheduleModel.Film.FilmCode);
                 }
             }
@@ -169,16 +172,23 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             SelectScheduleModel = scheduleModel;
         }
 
+        private int _filmInfoRequest;
+
         public void GetFilmInfo(string filmCode)
         {
             IsBusy = true;
+            int request = System.Threading.Interlocked.Increment(ref _filmInfoRequest);
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 try
                 {
                     // FilmDetailModel is set from the background thread. This relies on WPF
                     // passing scalar property-change notifications on to the UI thread.
-                    FilmDetailModel = Container.GetExportedValue<Contract.Interface.DataService.IDataService>().GetFilmDetail(filmCode);
+                    var filmDetail = Container.GetExportedValue<Contract.Interface.DataService.IDataService>().GetFilmDetail(filmCode);
+                    if (request == System.Threading.Interlocked.CompareExchange(ref _filmInfoRequest, 0, 0))
+                    {
+                        FilmDetailModel = filmDetail;
+                    }
                 }
                 catch (ApiException ex)
                 {
