@@ -320,6 +320,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 return;
             }
 
+            BookingSeatInfoModels.Clear();
             Query("cardNo", card.CardNo);
         }
 
