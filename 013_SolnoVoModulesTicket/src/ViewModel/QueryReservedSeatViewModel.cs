@@ -105,17 +105,32 @@ namespace SolnoVo.Modules.Ticket.ViewModel
 
         /// <summary>
         /// Runs on the calling thread, so IsBusy is set and cleared around a blocking call. If
-        /// ReservedToLockSeat throws, IsBusy is not cleared.
+        /// ReservedToLockSeat throws, the error is shown and IsBusy is still cleared.
         /// </summary>
         private void OnGoSeatCommand(ReserveSeatInfoModel obj)
         {
             IsBusy = true;
 
-            var ticketModule = Container.GetExportedValue<ITicketModule>();
-            ScheduleModel scheduleModel = new ScheduleModel { ScheduleId = obj.Schedule.ScheduleId, ThroughStatus = obj.Schedule.ThroughStatus, };
-            ticketModule.ReservedToLockSeat(scheduleModel, obj.Seats);
+            try
+            {
+                var ticketModule = Container.GetExportedValue<ITicketModule>();
+                ScheduleModel scheduleModel = new ScheduleModel { ScheduleId = obj.Schedule.ScheduleId, ThroughStatus = obj.Schedule.ThroughStatus, };
+                ticketModule.ReservedToLockSeat(scheduleModel, obj.Seats);
+            }
+            catch (ApiException ex)
+            {
+                LantatoDialog.ShowApiMessage(ex);
+            }
+            catch (System.Exception ex)
+            {
+                LantatoDialog.ShowExceptionMessage(ex);
 
-            IsBusy = false;
+                Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         private void OnBackCommand()
