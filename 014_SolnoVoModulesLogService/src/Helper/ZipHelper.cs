@@ -34,7 +34,7 @@ namespace SolnoVo.Modules.LogService.Helper
                     foreach (string file in files)
                     {
                         // path是压缩后所需要保存在包中的路径和名称
-                        string path = Path.GetDirectoryName(file) + "/" + Path.GetFileName(file);
+                        string path = Path.GetDirectoryName(file).Substring(Path.GetPathRoot(file).Length) + "/" + Path.GetFileName(file);
 
                         // The part name keeps the file's directory, so two files with the same
                         // name in different folders do not collide in the package.
@@ -73,7 +73,7 @@ namespace SolnoVo.Modules.LogService.Helper
             if (!File.Exists(fileName)) return false;
             try
             {
-                string path = Path.GetDirectoryName(fileName) + "/" + Path.GetFileName(fileName);
+                string path = Path.GetDirectoryName(fileName).Substring(Path.GetPathRoot(fileName).Length) + "/" + Path.GetFileName(fileName);
                 Uri fileUri = PackUriHelper.CreatePartUri(new Uri(path, UriKind.Relative));//将文件路径转换成URI标识
 
                 // OpenOrCreate lets several calls add files to one shared archive, such as a
@@ -134,9 +134,9 @@ namespace SolnoVo.Modules.LogService.Helper
 
         static void ExtractPart(PackagePart packagePart, string targetDirectory, bool overrideExisting)
         {
-            // The part URI is appended directly, so targetDirectory needs its own trailing
-            // separator; "out" and "/a/b.txt" give "outa/b.txt".
-            string targetPath = targetDirectory + packagePart.Uri.ToString().Replace('\\', '/').TrimStart(new char[] { '/' });
+            // The part URI is combined with targetDirectory, so a trailing separator is optional;
+            // "out" and "/a/b.txt" give "out/a/b.txt".
+            string targetPath = Path.Combine(targetDirectory ?? "", packagePart.Uri.ToString().Replace('\\', '/').TrimStart(new char[] { '/' }));
             string directory = Path.GetDirectoryName(targetPath);
             // Parent folders are created even when the file is then skipped as already present.
             if (!string.IsNullOrWhiteSpace(directory) && !Directory.Exists(directory)) Directory.CreateDirectory(directory);
