@@ -48,11 +48,13 @@ namespace SolnoVo.Modules.LogService
                                     // The archive is named by the current month, not by the log's
                                     // date, so older days from a previous month land in this
                                     // month's zip.
-                                    ZipHelper.CompressFile(file, Path.Combine("LogZips", $"{DateTime.Today.ToString("yyyyMM")}.zip"));
-                                    // The source is deleted even if CompressFile returned false,
-                                    // though a thrown error skips the delete and ends the whole
+                                    // The source is deleted only if CompressFile returned true;
+                                    // a thrown error skips the delete and ends the whole
                                     // loop.
-                                    File.Delete(file);
+                                    if (ZipHelper.CompressFile(file, Path.Combine("LogZips", $"{DateTime.Today.ToString("yyyyMM")}.zip")))
+                                    {
+                                        File.Delete(file);
+                                    }
 
                                     var directory = Path.GetDirectoryName(file);
                                     if (!string.IsNullOrWhiteSpace(directory))
