@@ -31,6 +31,9 @@ namespace SolnoVo.Modules.Good.ViewModel
         private List<GoodsInfoModel> _goodsInfoModelList;
 
         private GoodsCategaryModel _selectedGoodsCategary;
+        readonly object _loadLock = new object();
+        readonly object _busyLock = new object();
+        int _pendingLoads;
 
         private bool _isShowWorkStationTip;
         private int _isNegativeStock;
@@ -596,14 +599,26 @@ namespace SolnoVo.Modules.Good.ViewModel
                 {
                     _selectedGoodsCategary = value;
                     RaisePropertyChanged(() => SelectedGoodsCategary);
-                    // Changing the category reloads its goods on a worker task.
+                    // Changing the category reloads its goods on a worker task, one load at a
+                    // time, and IsBusy is cleared once the last pending load ends.
                     // SelectedGoodsCategaryChanged catches its own exceptions, so IsBusy is reset
                     // without a finally.
-                    IsBusy = true;
+                    lock (_busyLock)
+                    {
+                        _pendingLoads++;
+                        IsBusy = true;
+                    }
                     Task.Factory.StartNew(() =>
                         {
-                            SelectedGoodsCategaryChanged(SelectedGoodsCategary);
-                            IsBusy = false;
+                            lock (_loadLock)
+                            {
+                                SelectedGoodsCategaryChanged(SelectedGoodsCategary);
+                            }
+                            lock (_busyLock)
+                            {
+                                if (--_pendingLoads == 0)
+                                    IsBusy = false;
+                            }
                         });
                 }
             }
