@@ -202,7 +202,7 @@ namespace SolnoVo.Modules.Good.ViewModel
             OrderNo = "";
             MinPayAmount = "";
             MaxPayAmount = "";
-            SelectedWorkstation = WorkstationList.FirstOrDefault();
+            SelectedWorkstation = WorkstationList == null ? null : WorkstationList.FirstOrDefault();
             // Replaces the list with a new instance rather than clearing it, so the setter raises
             // a change for the bound view.
             GoodOrderInfoModelList = new ObservableCollection<GoodOrderInfoModel>();
