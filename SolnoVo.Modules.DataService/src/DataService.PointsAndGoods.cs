@@ -92,7 +92,7 @@ namespace SolnoVo.Modules.DataService
         /// <returns></returns>
         public List<TicketGoodPackageModel> GetTicketGoodPackageList(string scheduleId, bool throughStatus)
         {
-            var getGoodTicketManageRequest = new TicketGoodPackageRequest
+            var ticketGoodPackageRequest = new TicketGoodPackageRequest
             {
                 CinemaLinkId = _userModel.CinemaLinkId,
                 LeaseCode = _userModel.LeaseCode,
@@ -100,7 +100,7 @@ namespace SolnoVo.Modules.DataService
                 WorkStationId = _workstationModel.Id,
                 ThroughFlag = throughStatus ? "Y" : "N"
             };
-            var responses = HttpHelper.SendRequest<List<TicketGoodPackageResponse>>(getGoodTicketManageRequest);
+            var responses = HttpHelper.SendRequest<List<TicketGoodPackageResponse>>(ticketGoodPackageRequest);
 
 
             // This stays null when the server gives nothing, so callers must handle null as well
@@ -159,24 +159,24 @@ namespace SolnoVo.Modules.DataService
             getGoodsSettingInfoRequest.CinemaLinkId = _userModel.CinemaLinkId;
             // The cache key is only the request's Api, not the cinema. So one cached setting is
             // shared by every CinemaLinkId used in this process.
-            var getGoodsSettingInfoResponse = CacheHelper.Get<GoodsSettingInfoModel>(getGoodsSettingInfoRequest.Api);
-            if (getGoodsSettingInfoResponse == null)
+            var goodsSettingInfo = CacheHelper.Get<GoodsSettingInfoModel>(getGoodsSettingInfoRequest.Api);
+            if (goodsSettingInfo == null)
             {
                 var result = HttpHelper.SendRequest<GetGoodsSettingInfoResponse>(getGoodsSettingInfoRequest);
                 // A null response is not cached, so the next call asks the server again instead of
                 // remembering the failure.
                 if (result != null)
                 {
-                    getGoodsSettingInfoResponse = new GoodsSettingInfoModel
+                    goodsSettingInfo = new GoodsSettingInfoModel
                     {
                         ZeroStockCanSale = result.ZeroStockCanSale == "Y",
                         ZeroStockCanSaleIfSingle = result.ZeroStockCanSaleIfSingle == "Y",
                         ZeroStockCanSaleIfMaterial = result.ZeroStockCanSaleIfMaterial == "Y"
                     };
-                    CacheHelper.Set(getGoodsSettingInfoRequest.Api, getGoodsSettingInfoResponse);
+                    CacheHelper.Set(getGoodsSettingInfoRequest.Api, goodsSettingInfo);
                 }
             }
-            return getGoodsSettingInfoResponse;
+            return goodsSettingInfo;
         }
 
         /// <summary>

@@ -406,11 +406,11 @@ namespace SolnoVo.Modules.DataService
             if (result != null)
                 return result.NeedPassword;
             QueryAuthCardSetRequest request = new QueryAuthCardSetRequest { CinemaLinkId = _userModel.CinemaLinkId };
-            var json = HttpHelper.SendRequest<QueryAuthCardSetResponse>(request, 10, 1, true);
-            if (json == null)
+            var response = HttpHelper.SendRequest<QueryAuthCardSetResponse>(request, 10, 1, true);
+            if (response == null)
                 return false;
-            CacheHelper.Set("QueryAuthCardSet", json);
-            return json.NeedPassword;
+            CacheHelper.Set("QueryAuthCardSet", response);
+            return response.NeedPassword;
         }
         #endregion
     }

@@ -240,10 +240,10 @@ namespace SolnoVo.Modules.DataService
 
                 // The tickets of every schedule are checked for a manual change. If there is no
                 // such schedule, the flag stays false.
-                var isManualModify = submitTicketsOrderModel.ScheduleList.FirstOrDefault(s => s.TicketList.Exists(x => x.IsManualModify));
-                if (isManualModify != null)
+                var manualModifySchedule = submitTicketsOrderModel.ScheduleList.FirstOrDefault(s => s.TicketList.Exists(x => x.IsManualModify));
+                if (manualModifySchedule != null)
                 {
-                    isChangePrice = isManualModify.TicketList.Exists(x => x.IsManualModify);
+                    isChangePrice = manualModifySchedule.TicketList.Exists(x => x.IsManualModify);
                 }
             }
 

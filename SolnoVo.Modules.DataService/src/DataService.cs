@@ -422,28 +422,28 @@ namespace SolnoVo.Modules.DataService
         {
             GetSubsidyPartyListRequest request = new GetSubsidyPartyListRequest();
             request.CinemaLinkId = _userModel.CinemaLinkId;
-            var workstationModels = CacheHelper.Get<List<KeyValueModel>>(request.Api);
-            if (workstationModels == null)
+            var subsidyParties = CacheHelper.Get<List<KeyValueModel>>(request.Api);
+            if (subsidyParties == null)
             {
                 var response = HttpHelper.SendRequest<List<GetSubsidyPartyListResponse>>(request);
                 if (response != null)
                 {
-                    workstationModels = new List<KeyValueModel>();
+                    subsidyParties = new List<KeyValueModel>();
                     response.ForEach(x =>
                     {
                         if (x.Used == "Y")
                         {
-                            workstationModels.Add(new KeyValueModel()
+                            subsidyParties.Add(new KeyValueModel()
                             {
                                 Key = x.Id,
                                 Value = x.SubsidyName
                             });
                         }
                     });
-                    CacheHelper.Set(request.Api, workstationModels);
+                    CacheHelper.Set(request.Api, subsidyParties);
                 }
             }
-            return workstationModels;
+            return subsidyParties;
         }
 
         /// <summary>

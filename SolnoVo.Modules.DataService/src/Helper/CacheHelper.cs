@@ -16,11 +16,11 @@ namespace SolnoVo.Modules.DataService.Helper
             get { return _cache ?? (_cache = new MemoryCache("DataService")); }
         }
 
-        public static T Get<T>(string apiName)
+        public static T Get<T>(string key)
             where T : class
         {
             // Returns null when the key is absent or the stored object is not a T.
-            var cached = Cache[apiName] as T;
+            var cached = Cache[key] as T;
             return cached;
         }
 
