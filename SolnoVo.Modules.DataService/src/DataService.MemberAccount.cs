@@ -94,14 +94,14 @@ namespace SolnoVo.Modules.DataService
         /// </summary>
         public string DownloadPhoto(string url)
         {
-            var bt = HttpHelper.DownloalImage(url);
+            var imageBytes = HttpHelper.DownloalImage(url);
 
-            if (bt == null)
+            if (imageBytes == null)
             {
                 return null;
             }
 
-            return Convert.ToBase64String(bt);
+            return Convert.ToBase64String(imageBytes);
         }
 
         /// <summary>

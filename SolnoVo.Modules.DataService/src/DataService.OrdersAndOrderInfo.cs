@@ -101,7 +101,7 @@ namespace SolnoVo.Modules.DataService
                         // The lookup uses the same OutOrderId that was just submitted, with
                         // category 1. An order the server did create is then found and returned
                         // instead of being submitted twice.
-                        var request2 = new GetOrderStatusInfoRequest
+                        var orderStatusRequest = new GetOrderStatusInfoRequest
                         {
                             CinemaLinkId = _userModel.CinemaLinkId,
                             OutId = OutId,
@@ -111,7 +111,7 @@ namespace SolnoVo.Modules.DataService
                         {
                             // A failed lookup is swallowed, so response stays null and the loop
                             // goes on to the next wait.
-                            response = HttpHelper.SendRequest<SubmitOrderResponse>(request2, 10);
+                            response = HttpHelper.SendRequest<SubmitOrderResponse>(orderStatusRequest, 10);
                         }
                         catch (Exception)
                         {
@@ -393,13 +393,13 @@ namespace SolnoVo.Modules.DataService
 
         public CardOrderInfoModel GetOrderInfoByOutId(string outId, string orderCategory)
         {
-            var requestP = new GetOrderInfoByOutIdRequest
+            var request = new GetOrderInfoByOutIdRequest
             {
                 CinemaLinkId = _userModel.CinemaLinkId,
                 OrderCaregory = orderCategory,
                 OutId = outId
             };
-            GetOrderInfoByOutIdResponse response = HttpHelper.SendRequest<GetOrderInfoByOutIdResponse>(requestP);
+            GetOrderInfoByOutIdResponse response = HttpHelper.SendRequest<GetOrderInfoByOutIdResponse>(request);
             if (response == null)
             {
                 return null;
