@@ -430,7 +430,7 @@ namespace SolnoVo.Modules.DataService
             {
                 return null;
             }
-            var cardOrder = new CardOrderResultModel
+            return new CardOrderResultModel
             {
                 OrderProcessType = response.OrderProcessType,
                 CardNo = response.CardNo,
@@ -446,8 +446,6 @@ namespace SolnoVo.Modules.DataService
                     }).ToList()
                     : null
             };
-
-            return cardOrder;
         }
 
         /// <summary>
@@ -466,7 +464,7 @@ namespace SolnoVo.Modules.DataService
             {
                 return null;
             }
-            var cardOrder = new CardOrderResultModel
+            return new CardOrderResultModel
             {
                 OrderProcessType = response.OrderProcessType,
                 CardNo = response.CardNo,
@@ -483,8 +481,6 @@ namespace SolnoVo.Modules.DataService
                     }).ToList()
                     : null
             };
-
-            return cardOrder;
         }
 
         /// <summary>
@@ -503,14 +499,13 @@ namespace SolnoVo.Modules.DataService
             {
                 return null;
             }
-            var cardOrder = new CardOrderResultModel
+            return new CardOrderResultModel
             {
                 OrderProcessType = response.OrderProcessType,
                 CardNo = response.CardNo,
                 ExpireDate = response.ExpireDate,
                 CardAmount = Convert.ToDecimal(response.CardAmount) / 100
             };
-            return cardOrder;
         }
         public OrderResultModel SibmitCouponOrder(string outId, List<CouponOrderModel> orders)
         {

@@ -432,14 +432,12 @@ namespace SolnoVo.Modules.DataService
 
             var orderResponse = HttpHelper.SendRequest<SubmitCouponOrderResponse>(request, 10);
             if (orderResponse == null) return null;
-            var order = new OrderResultModel()
+            return new OrderResultModel()
             {
                 OrderId = orderResponse.OrderNo,
                 Status = (OrderStatus)Enum.Parse(typeof(OrderStatus), orderResponse.Status),
                 PayCode = orderResponse.PayCode,
             };
-
-            return order;
         }
 
         public List<FreeCouponActivityModel> GetFreeCouponActivityList()

@@ -20,8 +20,7 @@ namespace SolnoVo.Modules.DataService.Helper
             where T : class
         {
             // Returns null when the key is absent or the stored object is not a T.
-            var cached = Cache[key] as T;
-            return cached;
+            return Cache[key] as T;
         }
 
         /// <summary>
