@@ -402,9 +402,9 @@ namespace SolnoVo.Modules.DataService
             _userModel.ShiftNo = response.ShiftNo;
 
             DateTime start = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            long lTime = long.Parse(response.BeginTime + "0000");
-            TimeSpan toNow = new TimeSpan(lTime);
-            _userModel.BeginTime = start.Add(toNow);
+            long beginTicks = long.Parse(response.BeginTime + "0000");
+            TimeSpan sinceEpoch = new TimeSpan(beginTicks);
+            _userModel.BeginTime = start.Add(sinceEpoch);
 
             #endregion
         }

@@ -42,12 +42,12 @@ namespace SolnoVo.Modules.DataService
             // Encrypt the key before clearing it below; only the encrypted form should reach the
             // settings file.
             settingModel.AppKeyEncrypt = CryptographyHelper.DESEncryptor(APP_KEY, settingModel.AppKey);
-            var tempKey = settingModel.AppKey;
+            var plainAppKey = settingModel.AppKey;
             // The plain key is blanked so the saved file holds only AppKeyEncrypt, then restored
             // so the caller's object still has the usable key afterwards.
             settingModel.AppKey = null;
             ConfigHelper.SaveToFile("SystemSettingConfig.xml", settingModel);
-            settingModel.AppKey = tempKey;
+            settingModel.AppKey = plainAppKey;
         }
 
         public Contract.Models.More.ProductConfigModel GetProductSettingModel()
