@@ -363,8 +363,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             {
                 // Opens the view for this key only when authorised. An unauthorised press does
                 // nothing.
-                bool flag = Global.Container.GetExportedValue<Contract.Interface.Modules.ILoginModule>().CheckAuthorization("POS_OTHERS_TICKET_REFUND", false, null);
-                if (flag)
+                if (Global.Container.GetExportedValue<Contract.Interface.Modules.ILoginModule>().CheckAuthorization("POS_OTHERS_TICKET_REFUND", false, null))
                 {
                     object refundTicketView = Global.Container.GetExportedValue<ITicketModule>().GetRefundTicketView(null);
                     Global.Container.GetExportedValue<IMainModule>().SetWholeView(refundTicketView);
@@ -374,8 +373,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             }
             case Key.F6:
             {
-                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_TICKET_PICK");
-                if (flag)
+                if (!Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_TICKET_PICK"))
                 {
                     return;
                 }
@@ -393,8 +391,7 @@ namespace SolnoVo.Modules.Main.ViewModel
                 return;
             case Key.F8:
             {
-                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_MEMBER_MANAGER");
-                if (flag)
+                if (!Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_MEMBER_MANAGER"))
                 {
                     return;
                 }
@@ -403,8 +400,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             }
             case Key.F9:
             {
-                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_MEMBER_RECHARGE");
-                if (flag)
+                if (!Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_MEMBER_RECHARGE"))
                 {
                     return;
                 }
@@ -413,8 +409,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             }
             case Key.F10:
             {
-                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_PULL_MONEY");
-                if (flag)
+                if (!Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_PULL_MONEY"))
                 {
                     return;
                 }
@@ -515,8 +510,7 @@ namespace SolnoVo.Modules.Main.ViewModel
 
         private void OnCloseCommand()
         {
-            bool flag = Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_SHFIT_NOT_ALLOW_SETTLEMENT");
-            if (flag)
+            if (Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_SHFIT_NOT_ALLOW_SETTLEMENT"))
             {
                 // A user with this right gets only Close or Cancel, with no shift-balance option.
                 MessageBoxResult messageBoxResult = LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("关闭凤凰云智?"), "", MessageBoxButton.YesNo, new string[]
@@ -609,8 +603,7 @@ namespace SolnoVo.Modules.Main.ViewModel
         /// </summary>
         private void OnLogoutCommand()
         {
-            bool flag = Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_SHFIT_NOT_ALLOW_SETTLEMENT");
-            if (flag)
+            if (Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_SHFIT_NOT_ALLOW_SETTLEMENT"))
             {
                 MessageBoxResult messageBoxResult = LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("退出登录?"), "", MessageBoxButton.YesNo, new string[]
                 {
@@ -736,9 +729,8 @@ namespace SolnoVo.Modules.Main.ViewModel
         {
             get
             {
-                bool flag = File.Exists("SolnoVo.exe");
                 string result;
-                if (flag)
+                if (File.Exists("SolnoVo.exe"))
                 {
                     result = AssemblyName.GetAssemblyName("SolnoVo.exe").Version.ToString(3);
                 }
@@ -763,8 +755,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             // password.
             set
             {
-                bool flag = value != null;
-                if (flag)
+                if (value != null)
                 {
                     string tag;
                     // Tag.ToString() throws when Tag is null. A null string from it returns
@@ -1025,8 +1016,7 @@ namespace SolnoVo.Modules.Main.ViewModel
                     RaisePropertyChanged(() => IsShowTicket);
                     // Switching away from tickets resets the sale mode to None so no ticket sale
                     // stays half-open.
-                    bool isShowTicket = _isShowTicket;
-                    if (isShowTicket)
+                    if (_isShowTicket)
                     {
                         // Cleared before the left and right views are set, so the split layout
                         // replaces any whole-screen view.
@@ -1105,8 +1095,7 @@ namespace SolnoVo.Modules.Main.ViewModel
                 {
                     _isShowMore = value;
                     RaisePropertyChanged(() => IsShowMore);
-                    bool isShowMore = _isShowMore;
-                    if (isShowMore)
+                    if (_isShowMore)
                     {
                         // Hidden flags such as IsShowTicket are not reset here, so each section
                         // setter acts only on true.
@@ -1270,8 +1259,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             set
             {
                 // string.Equals handles null on either side.
-                bool flag = string.Equals(_mediaType, value);
-                if (!flag)
+                if (!string.Equals(_mediaType, value))
                 {
                     _mediaType = value;
                     RaisePropertyChanged(() => MediaType);
@@ -1318,28 +1306,22 @@ namespace SolnoVo.Modules.Main.ViewModel
         private string GetMediaType()
         {
             ICardReader cardReader = Global.Container.GetExportedValue<ICardReaderService>().GetCardReader(false);
-            bool flag = cardReader != null;
-            string result;
-            if (flag)
+            if (cardReader != null)
             {
                 ReaderType readerType = cardReader.ReaderType;
-                ReaderType readerType2 = readerType;
-                if (readerType2 != ReaderType.IC)
+                if (readerType != ReaderType.IC)
                 {
-                    if (readerType2 == ReaderType.ID)
+                    if (readerType == ReaderType.ID)
                     {
-                        result = "IDCard";
-                        return result;
+                        return "IDCard";
                     }
                 }
                 else
                 {
-                    result = "ICCard";
-                    return result;
+                    return "ICCard";
                 }
             }
-            result = "Unknow";
-            return result;
+            return "Unknow";
         }
     }
 }
