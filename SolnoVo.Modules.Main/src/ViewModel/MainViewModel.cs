@@ -123,24 +123,24 @@ namespace SolnoVo.Modules.Main.ViewModel
                     _checkShiftTimer.Stop();
                     // Defaults to open, so if the check throws, the error is shown and the timer
                     // restarts instead of logging out.
-                    bool flag = true;
+                    bool isBusinessDayOpen = true;
                     try
                     {
-                        flag = Global.Container.GetExportedValue<Contract.Interface.DataService.IDataService>().CheckBussinessDate();
+                        isBusinessDayOpen = Global.Container.GetExportedValue<Contract.Interface.DataService.IDataService>().CheckBussinessDate();
                     }
-                    catch (Contract.CustomException.ApiException ex2)
+                    catch (Contract.CustomException.ApiException apiEx)
                     {
-                        LantatoDialog.ShowApiMessage(ex2);
+                        LantatoDialog.ShowApiMessage(apiEx);
                     }
-                    catch (Exception ex3)
+                    catch (Exception ex)
                     {
-                        Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex3);
-                        LantatoDialog.ShowExceptionMessage(ex3);
+                        Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex);
+                        LantatoDialog.ShowExceptionMessage(ex);
                     }
                     // The business day has ended. The terminal releases held seats, logs out on
                     // the server, closes this window and returns to login. It does not restart the
                     // timer.
-                    if (!flag)
+                    if (!isBusinessDayOpen)
                     {
                         // The only button offered yields OK, so the shift-balance branch runs only
                         // if the dialog returns No by another path.
@@ -167,14 +167,14 @@ namespace SolnoVo.Modules.Main.ViewModel
                         {
                             Global.Container.GetExportedValue<IDataService>().Logout(ManagementHelper.GetMacAddress());
                         }
-                        catch (Contract.CustomException.ApiException ex4)
+                        catch (Contract.CustomException.ApiException apiEx)
                         {
-                            LantatoDialog.ShowApiMessage(ex4);
+                            LantatoDialog.ShowApiMessage(apiEx);
                         }
-                        catch (Exception ex5)
+                        catch (Exception ex)
                         {
-                            Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex5);
-                            LantatoDialog.ShowExceptionMessage(ex5);
+                            Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex);
+                            LantatoDialog.ShowExceptionMessage(ex);
                         }
                         // Window and login-module calls touch WPF objects, so they are marshalled
                         // to the UI thread.
@@ -354,10 +354,10 @@ namespace SolnoVo.Modules.Main.ViewModel
             System.Diagnostics.Process.Start(aliMeUrl);
         }
 
-        private void OnKeyDown(KeyEventArgs obj)
+        private void OnKeyDown(KeyEventArgs e)
         {
             // WPF reports F10 as Key.System with the real key in SystemKey.
-            switch (obj.Key == Key.System ? obj.SystemKey : obj.Key)
+            switch (e.Key == Key.System ? e.SystemKey : e.Key)
             {
             case Key.F5:
             {
@@ -437,15 +437,15 @@ namespace SolnoVo.Modules.Main.ViewModel
                 try
                 {
                     Global.Container.GetExportedValue<IDataService>().ClearMainCache();
-                    ITicketModule exportedValueOrDefault = Global.Container.GetExportedValueOrDefault<ITicketModule>();
-                    if (exportedValueOrDefault != null)
+                    ITicketModule ticketModule = Global.Container.GetExportedValueOrDefault<ITicketModule>();
+                    if (ticketModule != null)
                     {
-                        exportedValueOrDefault.RefleshSchedule();
+                        ticketModule.RefleshSchedule();
                     }
-                    IGoodModule exportedValueOrDefault2 = Global.Container.GetExportedValueOrDefault<IGoodModule>();
-                    if (exportedValueOrDefault2 != null)
+                    IGoodModule goodModule = Global.Container.GetExportedValueOrDefault<IGoodModule>();
+                    if (goodModule != null)
                     {
-                        exportedValueOrDefault2.RefleshGoodInfo();
+                        goodModule.RefleshGoodInfo();
                     }
                 }
                 catch (Exception ex)
@@ -583,14 +583,14 @@ namespace SolnoVo.Modules.Main.ViewModel
             {
                 Global.Container.GetExportedValue<IDataService>().Logout(ManagementHelper.GetMacAddress());
             }
-            catch (Contract.CustomException.ApiException ex2)
+            catch (Contract.CustomException.ApiException apiEx)
             {
-                LantatoDialog.ShowApiMessage(ex2);
+                LantatoDialog.ShowApiMessage(apiEx);
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex3);
-                LantatoDialog.ShowExceptionMessage(ex3);
+                Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex);
+                LantatoDialog.ShowExceptionMessage(ex);
             }
             // The process is ended by Kill, so no shutdown events or cleanup handlers run after
             // this point.
@@ -663,14 +663,14 @@ namespace SolnoVo.Modules.Main.ViewModel
             {
                 Global.Container.GetExportedValue<IDataService>().Logout(ManagementHelper.GetMacAddress());
             }
-            catch (Contract.CustomException.ApiException ex2)
+            catch (Contract.CustomException.ApiException apiEx)
             {
-                LantatoDialog.ShowApiMessage(ex2);
+                LantatoDialog.ShowApiMessage(apiEx);
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex3);
-                LantatoDialog.ShowExceptionMessage(ex3);
+                Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex);
+                LantatoDialog.ShowExceptionMessage(ex);
             }
             CloseWindow();
             // Called after the window is closed so the login view takes over.
