@@ -46,10 +46,10 @@ namespace SolnoVo.Contract.Models.More
                 if (Set(() => BindingStaus, ref _bindingStaus, value))
                 {
                     // Any value other than 1, 2 or 3 leaves all four flags as they were.
-                    switch (_bindingStaus)
+                    switch ((BindEmployeeCardStatus)_bindingStaus)
                     {
                         //未绑定
-                        case 1:
+                        case BindEmployeeCardStatus.UnBinding:
                             // Unbound: only binding is allowed.
                             CanBinding = true;
                             CanUnBinding = false;
@@ -57,7 +57,7 @@ namespace SolnoVo.Contract.Models.More
                             CanUnFreeze = false;
                             break;
                         //正常
-                        case 2:
+                        case BindEmployeeCardStatus.Binding:
                             CanBinding = false;
                             // Normal: the card can be unbound or frozen.
                             CanUnBinding = true;
@@ -65,7 +65,7 @@ namespace SolnoVo.Contract.Models.More
                             CanUnFreeze = false;
                             break;
                         //冻结
-                        case 3:
+                        case BindEmployeeCardStatus.Freezed:
                             CanBinding = false;
                             // Frozen: the card can be unbound or unfrozen.
                             CanUnBinding = true;
