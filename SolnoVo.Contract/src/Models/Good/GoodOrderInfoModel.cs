@@ -28,7 +28,7 @@ namespace SolnoVo.Contract.Models.Good
         {
             get
             {
-                string _value = string.Empty;
+                string statusText = string.Empty;
                 if (this.Status == Models.Pay.OrderStatus.ORDER_SUCCESS)
                 {
                     // A null or empty GoodsList falls back to the Status name, the same as any
@@ -40,24 +40,24 @@ namespace SolnoVo.Contract.Models.Good
                         {
                             // ToString gives the member name, for example "TAKE_GOODS_SUCCESS".
                             // That name is the key passed to ResourceHelper.
-                            _value = ResourceHelper.ToResourceString(EnumOrderGoodsState.TAKE_GOODS_SUCCESS.ToString());
+                            statusText = ResourceHelper.ToResourceString(EnumOrderGoodsState.TAKE_GOODS_SUCCESS.ToString());
                         }
                         else
                         {
-                            _value = ResourceHelper.ToResourceString(EnumOrderGoodsState.LOCKED.ToString());
+                            statusText = ResourceHelper.ToResourceString(EnumOrderGoodsState.LOCKED.ToString());
                         }
                     }
                     else
                     {
-                        _value = ResourceHelper.ToResourceString(this.Status.ToString());
+                        statusText = ResourceHelper.ToResourceString(this.Status.ToString());
                     }
                 }
                 else
                 {
-                    _value = ResourceHelper.ToResourceString(this.Status.ToString());
+                    statusText = ResourceHelper.ToResourceString(this.Status.ToString());
                 }
 
-                return _value;
+                return statusText;
             }
             set
             {

@@ -169,9 +169,9 @@ namespace SolnoVo.Contract.Models.Member
                 if (CanConsume) { return ""; }
 
                 // OptTypeList is not created in the constructor, so it may be null here.
-                var v = OptTypeList == null ? null : OptTypeList.FirstOrDefault(o => o.OptType == CONSUME);
-                if (v != null && v.Enable) { return ""; }
-                if (v != null && !string.IsNullOrWhiteSpace(v.Message)) { return v.Message; }
+                var consumeOptType = OptTypeList == null ? null : OptTypeList.FirstOrDefault(o => o.OptType == CONSUME);
+                if (consumeOptType != null && consumeOptType.Enable) { return ""; }
+                if (consumeOptType != null && !string.IsNullOrWhiteSpace(consumeOptType.Message)) { return consumeOptType.Message; }
                 // Fallback text when no entry allows consumption and none gives a message.
                 return ResourceHelper.ToResourceString("此会员卡当前不能用于消费");
             }
