@@ -123,24 +123,24 @@ namespace SolnoVo.Modules.Main.ViewModel
                     _checkShiftTimer.Stop();
                     // Defaults to open, so if the check throws, the error is shown and the timer
                     // restarts instead of logging out.
-                    bool flag = true;
+                    bool isBusinessDayOpen = true;
                     try
                     {
-                        flag = Global.Container.GetExportedValue<Contract.Interface.DataService.IDataService>().CheckBussinessDate();
+                        isBusinessDayOpen = Global.Container.GetExportedValue<Contract.Interface.DataService.IDataService>().CheckBussinessDate();
                     }
-                    catch (Contract.CustomException.ApiException ex2)
+                    catch (Contract.CustomException.ApiException apiEx)
                     {
-                        LantatoDialog.ShowApiMessage(ex2);
+                        LantatoDialog.ShowApiMessage(apiEx);
                     }
-                    catch (Exception ex3)
+                    catch (Exception ex)
                     {
-                        Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex3);
-                        LantatoDialog.ShowExceptionMessage(ex3);
+                        Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex);
+                        LantatoDialog.ShowExceptionMessage(ex);
                     }
                     // The business day has ended. The terminal releases held seats, logs out on
                     // the server, closes this window and returns to login. It does not restart the
                     // timer.
-                    if (!flag)
+                    if (!isBusinessDayOpen)
                     {
                         // The only button offered yields OK, so the shift-balance branch runs only
                         // if the dialog returns No by another path.
@@ -167,14 +167,14 @@ namespace SolnoVo.Modules.Main.ViewModel
                         {
                             Global.Container.GetExportedValue<IDataService>().Logout(ManagementHelper.GetMacAddress());
                         }
-                        catch (Contract.CustomException.ApiException ex4)
+                        catch (Contract.CustomException.ApiException apiEx)
                         {
-                            LantatoDialog.ShowApiMessage(ex4);
+                            LantatoDialog.ShowApiMessage(apiEx);
                         }
-                        catch (Exception ex5)
+                        catch (Exception ex)
                         {
-                            Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex5);
-                            LantatoDialog.ShowExceptionMessage(ex5);
+                            Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex);
+                            LantatoDialog.ShowExceptionMessage(ex);
                         }
                         // Window and login-module calls touch WPF objects, so they are marshalled
                         // to the UI thread.
@@ -354,17 +354,16 @@ namespace SolnoVo.Modules.Main.ViewModel
             System.Diagnostics.Process.Start(aliMeUrl);
         }
 
-        private void OnKeyDown(KeyEventArgs obj)
+        private void OnKeyDown(KeyEventArgs e)
         {
             // WPF reports F10 as Key.System with the real key in SystemKey.
-            switch (obj.Key == Key.System ? obj.SystemKey : obj.Key)
+            switch (e.Key == Key.System ? e.SystemKey : e.Key)
             {
             case Key.F5:
             {
                 // Opens the view for this key only when authorised. An unauthorised press does
                 // nothing.
-                bool flag = Global.Container.GetExportedValue<Contract.Interface.Modules.ILoginModule>().CheckAuthorization("POS_OTHERS_TICKET_REFUND", false, null);
-                if (flag)
+                if (Global.Container.GetExportedValue<Contract.Interface.Modules.ILoginModule>().CheckAuthorization("POS_OTHERS_TICKET_REFUND", false, null))
                 {
                     object refundTicketView = Global.Container.GetExportedValue<ITicketModule>().GetRefundTicketView(null);
                     Global.Container.GetExportedValue<IMainModule>().SetWholeView(refundTicketView);
@@ -374,8 +373,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             }
             case Key.F6:
             {
-                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_TICKET_PICK");
-                if (flag)
+                if (!Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_TICKET_PICK"))
                 {
                     return;
                 }
@@ -393,8 +391,7 @@ namespace SolnoVo.Modules.Main.ViewModel
                 return;
             case Key.F8:
             {
-                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_MEMBER_MANAGER");
-                if (flag)
+                if (!Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_MEMBER_MANAGER"))
                 {
                     return;
                 }
@@ -403,8 +400,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             }
             case Key.F9:
             {
-                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_MEMBER_RECHARGE");
-                if (flag)
+                if (!Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_MEMBER_RECHARGE"))
                 {
                     return;
                 }
@@ -413,8 +409,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             }
             case Key.F10:
             {
-                bool flag = !Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_PULL_MONEY");
-                if (flag)
+                if (!Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_OTHERS_PULL_MONEY"))
                 {
                     return;
                 }
@@ -442,15 +437,15 @@ namespace SolnoVo.Modules.Main.ViewModel
                 try
                 {
                     Global.Container.GetExportedValue<IDataService>().ClearMainCache();
-                    ITicketModule exportedValueOrDefault = Global.Container.GetExportedValueOrDefault<ITicketModule>();
-                    if (exportedValueOrDefault != null)
+                    ITicketModule ticketModule = Global.Container.GetExportedValueOrDefault<ITicketModule>();
+                    if (ticketModule != null)
                     {
-                        exportedValueOrDefault.RefleshSchedule();
+                        ticketModule.RefleshSchedule();
                     }
-                    IGoodModule exportedValueOrDefault2 = Global.Container.GetExportedValueOrDefault<IGoodModule>();
-                    if (exportedValueOrDefault2 != null)
+                    IGoodModule goodModule = Global.Container.GetExportedValueOrDefault<IGoodModule>();
+                    if (goodModule != null)
                     {
-                        exportedValueOrDefault2.RefleshGoodInfo();
+                        goodModule.RefleshGoodInfo();
                     }
                 }
                 catch (Exception ex)
@@ -515,8 +510,7 @@ namespace SolnoVo.Modules.Main.ViewModel
 
         private void OnCloseCommand()
         {
-            bool flag = Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_SHFIT_NOT_ALLOW_SETTLEMENT");
-            if (flag)
+            if (Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_SHFIT_NOT_ALLOW_SETTLEMENT"))
             {
                 // A user with this right gets only Close or Cancel, with no shift-balance option.
                 MessageBoxResult messageBoxResult = LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("关闭凤凰云智?"), "", MessageBoxButton.YesNo, new string[]
@@ -589,14 +583,14 @@ namespace SolnoVo.Modules.Main.ViewModel
             {
                 Global.Container.GetExportedValue<IDataService>().Logout(ManagementHelper.GetMacAddress());
             }
-            catch (Contract.CustomException.ApiException ex2)
+            catch (Contract.CustomException.ApiException apiEx)
             {
-                LantatoDialog.ShowApiMessage(ex2);
+                LantatoDialog.ShowApiMessage(apiEx);
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex3);
-                LantatoDialog.ShowExceptionMessage(ex3);
+                Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex);
+                LantatoDialog.ShowExceptionMessage(ex);
             }
             // The process is ended by Kill, so no shutdown events or cleanup handlers run after
             // this point.
@@ -609,8 +603,7 @@ namespace SolnoVo.Modules.Main.ViewModel
         /// </summary>
         private void OnLogoutCommand()
         {
-            bool flag = Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_SHFIT_NOT_ALLOW_SETTLEMENT");
-            if (flag)
+            if (Global.Container.GetExportedValue<IDataService>().CheckUserRights("POS_SHFIT_NOT_ALLOW_SETTLEMENT"))
             {
                 MessageBoxResult messageBoxResult = LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("退出登录?"), "", MessageBoxButton.YesNo, new string[]
                 {
@@ -670,14 +663,14 @@ namespace SolnoVo.Modules.Main.ViewModel
             {
                 Global.Container.GetExportedValue<IDataService>().Logout(ManagementHelper.GetMacAddress());
             }
-            catch (Contract.CustomException.ApiException ex2)
+            catch (Contract.CustomException.ApiException apiEx)
             {
-                LantatoDialog.ShowApiMessage(ex2);
+                LantatoDialog.ShowApiMessage(apiEx);
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex3);
-                LantatoDialog.ShowExceptionMessage(ex3);
+                Global.Container.GetExportedValue<Contract.Interface.LogService.ILogService>().WriteSystemErrorLog(ex);
+                LantatoDialog.ShowExceptionMessage(ex);
             }
             CloseWindow();
             // Called after the window is closed so the login view takes over.
@@ -736,9 +729,8 @@ namespace SolnoVo.Modules.Main.ViewModel
         {
             get
             {
-                bool flag = File.Exists("SolnoVo.exe");
                 string result;
-                if (flag)
+                if (File.Exists("SolnoVo.exe"))
                 {
                     result = AssemblyName.GetAssemblyName("SolnoVo.exe").Version.ToString(3);
                 }
@@ -763,8 +755,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             // password.
             set
             {
-                bool flag = value != null;
-                if (flag)
+                if (value != null)
                 {
                     string tag;
                     // Tag.ToString() throws when Tag is null. A null string from it returns
@@ -1025,8 +1016,7 @@ namespace SolnoVo.Modules.Main.ViewModel
                     RaisePropertyChanged(() => IsShowTicket);
                     // Switching away from tickets resets the sale mode to None so no ticket sale
                     // stays half-open.
-                    bool isShowTicket = _isShowTicket;
-                    if (isShowTicket)
+                    if (_isShowTicket)
                     {
                         // Cleared before the left and right views are set, so the split layout
                         // replaces any whole-screen view.
@@ -1105,8 +1095,7 @@ namespace SolnoVo.Modules.Main.ViewModel
                 {
                     _isShowMore = value;
                     RaisePropertyChanged(() => IsShowMore);
-                    bool isShowMore = _isShowMore;
-                    if (isShowMore)
+                    if (_isShowMore)
                     {
                         // Hidden flags such as IsShowTicket are not reset here, so each section
                         // setter acts only on true.
@@ -1270,8 +1259,7 @@ namespace SolnoVo.Modules.Main.ViewModel
             set
             {
                 // string.Equals handles null on either side.
-                bool flag = string.Equals(_mediaType, value);
-                if (!flag)
+                if (!string.Equals(_mediaType, value))
                 {
                     _mediaType = value;
                     RaisePropertyChanged(() => MediaType);
@@ -1318,28 +1306,22 @@ namespace SolnoVo.Modules.Main.ViewModel
         private string GetMediaType()
         {
             ICardReader cardReader = Global.Container.GetExportedValue<ICardReaderService>().GetCardReader(false);
-            bool flag = cardReader != null;
-            string result;
-            if (flag)
+            if (cardReader != null)
             {
                 ReaderType readerType = cardReader.ReaderType;
-                ReaderType readerType2 = readerType;
-                if (readerType2 != ReaderType.IC)
+                if (readerType != ReaderType.IC)
                 {
-                    if (readerType2 == ReaderType.ID)
+                    if (readerType == ReaderType.ID)
                     {
-                        result = "IDCard";
-                        return result;
+                        return "IDCard";
                     }
                 }
                 else
                 {
-                    result = "ICCard";
-                    return result;
+                    return "ICCard";
                 }
             }
-            result = "Unknow";
-            return result;
+            return "Unknow";
         }
     }
 }
