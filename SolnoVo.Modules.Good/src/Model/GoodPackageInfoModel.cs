@@ -80,8 +80,8 @@ namespace SolnoVo.Modules.Good.Model
                 {
                     if (ischecked)
                     {
-                        PackageGroupInfo.GroupItemInfo checkgroup = x.GroupItemInfoList.FirstOrDefault(y => y.IsChecked);
-                        if (checkgroup == null)
+                        PackageGroupInfo.GroupItemInfo checkedItem = x.GroupItemInfoList.FirstOrDefault(y => y.IsChecked);
+                        if (checkedItem == null)
                         {
                             // First() throws on an empty item list; a group reaching here is
                             // expected to hold items.

@@ -350,8 +350,8 @@ namespace SolnoVo.Modules.Good.ViewModel
                     {
                         try
                         {
-                            var isBusy = vm.QueryGoodPackageInfo(goodsInfoModel.ItemCode);
-                            if (isBusy)
+                            var needChoose = vm.QueryGoodPackageInfo(goodsInfoModel.ItemCode);
+                            if (needChoose)
                             {
                                 DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                                     {

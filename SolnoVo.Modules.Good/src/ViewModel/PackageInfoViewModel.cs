@@ -70,10 +70,10 @@ namespace SolnoVo.Modules.Good.ViewModel
                             // Example: a group with RequiredNum 2 and the same drink picked twice
                             // gives one entry with ItemQuantity 2. SortNo and InitialPrice come
                             // from the first copy that holds it.
-                            var mlist = goodPackageInfos.FirstOrDefault(m => m.GroupId == x.GroupId && m.ItemCode == y.ItemCode);
-                            if (mlist != null)
+                            var existingPackageInfo = goodPackageInfos.FirstOrDefault(m => m.GroupId == x.GroupId && m.ItemCode == y.ItemCode);
+                            if (existingPackageInfo != null)
                             {
-                                mlist.ItemQuantity += 1;
+                                existingPackageInfo.ItemQuantity += 1;
                             }
                             else
                             {
@@ -207,18 +207,18 @@ namespace SolnoVo.Modules.Good.ViewModel
                 {
                     if (x.RequiredFlag)
                     {
-                        var defaultItemCode = x.GroupItemInfoList.FirstOrDefault(y => y.DefaultFlag && y.IsEnabled);
-                        if (defaultItemCode != null)
+                        var defaultItem = x.GroupItemInfoList.FirstOrDefault(y => y.DefaultFlag && y.IsEnabled);
+                        if (defaultItem != null)
                         {
-                            defaultItemCode.IsChecked = true;
+                            defaultItem.IsChecked = true;
                             // This return only leaves the lambda, so the scan goes on with the
                             // next group copy.
                             return;
                         }
-                        defaultItemCode = x.GroupItemInfoList.FirstOrDefault(y => y.IsEnabled);
-                        if (defaultItemCode != null)
+                        defaultItem = x.GroupItemInfoList.FirstOrDefault(y => y.IsEnabled);
+                        if (defaultItem != null)
                         {
-                            defaultItemCode.IsChecked = true;
+                            defaultItem.IsChecked = true;
                         }
                         else
                         {
@@ -240,8 +240,8 @@ namespace SolnoVo.Modules.Good.ViewModel
                 // Every copy is required and has exactly one item, so there is no choice to make.
                 // All() is also true for an empty list, so a package with no groups confirms at
                 // once too.
-                var groupAll = groupList.All(x => x.RequiredFlag && x.GroupItemInfoList.Count == 1);
-                if (groupAll)
+                var nothingToChoose = groupList.All(x => x.RequiredFlag && x.GroupItemInfoList.Count == 1);
+                if (nothingToChoose)
                 {
                     // Invoke runs the confirm synchronously on the UI dispatcher before returning
                     // false.
