@@ -42,7 +42,7 @@ namespace SolnoVo.Modules.Good.ViewModel
         /// it is null until the first query returns. Load-more reads CurrentPage and TotalCount
         /// from it.
         /// </summary>
-        private PageModel _payLogPageModel;
+        private PageModel _goodOrderPageModel;
         private Boolean _isLoadingGoodOrder;
 
         public ObservableCollection<GoodOrderInfoModel> GoodOrderInfoModelList {
@@ -173,7 +173,7 @@ namespace SolnoVo.Modules.Good.ViewModel
         private void OnQueryCommand() {
             if( _isLoadingGoodOrder ) return;
             GoodOrderInfoModelList.Clear();
-            if( _payLogPageModel != null && GoodOrderInfoModelList.Count >= _payLogPageModel.TotalCount && _payLogPageModel.TotalCount > 0 ) {
+            if( _goodOrderPageModel != null && GoodOrderInfoModelList.Count >= _goodOrderPageModel.TotalCount && _goodOrderPageModel.TotalCount > 0 ) {
                 return;
             }
             IsBusy = true;
@@ -193,7 +193,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                         Math.Max( minPayAmount, maxPayAmount ),
                         SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key,
                         1,
-                        20, out _payLogPageModel );
+                        20, out _goodOrderPageModel );
 
                     // The first page is shown newest first by GmtSell. An empty result shows a
                     // message and leaves the list empty.
@@ -223,7 +223,7 @@ namespace SolnoVo.Modules.Good.ViewModel
             if( _isLoadingGoodOrder ) return;
             // Stops once the list holds TotalCount rows. With no prior query the page model is
             // null, so page 1 is fetched.
-            if( _payLogPageModel != null && GoodOrderInfoModelList.Count >= _payLogPageModel.TotalCount ) {
+            if( _goodOrderPageModel != null && GoodOrderInfoModelList.Count >= _goodOrderPageModel.TotalCount ) {
                 return;
             }
             _isLoadingGoodOrder = true;
@@ -235,7 +235,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                     Decimal.TryParse( MaxPayAmount, out maxPayAmount );
 
                     // Example: once page 2 has loaded, CurrentPage is 2 and this requests page 3.
-                    var pageIndex = _payLogPageModel == null ? 1 : _payLogPageModel.CurrentPage + 1;
+                    var pageIndex = _goodOrderPageModel == null ? 1 : _goodOrderPageModel.CurrentPage + 1;
 
                     var goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(
                         TakeNo,
@@ -243,7 +243,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                             Math.Max( minPayAmount, maxPayAmount ),
                             SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key,
                             pageIndex,
-                            20, out _payLogPageModel );
+                            20, out _goodOrderPageModel );
 
                     // Later pages are appended in the order the service returns them, without
                     // re-sorting.

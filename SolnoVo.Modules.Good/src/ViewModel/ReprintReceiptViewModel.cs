@@ -40,7 +40,7 @@ namespace SolnoVo.Modules.Good.ViewModel
 
         private ObservableCollection<GoodOrderInfoModel> _goodOrderInfoModelList;
 
-        private PageModel _payLogPageModel;
+        private PageModel _goodOrderPageModel;
         private bool _isLoadingGoodOrder;
 
         public ReprintReceiptViewModel()
@@ -138,12 +138,12 @@ namespace SolnoVo.Modules.Good.ViewModel
             {
                 return;
             }
-            if (_payLogPageModel != null)
+            if (_goodOrderPageModel != null)
             {
                 // Stops once every reported order is shown. Example: with TotalCount 45, pages of
                 // 20 stop after the third page (45 >= 45). A TotalCount of 0 never stops a
                 // request.
-                if (GoodOrderInfoModelList.Count >= _payLogPageModel.TotalCount && _payLogPageModel.TotalCount > 0)
+                if (GoodOrderInfoModelList.Count >= _goodOrderPageModel.TotalCount && _goodOrderPageModel.TotalCount > 0)
                 {
                     return;
                 }
@@ -160,11 +160,11 @@ namespace SolnoVo.Modules.Good.ViewModel
                     decimal.TryParse(MaxPayAmount, out maxAmount);
                     // Asks for the page after the last response, or page 1 if nothing has been
                     // loaded yet.
-                    var pageIndex = _payLogPageModel == null ? 1 : _payLogPageModel.CurrentPage + 1;
+                    var pageIndex = _goodOrderPageModel == null ? 1 : _goodOrderPageModel.CurrentPage + 1;
                     // Min and Max put the bounds in order, so 50 and 10 give 10..50, and an empty
-                    // max with min 30 gives 0..30. The out argument replaces _payLogPageModel with
+                    // max with min 30 gives 0..30. The out argument replaces _goodOrderPageModel with
                     // this response's paging, which sets the next page index.
-                    List<GoodOrderInfoModel> goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo, Math.Min(minAmount, maxAmount), Math.Max(minAmount, maxAmount), SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key, pageIndex, 20, out _payLogPageModel);
+                    List<GoodOrderInfoModel> goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo, Math.Min(minAmount, maxAmount), Math.Max(minAmount, maxAmount), SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key, pageIndex, 20, out _goodOrderPageModel);
                     // The collection is bound to the view, so items are added on the UI
                     // dispatcher. Later pages are appended in service order, and only the first
                     // page is sorted by GmtSell.
@@ -237,9 +237,9 @@ namespace SolnoVo.Modules.Good.ViewModel
                 return;
             }
             GoodOrderInfoModelList.Clear();
-            if (_payLogPageModel != null)
+            if (_goodOrderPageModel != null)
             {
-                if (GoodOrderInfoModelList.Count >= _payLogPageModel.TotalCount && _payLogPageModel.TotalCount > 0)
+                if (GoodOrderInfoModelList.Count >= _goodOrderPageModel.TotalCount && _goodOrderPageModel.TotalCount > 0)
                 {
                     return;
                 }
@@ -254,9 +254,9 @@ namespace SolnoVo.Modules.Good.ViewModel
                     decimal.TryParse(MinPayAmount, out minAmount);
                     var maxAmount = 0M;
                     decimal.TryParse(MaxPayAmount, out maxAmount);
-                    // A new query always starts at page 1 and overwrites _payLogPageModel, so
+                    // A new query always starts at page 1 and overwrites _goodOrderPageModel, so
                     // "load more" then continues from this query.
-                    List<GoodOrderInfoModel> goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo, Math.Min(minAmount, maxAmount), Math.Max(minAmount, maxAmount), SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key, 1, 20, out _payLogPageModel);
+                    List<GoodOrderInfoModel> goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo, Math.Min(minAmount, maxAmount), Math.Max(minAmount, maxAmount), SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key, 1, 20, out _goodOrderPageModel);
                     if (goodOrderInfoModelList.IsNotNullOrEmpty())
                     {
 
