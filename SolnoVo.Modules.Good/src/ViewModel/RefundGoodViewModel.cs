@@ -155,12 +155,12 @@ namespace SolnoVo.Modules.Good.ViewModel
         /// IsClosedByRefund is read after ShowStandardDialog returns. Only a refund triggers a
         /// status refresh of that row.
         /// </summary>
-        private void OnOrderDetailInfoCommand( GoodOrderInfoModel obj ) {
-            var vm = new RefundGoodOrderInfoViewModel( obj );
+        private void OnOrderDetailInfoCommand( GoodOrderInfoModel order ) {
+            var vm = new RefundGoodOrderInfoViewModel( order );
             var view = new RefundGoodOrderInfoView() { DataContext = vm };
             view.ShowStandardDialog();
             if( vm.IsClosedByRefund ) {
-                RefreshOrder( obj );
+                RefreshOrder( order );
             }
         }
 
@@ -279,16 +279,16 @@ namespace SolnoVo.Modules.Good.ViewModel
         /// amounts 0 and 0, no workstation key and a page size of 1. Only Status and OrderStatus
         /// are copied onto the existing row object, so the row keeps its place in the list.
         /// </summary>
-        private void RefreshOrder( GoodOrderInfoModel obj ) {
+        private void RefreshOrder( GoodOrderInfoModel order ) {
             IsBusy = true;
 
             Task.Factory.StartNew( () => {
                 try {
                     PageModel pageModel;
-                    var list = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList( obj.OrderId, 0, 0, "", 1, 1, out pageModel );
+                    var list = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList( order.OrderId, 0, 0, "", 1, 1, out pageModel );
                     if( list.IsNotNullOrEmpty() ) {
-                        obj.Status = list[ 0 ].Status;
-                        obj.OrderStatus = list[ 0 ].OrderStatus;
+                        order.Status = list[ 0 ].Status;
+                        order.OrderStatus = list[ 0 ].OrderStatus;
                     }
                 } catch( ApiException apiException ) {
                     LantatoDialog.ShowApiMessage( apiException );

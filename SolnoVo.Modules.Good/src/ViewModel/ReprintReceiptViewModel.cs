@@ -215,12 +215,12 @@ namespace SolnoVo.Modules.Good.ViewModel
         /// <summary>
         /// 补打小票
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnReprintReceiptCommand(GoodOrderInfoModel obj)
+        /// <param name="order"></param>
+        private void OnReprintReceiptCommand(GoodOrderInfoModel order)
         {
             ReprintReceiptOrderInfoViewModel viewModel = new ReprintReceiptOrderInfoViewModel();
             // Loads the order details before the dialog is opened on that view model.
-            viewModel.QueryOrderInfo(obj.OrderId);
+            viewModel.QueryOrderInfo(order.OrderId);
 
             ReprintReceiptOrderInfoView window = new ReprintReceiptOrderInfoView { DataContext = viewModel };
             window.ShowStandardDialog();
