@@ -69,9 +69,9 @@ namespace SolnoVo.Modules.Good.ViewModel
                     {
                         // Makes one dropdown entry per distinct MinTicketCount, largest first.
                         // Example: counts 1, 2, 2, 4 give All, 4, 2, 1.
-                        var temp = _ticketGoodPackageModels.GroupBy(x => x.MinTicketCount).ToList();
-                        var temp2 = temp.OrderByDescending(x => x.Key).ToList();
-                        temp2.ForEach(x => keyValueModels.Add(new KeyValueModel<int, string>()
+                        var ticketCountGroups = _ticketGoodPackageModels.GroupBy(x => x.MinTicketCount).ToList();
+                        var sortedTicketCountGroups = ticketCountGroups.OrderByDescending(x => x.Key).ToList();
+                        sortedTicketCountGroups.ForEach(x => keyValueModels.Add(new KeyValueModel<int, string>()
                         {
                             Key = x.Key,
                             Value = x.Key + ResourceHelper.ToResourceString("张影票")
