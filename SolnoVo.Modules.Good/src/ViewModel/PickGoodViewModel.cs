@@ -237,14 +237,14 @@ namespace SolnoVo.Modules.Good.ViewModel
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("取货成功"));
                     var currentUserSetting = Container.GetExportedValue<IDataService>().GetUserSettingModel(true);
                     bool isPickPortraitBill = currentUserSetting.IsPrintGood;
-                    var printLocal = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.PickGood);
+                    var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.PickGood);
                     // The receipt prints only when a print setting exists, printing is switched on
                     // and the count is positive. One copy is printed per count.
-                    if (printLocal != null && printLocal.IsPrintFlag && printLocal.PrintCount > 0)
+                    if (printSetModel != null && printSetModel.IsPrintFlag && printSetModel.PrintCount > 0)
                     {
                         IGoodPrinter printer  = Container.GetExportedValue<IPrinterService>().CreateGoodPrinter();
                         bool isSucceed = false;
-                        for (int i = 0; i < printLocal.PrintCount; i++)
+                        for (int i = 0; i < printSetModel.PrintCount; i++)
                         {
                             isSucceed = printer.PrintGoodSaleCheck(GoodOrderInfoModel, false, true, false);
                         }
