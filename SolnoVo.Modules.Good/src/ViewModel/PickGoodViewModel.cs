@@ -8,6 +8,7 @@ using SolnoVo.Contract.Interface.PrinterService;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure;
+using SolnoVo.Infrastructure.Assist;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
@@ -143,7 +144,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                         // goods item. A PickupStatus of 1 means already picked.
                         if (GoodOrderInfoModel.Status == Contract.Models.Pay.OrderStatus.ORDER_SUCCESS)
                         {
-                            if (GoodOrderInfoModel.GoodsList.First().PickupStatus == 1)
+                            if (GoodOrderInfoModel.GoodsList.First().PickupStatus == (int)EnumOrderGoodsState.TAKE_GOODS_SUCCESS)
                             {
                                 OrderStatus = ResourceHelper.ToResourceString("已取货");
                             }
