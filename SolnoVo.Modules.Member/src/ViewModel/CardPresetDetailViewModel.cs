@@ -341,11 +341,11 @@ namespace SolnoVo.Modules.Member.ViewModel
             set { Set(() => IsCanSelect, ref _isCanSelect, value); }
         }
 
-        private bool _isUnavailableCandSslect;
+        private bool _isPresetedCanSelect;
         public bool IsPresetedCanSelect
         {
-            get { return _isUnavailableCandSslect; }
-            set { Set(() => IsPresetedCanSelect, ref _isUnavailableCandSslect, value); }
+            get { return _isPresetedCanSelect; }
+            set { Set(() => IsPresetedCanSelect, ref _isPresetedCanSelect, value); }
         }
 
         public ICommand BackCommand
