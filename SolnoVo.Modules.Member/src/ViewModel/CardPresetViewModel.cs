@@ -459,9 +459,8 @@ namespace SolnoVo.Modules.Member.ViewModel
             string title = this._mode == 0 ? ResourceHelper.ToResourceString("中断制卡？") : ResourceHelper.ToResourceString("中断重制卡？");
             string message = this._mode == 0 ? ResourceHelper.ToResourceString("关闭后将中断制卡，是否继续中断？") : ResourceHelper.ToResourceString("关闭后将中断重制卡，是否继续中断？");
             string messageSub = this._mode == 0 ? ResourceHelper.ToResourceString("中断后不影响已制会员卡") : ResourceHelper.ToResourceString("中断后不影响已重制会员卡");
-            var result = LantatoDialog.ShowMutiMessage(title, message, messageSub, "", MessageBoxButton.OKCancel
+            return LantatoDialog.ShowMutiMessage(title, message, messageSub, "", MessageBoxButton.OKCancel
                 , new string[] { ResourceHelper.ToResourceString("中断"), ResourceHelper.ToResourceString("取消") });
-            return result;
         }
 
         private void ShowReaderTips()
