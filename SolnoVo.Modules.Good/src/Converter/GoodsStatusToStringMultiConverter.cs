@@ -19,7 +19,7 @@ namespace SolnoVo.Modules.Good.Converter
             // values[0] must be a boxed GoodsStatus and values[1] a boxed int; any other type, or
             // a binding still unset, makes these casts throw.
             GoodsStatus goodsStatus = (GoodsStatus)values[0];
-            int WaitingTake = (int)values[1];
+            int pickupStatus = (int)values[1];
             string statusStr = "";
             switch (goodsStatus)
             {
@@ -32,7 +32,7 @@ namespace SolnoVo.Modules.Good.Converter
                     statusStr = ResourceHelper.ToResourceString("下单成功");
                     // Only exactly 1 counts as picked up; 0 or any other value shows the
                     // awaiting-pickup text.
-                    if (WaitingTake == 1)
+                    if (pickupStatus == 1)
                     {
                         statusStr = ResourceHelper.ToResourceString("已取货");
                     }
