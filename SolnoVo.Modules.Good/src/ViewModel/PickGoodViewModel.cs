@@ -237,7 +237,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                     });
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("取货成功"));
                     var currentUserSetting = Container.GetExportedValue<IDataService>().GetUserSettingModel(true);
-                    bool isPickPortraitBill = currentUserSetting.IsPrintGood;
+                    bool isPrintGood = currentUserSetting.IsPrintGood;
                     var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.PickGood);
                     // The receipt prints only when a print setting exists, printing is switched on
                     // and the count is positive. One copy is printed per count.
