@@ -8,6 +8,7 @@ using SolnoVo.Contract.Interface.PrinterService;
 using SolnoVo.Contract.Models.Basic;
 using SolnoVo.Contract.Models.Good;
 using SolnoVo.Infrastructure;
+using SolnoVo.Infrastructure.Assist;
 using SolnoVo.Infrastructure.Controls;
 using SolnoVo.Infrastructure.Helper;
 using SolnoVo.Infrastructure.LantatoViewModel;
@@ -143,7 +144,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                         // goods item. A PickupStatus of 1 means already picked.
                         if (GoodOrderInfoModel.Status == Contract.Models.Pay.OrderStatus.ORDER_SUCCESS)
                         {
-                            if (GoodOrderInfoModel.GoodsList.First().PickupStatus == 1)
+                            if (GoodOrderInfoModel.GoodsList.First().PickupStatus == (int)EnumOrderGoodsState.TAKE_GOODS_SUCCESS)
                             {
                                 OrderStatus = ResourceHelper.ToResourceString("已取货");
                             }
@@ -236,15 +237,15 @@ namespace SolnoVo.Modules.Good.ViewModel
                     });
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("取货成功"));
                     var currentUserSetting = Container.GetExportedValue<IDataService>().GetUserSettingModel(true);
-                    bool isPickPortraitBill = currentUserSetting.IsPrintGood;
-                    var printLocal = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.PickGood);
+                    bool isPrintGood = currentUserSetting.IsPrintGood;
+                    var printSetModel = Container.GetExportedValue<IDataService>().GetPrintSetModel(PrintBillType.PickGood);
                     // The receipt prints only when a print setting exists, printing is switched on
                     // and the count is positive. One copy is printed per count.
-                    if (printLocal != null && printLocal.IsPrintFlag && printLocal.PrintCount > 0)
+                    if (printSetModel != null && printSetModel.IsPrintFlag && printSetModel.PrintCount > 0)
                     {
                         IGoodPrinter printer  = Container.GetExportedValue<IPrinterService>().CreateGoodPrinter();
                         bool isSucceed = false;
-                        for (int i = 0; i < printLocal.PrintCount; i++)
+                        for (int i = 0; i < printSetModel.PrintCount; i++)
                         {
                             isSucceed = printer.PrintGoodSaleCheck(GoodOrderInfoModel, false, true, false);
                         }
