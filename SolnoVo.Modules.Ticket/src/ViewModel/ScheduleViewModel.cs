@@ -947,7 +947,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     //时间模式
                     if (SelectedTimeScheduleList != null)
                     {
-                        List<LeftScheduleModel> selectedList = SelectedTimeScheduleList.Cast<LeftScheduleModel>().OrderBy(x => x.ShowDateTime).ToList();
+                        List<LeftScheduleModel> selectedList = SelectedTimeScheduleList.OrderBy(x => x.ShowDateTime).ToList();
                         // Time mode lists every showing of each checked film, merged into one list
                         // by start time.
                         RightTimeScheduleModelList = filterScheduleList.Where(x => selectedList.Exists(y => y.FilmCode == x.Film.FilmCode)).OrderBy(x => x.ShowDateTime).ToList();
