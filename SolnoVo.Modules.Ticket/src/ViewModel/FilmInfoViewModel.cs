@@ -161,15 +161,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             CurrentIndex = CurrentIndex - 1;
             // The index is converted from 1-based to 0-based. For example, CurrentIndex 2 selects
             // ScheduleModels[1].
-            var scheduleModel = ScheduleModels[CurrentIndex - 1];
-            SelectScheduleModel = scheduleModel;
+            SelectScheduleModel = ScheduleModels[CurrentIndex - 1];
         }
 
         private void OnNextCommand()
         {
             CurrentIndex = CurrentIndex + 1;
-            var scheduleModel = ScheduleModels[CurrentIndex - 1];
-            SelectScheduleModel = scheduleModel;
+            SelectScheduleModel = ScheduleModels[CurrentIndex - 1];
         }
 
         private int _filmInfoRequest;

@@ -88,8 +88,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         private bool OnCanRealeaseSeatCommand(BookingSeatInfoModel arg)
         {
             var dataService = Container.GetExportedValue<IDataService>();
-            var result = dataService.CheckUserRights("POS_TICKET_BOOKING_RELEASE");
-            return result;
+            return dataService.CheckUserRights("POS_TICKET_BOOKING_RELEASE");
         }
 
         /// <summary>
@@ -151,8 +150,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         private bool OnCanGoSeatCommand(BookingSeatInfoModel arg)
         {
             var dataService = Container.GetExportedValue<IDataService>();
-            var result = arg.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_BOOKING_PICK");
-            return result;
+            return arg.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_BOOKING_PICK");
         }
 
         private void OnGoSeatCommand(BookingSeatInfoModel obj)

@@ -49,8 +49,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         private bool OnCanRealeaseSeatCommand(ReserveSeatInfoModel arg)
         {
             var dataService = Container.GetExportedValue<IDataService>();
-            var result = dataService.CheckUserRights("POS_TICKET_RESERVATION_RELEASE");
-            return result;
+            return dataService.CheckUserRights("POS_TICKET_RESERVATION_RELEASE");
         }
 
         /// <summary>
@@ -98,8 +97,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         private bool OnCanGoSeatCommand(ReserveSeatInfoModel arg)
         {
             var dataService = Container.GetExportedValue<IDataService>();
-            var result = arg.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_RESERVATION_PICK");
-            return result;
+            return arg.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_RESERVATION_PICK");
         }
 
 
