@@ -300,20 +300,20 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 try
                 {
                     ITicketPrinter printer = Container.GetExportedValue<IPrinterService>().CreateTicketPrinter();
-                    List<TicketInfo> printRollBackList;
+                    List<TicketInfo> printedTickets;
                     //进行打印票据
                     printer.PrintTickets(TicketOrderInfo,
-                                            out printRollBackList);
-                    if (printRollBackList.Count > 0)
+                                            out printedTickets);
+                    if (printedTickets.Count > 0)
                     {
                         try
                         {
                             //移除打印成功的票
                             TicketOrderInfo.TicketBaseInfoList.RemoveAll(
-                                x => printRollBackList.Exists(y => y.TicketNo == x.TicketNo));
+                                x => printedTickets.Exists(y => y.TicketNo == x.TicketNo));
                             //接价成功记录本地打印数据 防止出票机打印成功网络没有反馈成功情况下
                             Container.GetExportedValue<IDataService>().AddTicketPrintCount(
-                                printRollBackList.Select(y => y.TicketNo).ToList(),
+                                printedTickets.Select(y => y.TicketNo).ToList(),
                                 Guid.NewGuid().ToString("N"));
                         }
                         catch (ApiException ex)
@@ -474,20 +474,20 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                                   CreateTicketPrinter();
                                     if (orderInfo != null)
                                     {
-                                        List<TicketInfo> printRollBackList;
+                                        List<TicketInfo> printedTickets;
                                         printResult = printer.PrintTickets(orderInfo,
-                                                                           out printRollBackList);
-                                        // Tickets in printRollBackList are recorded as printed on
+                                                                           out printedTickets);
+                                        // Tickets in printedTickets are recorded as printed on
                                         // the server. That keeps a later reprint from issuing them
                                         // again if the printer finished but the network did not
                                         // confirm.
-                                        if (printRollBackList.Count > 0)
+                                        if (printedTickets.Count > 0)
                                         {
                                             try
                                             {
                                                 //接价成功记录本地打印数据 防止出票机打印成功网络没有反馈成功情况下
                                                 Container.GetExportedValue<IDataService>().AddTicketPrintCount(
-                                                    printRollBackList.Select(y => y.TicketNo).ToList(),
+                                                    printedTickets.Select(y => y.TicketNo).ToList(),
                                                     Guid.NewGuid().ToString("N"));
                                             }
                                             catch (ApiException ex)

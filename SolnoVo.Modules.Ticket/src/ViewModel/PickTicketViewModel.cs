@@ -89,7 +89,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     // The out list holds the tickets that actually printed. It is used even when
                     // the overall result is false, so partly printed orders still get their print
                     // counts recorded.
-                    result = ticketPrinter.PrintTickets(TicketOrderInfo, out var list);
+                    result = ticketPrinter.PrintTickets(TicketOrderInfo, out var printedTickets);
                     if (result)
                     {
                         LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("打印成功"));
@@ -98,13 +98,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     {
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("打印失败"));
                     }
-                    if (list.Count > 0)
+                    if (printedTickets.Count > 0)
                     {
                         try
                         {
                             // Clearing happens only after the print count is recorded. If
                             // recording fails, the order stays on screen.
-                            Container.GetExportedValue<IDataService>().AddTicketPrintCount(list.Select(x => x.TicketNo).ToList(), Guid.NewGuid().ToString("N"));
+                            Container.GetExportedValue<IDataService>().AddTicketPrintCount(printedTickets.Select(x => x.TicketNo).ToList(), Guid.NewGuid().ToString("N"));
                             OnClearCommand();
                         }
                         catch (Contract.CustomException.ApiException ex)

@@ -194,8 +194,8 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     //已退票和出票失败的票不补印
                     this.TicketOrderInfo.TicketBaseInfoList.RemoveAll(x => x.Status == TicketStatus.REFUNDED || x.Status == TicketStatus.ITEM_FAILED);
                     //开始打印
-                    List<TicketInfo> failTickets;
-                    isSuccess = Container.GetExportedValue<IPrinterService>().CreateTicketPrinter().PrintTickets(TicketOrderInfo, out failTickets);
+                    List<TicketInfo> printedTickets;
+                    isSuccess = Container.GetExportedValue<IPrinterService>().CreateTicketPrinter().PrintTickets(TicketOrderInfo, out printedTickets);
                     if (isSuccess)
                     {
                         LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("打印成功"), LantatoDialogIcon.Success);
@@ -206,15 +206,15 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         LantatoDialog.ShowMessage(ResourceHelper.ToResourceString("打印失败"), "", System.Windows.MessageBoxButton.OK, null, null, true);
                     }
 
-                    // Only the tickets the printer reports as failed are sent to the server's
-                    // print-count call here; when every ticket prints, nothing is reported.
-                    // failTickets is assumed non-null even when PrintTickets returns false.
-                    if (failTickets.Count > 0)
+                    // The tickets the printer reports as printed are sent to the server's
+                    // print-count call here, even when the overall result is false.
+                    // printedTickets is assumed non-null even when PrintTickets returns false.
+                    if (printedTickets.Count > 0)
                     {
                         //将打印失败的票通知服务端
                         try
                         {
-                            Container.GetExportedValue<IDataService>().AddTicketPrintCount(failTickets.Select(y => y.TicketNo).ToList(), Guid.NewGuid().ToString("N"));
+                            Container.GetExportedValue<IDataService>().AddTicketPrintCount(printedTickets.Select(y => y.TicketNo).ToList(), Guid.NewGuid().ToString("N"));
                         }
                         catch (Contract.CustomException.ApiException ex)
                         {
