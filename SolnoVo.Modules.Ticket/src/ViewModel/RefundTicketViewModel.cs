@@ -274,7 +274,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             var payments = this.RefundPaymentList;
             var selectRefundTicketInfo = RefundTicketInfoModels.Where(x => x.IsChecked).ToList();
             // 退款是否涉及原路退款
-            var isRefundBackward = false;
+            var isRefundConfirmed = false;
             // 优惠券列表
             ObservableCollection<PromoCalculateModel.PromoCouponInfo> promoCouponInfos = null;
 
@@ -296,7 +296,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                                                     MessageBoxButton.YesNo, new[] { ResourceHelper.ToResourceString("提交"), ResourceHelper.ToResourceString("取消") }) != MessageBoxResult.Yes)
                     return;
                 // Both branches above return on cancel, so this point is reached only after a Yes.
-                isRefundBackward = true;
+                isRefundConfirmed = true;
             }
             else
             {
@@ -319,7 +319,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         return;
                     else promoCouponInfos = couponViewModel.CouponInfoList;
                     // The coupons chosen here are reissued only after the refund call has run.
-                    isRefundBackward = true;
+                    isRefundConfirmed = true;
                 }
                 else
                 {
@@ -330,11 +330,11 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     view.ShowStandardDialog();
                     // For the plain confirm dialog, its Result alone decides whether the refund
                     // runs.
-                    isRefundBackward = viewModel.Result;
+                    isRefundConfirmed = viewModel.Result;
                 }
             }
 
-            if (isRefundBackward)
+            if (isRefundConfirmed)
             {
                 IsBusy = true;
                 // Everything below runs off the UI thread. Dialogs that need the UI thread are
