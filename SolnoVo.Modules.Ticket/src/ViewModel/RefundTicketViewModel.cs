@@ -353,7 +353,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         // Each submission gets a new sales id, so a second click sends a different
                         // id.
                         var salesId = Guid.NewGuid().ToString("N");
-                        var success = Container.GetExportedValue<IDataService>().RefundOrder(
+                        var isNeedApply = Container.GetExportedValue<IDataService>().RefundOrder(
                             TicketOrderInfo.StartDateTime,
                             TicketOrderInfo.ScheduleId,
                             TicketOrderInfo.IsPlayThrough,
@@ -420,7 +420,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         // A true result is treated as "submitted for approval": the tickets become
                         // 审核中, and no cash box is opened and no voucher is printed. A false result
                         // is treated as a completed refund.
-                        if (success)
+                        if (isNeedApply)
                         {
                             if (isSencdMessage)
                             {
