@@ -397,7 +397,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         //拉卡拉
                         if (IsRefundByOriginal)
                         {
-                            var umsPayment = payments.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.LAKALAPOSCARD.ToString() || p.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString());
+                            var lakalaPayment = payments.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.LAKALAPOSCARD.ToString() || p.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString());
                             // The amount is the sum of all Lakala terminal payments. The PayCode
                             // comes from the first matching payment only. Example: card 30 plus QR
                             // 20 gives one terminal refund of 50 against the first entry's
@@ -405,14 +405,14 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                             var lakalaMoney = payments.Sum(x => x.PaymentMethodCode == PaymentWayCode.LAKALAPOSCARD.ToString()
                                                                 || x.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? x.PayAmount : 0);
 
-                            if (umsPayment != null && lakalaMoney > 0)
+                            if (lakalaPayment != null && lakalaMoney > 0)
                             {
                                 DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                                 {
                                     //退款业务类型，0：扫码退货，1：刷卡退货
-                                    var type = umsPayment.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? 0 : 1;
+                                    var type = lakalaPayment.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? 0 : 1;
 
-                                    Container.GetExportedValue<IPayModule>().ShowLakalaPosRefundView(type, umsPayment.PayCode, lakalaMoney);
+                                    Container.GetExportedValue<IPayModule>().ShowLakalaPosRefundView(type, lakalaPayment.PayCode, lakalaMoney);
                                 }));
                             }
                         }
