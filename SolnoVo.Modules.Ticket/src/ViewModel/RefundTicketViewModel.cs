@@ -537,9 +537,9 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             {
                 // A couple seat pairs the left seat at column n with a 情侣右 seat at column n+1 in
                 // the same row. Example: a left seat at row 3, column 5 pulls in row 3, column 6.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DR && refundTicketInfoModel.ColNum == x.ColNum - 1
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DR && refundTicketInfoModel.ColNum == x.ColNum - 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
@@ -547,7 +547,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         // without a prompt.
                         LantatoDialog.ShowMessage("该座位为情侣座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -556,15 +556,15 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             if (refundTicketInfoModel.SeatTypeCode == SeatTypes.DR)
             {
                 // The mirror case: a right seat at column n pulls in the 情侣座 at column n-1.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DL && refundTicketInfoModel.ColNum == x.ColNum + 1
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DL && refundTicketInfoModel.ColNum == x.ColNum + 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
                         LantatoDialog.ShowMessage("该座位为情侣座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -576,17 +576,17 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             {
                 // A triple seat runs 三连左 at n, 三连中 at n+1 and 三连右 at n+2. Example: left at column
                 // 4 pulls in columns 5 and 6.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TM && refundTicketInfoModel.ColNum == x.ColNum - 1
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TM && refundTicketInfoModel.ColNum == x.ColNum - 1
                                    && refundTicketInfoModel.RowNum == x.RowNum ||
                                    x.SeatTypeCode == SeatTypes.TR && refundTicketInfoModel.ColNum == x.ColNum - 2
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
                         LantatoDialog.ShowMessage("该座位为三连座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -597,17 +597,17 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             if (refundTicketInfoModel.SeatTypeCode == SeatTypes.TM)
             {
                 // The middle seat at n pulls in the left at n-1 and the right at n+1.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 1
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 1
                                    && refundTicketInfoModel.RowNum == x.RowNum ||
                                    x.SeatTypeCode == SeatTypes.TR && refundTicketInfoModel.ColNum == x.ColNum - 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
                         LantatoDialog.ShowMessage("该座位为三连座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -617,17 +617,17 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             if (refundTicketInfoModel.SeatTypeCode == SeatTypes.TR)
             {
                 // The right seat at n pulls in the middle at n-1 and the left at n-2.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 2
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 2
                                    && refundTicketInfoModel.RowNum == x.RowNum ||
                                    x.SeatTypeCode == SeatTypes.TM && refundTicketInfoModel.ColNum == x.ColNum + 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
                         LantatoDialog.ShowMessage("该座位为三连座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -887,8 +887,8 @@ namespace SolnoVo.Modules.Ticket.ViewModel
 
                 //退款方式列表
                 var payments = new List<PaymentWayModel>();
-                var temp = RefundTicketInfoModels.Where(x => x.IsChecked).ToList();
-                var list = temp.SelectMany(model =>
+                var checkedTickets = RefundTicketInfoModels.Where(x => x.IsChecked).ToList();
+                var checkedPayments = checkedTickets.SelectMany(model =>
                 {
                     var paymentMethod = new List<PaymentWayModel>();
                     model.PaymentList.ForEach(x =>
@@ -908,8 +908,8 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 {
                     // Lines are merged by method code plus PayCode. Example: two tickets each paid
                     // 30 with the same card give one line of 60.
-                    var rr = list.GroupBy(x => x.PaymentMethodCode + x.PayCode).ToList();
-                    rr.ForEach(x =>
+                    var paymentGroups = checkedPayments.GroupBy(x => x.PaymentMethodCode + x.PayCode).ToList();
+                    paymentGroups.ForEach(x =>
                     {
                         payments.Add(new PaymentWayModel()
                         {
@@ -923,7 +923,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 else if (IsRefundByCash)
                 {
                     // A cash refund collapses every payment into one POS_CASH line for the total.
-                    var sum = list.Sum(x => x.PayAmount);
+                    var sum = checkedPayments.Sum(x => x.PayAmount);
                     payments.Add(new PaymentWayModel()
                     {
                         PayAmount = sum,
