@@ -415,13 +415,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     // They are taken from the list returned for the chosen date.
                     TotalScheduleList = Container.GetExportedValue<IDataService>().GetSchedules(dateTime).Where(x => x.EndDateTime < DateTime.Now).ToList();
                     TotalScheduleList = TotalScheduleList.Where(x => x.BlockBookingFlag == false).ToList();
-                    List<LeftScheduleModel> temp = new List<LeftScheduleModel>();
+                    List<LeftScheduleModel> leftScheduleModels = new List<LeftScheduleModel>();
                     // Each film appears once in the left list, described by its earliest
                     // screening, which supplies the hall and show time.
                     TotalScheduleList.GroupBy(x => x.Film.FilmCode).ToList().ForEach(x =>
                     {
                         var schedule = x.OrderBy(y => y.ShowDateTime).First();
-                        temp.Add(new LeftScheduleModel()
+                        leftScheduleModels.Add(new LeftScheduleModel()
                         {
                             FilmName = schedule.Film.Name,
                             FilmShortName = schedule.Film.ShortName,
@@ -433,7 +433,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                             HallName = schedule.HallName
                         });
                     });
-                    LeftFilmScheduleModelList = temp;
+                    LeftFilmScheduleModelList = leftScheduleModels;
                     // Setting the first film, or null when the list is empty, fills or clears the
                     // screening list through ChangeRightScheduleList.
                     SelectedFilmSchedule = LeftFilmScheduleModelList.FirstOrDefault();

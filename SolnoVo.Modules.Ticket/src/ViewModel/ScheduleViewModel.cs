@@ -540,14 +540,14 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 var first = RightFilmScheduleModelList.FirstOrDefault();
                 if (first != null)
                 {
-                    List<string> l = new List<string>();
+                    List<string> dimensionalLanguages = new List<string>();
                     RightFilmScheduleModelList.ForEach(x =>
                     {
-                        l.Add(x.Film.Dimensional + "/" + x.Film.Language);
+                        dimensionalLanguages.Add(x.Film.Dimensional + "/" + x.Film.Language);
                     });
                     // Each distinct format and language pair is joined with a full-width comma,
                     // for example "3D/English，2D/English" when the film runs in both formats.
-                    version = string.Join("，", l.Distinct());
+                    version = string.Join("，", dimensionalLanguages.Distinct());
                     // The details window is given the first right-hand showing as the film to
                     // describe.
                     Container.GetExportedValue<ITicketModule>().ShowFilmInfoView(version, first);
@@ -707,14 +707,14 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     #region 影片模式
                     if (IsFilmMode == true)
                         {
-                            List<LeftScheduleModel> temp = new List<LeftScheduleModel>();
+                            List<LeftScheduleModel> leftScheduleModels = new List<LeftScheduleModel>();
                         // This builds one left entry per film code, taken from that film's
                         // earliest showing. The list is ordered by that first start time, so a
                         // film first shown at 10:00 comes before one first shown at 14:00.
                         filterScheduleList.GroupBy(x => x.Film.FilmCode).ToList().ForEach(x =>
                             {
                                 var firstSchedule = x.OrderBy(y => y.ShowDateTime).First();
-                                temp.Add(new LeftScheduleModel()
+                                leftScheduleModels.Add(new LeftScheduleModel()
                                 {
                                     FilmName = firstSchedule.Film.Name,
                                     FilmShortName = firstSchedule.Film.ShortName,
@@ -727,7 +727,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                 });
                             });
                             // Every reload creates new entry objects.
-                            LeftFilmScheduleModelList = temp.OrderBy(x => x.ShowDateTime).ToList();
+                            LeftFilmScheduleModelList = leftScheduleModels.OrderBy(x => x.ShowDateTime).ToList();
 
                             if (SelectedFilmSchedule != null)
                             {
@@ -812,11 +812,11 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         #region 时间模式
                         if (IsTimeMode == true)
                         {
-                            List<LeftScheduleModel> temp = new List<LeftScheduleModel>();
+                            List<LeftScheduleModel> leftScheduleModels = new List<LeftScheduleModel>();
                        filterScheduleList.GroupBy(x => x.Film.FilmCode).ToList().ForEach(x =>
                         {
                             var firstSchedule = x.OrderBy(y => y.ShowDateTime).First();
-                            temp.Add(new LeftScheduleModel()
+                            leftScheduleModels.Add(new LeftScheduleModel()
                             {
                                 FilmName = firstSchedule.Film.Name,
                                 FilmShortName = firstSchedule.Film.ShortName,
@@ -828,7 +828,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                 HallName = firstSchedule.HallName
                             });
                         });
-                        LeftTimeScheduleModelList = temp.OrderBy(x => x.ShowDateTime).ToList();
+                        LeftTimeScheduleModelList = leftScheduleModels.OrderBy(x => x.ShowDateTime).ToList();
 
 
                         // With "whole film" on, every film in the rebuilt list is checked and
