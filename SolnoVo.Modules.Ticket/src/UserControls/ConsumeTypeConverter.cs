@@ -258,7 +258,7 @@ namespace SolnoVo.Modules.Ticket.UserControls
                 dg.Children.Add(new GeometryDrawing() { Brush = SeatMapUserControl.StaticSeatNumberColor, Geometry = SeatMapUserControl.GetGeometry(seat.ColName) });
 
                 var subSeatCo1 = "";
-                var subSeatColBox = "";
+                var subSeatCol2 = "";
                 if (SeatMapUserControl.SeatMapInfoModels != null)
                 {
                     // The second label is found by position: a ThreeUser_2 seat one column to the
@@ -290,8 +290,8 @@ namespace SolnoVo.Modules.Ticket.UserControls
                         );
                     if (subSeatMapInfos2 != null)
                     {
-                        subSeatColBox = subSeatMapInfos2.ColName;
-                        var g2 = SeatMapUserControl.GetGeometry(subSeatColBox).CloneCurrentValue();
+                        subSeatCol2 = subSeatMapInfos2.ColName;
+                        var g2 = SeatMapUserControl.GetGeometry(subSeatCol2).CloneCurrentValue();
                         g2.Transform = new TranslateTransform(96, 0);
                         g2.Freeze();
                         dg.Children.Add(new GeometryDrawing() { Brush = SeatMapUserControl.StaticSeatNumberColor, Geometry = g2 });
