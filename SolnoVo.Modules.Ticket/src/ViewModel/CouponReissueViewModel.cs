@@ -147,9 +147,9 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             IsNext = true;
         }
 
-        private void OnDeletePaymentWayCommand(PromoCouponInfo obj)
+        private void OnDeletePaymentWayCommand(PromoCouponInfo couponInfo)
         {
-            CouponInfoList.Remove(obj);
+            CouponInfoList.Remove(couponInfo);
         }
 
         private bool OnCanQueryCommand()

@@ -91,16 +91,16 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// Only Pending or SendFailed requests may be resent. Every other status disables the
         /// command for that row.
         /// </summary>
-        private bool OnCanSendAgainCommand(PastSaleApplyManageModel arg)
+        private bool OnCanSendAgainCommand(PastSaleApplyManageModel pastSaleApplyManageModel)
         {
-            if (arg.Status == ApplyManageStatus.INIT || arg.Status == ApplyManageStatus.SEND_FAILED)
+            if (pastSaleApplyManageModel.Status == ApplyManageStatus.INIT || pastSaleApplyManageModel.Status == ApplyManageStatus.SEND_FAILED)
             {
                 return true;
             }
             return false;
         }
 
-        private void OnSendAgainCommand(PastSaleApplyManageModel obj)
+        private void OnSendAgainCommand(PastSaleApplyManageModel pastSaleApplyManageModel)
         {
             IsBusy = true;
             // Run the service call off the calling thread. Results, toasts and errors are reported
@@ -109,11 +109,11 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             {
                 try
                 {
-                    Global.Container.GetExportedValue<IDataService>().ResendPastSaleApply(obj.PastSaleApplyNo);
+                    Global.Container.GetExportedValue<IDataService>().ResendPastSaleApply(pastSaleApplyManageModel.PastSaleApplyNo);
                     // Mark the matching row in the current list as Pending after a successful
                     // resend. First throws if that row is no longer in the list, and the general
                     // catch then shows and logs it.
-                    PastSaleApplyManageModels.First((PastSaleApplyManageModel x) => x.PastSaleApplyNo == obj.PastSaleApplyNo).Status = ApplyManageStatus.INIT;
+                    PastSaleApplyManageModels.First((PastSaleApplyManageModel x) => x.PastSaleApplyNo == pastSaleApplyManageModel.PastSaleApplyNo).Status = ApplyManageStatus.INIT;
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("发送成功"), LantatoDialogIcon.Success);
                 }
                 catch (Contract.CustomException.ApiException ex)

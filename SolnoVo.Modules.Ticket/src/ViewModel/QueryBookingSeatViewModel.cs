@@ -147,13 +147,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// <summary>
         /// Taking seats on needs both a showing still on sale and the user's pick right.
         /// </summary>
-        private bool OnCanGoSeatCommand(BookingSeatInfoModel arg)
+        private bool OnCanGoSeatCommand(BookingSeatInfoModel bookingSeatInfoModel)
         {
             var dataService = Container.GetExportedValue<IDataService>();
-            return arg.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_BOOKING_PICK");
+            return bookingSeatInfoModel.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_BOOKING_PICK");
         }
 
-        private void OnGoSeatCommand(BookingSeatInfoModel obj)
+        private void OnGoSeatCommand(BookingSeatInfoModel bookingSeatInfoModel)
         {
             if (IsBusy)
                 return;
@@ -167,12 +167,12 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     var ticketModule = Container.GetExportedValue<ITicketModule>();
                     var scheduleModel = new ScheduleModel
                     {
-                        ScheduleId = obj.Schedule.ScheduleId,
-                        ThroughStatus = obj.Schedule.ThroughStatus,
+                        ScheduleId = bookingSeatInfoModel.Schedule.ScheduleId,
+                        ThroughStatus = bookingSeatInfoModel.Schedule.ThroughStatus,
                     };
                     // The card number is passed on only when the booking was found by card;
                     // otherwise an empty string is passed.
-                    ticketModule.BookingToLockSeat(scheduleModel, obj.Seats, obj.IdentifierType == "cardNo" ? obj.Identifier : "");
+                    ticketModule.BookingToLockSeat(scheduleModel, bookingSeatInfoModel.Seats, bookingSeatInfoModel.IdentifierType == "cardNo" ? bookingSeatInfoModel.Identifier : "");
                 }
                 catch (System.Exception ex)
                 {

@@ -94,10 +94,10 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// <summary>
         /// Taking seats on needs both a showing still on sale and the user's pick right.
         /// </summary>
-        private bool OnCanGoSeatCommand(ReserveSeatInfoModel arg)
+        private bool OnCanGoSeatCommand(ReserveSeatInfoModel reserveSeatInfoModel)
         {
             var dataService = Container.GetExportedValue<IDataService>();
-            return arg.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_RESERVATION_PICK");
+            return reserveSeatInfoModel.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_RESERVATION_PICK");
         }
 
 
@@ -105,15 +105,15 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// Runs on the calling thread, so IsBusy is set and cleared around a blocking call. If
         /// ReservedToLockSeat throws, the error is shown and IsBusy is still cleared.
         /// </summary>
-        private void OnGoSeatCommand(ReserveSeatInfoModel obj)
+        private void OnGoSeatCommand(ReserveSeatInfoModel reserveSeatInfoModel)
         {
             IsBusy = true;
 
             try
             {
                 var ticketModule = Container.GetExportedValue<ITicketModule>();
-                ScheduleModel scheduleModel = new ScheduleModel { ScheduleId = obj.Schedule.ScheduleId, ThroughStatus = obj.Schedule.ThroughStatus, };
-                ticketModule.ReservedToLockSeat(scheduleModel, obj.Seats);
+                ScheduleModel scheduleModel = new ScheduleModel { ScheduleId = reserveSeatInfoModel.Schedule.ScheduleId, ThroughStatus = reserveSeatInfoModel.Schedule.ThroughStatus, };
+                ticketModule.ReservedToLockSeat(scheduleModel, reserveSeatInfoModel.Seats);
             }
             catch (ApiException ex)
             {

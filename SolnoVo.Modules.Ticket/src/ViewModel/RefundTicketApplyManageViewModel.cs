@@ -171,9 +171,9 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// Resending is only allowed for requests whose submission failed. Every other status
         /// disables the command.
         /// </summary>
-        private bool OnCanSendAgainCommand(RefundTicketApplyModel arg)
+        private bool OnCanSendAgainCommand(RefundTicketApplyModel refundTicketApplyModel)
         {
-            if (arg.Status == ApplyManageStatus.SEND_FAILED)
+            if (refundTicketApplyModel.Status == ApplyManageStatus.SEND_FAILED)
             {
                 return true;
             }
@@ -184,12 +184,12 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// A successful resend updates the matching row in the current result list by
         /// RefundApplyNo. The list is not queried again.
         /// </summary>
-        private void OnSendAgainCommand(RefundTicketApplyModel obj)
+        private void OnSendAgainCommand(RefundTicketApplyModel refundTicketApplyModel)
         {
             try
             {
-                Container.GetExportedValue<IDataService>().ResendRefundOrder(obj.RefundApplyNo);
-                RefundTicketApplyModels.First(x => x.RefundApplyNo == obj.RefundApplyNo).Status = ApplyManageStatus.INIT;
+                Container.GetExportedValue<IDataService>().ResendRefundOrder(refundTicketApplyModel.RefundApplyNo);
+                RefundTicketApplyModels.First(x => x.RefundApplyNo == refundTicketApplyModel.RefundApplyNo).Status = ApplyManageStatus.INIT;
                 LantatoDialog.ShowToastMessage("发送成功".ToResourceString(), LantatoDialogIcon.Success);
             }
             catch (ApiException ex)

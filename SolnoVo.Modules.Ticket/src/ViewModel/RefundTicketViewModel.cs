@@ -209,11 +209,11 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// 判断票前checkbox命令是否可执行
         /// </summary>
         /// <returns>执行结果</returns>
-        private bool OnCanTicketCheckCommand(RefundTicketInfoModel arg)
+        private bool OnCanTicketCheckCommand(RefundTicketInfoModel refundTicketInfoModel)
         {
             // Tickets already refunded or under review cannot be toggled. The select-all and
             // auto-select logic use the same status filter.
-            if (arg.Status == TicketStatus.REFUNDED || arg.Status == TicketStatus.REFUNDING_PROCESSING) return false;
+            if (refundTicketInfoModel.Status == TicketStatus.REFUNDED || refundTicketInfoModel.Status == TicketStatus.REFUNDING_PROCESSING) return false;
             return true;
         }
 

@@ -617,9 +617,9 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             }
         }
 
-        private void OnLeftFilmScheduleCommand(LeftScheduleModel obj)
+        private void OnLeftFilmScheduleCommand(LeftScheduleModel leftScheduleModel)
         {
-            SelectedFilmSchedule = obj;
+            SelectedFilmSchedule = leftScheduleModel;
         }
 
         public ICommand LeftHallScheduleCommand
@@ -630,9 +630,9 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             }
         }
 
-        private void OnLeftHallScheduleCommand(LeftScheduleModel obj)
+        private void OnLeftHallScheduleCommand(LeftScheduleModel leftScheduleModel)
         {
-            SelectedHallSchedule = obj;
+            SelectedHallSchedule = leftScheduleModel;
         }
 
         public ICommand LeftTimeScheduleCommand
