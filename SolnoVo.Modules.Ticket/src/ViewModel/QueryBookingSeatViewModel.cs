@@ -88,8 +88,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         private bool OnCanRealeaseSeatCommand(BookingSeatInfoModel arg)
         {
             var dataService = Container.GetExportedValue<IDataService>();
-            var result = dataService.CheckUserRights("POS_TICKET_BOOKING_RELEASE");
-            return result;
+            return dataService.CheckUserRights("POS_TICKET_BOOKING_RELEASE");
         }
 
         /// <summary>
@@ -148,14 +147,13 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// <summary>
         /// Taking seats on needs both a showing still on sale and the user's pick right.
         /// </summary>
-        private bool OnCanGoSeatCommand(BookingSeatInfoModel arg)
+        private bool OnCanGoSeatCommand(BookingSeatInfoModel bookingSeatInfoModel)
         {
             var dataService = Container.GetExportedValue<IDataService>();
-            var result = arg.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_BOOKING_PICK");
-            return result;
+            return bookingSeatInfoModel.Schedule.SaleStatus && dataService.CheckUserRights("POS_TICKET_BOOKING_PICK");
         }
 
-        private void OnGoSeatCommand(BookingSeatInfoModel obj)
+        private void OnGoSeatCommand(BookingSeatInfoModel bookingSeatInfoModel)
         {
             if (IsBusy)
                 return;
@@ -169,12 +167,12 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     var ticketModule = Container.GetExportedValue<ITicketModule>();
                     var scheduleModel = new ScheduleModel
                     {
-                        ScheduleId = obj.Schedule.ScheduleId,
-                        ThroughStatus = obj.Schedule.ThroughStatus,
+                        ScheduleId = bookingSeatInfoModel.Schedule.ScheduleId,
+                        ThroughStatus = bookingSeatInfoModel.Schedule.ThroughStatus,
                     };
                     // The card number is passed on only when the booking was found by card;
                     // otherwise an empty string is passed.
-                    ticketModule.BookingToLockSeat(scheduleModel, obj.Seats, obj.IdentifierType == "cardNo" ? obj.Identifier : "");
+                    ticketModule.BookingToLockSeat(scheduleModel, bookingSeatInfoModel.Seats, bookingSeatInfoModel.IdentifierType == "cardNo" ? bookingSeatInfoModel.Identifier : "");
                 }
                 catch (System.Exception ex)
                 {

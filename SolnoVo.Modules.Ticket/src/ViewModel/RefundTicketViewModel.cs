@@ -209,11 +209,11 @@ namespace SolnoVo.Modules.Ticket.ViewModel
         /// 判断票前checkbox命令是否可执行
         /// </summary>
         /// <returns>执行结果</returns>
-        private bool OnCanTicketCheckCommand(RefundTicketInfoModel arg)
+        private bool OnCanTicketCheckCommand(RefundTicketInfoModel refundTicketInfoModel)
         {
             // Tickets already refunded or under review cannot be toggled. The select-all and
             // auto-select logic use the same status filter.
-            if (arg.Status == TicketStatus.REFUNDED || arg.Status == TicketStatus.REFUNDING_PROCESSING) return false;
+            if (refundTicketInfoModel.Status == TicketStatus.REFUNDED || refundTicketInfoModel.Status == TicketStatus.REFUNDING_PROCESSING) return false;
             return true;
         }
 
@@ -274,7 +274,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             var payments = this.RefundPaymentList;
             var selectRefundTicketInfo = RefundTicketInfoModels.Where(x => x.IsChecked).ToList();
             // 退款是否涉及原路退款
-            var isRefundBackward = false;
+            var isRefundConfirmed = false;
             // 优惠券列表
             ObservableCollection<PromoCalculateModel.PromoCouponInfo> promoCouponInfos = null;
 
@@ -296,7 +296,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                                                     MessageBoxButton.YesNo, new[] { ResourceHelper.ToResourceString("提交"), ResourceHelper.ToResourceString("取消") }) != MessageBoxResult.Yes)
                     return;
                 // Both branches above return on cancel, so this point is reached only after a Yes.
-                isRefundBackward = true;
+                isRefundConfirmed = true;
             }
             else
             {
@@ -319,7 +319,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         return;
                     else promoCouponInfos = couponViewModel.CouponInfoList;
                     // The coupons chosen here are reissued only after the refund call has run.
-                    isRefundBackward = true;
+                    isRefundConfirmed = true;
                 }
                 else
                 {
@@ -330,11 +330,11 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     view.ShowStandardDialog();
                     // For the plain confirm dialog, its Result alone decides whether the refund
                     // runs.
-                    isRefundBackward = viewModel.Result;
+                    isRefundConfirmed = viewModel.Result;
                 }
             }
 
-            if (isRefundBackward)
+            if (isRefundConfirmed)
             {
                 IsBusy = true;
                 // Everything below runs off the UI thread. Dialogs that need the UI thread are
@@ -353,7 +353,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         // Each submission gets a new sales id, so a second click sends a different
                         // id.
                         var salesId = Guid.NewGuid().ToString("N");
-                        var success = Container.GetExportedValue<IDataService>().RefundOrder(
+                        var isNeedApply = Container.GetExportedValue<IDataService>().RefundOrder(
                             TicketOrderInfo.StartDateTime,
                             TicketOrderInfo.ScheduleId,
                             TicketOrderInfo.IsPlayThrough,
@@ -397,7 +397,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         //拉卡拉
                         if (IsRefundByOriginal)
                         {
-                            var umsPayment = payments.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.LAKALAPOSCARD.ToString() || p.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString());
+                            var lakalaPayment = payments.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.LAKALAPOSCARD.ToString() || p.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString());
                             // The amount is the sum of all Lakala terminal payments. The PayCode
                             // comes from the first matching payment only. Example: card 30 plus QR
                             // 20 gives one terminal refund of 50 against the first entry's
@@ -405,14 +405,14 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                             var lakalaMoney = payments.Sum(x => x.PaymentMethodCode == PaymentWayCode.LAKALAPOSCARD.ToString()
                                                                 || x.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? x.PayAmount : 0);
 
-                            if (umsPayment != null && lakalaMoney > 0)
+                            if (lakalaPayment != null && lakalaMoney > 0)
                             {
                                 DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                                 {
                                     //退款业务类型，0：扫码退货，1：刷卡退货
-                                    var type = umsPayment.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? 0 : 1;
+                                    var type = lakalaPayment.PaymentMethodCode == PaymentWayCode.LAKALAPOSALIPAYANDWECHAT.ToString() ? 0 : 1;
 
-                                    Container.GetExportedValue<IPayModule>().ShowLakalaPosRefundView(type, umsPayment.PayCode, lakalaMoney);
+                                    Container.GetExportedValue<IPayModule>().ShowLakalaPosRefundView(type, lakalaPayment.PayCode, lakalaMoney);
                                 }));
                             }
                         }
@@ -420,7 +420,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         // A true result is treated as "submitted for approval": the tickets become
                         // 审核中, and no cash box is opened and no voucher is printed. A false result
                         // is treated as a completed refund.
-                        if (success)
+                        if (isNeedApply)
                         {
                             if (isSencdMessage)
                             {
@@ -537,9 +537,9 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             {
                 // A couple seat pairs the left seat at column n with a 情侣右 seat at column n+1 in
                 // the same row. Example: a left seat at row 3, column 5 pulls in row 3, column 6.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DR && refundTicketInfoModel.ColNum == x.ColNum - 1
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DR && refundTicketInfoModel.ColNum == x.ColNum - 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
@@ -547,7 +547,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         // without a prompt.
                         LantatoDialog.ShowMessage("该座位为情侣座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -556,15 +556,15 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             if (refundTicketInfoModel.SeatTypeCode == SeatTypes.DR)
             {
                 // The mirror case: a right seat at column n pulls in the 情侣座 at column n-1.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DL && refundTicketInfoModel.ColNum == x.ColNum + 1
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.DL && refundTicketInfoModel.ColNum == x.ColNum + 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
                         LantatoDialog.ShowMessage("该座位为情侣座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -576,17 +576,17 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             {
                 // A triple seat runs 三连左 at n, 三连中 at n+1 and 三连右 at n+2. Example: left at column
                 // 4 pulls in columns 5 and 6.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TM && refundTicketInfoModel.ColNum == x.ColNum - 1
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TM && refundTicketInfoModel.ColNum == x.ColNum - 1
                                    && refundTicketInfoModel.RowNum == x.RowNum ||
                                    x.SeatTypeCode == SeatTypes.TR && refundTicketInfoModel.ColNum == x.ColNum - 2
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
                         LantatoDialog.ShowMessage("该座位为三连座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -597,17 +597,17 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             if (refundTicketInfoModel.SeatTypeCode == SeatTypes.TM)
             {
                 // The middle seat at n pulls in the left at n-1 and the right at n+1.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 1
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 1
                                    && refundTicketInfoModel.RowNum == x.RowNum ||
                                    x.SeatTypeCode == SeatTypes.TR && refundTicketInfoModel.ColNum == x.ColNum - 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
                         LantatoDialog.ShowMessage("该座位为三连座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -617,17 +617,17 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             if (refundTicketInfoModel.SeatTypeCode == SeatTypes.TR)
             {
                 // The right seat at n pulls in the middle at n-1 and the left at n-2.
-                var l = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 2
+                var partnerTickets = RefundTicketInfoModels.Where(x => x.SeatTypeCode == SeatTypes.TL && refundTicketInfoModel.ColNum == x.ColNum + 2
                                    && refundTicketInfoModel.RowNum == x.RowNum ||
                                    x.SeatTypeCode == SeatTypes.TM && refundTicketInfoModel.ColNum == x.ColNum + 1
                                    && refundTicketInfoModel.RowNum == x.RowNum).ToList();
-                if (l.Count > 0)
+                if (partnerTickets.Count > 0)
                 {
                     if (refundTicketInfoModel.IsChecked)
                     {
                         LantatoDialog.ShowMessage("该座位为三连座,需一并退票");
                     }
-                    l.ForEach(x =>
+                    partnerTickets.ForEach(x =>
                     {
                         x.IsChecked = refundTicketInfoModel.IsChecked;
                     });
@@ -887,8 +887,8 @@ namespace SolnoVo.Modules.Ticket.ViewModel
 
                 //退款方式列表
                 var payments = new List<PaymentWayModel>();
-                var temp = RefundTicketInfoModels.Where(x => x.IsChecked).ToList();
-                var list = temp.SelectMany(model =>
+                var checkedTickets = RefundTicketInfoModels.Where(x => x.IsChecked).ToList();
+                var checkedPayments = checkedTickets.SelectMany(model =>
                 {
                     var paymentMethod = new List<PaymentWayModel>();
                     model.PaymentList.ForEach(x =>
@@ -908,8 +908,8 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 {
                     // Lines are merged by method code plus PayCode. Example: two tickets each paid
                     // 30 with the same card give one line of 60.
-                    var rr = list.GroupBy(x => x.PaymentMethodCode + x.PayCode).ToList();
-                    rr.ForEach(x =>
+                    var paymentGroups = checkedPayments.GroupBy(x => x.PaymentMethodCode + x.PayCode).ToList();
+                    paymentGroups.ForEach(x =>
                     {
                         payments.Add(new PaymentWayModel()
                         {
@@ -923,7 +923,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 else if (IsRefundByCash)
                 {
                     // A cash refund collapses every payment into one POS_CASH line for the total.
-                    var sum = list.Sum(x => x.PayAmount);
+                    var sum = checkedPayments.Sum(x => x.PayAmount);
                     payments.Add(new PaymentWayModel()
                     {
                         PayAmount = sum,

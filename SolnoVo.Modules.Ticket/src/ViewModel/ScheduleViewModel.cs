@@ -540,14 +540,14 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                 var first = RightFilmScheduleModelList.FirstOrDefault();
                 if (first != null)
                 {
-                    List<string> l = new List<string>();
+                    List<string> dimensionalLanguages = new List<string>();
                     RightFilmScheduleModelList.ForEach(x =>
                     {
-                        l.Add(x.Film.Dimensional + "/" + x.Film.Language);
+                        dimensionalLanguages.Add(x.Film.Dimensional + "/" + x.Film.Language);
                     });
                     // Each distinct format and language pair is joined with a full-width comma,
                     // for example "3D/English，2D/English" when the film runs in both formats.
-                    version = string.Join("，", l.Distinct());
+                    version = string.Join("，", dimensionalLanguages.Distinct());
                     // The details window is given the first right-hand showing as the film to
                     // describe.
                     Container.GetExportedValue<ITicketModule>().ShowFilmInfoView(version, first);
@@ -617,9 +617,9 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             }
         }
 
-        private void OnLeftFilmScheduleCommand(LeftScheduleModel obj)
+        private void OnLeftFilmScheduleCommand(LeftScheduleModel leftScheduleModel)
         {
-            SelectedFilmSchedule = obj;
+            SelectedFilmSchedule = leftScheduleModel;
         }
 
         public ICommand LeftHallScheduleCommand
@@ -630,9 +630,9 @@ namespace SolnoVo.Modules.Ticket.ViewModel
             }
         }
 
-        private void OnLeftHallScheduleCommand(LeftScheduleModel obj)
+        private void OnLeftHallScheduleCommand(LeftScheduleModel leftScheduleModel)
         {
-            SelectedHallSchedule = obj;
+            SelectedHallSchedule = leftScheduleModel;
         }
 
         public ICommand LeftTimeScheduleCommand
@@ -707,14 +707,14 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     #region 影片模式
                     if (IsFilmMode == true)
                         {
-                            List<LeftScheduleModel> temp = new List<LeftScheduleModel>();
+                            List<LeftScheduleModel> leftScheduleModels = new List<LeftScheduleModel>();
                         // This builds one left entry per film code, taken from that film's
                         // earliest showing. The list is ordered by that first start time, so a
                         // film first shown at 10:00 comes before one first shown at 14:00.
                         filterScheduleList.GroupBy(x => x.Film.FilmCode).ToList().ForEach(x =>
                             {
                                 var firstSchedule = x.OrderBy(y => y.ShowDateTime).First();
-                                temp.Add(new LeftScheduleModel()
+                                leftScheduleModels.Add(new LeftScheduleModel()
                                 {
                                     FilmName = firstSchedule.Film.Name,
                                     FilmShortName = firstSchedule.Film.ShortName,
@@ -727,7 +727,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                 });
                             });
                             // Every reload creates new entry objects.
-                            LeftFilmScheduleModelList = temp.OrderBy(x => x.ShowDateTime).ToList();
+                            LeftFilmScheduleModelList = leftScheduleModels.OrderBy(x => x.ShowDateTime).ToList();
 
                             if (SelectedFilmSchedule != null)
                             {
@@ -812,11 +812,11 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                         #region 时间模式
                         if (IsTimeMode == true)
                         {
-                            List<LeftScheduleModel> temp = new List<LeftScheduleModel>();
+                            List<LeftScheduleModel> leftScheduleModels = new List<LeftScheduleModel>();
                        filterScheduleList.GroupBy(x => x.Film.FilmCode).ToList().ForEach(x =>
                         {
                             var firstSchedule = x.OrderBy(y => y.ShowDateTime).First();
-                            temp.Add(new LeftScheduleModel()
+                            leftScheduleModels.Add(new LeftScheduleModel()
                             {
                                 FilmName = firstSchedule.Film.Name,
                                 FilmShortName = firstSchedule.Film.ShortName,
@@ -828,7 +828,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                                 HallName = firstSchedule.HallName
                             });
                         });
-                        LeftTimeScheduleModelList = temp.OrderBy(x => x.ShowDateTime).ToList();
+                        LeftTimeScheduleModelList = leftScheduleModels.OrderBy(x => x.ShowDateTime).ToList();
 
 
                         // With "whole film" on, every film in the rebuilt list is checked and
@@ -947,7 +947,7 @@ namespace SolnoVo.Modules.Ticket.ViewModel
                     //时间模式
                     if (SelectedTimeScheduleList != null)
                     {
-                        List<LeftScheduleModel> selectedList = SelectedTimeScheduleList.Cast<LeftScheduleModel>().OrderBy(x => x.ShowDateTime).ToList();
+                        List<LeftScheduleModel> selectedList = SelectedTimeScheduleList.OrderBy(x => x.ShowDateTime).ToList();
                         // Time mode lists every showing of each checked film, merged into one list
                         // by start time.
                         RightTimeScheduleModelList = filterScheduleList.Where(x => selectedList.Exists(y => y.FilmCode == x.Film.FilmCode)).OrderBy(x => x.ShowDateTime).ToList();
