@@ -187,7 +187,7 @@ namespace SolnoVo.Infrastructure.Controls
         {
             get
             {
-                return (object)GetValue(BackgroundContentProperty);
+                return GetValue(BackgroundContentProperty);
             }
             set
             {

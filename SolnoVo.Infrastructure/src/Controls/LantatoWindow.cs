@@ -160,7 +160,7 @@ namespace SolnoVo.Infrastructure.Controls
         {
             get
             {
-                return (object)GetValue(BusyContentProperty);
+                return GetValue(BusyContentProperty);
             }
             set
             {
@@ -203,7 +203,7 @@ namespace SolnoVo.Infrastructure.Controls
         {
             get
             {
-                return (object)GetValue(CaptionProperty);
+                return GetValue(CaptionProperty);
             }
             set
             {
@@ -323,7 +323,7 @@ namespace SolnoVo.Infrastructure.Controls
 
         public object PreviewKeyDownCommandParameter
         {
-            get { return (object)GetValue(PreviewKeyDownCommandParameterProperty); }
+            get { return GetValue(PreviewKeyDownCommandParameterProperty); }
             set { SetValue(PreviewKeyDownCommandParameterProperty, value); }
         }
 
