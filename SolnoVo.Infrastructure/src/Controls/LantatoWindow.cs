@@ -380,8 +380,7 @@ namespace SolnoVo.Infrastructure.Controls
 
             try
             {
-                bool? r = ShowDialog();
-                return r;
+                return ShowDialog();
             }
             finally
             {

@@ -45,8 +45,7 @@ namespace SolnoVo.Infrastructure.Helper
                 // With no resolver, external DTDs and entities referenced by the input are not
                 // fetched.
                 xmlTextReader.XmlResolver = null;
-                T t = (T)xmlSerializer.Deserialize(xmlTextReader);
-                return t;
+                return (T)xmlSerializer.Deserialize(xmlTextReader);
             }
         }
 
