@@ -19,7 +19,7 @@ namespace SolnoVo.Modules.CardReaderService
             : base(
             ReaderType.IC,
             ResourceHelper.ToResourceString("龙杰读卡器"),
-            6,
+            (int)ReaderTypeValue.龙杰读卡器,
             rwMode,
             port,
             baudRate)

@@ -19,7 +19,7 @@ namespace SolnoVo.Modules.CardReaderService
             : base(
             ReaderType.IC,
             ResourceHelper.ToResourceString("创自读卡器CRT603"),
-            8,
+            (int)ReaderTypeValue.创自CRT603,
             rwMode,
             port,
             baudRate)

@@ -19,7 +19,7 @@ namespace SolnoVo.Modules.CardReaderService
             : base(
             ReaderType.IC,
             ResourceHelper.ToResourceString("创自三合一读卡器"),
-            2,
+            (int)ReaderTypeValue.创自三合一读卡器,
             rwMode,
             port,
             baudRate)

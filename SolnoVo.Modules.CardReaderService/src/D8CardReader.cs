@@ -19,7 +19,7 @@ namespace SolnoVo.Modules.CardReaderService
             : base(
             ReaderType.IC,
             ResourceHelper.ToResourceString("D8读卡器"),
-            4,
+            (int)ReaderTypeValue.D8读卡器,
             rwMode,
             port,
             baudRate)

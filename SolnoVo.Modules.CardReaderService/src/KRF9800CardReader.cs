@@ -19,7 +19,7 @@ namespace SolnoVo.Modules.CardReaderService
             : base(
             ReaderType.IC,
             ResourceHelper.ToResourceString("KRF9800读卡器"),
-            1,
+            (int)ReaderTypeValue.KRF9800,
             rwMode,
             port,
             baudRate)

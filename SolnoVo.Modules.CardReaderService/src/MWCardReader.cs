@@ -19,7 +19,7 @@ namespace SolnoVo.Modules.CardReaderService
             : base(
             ReaderType.IC,
             ResourceHelper.ToResourceString("明华读卡器"),
-            3,
+            (int)ReaderTypeValue.明华,
             rwMode,
             port,
             baudRate)

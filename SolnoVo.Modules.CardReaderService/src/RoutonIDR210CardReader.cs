@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.CardReaderService
             : base(
             ReaderType.IC,
             ResourceHelper.ToResourceString("精伦iDR210读卡器"),
-            7,
+            (int)ReaderTypeValue.精伦iDR210,
             rwMode,
             port,
             baudRate)

@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.CardReaderService
             : base(
             ReaderType.IC,
             ResourceHelper.ToResourceString("星乔读卡器"),
-            5,
+            (int)ReaderTypeValue.星乔读卡器,
             rwMode,
             port,
             baudRate)

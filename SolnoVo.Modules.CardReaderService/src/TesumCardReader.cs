@@ -15,7 +15,7 @@ namespace SolnoVo.Modules.CardReaderService
             : base(
             ReaderType.IC,
             ResourceHelper.ToResourceString("德生读卡器"),
-            0,
+            (int)ReaderTypeValue.德生,
             rwMode,
             port,
             baudRate)
