@@ -262,8 +262,8 @@ namespace SolnoVo.Modules.CardReaderService
                         //本次代码为获得卡号
                         if (com.BytesToRead > 0)
                         {
-                            int data = com.Read(buffer, 0, com.ReadBufferSize);
-                            if (data != 0)
+                            int bytesRead = com.Read(buffer, 0, com.ReadBufferSize);
+                            if (bytesRead != 0)
                             {
                                 // Bytes 3 to 6 of the frame hold the card number, taken as four
                                 // bytes in frame order, most significant first. Example: 00 1A 2B
