@@ -8,11 +8,11 @@ namespace SolnoVo.Modules.PosService.QuanMingPay.Requests
         /// <summary>
         /// 获取应用类型
         /// </summary>
-        protected override string InternelAppType { get { return "02"; } }
+        protected override string InternelAppType { get { return APP_TYPE_POSTONG; } }
         /// <summary>
         /// 获取交易类型
         /// </summary>
-        protected override string InternelTrans { get { return "00"; } }
+        protected override string InternelTrans { get { return TRANS_CONSUME; } }
 
         /// <summary>
         /// 获取进入内部后的金额

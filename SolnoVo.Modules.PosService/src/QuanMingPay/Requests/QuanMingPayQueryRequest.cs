@@ -14,7 +14,7 @@ namespace SolnoVo.Modules.PosService.QuanMingPay.Requests
         /// </summary>
         protected override string InternelAppType
         {
-            get { return "00"; }
+            get { return APP_TYPE_COMMON; }
         }
 
         protected override string InternelTrans

@@ -9,14 +9,14 @@ namespace SolnoVo.Modules.PosService.QuanMingPay.Requests
     {
         protected override string InternelAppType
         {
-            get { return "00"; }
+            get { return APP_TYPE_COMMON; }
         }
 
         protected override string InternelTrans
         {
             // Transaction code "01" marks this as a cancel of the current transaction; refund uses
             // "02".
-            get { return "01"; }
+            get { return TRANS_REPEAL; }
         }
 
         /// <summary>

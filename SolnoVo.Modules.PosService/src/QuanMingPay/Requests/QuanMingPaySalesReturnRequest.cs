@@ -10,12 +10,12 @@ namespace SolnoVo.Modules.PosService.QuanMingPay.Requests
     {
         protected override string InternelAppType
         {
-            get { return "00"; }
+            get { return APP_TYPE_COMMON; }
         }
 
         protected override string InternelTrans
         {
-            get { return "02"; }
+            get { return TRANS_SALES_RETURN; }
         }
 
         /// <summary>

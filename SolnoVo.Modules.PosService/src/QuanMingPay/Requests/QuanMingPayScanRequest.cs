@@ -6,12 +6,12 @@ namespace SolnoVo.Modules.PosService.QuanMingPay.Requests
     {
         protected override string InternelAppType
         {
-            get { return "05"; }
+            get { return APP_TYPE_SCAN; }
         }
 
         protected override string InternelTrans
         {
-            get { return "05"; }
+            get { return TRANS_SCAN; }
         }
 
         /// <summary>
