@@ -72,7 +72,7 @@ namespace SolnoVo.Modules.PosService.QuanMingPay
             char[] pRequest = request.ToRequest();
             // The buffer is 300 bytes although only 256 are marshalled, leaving room past the
             // declared size.
-            byte[] pResponse = new byte[300];
+            byte[] pResponse = new byte[QuanMingPayResponse.RESPONSE_DATA_LENGTH];
             var executeResult = this._bankall(pRequest, pResponse);
             // A non-zero return means the driver call itself failed, as opposed to a declined
             // transaction, so it is raised as an exception; every public method here catches it
