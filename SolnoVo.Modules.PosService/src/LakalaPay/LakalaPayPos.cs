@@ -38,16 +38,16 @@ namespace SolnoVo.Modules.PosService.LakalaPay
         /// <summary>
         /// 加载bankall.dll
         /// </summary>
-        /// <param name="bankallDllFile"></param>
+        /// <param name="driverFolder"></param>
         /// <returns></returns>
-        public bool LoadBankAllDll(string bankallDllFile)
+        public bool LoadBankAllDll(string driverFolder)
         {
             // On a missing folder or failed load the delegates stay null, and any later Execute
             // call throws a NullReferenceException.
-            if (!Directory.Exists(bankallDllFile))
+            if (!Directory.Exists(driverFolder))
                 return false;
 
-            var hModule = NativeMethod.LoadLibrary(Path.Combine(bankallDllFile, "LakalaCashierPos.dll"));
+            var hModule = NativeMethod.LoadLibrary(Path.Combine(driverFolder, "LakalaCashierPos.dll"));
 
             if (hModule == 0) return false;
 

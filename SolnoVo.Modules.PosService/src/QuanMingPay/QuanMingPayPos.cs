@@ -50,13 +50,13 @@ namespace SolnoVo.Modules.PosService.QuanMingPay
         /// _bankall keeps its previous value, or stays null if nothing was loaded, and Execute will
         /// then fail.
         /// </summary>
-        public bool LoadBankAllDll(string bankallDllFile)
+        public bool LoadBankAllDll(string driverFolder)
         {
-            if (!Directory.Exists(bankallDllFile))
+            if (!Directory.Exists(driverFolder))
             {
                 return false;
             }
-            var hModule = NativeMethod.LoadLibrary(System.IO.Path.Combine(bankallDllFile, "posinf.dll"));
+            var hModule = NativeMethod.LoadLibrary(System.IO.Path.Combine(driverFolder, "posinf.dll"));
             if (hModule == 0) return false;
             var pDll = NativeMethod.GetProcAddress(hModule, "bankall");
             this._bankall = (BankallDelegate)Marshal.GetDelegateForFunctionPointer(
