@@ -316,14 +316,14 @@ namespace SolnoVo.Modules.PosService.LakalaPay
             var result = new PosRefundResultModel() { IsSuccess = false, Message = "退款失败".ToResourceString() };
             // uuid is the string built by FormatPayInfo: the time yyyyMMddHHmmss, then the
             // reference, then further parts joined by '-'.
-            var uuids = uuid.Split('-');
+            var uuidParts = uuid.Split('-');
             // Parsing runs outside the try, so a malformed uuid throws to the caller instead of
             // returning a failed result.
-            var dateSplit = DateTime.ParseExact(uuids[0], "yyyyMMddHHmmss", CultureInfo.CurrentCulture.DateTimeFormat);
+            var originalDate = DateTime.ParseExact(uuidParts[0], "yyyyMMddHHmmss", CultureInfo.CurrentCulture.DateTimeFormat);
             try
             {
                 //执行退款
-                var request = new LakalaSalesReturnRequest() { AppType = appType, OiginalDate = dateSplit, OiginalReference = uuids[1], ReturnAmount = refundAmount, OutId = outId };
+                var request = new LakalaSalesReturnRequest() { AppType = appType, OiginalDate = originalDate, OiginalReference = uuidParts[1], ReturnAmount = refundAmount, OutId = outId };
 
                 var response = this.Execute(request);
 
