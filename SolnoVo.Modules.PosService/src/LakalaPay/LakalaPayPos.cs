@@ -453,9 +453,7 @@ namespace SolnoVo.Modules.PosService.LakalaPay
 
             // Refund splits this string on '-' and reads the time and reference from the first two
             // parts, so their order must not change.
-            var formatPayInfo = $"{response.BusinessTime.ToString("yyyyMMddHHmmss")}-{response.Reference}-{response.PartnerID}-{response.PosId}-{response.BatchId}-{response.Trace}-{response.OrderId.TrimEnd()}-_{paymentType}";
-
-            return formatPayInfo;
+            return $"{response.BusinessTime.ToString("yyyyMMddHHmmss")}-{response.Reference}-{response.PartnerID}-{response.PosId}-{response.BatchId}-{response.Trace}-{response.OrderId.TrimEnd()}-_{paymentType}";
         }
         /// <summary>
         /// 二维码类型代码转换
@@ -496,7 +494,7 @@ namespace SolnoVo.Modules.PosService.LakalaPay
         /// <returns></returns>
         private PosPayResultModel ResponseConverter(LakalaPayResponse response)
         {
-            var result = new PosPayResultModel()
+            return new PosPayResultModel()
             {
                 IsSuccess = response.IsSuccess,
                 Message = response.ToString(),
@@ -507,8 +505,6 @@ namespace SolnoVo.Modules.PosService.LakalaPay
                 PaymentType = GetQrCodeType(response.PaymentType),
                 OrderId = response.OrderId.TrimEnd()
             };
-
-            return result;
         }
         /// <summary>
         /// 消息参数转换

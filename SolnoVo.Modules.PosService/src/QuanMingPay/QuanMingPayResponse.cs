@@ -480,8 +480,7 @@ namespace SolnoVo.Modules.PosService.QuanMingPay
             // is then handled by the catch in FillResponseData.
             if (string.IsNullOrWhiteSpace(str))
                 return 0;
-            var result = decimal.Parse(str) / 100;
-            return result;
+            return decimal.Parse(str) / 100;
         }
 
         /// <summary>
