@@ -30,7 +30,7 @@ namespace SolnoVo.Modules.PrinterService
             // ESC '3' 0 sets the line spacing to zero, so stacked 24-dot bands print with no gaps
             // between them.
             newLineStr += (char)27;
-            newLineStr += (char)'3';
+            newLineStr += '3';
             newLineStr += (char)0;
             byte[] GSV0S = new byte[newLineStr.Length];
             for (int i = 0; i < newLineStr.Length; i++)
@@ -127,7 +127,7 @@ namespace SolnoVo.Modules.PrinterService
             //添加头数据的byte
             string newLineStr = "";
             newLineStr += (char)27;
-            newLineStr += (char)'3';
+            newLineStr += '3';
             newLineStr += (char)0;
             byte[] GSV0S = new byte[newLineStr.Length];
             for (int i = 0; i < newLineStr.Length; i++)
@@ -216,7 +216,7 @@ namespace SolnoVo.Modules.PrinterService
             //添加头数据的byte
             string newLineStr = "";
             newLineStr += (char)27;
-            newLineStr += (char)'3';
+            newLineStr += '3';
             newLineStr += (char)0;
             byte[] GSV0S = new byte[newLineStr.Length];
             for (int i = 0; i < newLineStr.Length; i++)
@@ -327,7 +327,7 @@ namespace SolnoVo.Modules.PrinterService
             //添加头数据的byte
             string newLineStr = "";
             newLineStr += (char)27;
-            newLineStr += (char)'3';
+            newLineStr += '3';
             newLineStr += (char)0;
             byte[] GSV0S = new byte[newLineStr.Length];
             for (int i = 0; i < newLineStr.Length; i++)
@@ -444,7 +444,7 @@ namespace SolnoVo.Modules.PrinterService
             //添加头数据的byte
             string newLineStr = "";
             newLineStr += (char)27;
-            newLineStr += (char)'3';
+            newLineStr += '3';
             newLineStr += (char)0;
             byte[] GSV0S = new byte[newLineStr.Length];
             for (int i = 0; i < newLineStr.Length; i++)

@@ -199,8 +199,8 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
         {
             string strSend = null;
             strSend += (char)0x1d;
-            strSend += (char)'V';
-            strSend += (char)'B';
+            strSend += 'V';
+            strSend += 'B';
             strSend += (char)iType;
             if (0 == m_iPortNo)
             {
@@ -383,7 +383,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
             string strSend = null;
 
             strSend += (char)0x1C;
-            strSend += (char)'p';
+            strSend += 'p';
             strSend += (char)iType;
             strSend += (char)0;
             if (0 == m_iPortNo)
@@ -498,15 +498,15 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
         {
             if (-1 != m_iSendedFontBlack)
             {
-                if ((int)(bIsBlack ? 1 : 0) == m_iSendedFontBlack)
+                if ((bIsBlack ? 1 : 0) == m_iSendedFontBlack)
                 {
                     return true;
                 }
             }
-            m_iSendedFontBlack = (int)(bIsBlack ? 1 : 0);
+            m_iSendedFontBlack = bIsBlack ? 1 : 0;
             string strSend = null;
             strSend += (char)0x1B;
-            strSend += (char)'E';
+            strSend += 'E';
             strSend += (char)(m_iSendedFontBlack);
             if (0 == m_iPortNo)
             {
@@ -585,7 +585,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                 strSend += (char)(int.Parse(tabs[loop]));
             }
 
-            strSend += (char)((char)0X00);
+            strSend += (char)0X00;
             if (0 == m_iPortNo)
             {
                 return false;
@@ -1130,7 +1130,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                     {
                         if ((k * 24) + y < bmp.Height)
                         {
-                            if (bmp.GetPixel(x, (k * 24) + y).R == 0) { commandByte[(int)(y / 8)] += (byte)(128 >> (y % 8)); };
+                            if (bmp.GetPixel(x, (k * 24) + y).R == 0) { commandByte[y / 8] += (byte)(128 >> (y % 8)); };
                         }
                     }
                     grayByte[index] = commandByte[0];
