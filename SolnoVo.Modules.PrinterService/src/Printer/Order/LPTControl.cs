@@ -158,9 +158,8 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
             LPTControl.CommTimeouts serial;
             serial = new LPTControl.CommTimeouts();
             bool flag = LPTControl.GetCommTimeouts(iHandle, ref serial);
-            bool flag1 = flag;
             // If the current timeouts cannot be read, nothing is set and false is returned.
-            if (flag1)
+            if (flag)
             {
                 serial.ReadIntervalTimeout = 2147483647;
                 serial.ReadTotalTimeoutConstant = 0;
@@ -180,9 +179,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
             LPTControl.GetCommState(iHandle, ref dCB);
             dCB.BaudRate = baudrate;
             dCB.StopBits = 1; 
-            bool flag = LPTControl.SetCommState(iHandle, ref dCB);
-            bool flag1 = flag;
-            return flag1;
+            return LPTControl.SetCommState(iHandle, ref dCB);
         }
 
         public bool OpenLPT(string LPTName, ref int iHandle)
