@@ -155,31 +155,31 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
 
         public bool SetTimeOut(ref int iHandle)
         {
-            LPTControl.CommTimeouts serial;
-            serial = new LPTControl.CommTimeouts();
-            bool flag = LPTControl.GetCommTimeouts(iHandle, ref serial);
+            LPTControl.CommTimeouts timeouts;
+            timeouts = new LPTControl.CommTimeouts();
+            bool flag = LPTControl.GetCommTimeouts(iHandle, ref timeouts);
             // If the current timeouts cannot be read, nothing is set and false is returned.
             if (flag)
             {
-                serial.ReadIntervalTimeout = 2147483647;
-                serial.ReadTotalTimeoutConstant = 0;
-                serial.ReadTotalTimeoutMultiplier = 0;
+                timeouts.ReadIntervalTimeout = 2147483647;
+                timeouts.ReadTotalTimeoutConstant = 0;
+                timeouts.ReadTotalTimeoutMultiplier = 0;
                 // Write timeout is 10 ms per byte plus 2000 ms: 500 bytes allow 7000 ms.
-                serial.WriteTotalTimeoutMultiplier = 10;
-                serial.WriteTotalTimeoutConstant = 2000;
-                flag = LPTControl.SetCommTimeouts(iHandle, ref serial);
+                timeouts.WriteTotalTimeoutMultiplier = 10;
+                timeouts.WriteTotalTimeoutConstant = 2000;
+                flag = LPTControl.SetCommTimeouts(iHandle, ref timeouts);
             }
             return flag;
         }
 
         public bool SetPortAttribute(ref int iHandle, uint baudrate)
         {
-            DCB dCB = new DCB();
+            DCB dcb = new DCB();
             // Starts from the port's current settings so only baud rate and stop bits change.
-            LPTControl.GetCommState(iHandle, ref dCB);
-            dCB.BaudRate = baudrate;
-            dCB.StopBits = 1; 
-            return LPTControl.SetCommState(iHandle, ref dCB);
+            LPTControl.GetCommState(iHandle, ref dcb);
+            dcb.BaudRate = baudrate;
+            dcb.StopBits = 1; 
+            return LPTControl.SetCommState(iHandle, ref dcb);
         }
 
         public bool OpenLPT(string LPTName, ref int iHandle)
@@ -198,16 +198,16 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
             {
                 try
                 {
-                    LPTControl.CommTimeouts cOMMTIMEOUT = new LPTControl.CommTimeouts();
-                    LPTControl.GetCommTimeouts(iHandle, ref cOMMTIMEOUT);
-                    cOMMTIMEOUT.ReadIntervalTimeout = 1;
-                    cOMMTIMEOUT.ReadTotalTimeoutMultiplier = 5;
-                    cOMMTIMEOUT.ReadTotalTimeoutConstant = 50;
+                    LPTControl.CommTimeouts timeouts = new LPTControl.CommTimeouts();
+                    LPTControl.GetCommTimeouts(iHandle, ref timeouts);
+                    timeouts.ReadIntervalTimeout = 1;
+                    timeouts.ReadTotalTimeoutMultiplier = 5;
+                    timeouts.ReadTotalTimeoutConstant = 50;
 
                     // Writes may take 5 ms per byte plus 2000 ms, e.g. 1000 bytes allow 7000 ms.
-                    cOMMTIMEOUT.WriteTotalTimeoutMultiplier = 5;
-                    cOMMTIMEOUT.WriteTotalTimeoutConstant = 2000;
-                    LPTControl.SetCommTimeouts(iHandle, ref cOMMTIMEOUT);
+                    timeouts.WriteTotalTimeoutMultiplier = 5;
+                    timeouts.WriteTotalTimeoutConstant = 2000;
+                    LPTControl.SetCommTimeouts(iHandle, ref timeouts);
                 }
                 catch (Exception exception)
                 {
@@ -226,10 +226,10 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                 throw new Exception("端口未打开");
             }
             int writeBytes = 0;
-            LPTControl.Overlapped structW = new LPTControl.Overlapped();
+            LPTControl.Overlapped overlapped = new LPTControl.Overlapped();
             bool succeed = true;
 
-            succeed = LPTControl.WriteFile(iHandle, bytes, bytes.Length, out writeBytes, out structW);
+            succeed = LPTControl.WriteFile(iHandle, bytes, bytes.Length, out writeBytes, out overlapped);
             if (!succeed)
             {
                 return false;
