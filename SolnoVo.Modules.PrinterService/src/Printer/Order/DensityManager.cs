@@ -17,8 +17,8 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
 
         private static DensityManager densityManager;
         private List<Density> Dens;
-        private double mmtoInch_X;
-        private double mmtoInch_Y;
+        private double mmtoPixel_X;
+        private double mmtoPixel_Y;
         private int lzoomx = 0;
         private int lzoomy = 0;
 
@@ -45,11 +45,11 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
 
         public double MMtoPixel_X
         {
-            get { return this.mmtoInch_X; }
+            get { return this.mmtoPixel_X; }
         }
         public double MMtoPixel_Y
         {
-            get { return this.mmtoInch_Y; }
+            get { return this.mmtoPixel_Y; }
         }
 
         public int INtoPixel_X
@@ -129,8 +129,8 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
             g.ReleaseHdc(ptr);
 
             // Pixels per millimetre, e.g. 96 DPI / 25.4 ≈ 3.78.
-            this.mmtoInch_X = lzoomx / 25.4;
-            this.mmtoInch_Y = lzoomy / 25.4;
+            this.mmtoPixel_X = lzoomx / 25.4;
+            this.mmtoPixel_Y = lzoomy / 25.4;
         }
     }
 }
