@@ -909,13 +909,13 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
         /// <summary>
         /// 1. 设置条码字符的打印位置
         /// </summary>
-        /// <param name="strPosition"></param>
-        private void WriteBarCodeTitlePosition(int strPosition)
+        /// <param name="position"></param>
+        private void WriteBarCodeTitlePosition(int position)
         {
             string strSend = null;
             strSend += (char)0x1D;
             strSend += 'f';
-            strSend += (char)(strPosition);
+            strSend += (char)(position);
             m_LPTControl.WriteLPT(strSend, m_iPortNo);
         }
 
