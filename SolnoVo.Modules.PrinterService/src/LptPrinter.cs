@@ -384,8 +384,7 @@ namespace SolnoVo.Modules.PrinterService
             buff1.CopyTo(b, b1.Length);
             b3.CopyTo(b, b1.Length + buff1.Length);
             b2.CopyTo(b, b1.Length + buff1.Length + b3.Length);
-            var Success = SendCommand(b);
-            return Success;
+            return SendCommand(b);
         }
 
         #region Pos 打印
@@ -639,9 +638,7 @@ namespace SolnoVo.Modules.PrinterService
                 buff1.CopyTo(b, 0);
                 buff2.CopyTo(b, buff1.Length);
 
-                var Success = SendCommand(b);
-
-                return Success;
+                return SendCommand(b);
             }
             finally
             {
@@ -838,9 +835,7 @@ namespace SolnoVo.Modules.PrinterService
                 buff1.CopyTo(b, 0);
                 buff2.CopyTo(b, buff1.Length);
 
-                var Success = SendCommand(b);
-
-                return Success;
+                return SendCommand(b);
             }
             finally
             {
@@ -1002,9 +997,7 @@ namespace SolnoVo.Modules.PrinterService
                 buff1.CopyTo(b, 0);
                 buff2.CopyTo(b, buff1.Length);
 
-                var Success = SendCommand(b);
-
-                return Success;
+                return SendCommand(b);
             }
             finally
             {

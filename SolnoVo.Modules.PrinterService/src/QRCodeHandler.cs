@@ -62,8 +62,7 @@ namespace SolnoVo.Modules.PrinterService
             }
             // GB2312 turns Chinese text into the bytes stored in the code; characters outside that
             // code page cannot be kept.
-            Image image = qrCodeEncoder.Encode(QRString, System.Text.Encoding.GetEncoding("GB2312"));
-            return image;
+            return qrCodeEncoder.Encode(QRString, System.Text.Encoding.GetEncoding("GB2312"));
         }
         /// <summary>
         /// Same as CreateQRCode, but the payload bytes are UTF-8, for scanners that read UTF-8.
@@ -107,8 +106,7 @@ namespace SolnoVo.Modules.PrinterService
                     qrCodeEncoder.QRCodeErrorCorrect = QRCodeEncoder.ERROR_CORRECTION.H;
                     break;
             }
-            Image image = qrCodeEncoder.Encode(QRString, System.Text.Encoding.UTF8);
-            return image;
+            return qrCodeEncoder.Encode(QRString, System.Text.Encoding.UTF8);
         }
     }
 }

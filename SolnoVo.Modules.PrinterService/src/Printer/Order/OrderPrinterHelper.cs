@@ -1201,8 +1201,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
         /// <returns></returns>
         public bool Initialize()
         {
-            bool bResult = WriteInitialize();
-            return bResult;
+            return WriteInitialize();
         }
 
         /// <summary>
