@@ -38,16 +38,16 @@ namespace SolnoVo.Modules.PosService.LakalaPay
         /// <summary>
         /// 加载bankall.dll
         /// </summary>
-        /// <param name="bankallDllFile"></param>
+        /// <param name="driverFolder"></param>
         /// <returns></returns>
-        public bool LoadBankAllDll(string bankallDllFile)
+        public bool LoadBankAllDll(string driverFolder)
         {
             // On a missing folder or failed load the delegates stay null, and any later Execute
             // call throws a NullReferenceException.
-            if (!Directory.Exists(bankallDllFile))
+            if (!Directory.Exists(driverFolder))
                 return false;
 
-            var hModule = NativeMethod.LoadLibrary(Path.Combine(bankallDllFile, "LakalaCashierPos.dll"));
+            var hModule = NativeMethod.LoadLibrary(Path.Combine(driverFolder, "LakalaCashierPos.dll"));
 
             if (hModule == 0) return false;
 
@@ -316,14 +316,14 @@ namespace SolnoVo.Modules.PosService.LakalaPay
             var result = new PosRefundResultModel() { IsSuccess = false, Message = "退款失败".ToResourceString() };
             // uuid is the string built by FormatPayInfo: the time yyyyMMddHHmmss, then the
             // reference, then further parts joined by '-'.
-            var uuids = uuid.Split('-');
+            var uuidParts = uuid.Split('-');
             // Parsing runs outside the try, so a malformed uuid throws to the caller instead of
             // returning a failed result.
-            var dateSplit = DateTime.ParseExact(uuids[0], "yyyyMMddHHmmss", CultureInfo.CurrentCulture.DateTimeFormat);
+            var originalDate = DateTime.ParseExact(uuidParts[0], "yyyyMMddHHmmss", CultureInfo.CurrentCulture.DateTimeFormat);
             try
             {
                 //执行退款
-                var request = new LakalaSalesReturnRequest() { AppType = appType, OiginalDate = dateSplit, OiginalReference = uuids[1], ReturnAmount = refundAmount, OutId = outId };
+                var request = new LakalaSalesReturnRequest() { AppType = appType, OiginalDate = originalDate, OiginalReference = uuidParts[1], ReturnAmount = refundAmount, OutId = outId };
 
                 var response = this.Execute(request);
 
@@ -453,9 +453,7 @@ namespace SolnoVo.Modules.PosService.LakalaPay
 
             // Refund splits this string on '-' and reads the time and reference from the first two
             // parts, so their order must not change.
-            var formatPayInfo = $"{response.BusinessTime.ToString("yyyyMMddHHmmss")}-{response.Reference}-{response.PartnerID}-{response.PosId}-{response.BatchId}-{response.Trace}-{response.OrderId.TrimEnd()}-_{paymentType}";
-
-            return formatPayInfo;
+            return $"{response.BusinessTime.ToString("yyyyMMddHHmmss")}-{response.Reference}-{response.PartnerID}-{response.PosId}-{response.BatchId}-{response.Trace}-{response.OrderId.TrimEnd()}-_{paymentType}";
         }
         /// <summary>
         /// 二维码类型代码转换
@@ -496,7 +494,7 @@ namespace SolnoVo.Modules.PosService.LakalaPay
         /// <returns></returns>
         private PosPayResultModel ResponseConverter(LakalaPayResponse response)
         {
-            var result = new PosPayResultModel()
+            return new PosPayResultModel()
             {
                 IsSuccess = response.IsSuccess,
                 Message = response.ToString(),
@@ -507,8 +505,6 @@ namespace SolnoVo.Modules.PosService.LakalaPay
                 PaymentType = GetQrCodeType(response.PaymentType),
                 OrderId = response.OrderId.TrimEnd()
             };
-
-            return result;
         }
         /// <summary>
         /// 消息参数转换

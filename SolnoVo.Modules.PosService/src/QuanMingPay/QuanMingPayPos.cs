@@ -50,13 +50,13 @@ namespace SolnoVo.Modules.PosService.QuanMingPay
         /// _bankall keeps its previous value, or stays null if nothing was loaded, and Execute will
         /// then fail.
         /// </summary>
-        public bool LoadBankAllDll(string bankallDllFile)
+        public bool LoadBankAllDll(string driverFolder)
         {
-            if (!Directory.Exists(bankallDllFile))
+            if (!Directory.Exists(driverFolder))
             {
                 return false;
             }
-            var hModule = NativeMethod.LoadLibrary(System.IO.Path.Combine(bankallDllFile, "posinf.dll"));
+            var hModule = NativeMethod.LoadLibrary(System.IO.Path.Combine(driverFolder, "posinf.dll"));
             if (hModule == 0) return false;
             var pDll = NativeMethod.GetProcAddress(hModule, "bankall");
             this._bankall = (BankallDelegate)Marshal.GetDelegateForFunctionPointer(
@@ -72,7 +72,7 @@ namespace SolnoVo.Modules.PosService.QuanMingPay
             char[] pRequest = request.ToRequest();
             // The buffer is 300 bytes although only 256 are marshalled, leaving room past the
             // declared size.
-            byte[] pResponse = new byte[300];
+            byte[] pResponse = new byte[QuanMingPayResponse.RESPONSE_DATA_LENGTH];
             var executeResult = this._bankall(pRequest, pResponse);
             // A non-zero return means the driver call itself failed, as opposed to a declined
             // transaction, so it is raised as an exception; every public method here catches it
