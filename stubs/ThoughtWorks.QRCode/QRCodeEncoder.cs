@@ -1,5 +1,5 @@
 // Stand-in for the ThoughtWorks.QRCode library (not served by a registry here): only the members
-// that 012's QRCodeHandler calls, handing the encoding and drawing to the QRCoder package.
+// that the printer service's QRCodeHandler calls, handing the encoding and drawing to the QRCoder package.
 using System.Drawing;
 using System.Text;
 using QRCoder;

@@ -20,7 +20,7 @@ namespace SolnoVo.Modules.PosService.LakalaPay.Requests
 
         protected override decimal InternelAmount
         {
-            get { return Amount;; }
+            get { return Amount; }
         }
 
         public decimal Amount { get; set; }
