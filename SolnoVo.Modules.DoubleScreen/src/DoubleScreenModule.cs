@@ -127,8 +127,8 @@ namespace SolnoVo.Modules.DoubleScreen
         /// 添加选座
         /// </summary>
         /// <param name="scheduleInfoModel">排期信息</param>
-        /// <param name="shoppingCartSeatModels">已选座位信息</param>
-        public void AddTicket(ScheduleInfoModel scheduleInfoModel, SeatInfoModel shoppingCartSeatModels)
+        /// <param name="seatInfoModel">已选座位信息</param>
+        public void AddTicket(ScheduleInfoModel scheduleInfoModel, SeatInfoModel seatInfoModel)
         {
             if (!IsShowDoubleScreen())
             {
@@ -142,11 +142,11 @@ namespace SolnoVo.Modules.DoubleScreen
             // The schedule is replaced even when no seat is given, so a null seat still updates
             // the schedule heading.
             _doubleScreenViewModel.ScheduleInfoModel = scheduleInfoModel;
-            if (shoppingCartSeatModels != null)
+            if (seatInfoModel != null)
             {
                 ItemObservableModel itemObservableModel =
                     _doubleScreenViewModel.ItemObservableModels.FirstOrDefault(
-                        x => x.Id == shoppingCartSeatModels.SeatCode);
+                        x => x.Id == seatInfoModel.SeatCode);
                 // A new seat goes to the top of the list. A seat code that is already listed is
                 // replaced at its old position, so re-pricing a seat does not move it or show it
                 // twice.
@@ -158,15 +158,15 @@ namespace SolnoVo.Modules.DoubleScreen
                 }
                 _doubleScreenViewModel.ItemObservableModels.Insert(insert, new ItemObservableModel
                 {
-                    Id = shoppingCartSeatModels.SeatCode,
-                    Name = shoppingCartSeatModels.RowName + "排".ToResourceString() + shoppingCartSeatModels.ColName +
+                    Id = seatInfoModel.SeatCode,
+                    Name = seatInfoModel.RowName + "排".ToResourceString() + seatInfoModel.ColName +
                            "座".ToResourceString(),
                     Number = 1,
                     Type = 0,
-                    Price = shoppingCartSeatModels.TicketTypePriceModel.TicketTypePrice +
-                            shoppingCartSeatModels.AreaPrice +
-                            shoppingCartSeatModels.AreaServiceFee,
-                    SeatInfoModel = shoppingCartSeatModels
+                    Price = seatInfoModel.TicketTypePriceModel.TicketTypePrice +
+                            seatInfoModel.AreaPrice +
+                            seatInfoModel.AreaServiceFee,
+                    SeatInfoModel = seatInfoModel
                 });
             }
         }

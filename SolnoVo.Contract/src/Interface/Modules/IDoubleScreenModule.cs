@@ -35,7 +35,7 @@ namespace SolnoVo.Contract.Interface.Modules
         /// <summary>
         /// Adds one selected seat of a schedule to the customer's cart.
         /// </summary>
-        void AddTicket(ScheduleInfoModel scheduleInfoModel, SeatInfoModel shoppingCartSeatModels);
+        void AddTicket(ScheduleInfoModel scheduleInfoModel, SeatInfoModel seatInfoModel);
 
         /// <summary>
         /// Removes the ticket for one seat code.
