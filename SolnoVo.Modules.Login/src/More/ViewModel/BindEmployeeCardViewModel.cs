@@ -236,11 +236,11 @@ namespace SolnoVo.Modules.Login.More.ViewModel
         /// <summary>
         /// 冻结
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnFreeze(BindEmployeeCardMode obj)
+        /// <param name="employee"></param>
+        private void OnFreeze(BindEmployeeCardMode employee)
         {
             // The command can fire without a row; in that case nothing happens.
-            if (obj is null)
+            if (employee is null)
             {
                 return;
             }           
@@ -256,12 +256,12 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                 {
                     // Action codes for BindingCardAuth: 0 bind, 1 unbind, 2 freeze, 3 unfreeze.
                     // Only bind passes a card number; the other actions pass an empty one.
-                    Container.GetExportedValue<IDataService>().BindingCardAuth(obj.AccountId, "", "2");//绑定状态 0：绑定 1：解绑 2: 冻结 3:解冻
+                    Container.GetExportedValue<IDataService>().BindingCardAuth(employee.AccountId, "", "2");//绑定状态 0：绑定 1：解绑 2: 冻结 3:解冻
                     DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     {
                         // The local BindingStaus uses a different numbering from the action code:
                         // 1 after unbind, 2 after bind or unfreeze, 3 after freeze.
-                        obj.BindingStaus = 3;
+                        employee.BindingStaus = 3;
                     }));
                     // Reached only when the call succeeds, because an exception jumps past the
                     // status change and this toast.
@@ -285,10 +285,10 @@ namespace SolnoVo.Modules.Login.More.ViewModel
         /// <summary>
         /// 解冻
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnUnFreeze(BindEmployeeCardMode obj)
+        /// <param name="employee"></param>
+        private void OnUnFreeze(BindEmployeeCardMode employee)
         {
-            if (obj is null)
+            if (employee is null)
             {
                 return;
             }            
@@ -301,12 +301,12 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             {
                 try
                 {
-                    Container.GetExportedValue<IDataService>().BindingCardAuth(obj.AccountId, "", "3");//绑定状态 0：绑定 1：解绑 2:冻结 3：解冻
+                    Container.GetExportedValue<IDataService>().BindingCardAuth(employee.AccountId, "", "3");//绑定状态 0：绑定 1：解绑 2:冻结 3：解冻
                     DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     {
                         // Unfreeze returns the row to the same status value that a successful bind
                         // sets.
-                        obj.BindingStaus = 2;
+                        employee.BindingStaus = 2;
                     }));
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("解冻成功"));
                 }
@@ -328,10 +328,10 @@ namespace SolnoVo.Modules.Login.More.ViewModel
         /// <summary>
         /// 绑定
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnBinding(BindEmployeeCardMode obj)
+        /// <param name="employee"></param>
+        private void OnBinding(BindEmployeeCardMode employee)
         {
-            if (obj is null)
+            if (employee is null)
             {
                 return;
             }
@@ -350,13 +350,13 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             {
                 try
                 {
-                    Container.GetExportedValue<IDataService>().BindingCardAuth(obj.AccountId, chipNo, "0");//绑定状态 0：绑定 1：解绑
+                    Container.GetExportedValue<IDataService>().BindingCardAuth(employee.AccountId, chipNo, "0");//绑定状态 0：绑定 1：解绑
                     DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     {
                         // The binding date is the local clock at the moment of success, not a
                         // value returned by the service.
-                        obj.BindingDate = DateTime.Now;
-                        obj.BindingStaus = 2;
+                        employee.BindingDate = DateTime.Now;
+                        employee.BindingStaus = 2;
                     }));
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("绑定成功"));
                 }
@@ -378,10 +378,10 @@ namespace SolnoVo.Modules.Login.More.ViewModel
         /// <summary>
         /// 解绑
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnUnBinding(BindEmployeeCardMode obj)
+        /// <param name="employee"></param>
+        private void OnUnBinding(BindEmployeeCardMode employee)
         {
-            if (obj is null)
+            if (employee is null)
             {
                 return;
             }           
@@ -394,12 +394,12 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             {
                 try
                 {
-                    Container.GetExportedValue<IDataService>().BindingCardAuth(obj.AccountId, "", "1");//绑定状态 0：绑定 1：解绑
+                    Container.GetExportedValue<IDataService>().BindingCardAuth(employee.AccountId, "", "1");//绑定状态 0：绑定 1：解绑
                     DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     {
-                        obj.BindingStaus = 1;
+                        employee.BindingStaus = 1;
                         // After unbinding, the row has no binding date.
-                        obj.BindingDate = null;
+                        employee.BindingDate = null;
                     }));
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("解绑成功"));
                 }
