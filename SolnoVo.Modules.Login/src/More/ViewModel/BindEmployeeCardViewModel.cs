@@ -261,7 +261,7 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                     {
                         // The local BindingStaus uses a different numbering from the action code:
                         // 1 after unbind, 2 after bind or unfreeze, 3 after freeze.
-                        employee.BindingStaus = 3;
+                        employee.BindingStaus = (int)BindEmployeeCardStatus.Freezed;
                     }));
                     // Reached only when the call succeeds, because an exception jumps past the
                     // status change and this toast.
@@ -306,7 +306,7 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                     {
                         // Unfreeze returns the row to the same status value that a successful bind
                         // sets.
-                        employee.BindingStaus = 2;
+                        employee.BindingStaus = (int)BindEmployeeCardStatus.Binding;
                     }));
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("解冻成功"));
                 }
@@ -356,7 +356,7 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                         // The binding date is the local clock at the moment of success, not a
                         // value returned by the service.
                         employee.BindingDate = DateTime.Now;
-                        employee.BindingStaus = 2;
+                        employee.BindingStaus = (int)BindEmployeeCardStatus.Binding;
                     }));
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("绑定成功"));
                 }
@@ -397,7 +397,7 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                     Container.GetExportedValue<IDataService>().BindingCardAuth(employee.AccountId, "", "1");//绑定状态 0：绑定 1：解绑
                     DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     {
-                        employee.BindingStaus = 1;
+                        employee.BindingStaus = (int)BindEmployeeCardStatus.UnBinding;
                         // After unbinding, the row has no binding date.
                         employee.BindingDate = null;
                     }));
