@@ -181,7 +181,7 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             // The old rows are cleared on the UI thread before the query starts, so stale results
             // never stay visible during or after a failed search.
             Users.Clear();
-            var task = System.Threading.Tasks.Task.Factory.StartNew(() =>
+            System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 try
                 {
@@ -341,8 +341,7 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             // card takes the place of the confirmation dialog that the other actions show.
             if (string.IsNullOrEmpty(chipNo))
             {
-                var message = "";
-                LantatoDialog.ShowMutiMessage(ResourceHelper.ToResourceString("绑定失败"), message, "", "",MessageBoxButton.OK);               
+                LantatoDialog.ShowMutiMessage(ResourceHelper.ToResourceString("绑定失败"), "", "", "",MessageBoxButton.OK);               
                 return;
             }
             IsBusy = true;
