@@ -66,8 +66,7 @@ namespace SolnoVo.Modules.Pay.Model
                 }
                 else
                 {
-                    var displayResult = Money;
-                    result = displayResult.ToString(@"C2");
+                    result = Money.ToString(@"C2");
                 }
                 // Points payment overrides the card-type text and shows the point count before the
                 // amount.

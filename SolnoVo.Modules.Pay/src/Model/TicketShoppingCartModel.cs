@@ -42,24 +42,21 @@ namespace SolnoVo.Modules.Pay.Model
             {
                 // Each seat must have a selected ticket type before any total is read, or the sum
                 // throws a NullReferenceException. An empty cart sums to zero.
-                var totalTicketPrice = ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.TicketTypePrice);
-                return totalTicketPrice;
+                return ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.TicketTypePrice);
             }
         }
         public decimal TotalAreaPrice
         {
             get
             {
-                var totalTicketPrice = ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.AreaPrice);
-                return totalTicketPrice;
+                return ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.AreaPrice);
             }
         }
         public decimal TotalAreaServicePrice
         {
             get
             {
-                var totalTicketPrice = ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.AreaServiceFee);
-                return totalTicketPrice;
+                return ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.AreaServiceFee);
             }
         }
         public decimal TotalPrice
@@ -69,8 +66,7 @@ namespace SolnoVo.Modules.Pay.Model
                 // When IsManualModify is set, RealPrice replaces the whole per-seat amount, so
                 // ticket, area and service fee are not added on top. Example: ticket 30 + area 5 +
                 // fee 2 gives 37, but a manual RealPrice of 25 contributes 25.
-                var totalTicketPrice = ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.IsManualModify?x.SelectedTicketTypePriceModel.RealPrice: x.SelectedTicketTypePriceModel.TicketTypePrice + x.SelectedTicketTypePriceModel.AreaPrice + x.SelectedTicketTypePriceModel.AreaServiceFee);
-                return totalTicketPrice;
+                return ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.IsManualModify?x.SelectedTicketTypePriceModel.RealPrice: x.SelectedTicketTypePriceModel.TicketTypePrice + x.SelectedTicketTypePriceModel.AreaPrice + x.SelectedTicketTypePriceModel.AreaServiceFee);
             }
         }
 
@@ -78,8 +74,7 @@ namespace SolnoVo.Modules.Pay.Model
         {
             get
             {
-                var totalPormoPrice = ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.TotalFee);
-                return totalPormoPrice;
+                return ShoppingCartSeatModels.Sum(x => x.SelectedTicketTypePriceModel.TotalFee);
             }
         }
 
