@@ -25,7 +25,7 @@ namespace SolnoVo.Modules.Pay.Converters
             var s = (string)value;
             // Only codes longer than seven characters are masked, so a short code never has its
             // whole body hidden; CoverWithChar is called with 4 and 4 and '*'.
-            return s != null && s.Length > 7 ? ((string)value).CoverWithChar(4, 4, '*') : s;
+            return s != null && s.Length > 7 ? s.CoverWithChar(4, 4, '*') : s;
         }
 
         /// <summary>
