@@ -242,18 +242,18 @@ namespace SolnoVo.Modules.Pay.ViewModel
             {
                 // Order kind passed to the QR view: 4 for tickets plus goods, 1 for tickets only,
                 // 2 for goods only.
-                int payWay = 0;
+                int orderCategory = 0;
                 if (submitGoodsOrderModel != null && submitTicketsOrderModel != null)
                 {
-                    payWay = 4;
+                    orderCategory = 4;
                 }
                 else if (submitTicketsOrderModel != null)
                 {
-                    payWay = 1;
+                    orderCategory = 1;
                 }
                 else
                 {
-                    payWay = 2;
+                    orderCategory = 2;
                 }
 
                 var payWayName = "";
@@ -289,7 +289,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     }
                 }
 
-                var result = Container.GetExportedValue<IPayModule>().ShowQrCodeView(orderResult.OrderId, OutId, payWay, orderResult.PayCode, payAmount, payWayName);
+                var result = Container.GetExportedValue<IPayModule>().ShowQrCodeView(orderResult.OrderId, OutId, orderCategory, orderResult.PayCode, payAmount, payWayName);
                 // A result of 3 flags a switch to barcode pay, and the attempt still returns
                 // false.
                 if (result == 3)
@@ -456,10 +456,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 // reported by the outer catch.
                 if (CardInfoModel != null)
                 {
-                    var cardInfoModel2 = Container.GetExportedValue<IDataService>().GetCard(CardInfoModel.CardNo);
-                    if (cardInfoModel2 != null)
+                    var refreshedCardInfoModel = Container.GetExportedValue<IDataService>().GetCard(CardInfoModel.CardNo);
+                    if (refreshedCardInfoModel != null)
                     {
-                        DispatcherHelper.UIDispatcher.Invoke(new Action(() => CardInfoModel = cardInfoModel2));
+                        DispatcherHelper.UIDispatcher.Invoke(new Action(() => CardInfoModel = refreshedCardInfoModel));
                     }
 
                     MemberPrintModel memberPrintModel = null;
@@ -470,7 +470,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         var workstationModel = Container.GetExportedValue<IDataService>().GetCurrentWorkstationModel();
                         // Deposit and gift cards print the consumed amount from the member card
                         // payment row. Without that row, no voucher is printed.
-                        if (cardInfoModel2.CardType == CardTypeEnum.DEPOSIT || cardInfoModel2.CardType == CardTypeEnum.GIFT)
+                        if (refreshedCardInfoModel.CardType == CardTypeEnum.DEPOSIT || refreshedCardInfoModel.CardType == CardTypeEnum.GIFT)
                         {
                             var paymentWayMenber =
                                 paymentList.FirstOrDefault(p => p.PaymentMethodCode == PaymentWayCode.MemberCard.ToString() || p.PaymentMethodCode == PaymentWayCode.CardBalance.ToString());
@@ -478,9 +478,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                             {
                                 memberPrintModel = new MemberPrintModel();
                                 memberPrintModel.ConsumeMoney = paymentWayMenber.PayAmount;
-                                memberPrintModel.CardNo = cardInfoModel2.CardNo;
-                                memberPrintModel.Balance = cardInfoModel2.Balance;
-                                memberPrintModel.MemberPoints = cardInfoModel2.MemberPoints;
+                                memberPrintModel.CardNo = refreshedCardInfoModel.CardNo;
+                                memberPrintModel.Balance = refreshedCardInfoModel.Balance;
+                                memberPrintModel.MemberPoints = refreshedCardInfoModel.MemberPoints;
                                 memberPrintModel.OrderId = orderResult.OrderId;
                                 memberPrintModel.Account = userModel.Account;
                                 memberPrintModel.WorkstationName = workstationModel.WorkstationName;
@@ -489,7 +489,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
                         // Count cards print consumed times: the number of seats in the first
                         // ticket cart.
-                        if (cardInfoModel2.CardType == CardTypeEnum.METER && TicketShoppingCartModels != null)
+                        if (refreshedCardInfoModel.CardType == CardTypeEnum.METER && TicketShoppingCartModels != null)
                         {
                             var ticketShoppingCartModel = TicketShoppingCartModels.FirstOrDefault();
                             if (ticketShoppingCartModel != null)
@@ -497,9 +497,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                                 var consumeTimes = ticketShoppingCartModel.ShoppingCartSeatModels.Count;
                                 memberPrintModel = new MemberPrintModel();
                                 memberPrintModel.ConsumeTimes = consumeTimes;
-                                memberPrintModel.CardNo = cardInfoModel2.CardNo;
-                                memberPrintModel.UsefulBenTickets = cardInfoModel2.UsefulBenTickets;
-                                memberPrintModel.MemberPoints = cardInfoModel2.MemberPoints;
+                                memberPrintModel.CardNo = refreshedCardInfoModel.CardNo;
+                                memberPrintModel.UsefulBenTickets = refreshedCardInfoModel.UsefulBenTickets;
+                                memberPrintModel.MemberPoints = refreshedCardInfoModel.MemberPoints;
                                 memberPrintModel.OrderId = orderResult.OrderId;
                                 memberPrintModel.Account = userModel.Account;
                                 memberPrintModel.WorkstationName = workstationModel.WorkstationName;
@@ -540,15 +540,15 @@ namespace SolnoVo.Modules.Pay.ViewModel
             //判断输入框是否有会员账号
             if (_cardInfoModel == null)
             {
-                var phone2 = _inputMobilePhone;
+                var phone = _inputMobilePhone;
                 if (!string.IsNullOrEmpty(_memberMobile))
                 {
-                    phone2 = _memberMobile;
+                    phone = _memberMobile;
                 }
-                if (!string.IsNullOrWhiteSpace(phone2))
+                if (!string.IsNullOrWhiteSpace(phone))
                 {
                     var memberAccounts =
-                Container.GetExportedValue<IDataService>().GetMemberAccounts("", phone2, "");
+                Container.GetExportedValue<IDataService>().GetMemberAccounts("", phone, "");
                     if (memberAccounts.IsNotNullOrEmpty())
                     {
                         DispatcherHelper.UIDispatcher.Invoke(
