@@ -350,11 +350,11 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 //判断是否是通票的情况，如果是的话，那么不允许使用这些支付方式
                 if (TicketShoppingCartModels != null)
                 {
-                    var currentPassengerQuantity = TicketShoppingCartModels.FirstOrDefault();
+                    var firstTicketShoppingCart = TicketShoppingCartModels.FirstOrDefault();
                     // Only the first cart entry is checked, so one through-ticket line is taken to
                     // mark the whole order as a through ticket and blocks coupon, member card and
                     // member account.
-                    if (currentPassengerQuantity != null && currentPassengerQuantity.ScheduleInfoModel.ThroughStatus)
+                    if (firstTicketShoppingCart != null && firstTicketShoppingCart.ScheduleInfoModel.ThroughStatus)
                     {
                         return false;
                     }
