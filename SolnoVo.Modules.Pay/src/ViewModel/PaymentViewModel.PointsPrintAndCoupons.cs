@@ -114,13 +114,13 @@ namespace SolnoVo.Modules.Pay.ViewModel
         /// <summary>
         /// 打印小票
         /// </summary>
-        /// <param name="x"></param>
-        private void PrintTicket(string x)
+        /// <param name="printCode"></param>
+        private void PrintTicket(string printCode)
         {
             // Ticket data is fetched again by pickup number rather than taken from the carts, so
             // it reflects the stored order.
             TicketOrderInfo ticketOrderInfo = Container.GetExportedValue<IDataService>()
-                                       .GetOrderInfoByTakeNo(x);
+                                       .GetOrderInfoByTakeNo(printCode);
             ITicketPrinter printer =
             Container.GetExportedValue<IPrinterService>().CreateTicketPrinter();
             List<TicketInfo> errTickets;
@@ -351,30 +351,30 @@ namespace SolnoVo.Modules.Pay.ViewModel
         /// 转换商品券促销的结果
         /// </summary>
         /// <param name="goodShoppingCartModels"></param>
-        /// <param name="goodsPrivileges"></param>
+        /// <param name="itemPromotionInfos"></param>
         /// <param name="x"></param>
         private void Convert(ObservableCollection<GoodShoppingCartModel> goodShoppingCartModels,
-            List<PromoCalculateModel.ItemPromotionInfo> goodsPrivileges, GoodShoppingCartModel x)
+            List<PromoCalculateModel.ItemPromotionInfo> itemPromotionInfos, GoodShoppingCartModel x)
         {
             //查找对应的促销对象
-            PromoCalculateModel.ItemPromotionInfo goodsPrivilege;
+            PromoCalculateModel.ItemPromotionInfo itemPromotionInfo;
             //查找对应的消费商品
             GoodShoppingCartModel good;
             // This follows the same per-unit matching as the promotion conversion, but takes
             // coupon results. Unmatched entries stay in the caller's list.
             for (int j = 0; j < x.ItemQuantity; j++)
             {
-                goodsPrivilege = goodsPrivileges.FirstOrDefault(y => y.ItemCode == x.ItemCode &&
+                itemPromotionInfo = itemPromotionInfos.FirstOrDefault(y => y.ItemCode == x.ItemCode &&
                                                                y.GoodsOriginalPrice / (decimal)y.ItemCount ==
                                                                x.OriginalPrice);
-                if (goodsPrivilege != null)
+                if (itemPromotionInfo != null)
                 {
                     // The discounted price here is RemainGoodsPrice, so coupon lines merge only
                     // with lines of the same post-coupon price.
                     good = goodShoppingCartModels.FirstOrDefault(
                         y =>
                             y.ItemCode == x.ItemCode && y.OriginalPrice == x.OriginalPrice &&
-                            y.GoodPackageInfoList == x.GoodPackageInfoList && y.RealPrice == goodsPrivilege.RemainGoodsPrice
+                            y.GoodPackageInfoList == x.GoodPackageInfoList && y.RealPrice == itemPromotionInfo.RemainGoodsPrice
                             );
                     if (good != null)
                     {
@@ -385,23 +385,23 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         goodShoppingCartModels.Add(new GoodShoppingCartModel
                         {
                             CategoryId = x.CategoryId,
-                            CardPrivilege = goodsPrivilege.CardPrivilege,
+                            CardPrivilege = itemPromotionInfo.CardPrivilege,
                             DisplayPromoName = x.DisplayPromoName,
                             GoodPackageInfoList = x.GoodPackageInfoList,
                             IsMarketing =
                                 false,
-                            ItemCode = goodsPrivilege.ItemCode,
+                            ItemCode = itemPromotionInfo.ItemCode,
                             ItemName = x.ItemName,
                             ItemPrice = x.ItemPrice,
-                            RealPrice = goodsPrivilege.RemainGoodsPrice,
+                            RealPrice = itemPromotionInfo.RemainGoodsPrice,
                             MemberFlag = x.MemberFlag,
-                            ItemQuantity = goodsPrivilege.ItemCount,
+                            ItemQuantity = itemPromotionInfo.ItemCount,
                             ItemType = x.ItemType
                         });
                     }
                     // The matched coupon result is removed from the caller's list so it is used
                     // only once.
-                    goodsPrivileges.Remove(goodsPrivilege);
+                    itemPromotionInfos.Remove(itemPromotionInfo);
                 }
             }
         }
@@ -410,22 +410,22 @@ namespace SolnoVo.Modules.Pay.ViewModel
         /// 转换商品积分促销的结果
         /// </summary>
         /// <param name="goodShoppingCartModels"></param>
-        /// <param name="itemPromotionInfos"></param>
+        /// <param name="goodsPrivileges"></param>
         /// <param name="x"></param>
         private void ConvertPoint(ObservableCollection<GoodShoppingCartModel> goodShoppingCartModels,
-            List<PromoCalculateModel.GoodsPrivilege> itemPromotionInfos, GoodShoppingCartModel x)
+            List<PromoCalculateModel.GoodsPrivilege> goodsPrivileges, GoodShoppingCartModel x)
         {
             //查找对应的促销对象
-            PromoCalculateModel.GoodsPrivilege itemPromotionInfo;
+            PromoCalculateModel.GoodsPrivilege goodsPrivilege;
             //查找对应的消费商品
             GoodShoppingCartModel good;
             // This is the same per-unit matching, but for member-point results.
             for (int j = 0; j < x.ItemQuantity; j++)
             {
-                itemPromotionInfo = itemPromotionInfos.FirstOrDefault(y => y.ItemCode == x.ItemCode &&
+                goodsPrivilege = goodsPrivileges.FirstOrDefault(y => y.ItemCode == x.ItemCode &&
                                                                      y.GoodsOriginalPrice / (decimal)y.ItemCount ==
                                                                      x.OriginalPrice);
-                if (itemPromotionInfo != null)
+                if (goodsPrivilege != null)
                 {
                     // MerchandiseId is part of the key here, so units redeemed under different
                     // point merchandise stay on separate lines even at the same price.
@@ -433,7 +433,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         y =>
                             y.ItemCode == x.ItemCode && y.OriginalPrice == x.OriginalPrice &&
                             y.GoodPackageInfoList == x.GoodPackageInfoList &&
-                            y.RealPrice == itemPromotionInfo.RemainPrice && y.MerchandiseId == itemPromotionInfo.MerchandiseId);
+                            y.RealPrice == goodsPrivilege.RemainPrice && y.MerchandiseId == goodsPrivilege.MerchandiseId);
                     if (good != null)
                     {
                         good.ItemQuantity = good.ItemQuantity + 1;
@@ -450,21 +450,21 @@ namespace SolnoVo.Modules.Pay.ViewModel
                             GoodPackageInfoList = x.GoodPackageInfoList,
                             IsMarketing =
                                 false,
-                            ItemCode = itemPromotionInfo.ItemCode,
+                            ItemCode = goodsPrivilege.ItemCode,
                             ItemName = x.ItemName,
                             ItemPrice = x.ItemPrice,
-                            RealPrice = itemPromotionInfo.RemainPrice,
+                            RealPrice = goodsPrivilege.RemainPrice,
                             MemberFlag = x.MemberFlag,
-                            ItemQuantity = itemPromotionInfo.ItemCount,
+                            ItemQuantity = goodsPrivilege.ItemCount,
                             ItemType = x.ItemType,
-                            IsMemberPoint = !string.IsNullOrWhiteSpace(itemPromotionInfo.MerchandiseId),
-                            MerchandiseId = itemPromotionInfo.MerchandiseId,
-                            PonitNum = itemPromotionInfo.PonitNum
+                            IsMemberPoint = !string.IsNullOrWhiteSpace(goodsPrivilege.MerchandiseId),
+                            MerchandiseId = goodsPrivilege.MerchandiseId,
+                            PonitNum = goodsPrivilege.PonitNum
                         });
                     }
                     // The matched point result is removed from the caller's list so it is used
                     // only once.
-                    itemPromotionInfos.Remove(itemPromotionInfo);
+                    goodsPrivileges.Remove(goodsPrivilege);
                 }
             }
         }
