@@ -523,10 +523,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         {
                             if (y.Key == PaymentWayCode.优惠券.ToString() )
                             {
-                                var x = tmpPromoCouponInfoObservableModels.FirstOrDefault(x1 => x1.PromoCouponInfo.CouponCode == y.PayCode);
-                                if (x != null)
+                                var coupon = tmpPromoCouponInfoObservableModels.FirstOrDefault(x => x.PromoCouponInfo.CouponCode == y.PayCode);
+                                if (coupon != null)
                                 {
-                                    x.IsChecked = true;
+                                    coupon.IsChecked = true;
                                 }
                             }
                         });

@@ -204,9 +204,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     // background task.
                     DispatcherHelper.UIDispatcher.Invoke(new Action(CommandManager.InvalidateRequerySuggested));
                 }
-                catch (Contract.CustomException.ApiException dce)
+                catch (Contract.CustomException.ApiException apiException)
                 {
-                    LantatoDialog.ShowApiMessage(dce);
+                    LantatoDialog.ShowApiMessage(apiException);
                 }
                 catch (Exception ex)
                 {
