@@ -53,7 +53,7 @@ namespace SolnoVo.Modules.Pay.Model
                 {
                     return true;
                 }
-                if (IsMemberMode && MarketingPromotionInfo.UserType == 2)
+                if (IsMemberMode && MarketingPromotionInfo.UserType == (int)UserTypeEnum.Member)
                 {
                     return true;
                 }

@@ -618,15 +618,15 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     if (DisplayGoodShoppingCartModelList != null && DisplayGoodShoppingCartModelList.Count > 0
                         && TicketShoppingCartModels != null && TicketShoppingCartModels.Count > 0)
                     {
-                        saleMode = 4;
+                        saleMode = (int)ShowQrCodeScene.TicketAndGood;
                     }
                     else if (TicketShoppingCartModels != null && TicketShoppingCartModels.Count > 0)
                     {
-                        saleMode = 1;
+                        saleMode = (int)ShowQrCodeScene.TicketNoCinema;
                     }
                     else if(DisplayGoodShoppingCartModelList != null && DisplayGoodShoppingCartModelList.Count > 0)
                     {
-                        saleMode = 2;
+                        saleMode = (int)ShowQrCodeScene.Good;
                     }
 
                     // Each wallet code is mapped onto the type value that the QR payment view
@@ -636,25 +636,25 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.WechatPayMicro.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.WechatPayScan.ToString())
                     {
-                        payType = 1;
+                        payType = (int)QrCodeScanType.WeChatPay;
                     }
                     else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.支付宝.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.Alipay.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.AlipayScan.ToString())
                     {
-                        payType = 0;
+                        payType = (int)QrCodeScanType.AliPay;
                     }
                     else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.银联钱包.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.百度钱包.ToString())
                     {
-                        payType = 1;
+                        payType = (int)QrCodeScanType.WeChatPay;
                     }
                     else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.京东钱包.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.EpayMicro.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.EpayScan.ToString())
                     {
-                        payType = 3;
+                        payType = (int)QrCodeScanType.SuningPay;
                     }
 
                     //弹出二维码付款页面

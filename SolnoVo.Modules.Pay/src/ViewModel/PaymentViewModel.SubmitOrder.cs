@@ -245,15 +245,15 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 int orderCategory = 0;
                 if (submitGoodsOrderModel != null && submitTicketsOrderModel != null)
                 {
-                    orderCategory = 4;
+                    orderCategory = (int)ShowQrCodeScene.TicketAndGood;
                 }
                 else if (submitTicketsOrderModel != null)
                 {
-                    orderCategory = 1;
+                    orderCategory = (int)ShowQrCodeScene.TicketNoCinema;
                 }
                 else
                 {
-                    orderCategory = 2;
+                    orderCategory = (int)ShowQrCodeScene.Good;
                 }
 
                 var payWayName = "";
@@ -292,14 +292,14 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 var result = Container.GetExportedValue<IPayModule>().ShowQrCodeView(orderResult.OrderId, OutId, orderCategory, orderResult.PayCode, payAmount, payWayName);
                 // A result of 3 flags a switch to barcode pay, and the attempt still returns
                 // false.
-                if (result == 3)
+                if (result == (int)PayStatus.ChangeBarPay)
                 {
                     _isChangeBarPay = true;
                 }
 
                 // Only 1 counts as paid; any other result, including 3, generates a new OutId and
                 // aborts.
-                if (result != 1)
+                if (result != (int)PayStatus.Success)
                 {
                     OutId = Guid.NewGuid().ToString("N");
                     return false;
