@@ -33,7 +33,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
             // When both are null or empty the type stays 0 and is still sent to the service.
             if (this.DisplayGoodShoppingCartModelList != null && this.DisplayGoodShoppingCartModelList.Count > 0 && this.TicketShoppingCartModels != null && this.TicketShoppingCartModels.Count > 0)
             {
-                ticketOrGoodsType = 4;
+                ticketOrGoodsType = (int)ShowQrCodeScene.TicketAndGood;
             }
             else
             {
@@ -41,11 +41,11 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 // set the type.
                 if (this.TicketShoppingCartModels != null && this.TicketShoppingCartModels.Count > 0)
                 {
-                    ticketOrGoodsType = 1;
+                    ticketOrGoodsType = (int)ShowQrCodeScene.TicketNoCinema;
                 }
                 if (this.DisplayGoodShoppingCartModelList != null && this.DisplayGoodShoppingCartModelList.Count > 0)
                 {
-                    ticketOrGoodsType = 2;
+                    ticketOrGoodsType = (int)ShowQrCodeScene.Good;
                 }
             }
             try
@@ -123,7 +123,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         }
                     });
                 }
-                if (ticketOrGoodsType == 4)
+                if (ticketOrGoodsType == (int)ShowQrCodeScene.TicketAndGood)
                 {
                     // For a mixed cart only the first CaptchaValidate entry is taken out. If there
                     // is none, FirstOrDefault gives null and Remove(null) returns false without
