@@ -140,10 +140,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 // system error log.
                 LantatoDialog.ShowApiMessage(ex);
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                LantatoDialog.ShowExceptionMessage(ex2);
-                Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex2);
+                LantatoDialog.ShowExceptionMessage(ex);
+                Container.GetExportedValue<ILogService>().WriteSystemErrorLog(ex);
             }
         }
         #endregion
