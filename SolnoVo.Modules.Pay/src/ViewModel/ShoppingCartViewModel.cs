@@ -277,7 +277,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
             {
                 try
                 {
-                    var settingTime = shoppingCartModel.ScheduleInfoModel.ShowDateTime;
+                    var bookingDeadline = shoppingCartModel.ScheduleInfoModel.ShowDateTime;
                     var cinemaPosInfo = Global.Container.GetExportedValue<IDataService>().GetCinemaPosInfo(false);
                     var releaseBookingOrderTime = cinemaPosInfo == null ? 0 : cinemaPosInfo.ReleaseBookingOrderTime;
                     if (cinemaPosInfo != null)
@@ -285,9 +285,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         // Booking closes ReleaseBookingOrderTime minutes before the show: a 20:00
                         // show with 30 closes at 19:30. Without POS info the show time is the
                         // cutoff.
-                        settingTime = shoppingCartModel.ScheduleInfoModel.ShowDateTime.AddMinutes(-cinemaPosInfo.ReleaseBookingOrderTime);
+                        bookingDeadline = shoppingCartModel.ScheduleInfoModel.ShowDateTime.AddMinutes(-cinemaPosInfo.ReleaseBookingOrderTime);
                     }
-                    if (settingTime < DateTime.Now)
+                    if (bookingDeadline < DateTime.Now)
                     {
                         LantatoDialog.ShowMessage(string.Format(ResourceHelper.ToResourceString("超过最晚预定时间"), releaseBookingOrderTime), "", MessageBoxButton.OK);
                     }
@@ -296,10 +296,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         DispatcherHelper.UIDispatcher.Invoke(() =>
                         {
                             var view = new BookingSeatInfoView();
-                            var reservedSeatViewModel = new BookingSeatInfoViewModel(shoppingCartModel.ScheduleInfoModel, shoppingCartModel, releaseBookingOrderTime);
-                            view.DataContext = reservedSeatViewModel;
+                            var bookingSeatInfoViewModel = new BookingSeatInfoViewModel(shoppingCartModel.ScheduleInfoModel, shoppingCartModel, releaseBookingOrderTime);
+                            view.DataContext = bookingSeatInfoViewModel;
                             view.ShowStandardDialog();
-                            if (reservedSeatViewModel.Result)
+                            if (bookingSeatInfoViewModel.Result)
                             {
                                 this.ClearShoppingCart();
                                 //清空已选的关联座位
@@ -481,8 +481,8 @@ namespace SolnoVo.Modules.Pay.ViewModel
             {
                 this.TicketShoppingCartModels.Move(this.TicketShoppingCartModels.IndexOf(shoppingCartModel), 0);
 
-                var scheduleModel1 = new ScheduleModel { ScheduleId = shoppingCartModel.ScheduleInfoModel.ScheduleId, ThroughStatus = shoppingCartModel.ScheduleInfoModel.ThroughStatus };
-                Global.Container.GetExportedValue<ITicketModule>().GoSeatView(scheduleModel1);
+                var scheduleModel = new ScheduleModel { ScheduleId = shoppingCartModel.ScheduleInfoModel.ScheduleId, ThroughStatus = shoppingCartModel.ScheduleInfoModel.ThroughStatus };
+                Global.Container.GetExportedValue<ITicketModule>().GoSeatView(scheduleModel);
             }
         }
 
