@@ -86,9 +86,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
         {
             // Authorization is asked only when some row has a price differing from its original;
             // confirming with only reset rows needs none.
-            var tmp = ModifyGoodPriceList.Exists(x => x.RealPrice != null && x.Price != x.RealPrice.Value);
+            var hasChangedPrice = ModifyGoodPriceList.Exists(x => x.RealPrice != null && x.Price != x.RealPrice.Value);
 
-            if (tmp)
+            if (hasChangedPrice)
             {
                 var isSuccess = Container.GetExportedValue<ILoginModule>().CheckAuthorization("POS_GOODS_CHANGEPRICE_AUTH");
 
@@ -209,7 +209,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     RaisePropertyChanged(() => GoodShoppingCartModelList);
                     if (_goodShoppingCartModelList != null)
                     {
-                        var tmp = new List<ModifyGoodPriceObservableModel>();
+                        var rows = new List<ModifyGoodPriceObservableModel>();
 
                         GoodShoppingCartModelList.ToList().ForEach(x =>
                         {
@@ -228,9 +228,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
                             // Each row reports check changes here to keep CheckedNum and
                             // IsAllChecked in step.
                             model.IsCheckChanged += modifyGoodPriceObservableModel_IsCheckChanged;
-                            tmp.Add(model);
+                            rows.Add(model);
                         });
-                        ModifyGoodPriceList = tmp;
+                        ModifyGoodPriceList = rows;
                     }
                 }
             }

@@ -104,10 +104,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
                 // leaves the earlier rows in place.
                 if (TicketShoppingCartModel != null && TicketShoppingCartModel.ShoppingCartSeatModels != null)
                 {
-                    var tmp = new List<ModifyTicketPriceModel>();
+                    var rows = new List<ModifyTicketPriceModel>();
                     TicketShoppingCartModel.ShoppingCartSeatModels.ToList().ForEach(x =>
                     {
-                        tmp.Add(new ModifyTicketPriceModel() {
+                        rows.Add(new ModifyTicketPriceModel() {
                             AreaTypeId = x.AreaTypeId,
                             AreaTypeName = x.AreaTypeName,
                             SectionCode = x.SectionCode,
@@ -123,7 +123,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         });
                     });
 
-                    ModifyTicketPriceModels = tmp;
+                    ModifyTicketPriceModels = rows;
                 }
             }
         }
@@ -133,9 +133,9 @@ namespace SolnoVo.Modules.Pay.ViewModel
         void OnConfirmCommand()
         {
             // Authorization is asked only when some seat's price differs from its original.
-            var tmp = ModifyTicketPriceModels.Exists(x => x.RealPrice != null && x.Price != x.RealPrice.Value);
+            var hasChangedPrice = ModifyTicketPriceModels.Exists(x => x.RealPrice != null && x.Price != x.RealPrice.Value);
 
-            if (tmp)
+            if (hasChangedPrice)
             {
                 var isSuccess = Container.GetExportedValue<ILoginModule>().CheckAuthorization("POS_TICKET_CHANGEPRICE_AUTH");
 
