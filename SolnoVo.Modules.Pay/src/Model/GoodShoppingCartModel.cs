@@ -365,16 +365,16 @@ namespace SolnoVo.Modules.Pay.Model
 
             public string ItemName { get; set; }
 
-            private int _itemQuantity1;
+            private int _itemQuantity;
 
             public int ItemQuantity
             {
-                get { return _itemQuantity1; }
+                get { return _itemQuantity; }
                 set
                 {
-                    if (_itemQuantity1 != value)
+                    if (_itemQuantity != value)
                     {
-                        _itemQuantity1 = value;
+                        _itemQuantity = value;
                         RaisePropertyChanged(() => ItemQuantity);
                     }
                 }
