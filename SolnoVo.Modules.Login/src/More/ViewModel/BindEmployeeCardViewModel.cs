@@ -181,7 +181,7 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             // The old rows are cleared on the UI thread before the query starts, so stale results
             // never stay visible during or after a failed search.
             Users.Clear();
-            var task = System.Threading.Tasks.Task.Factory.StartNew(() =>
+            System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 try
                 {
@@ -236,11 +236,11 @@ namespace SolnoVo.Modules.Login.More.ViewModel
         /// <summary>
         /// 冻结
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnFreeze(BindEmployeeCardMode obj)
+        /// <param name="employee"></param>
+        private void OnFreeze(BindEmployeeCardMode employee)
         {
             // The command can fire without a row; in that case nothing happens.
-            if (obj is null)
+            if (employee is null)
             {
                 return;
             }           
@@ -256,12 +256,12 @@ namespace SolnoVo.Modules.Login.More.ViewModel
                 {
                     // Action codes for BindingCardAuth: 0 bind, 1 unbind, 2 freeze, 3 unfreeze.
                     // Only bind passes a card number; the other actions pass an empty one.
-                    Container.GetExportedValue<IDataService>().BindingCardAuth(obj.AccountId, "", "2");//绑定状态 0：绑定 1：解绑 2: 冻结 3:解冻
+                    Container.GetExportedValue<IDataService>().BindingCardAuth(employee.AccountId, "", "2");//绑定状态 0：绑定 1：解绑 2: 冻结 3:解冻
                     DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     {
                         // The local BindingStaus uses a different numbering from the action code:
                         // 1 after unbind, 2 after bind or unfreeze, 3 after freeze.
-                        obj.BindingStaus = 3;
+                        employee.BindingStaus = (int)BindEmployeeCardStatus.Freezed;
                     }));
                     // Reached only when the call succeeds, because an exception jumps past the
                     // status change and this toast.
@@ -285,10 +285,10 @@ namespace SolnoVo.Modules.Login.More.ViewModel
         /// <summary>
         /// 解冻
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnUnFreeze(BindEmployeeCardMode obj)
+        /// <param name="employee"></param>
+        private void OnUnFreeze(BindEmployeeCardMode employee)
         {
-            if (obj is null)
+            if (employee is null)
             {
                 return;
             }            
@@ -301,12 +301,12 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             {
                 try
                 {
-                    Container.GetExportedValue<IDataService>().BindingCardAuth(obj.AccountId, "", "3");//绑定状态 0：绑定 1：解绑 2:冻结 3：解冻
+                    Container.GetExportedValue<IDataService>().BindingCardAuth(employee.AccountId, "", "3");//绑定状态 0：绑定 1：解绑 2:冻结 3：解冻
                     DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     {
                         // Unfreeze returns the row to the same status value that a successful bind
                         // sets.
-                        obj.BindingStaus = 2;
+                        employee.BindingStaus = (int)BindEmployeeCardStatus.Binding;
                     }));
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("解冻成功"));
                 }
@@ -328,10 +328,10 @@ namespace SolnoVo.Modules.Login.More.ViewModel
         /// <summary>
         /// 绑定
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnBinding(BindEmployeeCardMode obj)
+        /// <param name="employee"></param>
+        private void OnBinding(BindEmployeeCardMode employee)
         {
-            if (obj is null)
+            if (employee is null)
             {
                 return;
             }
@@ -341,8 +341,7 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             // card takes the place of the confirmation dialog that the other actions show.
             if (string.IsNullOrEmpty(chipNo))
             {
-                var message = "";
-                LantatoDialog.ShowMutiMessage(ResourceHelper.ToResourceString("绑定失败"), message, "", "",MessageBoxButton.OK);               
+                LantatoDialog.ShowMutiMessage(ResourceHelper.ToResourceString("绑定失败"), "", "", "",MessageBoxButton.OK);               
                 return;
             }
             IsBusy = true;
@@ -350,13 +349,13 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             {
                 try
                 {
-                    Container.GetExportedValue<IDataService>().BindingCardAuth(obj.AccountId, chipNo, "0");//绑定状态 0：绑定 1：解绑
+                    Container.GetExportedValue<IDataService>().BindingCardAuth(employee.AccountId, chipNo, "0");//绑定状态 0：绑定 1：解绑
                     DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     {
                         // The binding date is the local clock at the moment of success, not a
                         // value returned by the service.
-                        obj.BindingDate = DateTime.Now;
-                        obj.BindingStaus = 2;
+                        employee.BindingDate = DateTime.Now;
+                        employee.BindingStaus = (int)BindEmployeeCardStatus.Binding;
                     }));
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("绑定成功"));
                 }
@@ -378,10 +377,10 @@ namespace SolnoVo.Modules.Login.More.ViewModel
         /// <summary>
         /// 解绑
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnUnBinding(BindEmployeeCardMode obj)
+        /// <param name="employee"></param>
+        private void OnUnBinding(BindEmployeeCardMode employee)
         {
-            if (obj is null)
+            if (employee is null)
             {
                 return;
             }           
@@ -394,12 +393,12 @@ namespace SolnoVo.Modules.Login.More.ViewModel
             {
                 try
                 {
-                    Container.GetExportedValue<IDataService>().BindingCardAuth(obj.AccountId, "", "1");//绑定状态 0：绑定 1：解绑
+                    Container.GetExportedValue<IDataService>().BindingCardAuth(employee.AccountId, "", "1");//绑定状态 0：绑定 1：解绑
                     DispatcherHelper.UIDispatcher.Invoke(new Action(() =>
                     {
-                        obj.BindingStaus = 1;
+                        employee.BindingStaus = (int)BindEmployeeCardStatus.UnBinding;
                         // After unbinding, the row has no binding date.
-                        obj.BindingDate = null;
+                        employee.BindingDate = null;
                     }));
                     LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("解绑成功"));
                 }
