@@ -647,14 +647,14 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.银联钱包.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.百度钱包.ToString())
                     {
-                        payType = (int)QrCodeScanType.WeChatPay;
+                        payType = 1;
                     }
                     else if (paymentWayModel.PaymentMethodCode == PaymentWayCode.京东钱包.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.拉卡拉.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.EpayMicro.ToString()
                         || paymentWayModel.PaymentMethodCode == PaymentWayCode.EpayScan.ToString())
                     {
-                        payType = (int)QrCodeScanType.SuningPay;
+                        payType = 3;
                     }
 
                     //弹出二维码付款页面
