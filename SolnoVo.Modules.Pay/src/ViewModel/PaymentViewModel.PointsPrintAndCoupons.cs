@@ -123,20 +123,20 @@ namespace SolnoVo.Modules.Pay.ViewModel
                                        .GetOrderInfoByTakeNo(printCode);
             ITicketPrinter printer =
             Container.GetExportedValue<IPrinterService>().CreateTicketPrinter();
-            List<TicketInfo> errTickets;
-            // The result is kept in printResult. Tickets that failed to print come back through
-            // errTickets.
-            printResult = printer.PrintTickets(ticketOrderInfo, out errTickets);
-            // Only failed tickets have their print count recorded. Each call sends a fresh GUID in
+            List<TicketInfo> printedTickets;
+            // The result is kept in printResult. Tickets that printed come back through
+            // printedTickets.
+            printResult = printer.PrintTickets(ticketOrderInfo, out printedTickets);
+            // Only printed tickets have their print count recorded. Each call sends a fresh GUID in
             // "N" format, which is 32 hex digits with no dashes.
-            if (errTickets.Count > 0)
+            if (printedTickets.Count > 0)
             {
                 // A failure here is shown and, for non-API errors, logged, but it does not
                 // propagate. The print result is already set by this point.
                 try
                 {
                     Container.GetExportedValue<IDataService>()
-                             .AddTicketPrintCount(errTickets.Select(y => y.TicketNo).ToList(),
+                             .AddTicketPrintCount(printedTickets.Select(y => y.TicketNo).ToList(),
                                                   Guid.NewGuid().ToString("N"));
                 }
                 catch (ApiException ex)
