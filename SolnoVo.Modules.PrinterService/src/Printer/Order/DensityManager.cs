@@ -19,8 +19,8 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
         private List<Density> Dens;
         private double mmtoPixel_X;
         private double mmtoPixel_Y;
-        private int lzoomx = 0;
-        private int lzoomy = 0;
+        private int inToPixel_X = 0;
+        private int inToPixel_Y = 0;
 
         [DllImport("gdi32.dll", CharSet = CharSet.Auto)]
         private static extern int GetDeviceCaps(IntPtr hDC, int Index);
@@ -54,11 +54,11 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
 
         public int INtoPixel_X
         {
-            get { return this.lzoomx; }
+            get { return this.inToPixel_X; }
         }
         public int INtoPixel_Y
         {
-            get { return this.lzoomy; }
+            get { return this.inToPixel_Y; }
         }
 
         private DensityManager()
@@ -108,12 +108,12 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
         /// </summary>
         public int ConvertX(string name, int pixel)
         {
-            return (int)(GetWidth(name) * pixel / lzoomx);
+            return (int)(GetWidth(name) * pixel / inToPixel_X);
         }
 
         public int ConvertY(string name, int pixel)
         {
-            return (int)(GetHeight(name) * pixel / lzoomy);
+            return (int)(GetHeight(name) * pixel / inToPixel_Y);
         }
         //获取mm转象素的比率
         public void InitializePixelRate()
@@ -124,13 +124,13 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
             Panel panel = new Panel();
             Graphics g = Graphics.FromHwnd(panel.Handle);
             IntPtr ptr = g.GetHdc();
-            this.lzoomx = GetDeviceCaps(ptr, LOGPIXELSX);
-            this.lzoomy = GetDeviceCaps(ptr, LOGPIXELSY);
+            this.inToPixel_X = GetDeviceCaps(ptr, LOGPIXELSX);
+            this.inToPixel_Y = GetDeviceCaps(ptr, LOGPIXELSY);
             g.ReleaseHdc(ptr);
 
             // Pixels per millimetre, e.g. 96 DPI / 25.4 ≈ 3.78.
-            this.mmtoPixel_X = lzoomx / 25.4;
-            this.mmtoPixel_Y = lzoomy / 25.4;
+            this.mmtoPixel_X = inToPixel_X / 25.4;
+            this.mmtoPixel_Y = inToPixel_Y / 25.4;
         }
     }
 }
