@@ -235,6 +235,19 @@ namespace SolnoVo.Tests.DataService
         }
 
         [Fact]
+        public void PromoCalculate_ReadsGoodsPromotionsWithTextCouponCodesInYuan()
+        {
+            Login();
+            _gateway.DataText(ApiName.YKSE_SOLNOVO_ORDER_PROMOCALCULATE, "{\"remainPrice\":800,\"itemPromotionList\":[{\"itemCode\":\"I1\",\"itemCount\":1,"
+                + "\"goodsOriginalPrice\":1000,\"remainGoodsPrice\":800,\"merchandiseId\":\"M007\"}]}");
+
+            var promo = _service.PromoCalculate(null, null, null, null, null);
+
+            Assert.Equal(8m, promo.RemainPrice);
+            Assert.Equal(8m, promo.ItemPromotionList.Single().RemainGoodsPrice);
+        }
+
+        [Fact]
         public void PasswordChange_IsWhatLogoutSendsAfterwards()
         {
             Login();

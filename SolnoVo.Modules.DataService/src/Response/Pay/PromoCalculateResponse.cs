@@ -815,7 +815,7 @@ namespace SolnoVo.Modules.DataService.Response.Pay
             /// 券类编码
             /// </summary>
             [JsonProperty(PropertyName = "merchandiseId")]
-            public decimal MerchandiseId { set; get; }
+            public string MerchandiseId { set; get; }
 
             /// <summary>
             /// 积分数量
