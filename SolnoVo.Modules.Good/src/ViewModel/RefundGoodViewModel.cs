@@ -182,15 +182,15 @@ namespace SolnoVo.Modules.Good.ViewModel
                 try {
                     var minPayAmount = (decimal)0;
                     var maxPayAmount = (decimal)0;
-                    // An empty or unparsable amount leaves its value at 0, so a blank field takes
-                    // part in the range as 0.
+                    // An empty or unparsable amount leaves its value at 0; a blank maximum goes out
+                    // as 0, so min "30" alone queries at least 30.
                     Decimal.TryParse( MinPayAmount, out minPayAmount );
                     Decimal.TryParse( MaxPayAmount, out maxPayAmount );
                     // Bounds entered in reverse are swapped: min "50" and max "10" query 10 to 50.
                     var goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(
                         TakeNo,
-                        Math.Min( minPayAmount, maxPayAmount ),
-                        Math.Max( minPayAmount, maxPayAmount ),
+                        maxPayAmount == 0 ? minPayAmount : Math.Min( minPayAmount, maxPayAmount ),
+                        maxPayAmount == 0 ? 0 : Math.Max( minPayAmount, maxPayAmount ),
                         SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key,
                         1,
                         20, out _goodOrderPageModel );
@@ -239,8 +239,8 @@ namespace SolnoVo.Modules.Good.ViewModel
 
                     var goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(
                         TakeNo,
-                            Math.Min( minPayAmount, maxPayAmount ),
-                            Math.Max( minPayAmount, maxPayAmount ),
+                            maxPayAmount == 0 ? minPayAmount : Math.Min( minPayAmount, maxPayAmount ),
+                            maxPayAmount == 0 ? 0 : Math.Max( minPayAmount, maxPayAmount ),
                             SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key,
                             pageIndex,
                             20, out _goodOrderPageModel );

@@ -272,7 +272,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                     // Math.Min/Max swap a reversed range, e.g. min 50 and max 10 query 10 to 50.
                     // Both left at 0 query only 0.
                     GoodOrderInfoModelList = Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo,
-                        Math.Min(MinPayAmount, MaxPayAmount), Math.Max(MinPayAmount, MaxPayAmount),
+                        MaxPayAmount == 0 ? MinPayAmount : Math.Min(MinPayAmount, MaxPayAmount), MaxPayAmount == 0 ? 0 : Math.Max(MinPayAmount, MaxPayAmount),
                         SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key);
 
                 }

@@ -162,9 +162,9 @@ namespace SolnoVo.Modules.Good.ViewModel
                     // loaded yet.
                     var pageIndex = _goodOrderPageModel == null ? 1 : _goodOrderPageModel.CurrentPage + 1;
                     // Min and Max put the bounds in order, so 50 and 10 give 10..50, and an empty
-                    // max with min 30 gives 0..30. The out argument replaces _goodOrderPageModel with
-                    // this response's paging, which sets the next page index.
-                    List<GoodOrderInfoModel> goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo, Math.Min(minAmount, maxAmount), Math.Max(minAmount, maxAmount), SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key, pageIndex, 20, out _goodOrderPageModel);
+                    // max with min 30 goes out as 30 and 0, at least 30. The out argument replaces
+                    // _goodOrderPageModel with this response's paging, which sets the next page index.
+                    List<GoodOrderInfoModel> goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo, maxAmount == 0 ? minAmount : Math.Min(minAmount, maxAmount), maxAmount == 0 ? 0 : Math.Max(minAmount, maxAmount), SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key, pageIndex, 20, out _goodOrderPageModel);
                     // The collection is bound to the view, so items are added on the UI
                     // dispatcher. Later pages are appended in service order, and only the first
                     // page is sorted by GmtSell.
@@ -256,7 +256,7 @@ namespace SolnoVo.Modules.Good.ViewModel
                     decimal.TryParse(MaxPayAmount, out maxAmount);
                     // A new query always starts at page 1 and overwrites _goodOrderPageModel, so
                     // "load more" then continues from this query.
-                    List<GoodOrderInfoModel> goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo, Math.Min(minAmount, maxAmount), Math.Max(minAmount, maxAmount), SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key, 1, 20, out _goodOrderPageModel);
+                    List<GoodOrderInfoModel> goodOrderInfoModelList = Global.Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo, maxAmount == 0 ? minAmount : Math.Min(minAmount, maxAmount), maxAmount == 0 ? 0 : Math.Max(minAmount, maxAmount), SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key, 1, 20, out _goodOrderPageModel);
                     if (goodOrderInfoModelList.IsNotNullOrEmpty())
                     {
 
