@@ -23,6 +23,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
         private string _qrCode;
         private string _paymentMethodName;
         private decimal _money;
+        private readonly object _resultLock = new object();
         #endregion
 
         #region Constructor
@@ -80,10 +81,16 @@ namespace SolnoVo.Modules.Pay.ViewModel
             try
             {
                 // Set before CancelOrder so the background poll leaves its loop on its next pass.
-                this.IsCancel = true;
                 // Result is true only after a Paid status was seen. A paid order is never
-                // cancelled here, and the window simply closes.
-                if (!this.Result)
+                // cancelled here, and the window simply closes; the lock keeps a poll that sees
+                // Paid after this point from reporting an order cancelled here as paid.
+                bool isPaid;
+                lock (_resultLock)
+                {
+                    this.IsCancel = true;
+                    isPaid = this.Result;
+                }
+                if (!isPaid)
                 {
                     Container.GetExportedValue<IDataService>().CancelOrder(OrderId);
                 }
@@ -128,10 +135,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
 
         /// <summary>
         /// Polls every 2 seconds until the order is paid, cancelled or refunded, or the user
-        /// cancels. Returns true only when the server reports Paid. When QrCode is empty, the
-        /// payment comes from an external device and the order is cancelled once the count passes
-        /// 120000 ms. With a QR code shown, there is no timeout and polling only stops on a server
-        /// state or IsCancel.
+        /// cancels. Returns true only when the server reports Paid before Back. When QrCode is
+        /// empty, the payment comes from an external device and the order is cancelled once the
+        /// count passes 120000 ms. With a QR code shown, there is no timeout and polling only stops
+        /// on a server state or IsCancel.
         /// </summary>
         public bool QueryOrderStatus()
         {
@@ -164,7 +171,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     var orderStatus = Container.GetExportedValue<IDataService>().GetOrderStatusInfo(this.OutId, this.OrderCategory);
                     if (orderStatus == OrderStatus.ORDER_SUCCESS)
                     {
-                        this.Result = true;
+                        lock (_resultLock)
+                        {
+                            this.Result = !this.IsCancel;
+                        }
                         break;
                     }
                     else if (orderStatus == OrderStatus.ORDER_CANCEL || orderStatus == OrderStatus.REFUND_SUCCESS || orderStatus == OrderStatus.REFUNDING)
@@ -241,7 +251,10 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     {
                         if (this.CardOrderReuslt.OrderProcessType == "SUCCESS")
                         {
-                            this.Result = true;
+                            lock (_resultLock)
+                            {
+                                this.Result = !this.IsCancel;
+                            }
                             break;
                         }
                         else if (this.CardOrderReuslt.OrderProcessType == "FAILURE")
