@@ -449,7 +449,7 @@ namespace SolnoVo.Modules.PrinterService.Helper
                         SeatType = "普通座".ToResourceString();
                         break;
                 }
-                var InfoCode = "";
+                var InfoCode = ticketInfo.InfoCode ?? "";
                 var InfoCode1 = "";
                 var InfoCode2 = "";
                 var InfoCode3 = "";
@@ -495,7 +495,7 @@ namespace SolnoVo.Modules.PrinterService.Helper
                     new TicketLayoutModel{ FontBold=true, ElementValue=list.Count>1?list[1]:"", Element=TicketLayoutElement.FilmName,Font="",FontSize=1,X=40,Y=160,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.RowName+"排".ToResourceString()+ticketInfo.ColName+"座".ToResourceString(), Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=40,Y=220,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue="手续费:"+ticketInfo.AgentFee, Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=90,Y=220,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue="手续费:"+ticketInfo.AgentFee, Element=TicketLayoutElement.OnlineFee,Font="",FontSize=1,X=90,Y=220,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=(ticketInfo.ServiceFee+ticketInfo.ChannelFee).ToString(), Element=TicketLayoutElement.ServiceFee,Font="",FontSize=1,X=170,Y=220,Width=100,Height=32 },
 
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.StartDateTime.ToString("yyyyMMdd"), Element=TicketLayoutElement.ShowTime,Font="",FontSize=1,X=225,Y=250,Width=100,Height=32 },
@@ -510,10 +510,10 @@ namespace SolnoVo.Modules.PrinterService.Helper
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo, Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=20,Y=340,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.RowName+"排".ToResourceString()+ticketInfo.ColName+"座".ToResourceString(), Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=225,Y=340,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.InfoCode, Element=TicketLayoutElement.QRCode,Font="",FontSize=0,X=0,Y=350,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode1, Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=0,Y=350,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode2, Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=0,Y=370,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode3, Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=0,Y=380,Width=100,Height=32 },
-                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo.Substring(0,8), Element=TicketLayoutElement.SeatCode,Font="",FontSize=1,X=200,Y=400,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode1, Element=TicketLayoutElement.TicketMessageNo,Font="",FontSize=1,X=0,Y=350,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode2, Element=TicketLayoutElement.TicketMessageNo,Font="",FontSize=1,X=0,Y=370,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=" "+InfoCode3, Element=TicketLayoutElement.TicketMessageNo,Font="",FontSize=1,X=0,Y=380,Width=100,Height=32 },
+                    new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo.Substring(0,8), Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=200,Y=400,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.TicketNo.Substring(8), Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=200,Y=410,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketOrderInfo.Seller+"  "+ticketOrderInfo.GmtCreate.ToString("yyyy-MM-dd HH:mm"), Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=20,Y=480,Width=100,Height=32 },
                     new TicketLayoutModel{ FontBold=true, ElementValue=ticketInfo.Price.ToString(), Element=TicketLayoutElement.TicketNo,Font="",FontSize=1,X=230,Y=480,Width=100,Height=32 },
