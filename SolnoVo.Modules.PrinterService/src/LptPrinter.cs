@@ -745,7 +745,7 @@ namespace SolnoVo.Modules.PrinterService
 
                     string memberCradDiscountStr = "";
                     // 判断是否为会员打折商品
-                    if (goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == PaymentWayCode.MemberCard.ToString()) && x.IsMemberCardDiscount && x.PayAmount < x.ItemPrice*x.ItemCount)
+                    if (goodOrderInfoModel.PaymentList != null && goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == PaymentWayCode.MemberCard.ToString()) && x.IsMemberCardDiscount && x.PayAmount < x.ItemPrice*x.ItemCount)
                     {
                         memberCradDiscountStr = "*";
                         isMemberDiscount = true;
@@ -791,9 +791,7 @@ namespace SolnoVo.Modules.PrinterService
                 }
                 TicketLayoutElementValue = TicketLayoutElementValue + _leftText + "----------" + str + "----------";
                 TicketLayoutElementValue = TicketLayoutElementValue + LF;
-                // PaymentList is used here without a null check, so the null check below cannot
-                // prevent an exception here.
-                goodOrderInfoModel.PaymentList.ForEach(x =>
+                goodOrderInfoModel.PaymentList?.ForEach(x =>
                 {
                     TicketLayoutElementValue = TicketLayoutElementValue + _leftText + x.PaymentMethodName + "：" + x.PayAmount + "元";
                     TicketLayoutElementValue = TicketLayoutElementValue + LF;
@@ -928,7 +926,7 @@ namespace SolnoVo.Modules.PrinterService
 
                     string memberCradDiscountStr = "";
                     // 判断是否为会员打折商品
-                    if (goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == PaymentWayCode.MemberCard.ToString()) && x.IsMemberCardDiscount && x.PayAmount < x.ItemPrice*x.ItemCount)
+                    if (goodOrderInfoModel.PaymentList != null && goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == PaymentWayCode.MemberCard.ToString()) && x.IsMemberCardDiscount && x.PayAmount < x.ItemPrice*x.ItemCount)
                     {
                         memberCradDiscountStr = "*";
                         isMemberDiscount = true;
@@ -965,7 +963,7 @@ namespace SolnoVo.Modules.PrinterService
                 }
                 TicketLayoutElementValue = TicketLayoutElementValue + "----------" + str + "----------";
                 TicketLayoutElementValue = TicketLayoutElementValue + LF;
-                goodOrderInfoModel.PaymentList.ForEach(x =>
+                goodOrderInfoModel.PaymentList?.ForEach(x =>
                 {
                     TicketLayoutElementValue = TicketLayoutElementValue  + x.PaymentMethodName + "：" + x.PayAmount + "元";
                     TicketLayoutElementValue = TicketLayoutElementValue + LF;
@@ -1321,8 +1319,7 @@ namespace SolnoVo.Modules.PrinterService
                 TicketLayoutElementValue = TicketLayoutElementValue + LF;
                 TicketLayoutElementValue = TicketLayoutElementValue + _leftText + "新卡号:" + newCardInfoModel.CardNo;
                 TicketLayoutElementValue = TicketLayoutElementValue + LF;
-                // The "新政策" line prints oldCardInfoModel.CardPolicy.
-                TicketLayoutElementValue = TicketLayoutElementValue + _leftText + "新政策:" + oldCardInfoModel.CardPolicy;
+                TicketLayoutElementValue = TicketLayoutElementValue + _leftText + "新政策:" + newCardInfoModel.CardPolicy;
                 TicketLayoutElementValue = TicketLayoutElementValue + LF;
                 TicketLayoutElementValue = TicketLayoutElementValue + _leftText + "换补卡工本费:" + changeFee + "元";
                 TicketLayoutElementValue = TicketLayoutElementValue + LF;

@@ -1297,7 +1297,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                 dc.DrawGeometry(Brushes.Black, pen, GetTextGeometry(newCard, 16, 12 * i));
                 
                 i++;
-                FormattedText newtype = new FormattedText("新政策:" + oldCardInfoModel.CardPolicy, System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, chineseTypeface, fontsize, Brushes.Black);
+                FormattedText newtype = new FormattedText("新政策:" + newCardInfoModel.CardPolicy, System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, chineseTypeface, fontsize, Brushes.Black);
                 dc.DrawGeometry(Brushes.Black, pen, GetTextGeometry(newtype, 16, 12 * i));
                 i++;
 

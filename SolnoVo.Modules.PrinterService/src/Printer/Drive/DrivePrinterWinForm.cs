@@ -274,7 +274,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                     i++;
                     e.Graphics.DrawString("新卡号:" + newCardInfoModel.CardNo, font, myBrush, new RectangleF(0, 16 * i, 300, 32));
                     i++;
-                    e.Graphics.DrawString("新政策:" + oldCardInfoModel.CardPolicy, font, myBrush, new RectangleF(0, 16 * i, 300, 32));
+                    e.Graphics.DrawString("新政策:" + newCardInfoModel.CardPolicy, font, myBrush, new RectangleF(0, 16 * i, 300, 32));
                     i++;
                     e.Graphics.DrawString("换补卡工本费:" + changeFee + "元", font, myBrush, new RectangleF(0, 16 * i, 300, 32));
                     // Balance is shown only for cards that are neither ticket cards nor right
@@ -381,9 +381,8 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                     e.Graphics.DrawString("----------------------------", font, myBrush, new RectangleF(0, 16 * i, 300, 32));
                     int num = 0;
                     bool isMemberDiscount = false;
-                    // GoodsList is dereferenced without a null check, and so is PaymentList inside
-                    // this loop, even though the payment section below checks PaymentList for
-                    // null.
+                    // GoodsList is dereferenced without a null check. A null PaymentList marks no
+                    // item, as the payment section below also allows.
                     goodOrderInfoModel.GoodsList.ForEach(x =>
                     {
                         i += 1;
@@ -398,7 +397,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Drive
                         // partly by member card, the item allows card discount, and the amount
                         // paid is below the list price times quantity. For example, a price of 10
                         // × 2 with 18 paid is marked.
-                        if (goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == Contract.Models.Pay.PaymentWayCode.MemberCard.ToString()) && x.IsMemberCardDiscount && x.PayAmount < x.ItemPrice * x.ItemCount)
+                        if (goodOrderInfoModel.PaymentList != null && goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == Contract.Models.Pay.PaymentWayCode.MemberCard.ToString()) && x.IsMemberCardDiscount && x.PayAmount < x.ItemPrice * x.ItemCount)
                         {
                             memberDiscount = "*";
                             isMemberDiscount = true;

@@ -469,7 +469,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                 orderPrinterHelper.DrawString(null, "旧卡号:" + oldCardInfoModel.CardNo, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 30, 300, 50));
                 orderPrinterHelper.DrawString(null, "旧政策:" + oldCardInfoModel.CardPolicy, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 45, 300, 50));
                 orderPrinterHelper.DrawString(null, "新卡号:" + newCardInfoModel.CardNo, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 60, 300, 50));
-                orderPrinterHelper.DrawString(null, "新政策:" + oldCardInfoModel.CardPolicy, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 75, 300, 50));
+                orderPrinterHelper.DrawString(null, "新政策:" + newCardInfoModel.CardPolicy, new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 75, 300, 50));
                 orderPrinterHelper.DrawString(null, "换补卡工本费:" + changeFee + "元", new Font(new FontFamily("黑体"), 12), null, new Rectangle(8, 90, 300, 50));
                 // The balance line at y = 105 is skipped for count cards and 权益卡. The following
                 // lines keep their fixed y, which leaves a blank row.
@@ -882,7 +882,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
 
 
                         //如果是会员卡支付
-                        if (goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == PaymentWayCode.MemberCard.ToString()))
+                        if (goodOrderInfoModel.PaymentList != null && goodOrderInfoModel.PaymentList.Exists(y => y.PaymentMethodCode == PaymentWayCode.MemberCard.ToString()))
                         {
                             //且商品是会员卡打折（排除减免）
                             //且有折扣优惠
@@ -936,7 +936,7 @@ namespace SolnoVo.Modules.PrinterService.Printer.Order
                 orderPrinterHelper.DrawString(null, "----------" + paymentName + "---------", new Font(new FontFamily("黑体"), 12), null, new Rectangle(0, 15 * i, 300, 50));
                 // Each payment method prints as name and amount. For a refund the same list prints
                 // under the refund heading.
-                goodOrderInfoModel.PaymentList.ForEach(x =>
+                goodOrderInfoModel.PaymentList?.ForEach(x =>
                 {
                     i++;
                     orderPrinterHelper.DrawString(null, x.PaymentMethodName + ":" + x.PayAmount + "元", new Font(new FontFamily("黑体"), 12), null, new Rectangle(0, 15 * i, 300, 50));
