@@ -41,8 +41,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
         /// <param name="memberFlag">1不限 2只限会员 3只限非会员</param>
         public void PromoHandleAdd(PromoCalculateModel promoCalculate, int memberFlag)
         {
-            // Collects each coupon once; the collection is local and is not stored or returned by
-            // this method.
+            // Collects each coupon once; the collection becomes the coupons offered for selection.
             var tmpCoupon = new ObservableCollection<PromoCouponInfoObservableModel>();
             // Keeps coupons for any user (type 1) or matching memberFlag; with memberFlag 1 only
             // unrestricted coupons survive. Replaces the list on promoCalculate.
@@ -58,6 +57,7 @@ namespace SolnoVo.Modules.Pay.ViewModel
                     tmpCoupon.Add(new PromoCouponInfoObservableModel() { IsChecked = false, PromoCouponInfo = y });
                 }
             });
+            PromoCouponInfoObservableModels = tmpCoupon;
 
         }
 

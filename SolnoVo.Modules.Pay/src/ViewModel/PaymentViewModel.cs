@@ -276,12 +276,13 @@ namespace SolnoVo.Modules.Pay.ViewModel
                         LantatoDialog.ShowToastMessage(ResourceHelper.ToResourceString("验证码已发送"), LantatoDialogIcon.Success);
                     }
                   
-                    catch (ApiException)
+                    catch (ApiException apiException)
                     {
-                       
+                        LantatoDialog.ShowApiMessage(apiException);
                     }
                     catch (Exception exception)
                     {
+                        LantatoDialog.ShowExceptionMessage(exception);
                         Container.GetExportedValue<ILogService>().WriteSystemErrorLog(exception);
                     }
                     finally
