@@ -270,7 +270,8 @@ namespace SolnoVo.Modules.Good.ViewModel
                 try
                 {
                     // Math.Min/Max swap a reversed range, e.g. min 50 and max 10 query 10 to 50.
-                    // Both left at 0 query only 0.
+                    // A 0 maximum goes out as 0, the unset bound, so min 30 alone
+                    // queries at least 30.
                     GoodOrderInfoModelList = Container.GetExportedValue<IDataService>().GetGoodsOrderInfoList(OrderNo,
                         MaxPayAmount == 0 ? MinPayAmount : Math.Min(MinPayAmount, MaxPayAmount), MaxPayAmount == 0 ? 0 : Math.Max(MinPayAmount, MaxPayAmount),
                         SelectedWorkstation.Key == "All" ? "" : SelectedWorkstation.Key);
